@@ -1,0 +1,18 @@
+namespace DuplicateFileDeleter.BLL.CodeGenerat
+{
+    using DuplicateFileDeleter.Enums.DuplicateFile;
+    using DuplicateFileDeleter.Models.Scan;
+    
+    
+    /// <summary>
+    /// Produces the feature code used to match files; each implementation declares which kind it
+    /// produces.
+    /// </summary>
+    public interface ICodeGenerate
+    {
+        
+        CodeType CodeType { get; }
+        
+        FeatureCode Generate(IScanFileInfo fileInfo);
+    }
+}

@@ -1,0 +1,86 @@
+using DuplicateFileDeleter.Common.Helper;
+using DuplicateFileDeleter.Manager.Dropbox;
+using DuplicateFileDeleter.Models.Base;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Common.Enums.FileOperator;
+using DuplicateFileDeleter.IDAL;
+using DuplicateFileDeleter.DALFactory;
+using TS.Common.Extensions;
+using DuplicateFileDeleter.Enums.Base;
+
+namespace DuplicateFileDeleter.BLL.FileClean
+{
+    /// <summary>
+    /// Deletes files on cloud storage directly, with no trash step, so a file removed here cannot
+    /// be recovered from that storage's trash.
+    /// </summary>
+    public class DropboxFileRemove<T> : FileCleaner<T>
+        where T : class, IFileInfoBase
+    {
+        #region 公有属性
+
+        public override CleanType CleanType
+        {
+            get
+            {
+                // Returns the enum's default value, the same as the other cleaners in this group.
+                return new CleanType();
+            }
+        }
+        public override OperateType OperateType
+        {
+            get
+            {
+                return new OperateType();
+            }
+        }
+
+        /// <summary>
+        /// The getter always returns 0 and the setter discards the value, so no limit can be set
+        /// through this property.
+        /// </summary>
+        public override long MaxCleanerCount
+        {
+            get
+            {
+                return 0;
+            }
+            set
+            {
+                
+            }
+        }
+
+        /// <summary>
+        /// Always true, whatever the instance's state.
+        /// </summary>
+        public bool CanClear
+        {
+            get
+            {                
+                return true;
+            }
+        }
+        #endregion
+        #region 私有字段
+
+        /// <summary>
+        /// Success counter kept per instance, starting at zero.
+        /// </summary>
+        private long _succeedCount = 0;
+        #endregion
+
+        #region 受保护方法
+      
+        protected override void OperateFile(T scanFile)
+        {
+            
+        }
+        
+        private void UpdateFileStatus(T fileInfo, FileStatus status)
+        {
+           
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,199 @@
+using DuplicateFileDeleter.Common.Log;
+using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Helper;
+using DuplicateFileDeleter.Hepler;
+using DuplicateFileDeleter.Interface;
+using DuplicateFileDeleter.Models.Base;
+using DuplicateFileDeleter.Common.DiskPartition;
+using System;
+using System.Linq;
+using System.Management;
+using System.IO;
+
+namespace DuplicateFileDeleter.BLL.FileClean
+{
+    /// <summary>
+    /// 移动到回收站
+    /// </summary>
+    public class FileMoveToRecycleBin<T> : FileCleaner<T> where T : class, IFileInfoBase
+    {
+        #region 属性
+
+        public override CleanType CleanType { get; } = CleanType.Delete;
+
+        #endregion
+
+        /// <summary>
+        /// 操作类型
+        /// </summary>
+        public override OperateType OperateType { get; } = OperateType.Delete;
+
+        #region 方法
+
+        #region 重写方法        
+        /// <summary>
+        /// Every clean request goes through the recycle-bin path.
+        /// </summary>
+        public override void ExcuteClean(T fileInfo)
+        {
+            MoveToRecycleBin(fileInfo);
+        }
+        /// <summary>
+        /// 移动到回收站
+        /// </summary>
+        public void MoveToRecycleBin(T fileInfo)
+        {
+            if (fileInfo == null)
+            {
+                GetLog().Warn("找不到文件留存");
+                return;
+            }
+            var root = fileInfo.GetFileRoot();
+            // Local files are recorded through FileDeleter directly, and any result other than
+            // Sucess is reported as a failure.
+            if (string.IsNullOrWhiteSpace(root))
+            {
+                /// 本地时
+                IsReged = false;
+                var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, fileInfo.FilePath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, root, OperateType);
+                switch (FileDeleter.Instance.MoveToRecyleBin(fs).Result)
+                {
+                    case FileOperationResultType.Sucess:
+                        OperateFileRelease(true, OperateType.Text);
+                        break;
+                    default:
+                        OperateFileRelease(false, OperateType.Text);
+                        break;
+                }
+                return;
+            }
+            /// 存在分区时
+            var partition = FileDeleter.Partitions.FirstOrDefault(i => i.Value.PartitionName.ToLower() == root);
+            if (partition.Value == null)
+            {
+                GetLog().Warn("cannot found");
+                return;
+            }
+            /// 用户移动文件时检查回收站大小
+            IsReged = false;/// 设置为否才能触发删除记录，注意注册操作的话会在这里添加默认文件夹，需要根据情况处理
+            /// 如果回收站空间不足则需要返回
+            if (!CheckRecycleBinSizeEnough(partition.Key, fileInfo))
+            {
+                var penddingFile = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, fileInfo.FilePath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, root, OperateType);
+                switch (FileDeleter.Instance.MoveToRecyleBin(penddingFile).Result)
+                {
+                    case FileOperationResultType.Sucess:
+                        OperateFileRelease(true, OperateType.Text);
+                        break;
+                    default:
+                        OperateFileRelease(false, OperateType.Text);
+                        break;
+                }
+                return;
+            }
+            var fileOperation = new FileOperationHelper();
+            // The partition key, drive type and configured suffix are passed along with the long
+            // path.
+            var result = fileOperation.MoveToRecyleBin(partition.Key, fileInfo.GetLongPath(), partition.Value.DriverType, config.CleanFileSuffix);
+            OptionResult(fileInfo, result);
+
+        }
+
+        /// <summary>
+        /// Maps a move result to the report; on success with a new path, the file is recorded again
+        /// under that path.
+        /// </summary>
+        private void OptionResult(T fileInfo, FileOperationHelper.FileOperationResult result)
+        {
+            switch (result.Result)
+            {
+                case FileOperationResultType.Sucess:
+                    OperateFileRelease(true, OperateType.Text);
+                    if (!string.IsNullOrWhiteSpace(result.NewPath))
+                    {
+                        var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, result.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                        FileDeleter.Instance.MoveToRecyleBin(fs);
+                    }
+                    break;
+                // A conflict is reported as success with a message that the target already exists.
+                case FileOperationResultType.Conflict:
+                    OperateFileRelease(true, "移到到回收站失败，目标文件已经存在");
+                    break;
+                case FileOperationResultType.FileOpen:
+                    GetLog().Warn("FileOccupated - 文件占用 - " + fileInfo.GetLongPath());
+                    OperateFileRelease(false, OperateType.Text);
+                    break;
+                // CreateNewPath records any path it got back, then tries the move once more with
+                // the same arguments.
+                case FileOperationResultType.CreateNewPath:
+                    var oldResult = result;
+                    if (!string.IsNullOrWhiteSpace(oldResult.NewPath))
+                    {
+                        var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, oldResult.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                        FileDeleter.Instance.MoveToRecyleBin(fs); ;
+                    }
+                    /// 调用删除
+                    var partition = FileDeleter.Partitions.FirstOrDefault(i => i.Key.ToLower() == fileInfo.GetFileRoot());
+                    var fileOperation = new FileOperationHelper();
+                    var newResutl = fileOperation.MoveToRecyleBin(partition.Key, fileInfo.GetLongPath(), partition.Value.DriverType, config.CleanFileSuffix);
+                    switch (newResutl.Result)
+                    {
+                        case FileOperationResultType.Sucess:
+                            OperateFileRelease(true, OperateType.Text);
+                            // If the retry gives no new path, the path from the first attempt is
+                            // recorded instead.
+                            if (!string.IsNullOrWhiteSpace(newResutl.NewPath))
+                            {
+                                var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, newResutl.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                                FileDeleter.Instance.MoveToRecyleBin(fs);
+                            }
+                            else
+                            {
+                                if (!string.IsNullOrWhiteSpace(oldResult.NewPath))
+                                {
+                                    var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, oldResult.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                                    FileDeleter.Instance.MoveToRecyleBin(fs);
+                                }
+                            }
+                            break;
+                        case FileOperationResultType.Conflict:
+                            OperateFileRelease(true, "移到到回收站失败，目标文件已经存在");
+                            break;
+                        default:
+                            OperateFileRelease(false, OperateType.Text);
+                            break;
+                    }
+                    break;
+                // Any other unhandled result is logged as the file being in use and reported as a
+                // failure.
+                default:
+                    GetLog().Warn("FileOccupated - 文件占用 - " + fileInfo.GetLongPath());
+                    OperateFileRelease(false, OperateType.Text);
+                    break;
+            }
+        }
+
+
+        /// <summary>
+        /// 检查回收站大小是否足够
+        /// </summary>
+        public bool CheckRecycleBinSizeEnough(string root, T fileInfo)
+        {
+            // Returns false only when no partition matches root; both drive-type branches return
+            // true.
+            var partition = FileDeleter.Partitions.FirstOrDefault(i => i.Value.PartitionName.ToLower() == root);
+            if (partition.Value == null)
+            {
+                GetLog().Warn("找不到分区：" + root);
+                return false;
+            }
+            if (partition.Value.DriverType == DriveType.NetworkDrive)
+                return true;
+            return true;
+        }
+        #endregion
+        #endregion
+    }
+}

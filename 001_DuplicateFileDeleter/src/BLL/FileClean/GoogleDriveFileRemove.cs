@@ -1,0 +1,87 @@
+using DuplicateFileDeleter.Common.Enums.FileOperator;
+using DuplicateFileDeleter.Common.Helper;
+using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Manager.MyPortable;
+using DuplicateFileDeleter.Models.Base;
+using DuplicateFileDeleter.Utility;
+using TS.Common.Extensions;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.HardwareStatus;
+using DuplicateFileDeleter.Enums.Base;
+
+namespace DuplicateFileDeleter.BLL.FileClean
+{
+    /// <summary>
+    /// Deletes files on cloud storage directly instead of moving them to the trash.
+    /// </summary>
+    public class GoogleDriveFileRemove<T> : FileCleaner<T>
+        where T : class, IFileInfoBase
+    {
+        #region 公有属性
+
+        public override CleanType CleanType
+        {
+            get
+            {
+                // A new default CleanType value is returned on each read.
+                return new CleanType();
+            }
+        }
+
+        public override OperateType OperateType
+        {
+            get
+            {
+                return new OperateType();
+            }
+        }
+
+        /// <summary>
+        /// The getter is fixed at 0, and the setter ignores assignments.
+        /// </summary>
+        public override long MaxCleanerCount
+        {
+            get
+            {
+                return 0;
+            }
+            set
+            {
+                
+            }
+        }
+
+        /// <summary>
+        /// Always true.
+        /// </summary>
+        public bool CanClear
+        {
+            get
+            {
+                return true;
+            }
+        }
+        #endregion
+
+        #region 私有字段
+
+        /// <summary>
+        /// Successful removals made by this instance.
+        /// </summary>
+        private long _succeedCount = 0;
+        #endregion
+
+        #region 受保护方法
+
+        protected override void OperateFile(T scanFile)
+        {
+           
+        }
+
+        private void UpdateFileStatus(T fileInfo,FileStatus status)
+        {
+           
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,81 @@
+using DuplicateFileDeleter.Common.Helper;
+using DuplicateFileDeleter.Manager.MyPortable;
+using DuplicateFileDeleter.Models.Base;
+using DuplicateFileDeleter.Utility;
+using DuplicateFileDeleter.Common.Files;
+using DuplicateFileDeleter.Enums;
+using TS.Common.Extensions;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Enums.Base;
+
+namespace DuplicateFileDeleter.BLL.FileClean
+{
+    /// <summary>
+    /// Moves files on cloud storage to that storage's trash, so they stay recoverable there.
+    /// </summary>
+    public class GoogleDriveFileToTrash<T> : FileCleaner<T>
+        where T : class, IFileInfoBase
+    {
+        #region 公有属性
+        public override CleanType CleanType
+        {
+            get
+            {
+                // The enum's default value is returned on each read.
+                return new CleanType();
+            }
+        }
+        public override OperateType OperateType
+        {
+            get
+            {
+                return new OperateType();
+            }
+        }
+
+        /// <summary>
+        /// The getter always returns 0, and the empty setter drops any assigned value.
+        /// </summary>
+        public override long MaxCleanerCount
+        {
+            get
+            {
+                return 0;
+            }
+            set
+            {
+            }
+        }
+
+        /// <summary>
+        /// Returns true unconditionally.
+        /// </summary>
+        public bool CanClear
+        {
+            get
+            {               
+                return true;
+            }
+        }
+        #endregion
+        #region 私有字段
+
+        /// <summary>
+        /// Counts the files successfully sent to the trash.
+        /// </summary>
+        private long _succeedCount = 0;
+        #endregion
+
+        #region 受保护方法
+        protected override void OperateFile(T scanFile)
+        {
+            
+        }
+
+        private void UpdateFileStatus(T scanFile, FileStatus status)
+        {
+           
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,33 @@
+using DuplicateFileDeleter.Enums.DuplicateFile;
+
+namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
+{
+
+    /// <summary>
+    /// 全部代码方式 Scan
+    /// </summary>
+    public class WholeContentScanner : ContentScannerBase
+    {
+        #region 属性
+        /// <summary>
+        /// 代码类型
+        /// </summary>
+        public override CodeType CodeType { get; } = CodeType.Whole;
+
+        /// <summary>
+        /// 文件操作类型
+        /// </summary>
+        public override OperateType OperateType { get; } = OperateType.Normal;
+        #endregion
+        #region 构造函数
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public WholeContentScanner() : base()
+        {
+        }
+
+        #endregion
+
+    }
+}

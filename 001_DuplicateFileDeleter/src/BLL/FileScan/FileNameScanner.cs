@@ -1,0 +1,66 @@
+using DuplicateFileDeleter.BLL.FileFilter;
+using DuplicateFileDeleter.BLL.Tools;
+using DuplicateFileDeleter.Common.File;
+using DuplicateFileDeleter.Common.GA;
+using DuplicateFileDeleter.Common.Service;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Models.Scan;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+
+namespace DuplicateFileDeleter.BLL.FileScan
+{
+    /// <summary>
+    /// Treats files that share a file name as duplicates, keeping one entry per name.
+    /// </summary>
+    public class FileNameScanner : FileScanner
+    {
+        /// <summary>
+        /// Keyed by file name only, not by path, so files with the same name in different folders
+        /// collide. Concurrent because OperateFile may run from several scan threads.
+        /// </summary>
+        protected ConcurrentDictionary<string, IScanFileInfo> _dictScanInfos = new ConcurrentDictionary<string, IScanFileInfo>();
+
+        public override ScanType ScanType => ScanType.Delete;
+
+        public override OperateType OperateType => OperateType.Duplicate;
+
+
+        protected override void OperateFile(IScanFileInfo scanFile)
+        {
+            IScanFileInfo file = null;
+            // The first file seen with a given name is stored and nothing more is done.
+            if (_dictScanInfos.TryAdd(scanFile.FileName, scanFile))
+            {
+                return;
+            }
+            else
+            {
+                // The lookup can fail if another thread removed the entry between TryAdd and this
+                // call; in that case the file is skipped.
+                if(_dictScanInfos.TryGetValue(scanFile.FileName,out file))
+                {
+                    ///存在的文件属性替换为后一个文件的属性。
+                    scanFile.IsExistFile = true;
+
+                  // The base decides which of the two same-named files is redundant; null means no
+                  // replacement entry.
+                  var redundantInfo= DeleteFileWhenFileNameEqualBase(scanFile, file);
+
+                    if (redundantInfo != null)
+                    {
+                        // Replaces the entry only if it still holds the file read above. If
+                        // another thread changed it meanwhile, this update is dropped rather than
+                        // overwriting that change.
+                        _dictScanInfos.TryUpdate(scanFile.FileName, redundantInfo, file);
+                    }
+                }
+            }
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+    }
+}

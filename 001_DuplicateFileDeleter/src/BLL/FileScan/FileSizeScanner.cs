@@ -1,0 +1,56 @@
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Models.Files;
+using DuplicateFileDeleter.Models.Scan;
+using System.Collections.Concurrent;
+
+namespace DuplicateFileDeleter.BLL.FileScan
+{
+
+    /// <summary>
+    /// 文件大小方式 Scan
+    /// </summary>
+    public class FileSizeScanner : FileScanner
+    {
+        #region 字段
+        /// <summary>
+        /// 缓存文件对象
+        /// </summary>
+        protected ConcurrentDictionary<ulong, IScanFileInfo> _dictScanInfos;
+
+        #endregion
+        #region 属性
+
+        /// <summary>
+        /// 扫描方式
+        /// </summary>
+        public override ScanType ScanType { get; } = ScanType.FileSize;
+
+        #endregion
+
+        #region 构造函数
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public FileSizeScanner() : base()
+        {
+        }
+        #endregion
+        #region 方法
+        /// <summary>
+        /// 操作文件
+        /// </summary>
+        protected override void OperateFile(IScanFileInfo scanFile)
+        {
+        }
+
+        /// <summary>
+        /// 释放
+        /// </summary>
+        public override void Dispose()
+        {
+        }
+        #endregion
+
+    }
+
+}

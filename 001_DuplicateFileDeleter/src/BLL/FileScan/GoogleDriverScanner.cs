@@ -1,0 +1,83 @@
+using DuplicateFileDeleter.Core;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Models.Files;
+using DuplicateFileDeleter.Models.Scan;
+using NLog;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using TS.GoogleDrive.Model;
+
+namespace DuplicateFileDeleter.BLL.FileScan
+{
+    /// <summary>
+    /// 谷歌驱动器扫描
+    /// </summary>
+    public class GoogleDriverScanner : FileScanner
+    {
+        #region 字段
+        /// <summary>
+        /// 文件操作对象字典
+        /// </summary>
+        protected ConcurrentDictionary<string, IScanFileInfo> _dictMD5Infos;
+        #endregion
+        #region 属性
+
+        /// <summary>
+        /// 文件操作类型
+        /// </summary>
+        public override OperateType OperateType { get; } = OperateType.Cloude;
+
+        /// <summary>
+        /// 扫描方式
+        /// </summary>
+        public override ScanType ScanType { get; } = ScanType.GoogleCloud;
+
+        #endregion
+
+        #region 构造函数
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public GoogleDriverScanner() : base()
+        {
+        }
+        #endregion
+
+        #region 方法
+        /// <summary>
+        /// 遍历目标目录下的所有目录
+        /// </summary>
+        /// <param name="dirs"></param>
+        protected override void ScanFolders(List<string> dirs)
+        {
+
+        }
+
+
+        /// <summary>
+        /// 添加文件写入文件对象
+        /// </summary>
+        /// <param name="scaFiles"></param>
+        private void AddScanFile(List<GoogleDriveFile> scaFiles)
+        {
+        }
+
+        /// <summary>
+        /// 操作文件
+        /// </summary>
+        /// <param name="scanFile"></param>
+        protected override void OperateFile(IScanFileInfo scanFile)
+        {
+        }
+
+
+        /// <summary>
+        /// 释放
+        /// </summary>
+        public override void Dispose()
+        {
+        }
+        #endregion
+    }
+
+}

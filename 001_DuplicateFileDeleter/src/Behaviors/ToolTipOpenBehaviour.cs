@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using TS.MvvmLight.Interactivity;
+ 
+namespace DuplicateFileDeleter.Behaviors
+{
+    /// <summary>
+    /// Attached in XAML to any FrameworkElement; it subscribes to ToolTipOpening but the handler
+    /// leaves the tooltip unchanged.
+    /// </summary>
+    public class ToolTipOpenBehaviour : Behavior<FrameworkElement>
+    {
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            this.AssociatedObject.ToolTipOpening += (a, e) =>
+            {
+   
+            };
+        }
+
+        
+
+        protected override void OnDetaching()
+        {
+            base.OnDetaching();
+           
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+
+
+namespace DuplicateFileDeleter.Common
+{
+    /// <summary>
+    /// Implements the Windows Forms IWin32Window interface, so a WPF window can be passed as the
+    /// owner of Windows Forms dialogs.
+    /// </summary>
+    public class WindowWrapper : System.Windows.Forms.IWin32Window
+    {
+
+        /// <summary>
+        /// The setter is private, so the handle can only be supplied through a constructor.
+        /// </summary>
+        public IntPtr Handle { get; private set; }
+
+        public WindowWrapper(IntPtr handle)
+        {
+        }
+
+        public WindowWrapper(Window window)
+        {
+
+        }
+        public IntPtr GetHandle(Window window)
+        {
+            return IntPtr.Zero;
+        }
+
+    }
+
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls.Primitives;
+
+namespace DuplicateFileDeleter.Controls
+{
+    public class SortToggleButton : ToggleButton
+    {
+        /// <summary>
+        /// Registers IsAsc with a default of false, for use by bindings and styles. The CLR wrapper
+        /// below does not read or write this property.
+        /// </summary>
+        public static readonly DependencyProperty IsAscProperty = DependencyProperty.Register("IsAsc", typeof(bool), typeof(SortToggleButton), new PropertyMetadata(false));
+
+        /// <summary>
+        /// 当前是否是升序
+        /// </summary>
+        public bool IsAsc
+        {
+            // Always reports ascending, whatever the dependency property holds.
+            get
+            {
+                return true;
+            }
+            set
+            {
+            }
+        }
+    }
+}

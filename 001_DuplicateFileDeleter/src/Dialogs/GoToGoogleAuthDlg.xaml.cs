@@ -1,0 +1,104 @@
+using DuplicateFileDeleter.Enums.Base;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using TS.Language.LanguageLogic;
+using TS.UI.Controls;
+using static DuplicateFileApi.GoogleAuthChecker;
+using static TSEmbeddedPurchase.Form1;
+
+namespace DuplicateFileDeleter.Dialogs
+{
+    /// <summary>
+    /// GoToGoogleAuthDlg.xaml 的交互逻辑
+    /// </summary>
+    public partial class GoToGoogleAuthDlg : ModernWindow
+    {
+        public GoogleAuthResult ButtonResult { get; private set; } = GoogleAuthResult.None;
+
+        public GoToGoogleAuthDlg()
+        {
+            InitializeComponent();
+
+            cancel.Click += Cancel_Click;
+
+            icon.MouseDown += Icon_MouseDown;
+        }
+
+        /// <summary>
+        /// Blocks until the window closes and returns the recorded result, which stays None if the
+        /// window is closed without either handler setting it.
+        /// </summary>
+        public static GoogleAuthResult ShowGoogleAuthDlg()
+        {
+            GoToGoogleAuthDlg gwoogleAuthDlg = new GoToGoogleAuthDlg();
+
+            // Handlers are detached on Unloaded so the window's buttons stop referencing the
+            // instance after it closes.
+            gwoogleAuthDlg.Unloaded += GwoogleAuthDlg_Unloaded;
+            gwoogleAuthDlg.ShowDialog();
+
+            return gwoogleAuthDlg.ButtonResult;
+
+        }
+
+        private static void GwoogleAuthDlg_Unloaded(object sender, RoutedEventArgs e)
+        {
+            var ele = sender as GoToGoogleAuthDlg;
+
+            ele.cancel.Click -= ele.Cancel_Click;
+
+            ele.icon.MouseDown -= ele.Icon_MouseDown;
+
+        }
+
+        private async void Icon_MouseDown(object sender, RoutedEventArgs e)
+        {
+
+            CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
+            // Three-second timer raced against the token check below, so the wait never exceeds
+            // about three seconds.
+            Task t1 = System.Threading.Tasks.Task.Run(()=> { Thread.Sleep(3000); }, cancellationTokenSource.Token);
+
+
+
+            await Task.WhenAny(t1,DuplicateFileApi.GoogleAuthChecker.CheckAccessTokenAsync());
+
+            // Cancels only the timer's token; the access-token check is left to finish on its own.
+            cancellationTokenSource.Cancel();
+
+            // Success is recorded whichever task completed first, including when the timer wins.
+            ButtonResult = GoogleAuthResult.Success;
+
+            ModernMessageDialog messageDialog = new ModernMessageDialog(
+                this,
+                "FunctionName".GetLanguageString(), 
+                "AutionSuccessfully".GetLanguageString()
+                );
+
+            // The auth window closes only after the user confirms the success message.
+            messageDialog.OKButton.Click += (okSender, okArgs) =>
+            {
+                this.Close();
+            };
+
+            messageDialog.CancelButton.Visibility = Visibility.Collapsed;
+
+            messageDialog.ShowDialog();
+
+        }
+
+        /// <summary>
+        /// Marks the result as Cancel before closing so the caller can tell it from None.
+        /// </summary>
+        private void Cancel_Click(object sender, RoutedEventArgs e)
+        {
+
+            ButtonResult = GoogleAuthResult.Cancel;
+
+            this.Close();
+        }
+    }
+}

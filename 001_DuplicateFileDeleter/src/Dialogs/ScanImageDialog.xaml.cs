@@ -1,0 +1,79 @@
+using DuplicateFileDeleter.Controls;
+using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileDeleter.SubViewModel.MainPage.ViewState;
+using DuplicateFileDeleter.ViewModel;
+using TS.File;
+using TS.UI.Controls;
+using DotNetX;
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
+using Size = System.Windows.Size;
+using Point = System.Windows.Point;
+
+namespace DuplicateFileDeleter.Dialogs
+{
+    /// <summary>
+    /// ScanImageDialog.xaml 的交互逻辑
+    /// </summary>
+    public partial class ScanImageDialog : Window
+    {
+        /// <summary>
+        /// Preview window size in device-independent units, 600 wide by 340 high, shared by every
+        /// preview.
+        /// </summary>
+        private static Size _previewWinSize = new Size(600, 340);
+        /// <summary>
+        /// One shared preview instance for the whole app, kept static so ShowImage and CloseWin
+        /// reach the same window.
+        /// </summary>
+        private static ScanImageDialog _previweWin = null;
+        public ScanImageDialog()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Mouse handler wired in the XAML for the image element.
+        /// </summary>
+        private void img_MouseEnter(object sender, MouseButtonEventArgs e)
+        {
+			
+        }
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void OnClosed(EventArgs e)
+        {
+        }
+
+        /// <summary>
+		/// 显示图片
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void ShowImage(string fileName, Point location)
+        {
+			
+        }
+
+        /// <summary>
+        /// 将图片加载到内存
+        /// </summary>
+        private static BitmapImage LoadPicture(string path)
+        {
+            // Callers get null when no image is loaded, so they must handle a null result.
+            BitmapImage ret = null;
+			
+            return ret;
+        }
+
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void CloseWin()
+        {
+            
+        }
+    }
+}

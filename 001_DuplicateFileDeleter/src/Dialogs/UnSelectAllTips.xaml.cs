@@ -1,0 +1,47 @@
+using DuplicateFileDeleter.Controls.ListBoxPresenter.Constant;
+using DuplicateFileDeleter.Enums.Base;
+using TS.WPF;
+using TS.File;
+using TS.Common;
+using TS.UI.Controls;
+using DotNetX;
+using System.Runtime.CompilerServices;
+using System.Windows;
+
+namespace DuplicateFileDeleter.Dialogs
+{
+    /// <summary>
+    /// UnSelectAllTips.xaml 的交互逻辑
+    /// </summary>
+    public partial class UnSelectAllTips : ModernWindow
+    {
+        /// <summary>
+        /// True when the user ticks the "don't remind again" box; setting it updates the check box
+        /// directly.
+        /// </summary>
+        public bool IsNotNeedRemindTips
+        {
+            // IsChecked is a nullable bool, so reading Value throws if the check box is ever left
+            // indeterminate.
+            get => cb_remind.IsChecked.Value ;
+            set => cb_remind.IsChecked = value;
+        }
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public UnSelectAllTips(string fileName,TipsDialogType type)
+        {
+			
+        }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void btn_ok_Click(object sender, RoutedEventArgs e)
+		{
+			
+        }
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void btn_cancel_Click(object sender, RoutedEventArgs e)
+		{
+			
+        }
+    }
+}

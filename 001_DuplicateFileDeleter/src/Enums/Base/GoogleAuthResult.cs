@@ -1,0 +1,16 @@
+namespace DuplicateFileDeleter.Enums.Base
+{
+    /// <summary>
+    /// 授权Google云盘结果
+    /// </summary>
+    public enum GoogleAuthResult
+    {
+        /// <summary>
+        /// NoAuth is 0, so an unset result counts as not authorized.
+        /// </summary>
+        NoAuth,
+        AuthSuccess,
+        UserChange,
+        NoNet,
+    }
+}

@@ -1,0 +1,11 @@
+namespace DuplicateFileDeleter.Enums.DuplicateFile
+{
+    public enum AggregateType
+    {
+        /// <summary>
+        /// Whether group totals count files or add up sizes.
+        /// </summary>
+        Count,
+        Size
+    }
+}

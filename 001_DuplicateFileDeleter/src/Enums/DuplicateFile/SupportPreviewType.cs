@@ -1,0 +1,16 @@
+namespace DuplicateFileDeleter.Enums.DuplicateFile
+{
+    public enum SupportPreviewType
+    {
+        /// <summary>
+        /// None is last, so it is not the default value; a zeroed field reads as TxtSupport.
+        /// </summary>
+        TxtSupport,
+        VideoSupport,
+        AudioSupport,
+        PDFSupport,
+        OfficeSupport,
+        ImageSupport,
+        None
+    }
+}

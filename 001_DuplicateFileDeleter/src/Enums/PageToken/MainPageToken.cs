@@ -1,0 +1,13 @@
+namespace DuplicateFileDeleter.Enums.PageToken
+{
+    public enum MainPageToken
+    {
+        /// <summary>
+        /// Pages the main frame can navigate to.
+        /// </summary>
+        PathChoicePage,
+        CoreProcessPage,
+        SimilarImagePage,
+        DiskScanPage,
+    }
+}

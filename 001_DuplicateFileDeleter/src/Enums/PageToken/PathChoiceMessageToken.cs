@@ -1,0 +1,10 @@
+namespace DuplicateFileDeleter.Enums.PageToken
+{
+    public enum PathChoiceMessageToken
+    {
+        /// <summary>
+        /// Message key for the path choice area.
+        /// </summary>
+        NavigateTo,
+    }
+}

@@ -1,0 +1,12 @@
+namespace DuplicateFileDeleter.Helper
+{
+    public enum BitmapFormat
+    {
+        /// <summary>
+        /// Image encodings for saving bitmaps.
+        /// </summary>
+        Png,
+        Jpg,
+        Bmp
+    }
+}

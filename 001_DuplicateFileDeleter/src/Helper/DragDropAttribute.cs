@@ -1,0 +1,172 @@
+using DuplicateCommon;
+using TS.Logger;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+
+namespace DuplicateFileDeleter.Helper
+{
+    //在拖放开始前设置以下属性：
+    //DragDropAttribute.SetIsOpen(element, true);//表示允许拖放 
+    //DragDropAttribute.SetFilter(element, ".txt;.xml;.jpg;.png");//表示允许拖放的文件类型
+
+    public partial class DragDropAttribute
+    {
+        private static readonly DependencyPropertyKey IdPropertyKey = DependencyProperty.RegisterAttachedReadOnly("", typeof(string), typeof(DependencyObject), new PropertyMetadata((object)null));
+        public static DependencyProperty IdProperty = IdPropertyKey.DependencyProperty;
+        /// <summary>
+        /// Setting IsOpen to true attaches the drag handlers and setting it to false detaches them;
+        /// the callback runs only when the value actually changes.
+        /// </summary>
+        public static readonly DependencyProperty IsOpenProperty = DependencyProperty.RegisterAttached("IsOpen", typeof(bool), typeof(DependencyObject), new PropertyMetadata(false, new PropertyChangedCallback(GlobalCallbackMethod)));
+        public static readonly DependencyProperty FilterProperty = DependencyProperty.Register("Filter", typeof(string), typeof(DependencyObject), new PropertyMetadata(""));
+
+        // Key:对话框，Value:拖拽管理部分
+        private static ConcurrentDictionary<IntPtr, ElevatedFileDroperUtil> _windowDictionary = new ConcurrentDictionary<IntPtr, ElevatedFileDroperUtil>();
+
+        public static string GetId(DependencyObject obj)
+        {
+            return (string)obj.GetValue(IdProperty);
+        }
+
+        public static void SetIsOpen(DependencyObject dp, bool value)
+        {
+            dp.SetValue(IsOpenProperty, value);
+        }
+
+        public static bool GetIsOpen(DependencyObject dp)
+        {
+            return (bool)dp.GetValue(IsOpenProperty);
+        }
+
+        public static void SetFilter(DependencyObject dp, string value)
+        {
+            dp.SetValue(FilterProperty, value);
+        }
+
+        public static string GetFilter(DependencyObject dp)
+        {
+            return (string)dp.GetValue(FilterProperty);
+        }
+
+        //修改了属性值触发
+        private static void GlobalCallbackMethod(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        {
+            var bir = e.NewValue;
+            var theControl = a as FrameworkElement;
+            if (theControl == null) return;
+            // A null or unchanged value is ignored, so repeated sets of the same value do not
+            // attach the handlers twice.
+            if (bir == null || bir.Equals(e.OldValue)) return;
+            if ((bool)bir) AttchedEvents(theControl);
+            else DettchedEvents(theControl);
+        }
+
+        // 为文件层的可视元素安装拖拽相关的回调
+        private static void AttchedEvents(FrameworkElement theControl)
+        {
+            typeof(DragDropAttribute).Log().Info("帮助文件层拖拽区域绑定监听事件");
+            // The current IsOpen value is read again, so handlers are attached only while it is
+            // true.
+            bool isOpen = (bool)theControl.GetValue(IsOpenProperty);
+            if (isOpen == false)
+            {
+                return;
+            }
+            var dropArea = theControl;
+            //接收拖放
+            dropArea.AllowDrop = true;
+            ElevatedFileDroperUtil ffd = null;//文件拖放信息
+            // All marked elements in one window share a single ElevatedFileDroperUtil, keyed by
+            // the native window handle. An element with no ancestor Window gets none.
+            var window = PublishHelper.FindAncestor<System.Windows.Window>(dropArea);
+            if (window != null)
+            {
+                IntPtr ptr = new System.Windows.Interop.WindowInteropHelper(window).Handle;
+
+                if (_windowDictionary.ContainsKey(ptr) == false)
+                {
+                    typeof(DragDropAttribute).Log().Info("创建ElevatedFileDroperUtil");
+                    ffd = new ElevatedFileDroperUtil();
+                    _windowDictionary.AddOrUpdate(ptr, ffd, (_, __) => ffd);
+                    // When the window closes, its entry is removed from the dictionary and
+                    // disposed, retrying the removal until it succeeds.
+                    window.Closed += (a, e) =>
+                    {
+                        ElevatedFileDroperUtil fdd = null;
+                        while (_windowDictionary.TryRemove(ptr, out fdd) == false) ;
+                        fdd.Dispose();
+                        typeof(DragDropAttribute).Log().Info("回收ElevatedFileDroperUtil");
+                    };
+                }
+                else ffd = _windowDictionary[ptr];
+            }
+
+            //拖入时
+            dropArea.PreviewDragOver += Dropper_PreviewDragOver;
+
+            //拖拽完成时的处理
+            dropArea.PreviewDrop += Dropper_PreviewDrop;
+        }
+
+        /// <summary>
+        /// Builds a handler that passes a non-null element list to that window's
+        /// ElevatedFileDroperUtil. A null list is ignored.
+        /// </summary>
+        private static EventHandler<List<FrameworkElement>> CreateSetControlHandler(Window window, ElevatedFileDroperUtil ffd)
+        {
+            return (a, e) =>
+            {
+                typeof(DragDropAttribute).Log().Info("获取所有元素");
+                if (e == null) return;
+                ffd.SetControl(e);
+            };
+        }
+
+        private static void Dropper_PreviewDrop(object sender, DragEventArgs e)
+        {
+            typeof(DragDropAttribute).Log().Info("---- 触发拖拽完成事件 ----");
+            var e1 = ((DragEventArgs)e);
+
+            // Drops that carry no file paths, such as plain text, stop here.
+            if (e1.Data.GetDataPresent(System.Windows.DataFormats.FileDrop) == false)
+            {
+                typeof(DragDropAttribute).Log().Info("没有文件");
+                return;
+            }
+            string[] fileNames = (string[])e1.Data.GetData(DataFormats.FileDrop);
+            typeof(DragDropAttribute).Log().Info(string.Join("\r\n", fileNames));
+            // 返回文件或文件夹的路径数组
+            var filters = GetFilter(sender as DependencyObject)?.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+
+            if (filters != null)
+            {
+                try
+                {
+                    fileNames = fileNames.Where(
+                            k => filters.Any(s => new System.Text.RegularExpressions.Regex(s)
+                            .IsMatch(k.ToLower()))).ToArray();
+                }
+                catch (ArgumentNullException ex)
+                {
+                    typeof(DragDropAttribute).Log().Info("匹配过滤器出错, ex={0}", ex.StackTrace);
+                }
+            }
+
+            // Stops when no dropped path passed the filter.
+            if (fileNames.Length == 0)
+            {
+                typeof(DragDropAttribute).Log().Info("无满足过滤器的文件");
+                return;
+            }
+        }
+
+        //拖动文件悬浮时更新鼠标信息
+        private static void Dropper_PreviewDragOver(object sender, DragEventArgs e)
+        {
+        }
+
+    }
+}

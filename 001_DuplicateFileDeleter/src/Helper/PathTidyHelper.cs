@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DuplicateFileDeleter.Models.GoogleDrive;
+
+namespace DuplicateFileDeleter.Helper
+{
+    public class PathTidyHelper
+    {
+        #region Methods
+
+        /// <summary>
+        ///     过滤路径
+        /// </summary>
+        /// <param name="scanPath"></param>
+        /// <returns></returns>
+        public static List<string> FilterPath(List<string> scanPath)
+        {
+            // Shorter paths come first so a parent is always kept before any of its children.
+            if (scanPath.Count > 0)
+            {
+                //长度排序
+                scanPath = scanPath.OrderBy(s => s.Length).ToList();
+            }
+
+            var listResult = new List<string>();
+
+            foreach (var path in scanPath)
+            {
+                // A path is dropped when it starts with a kept path; the test is by text, so
+                // "C:\Data2" is dropped after "C:\Data", and the compare follows the current
+                // culture.
+                if (listResult.Any(s => path.StartsWith(s))) continue;
+
+                //不被已添加的路径包含，则添加
+                listResult.Add(path);
+            }
+
+            return listResult;
+        }
+        
+        /// <summary>
+        ///     移除google每日路径包含关系
+        /// </summary>
+        public static List<GoogleDriveFolder> FilterGooglePath(List<GoogleDriveFolder> scanPath)
+        {
+            //下载的文件夹列表
+            var listResult = scanPath.Select(s => s.Name).ToList();
+
+            //扫描下载顶级文件夹
+            var oneLevelDir = new List<string>();
+            // Unlike FilterPath, the names are not sorted first, so a child listed before its
+            // parent is kept as well.
+            foreach (var v in listResult)
+            {
+                // Names are compared ordinally, so case and culture do not affect the match.
+                if (oneLevelDir.Any(s => v.StartsWith(s, StringComparison.Ordinal))) continue;
+
+                oneLevelDir.Add(v);
+            }
+
+            //筛选需要扫描的
+            return scanPath.Where(s => oneLevelDir.Any(v => v == s.Name)).ToList();
+        }
+
+        /// <summary>
+        ///     获取google文件
+        /// </summary>
+        public static List<GoogleDriveFolder> GetSelectedFolderInfos(
+            List<GoogleDriveFolder> folders)
+        {
+            var selectInfos = new List<GoogleDriveFolder>();
+            
+            GetSelectFolderInfos(folders, selectInfos);
+
+            return selectInfos;
+        }
+
+        private static void GetSelectFolderInfos(
+            List<GoogleDriveFolder> folder,
+            List<GoogleDriveFolder> selectList)
+        {
+            foreach (var f in folder)
+            {
+                // Only folders whose IsChecked is true are added; both null and false are skipped.
+                if (f is GoogleDriveFolder googleDriveFolder)
+                {
+                    if (googleDriveFolder.IsChecked == true)
+                    {
+                        selectList.Add(googleDriveFolder);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        ///     移除回收站的文件夹
+        /// </summary>
+        public static List<string> GetRecycleBin(List<string> scanFolder)
+        {
+            var path = new List<string>();
+            // With no sorting, a path is only dropped when a path that starts it came earlier in
+            // the list.
+            foreach (var v in scanFolder)
+            {
+                if (path.Any(s => v.StartsWith(s))) continue;
+
+                path.Add(v);
+            }
+
+            return path;
+        }
+
+        #endregion
+    }
+}

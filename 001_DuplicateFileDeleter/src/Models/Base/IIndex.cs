@@ -1,0 +1,10 @@
+namespace DuplicateFileDeleter.Models.Base
+{
+    public interface IIndex
+    {
+        /// <summary>
+        /// Numeric identity used to index items.
+        /// </summary>
+        int Id { get; set; }
+    }
+}

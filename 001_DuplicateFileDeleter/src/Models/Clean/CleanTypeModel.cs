@@ -1,0 +1,13 @@
+using DuplicateFileDeleter.Enums.Base;
+
+namespace DuplicateFileDeleter.Models.Clean
+{
+    /// <summary>
+    /// Pairs a clean type with its display text.
+    /// </summary>
+    public class CleanTypeModel
+    {
+        public string ShowText { get; set; }
+        public CleanType CleanTypeEnum { get; set; }
+    }
+}

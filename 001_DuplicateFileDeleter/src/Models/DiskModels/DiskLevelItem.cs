@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using TS.MvvmLight;
+using TS.WPF;
+
+namespace DuplicateFileDeleter.Models.DiskModels
+{
+    public class DiskLevelItem : BindBase
+    {
+        public DiskFileSystemItem DiskFile { get; set; }
+        public bool IsRoot { get; set; } = false;
+        public bool IsEnable { get; set; } = true;
+        public string Name { get; set; }
+        public bool IsSelected { get; set; } = false;
+        public string VolumeLabel { get; set; }
+        public bool IsInternalDisk { get; set; }
+        public bool IsSystemDisk { get; set; }
+
+        /// <summary>
+        /// A null diskFile stands for the top level covering all disks, named by the fixed literal
+        /// instead of a path.
+        /// </summary>
+        public DiskLevelItem(DiskFileSystemItem diskFile)
+        {
+            this.DiskFile = diskFile;
+            this.Name = DiskFile?.Name ?? "";
+            if (this.DiskFile == null)
+            {
+                Name = "所有硬盘";
+            }
+            this.InitName();
+            this.Loaded += DiskLevelItem_Loaded;
+        }
+
+        /// <summary>
+        /// Files are never navigable. A folder is disabled only when Children is an empty list. A
+        /// null Children leaves it enabled.
+        /// </summary>
+        private void DiskLevelItem_Loaded(object sender, EventArgs e)
+        {
+            if (DiskFile == null)
+            {
+                return;
+            }
+            if (DiskFile.IsDirectory == false)
+            {
+                this.IsEnable = false;
+                return;
+            }
+            if (DiskFile.Children != null && DiskFile.Children.Count == 0)
+            {
+                this.IsEnable = false;
+            }
+            else
+            {
+                this.IsEnable = true;
+            }
+        }
+
+        public void InitName()
+        {
+            if (this.DiskFile == null)
+            {
+                Name = "所有硬盘";
+                return;
+            }
+            // A name ending in this suffix is treated as a drive root, so DriveInfo is only built
+            // for roots.
+            if (Name.EndsWith("盘"))
+            {
+                //Root Dir
+                DriveInfo drive = new System.IO.DriveInfo(DiskFile.FullPath);
+                VolumeLabel = drive.VolumeLabel;
+                // Only the first character, the drive letter, is compared, ignoring case.
+                if (string.Equals(DiskFile.FullPath[0].ToString(), AppGlobal.Instance.system.SystemDir[0].ToString(), StringComparison.OrdinalIgnoreCase))
+                {
+                    IsSystemDisk = true;
+                }
+                if (drive.DriveType == DriveType.Fixed)
+                {
+                    IsInternalDisk = true;
+                }
+                if (!string.IsNullOrEmpty(VolumeLabel))
+                {
+                    Name = $"{Name} [{VolumeLabel}]";
+                }
+            }
+            // An empty name would show nothing, so a placeholder is used.
+            if (string.IsNullOrEmpty(Name))
+            {
+                Name = "??";
+            }
+            // Strips every trailing slash or backslash, for example "Docs\\" becomes "Docs".
+            while(Name.EndsWith(@"/") || Name.EndsWith(@"\"))
+            {
+                Name = Name.Substring(0, Name.Length - 1);
+            }
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using System.Collections.ObjectModel;
+using System.Linq;
+using TS.MvvmLight;
+using System;
+
+namespace DuplicateFileDeleter.Models.Scan
+{
+    public class AggregateInfo : BindBase
+    {
+        protected AggregateType _aggregateType = AggregateType.Category;
+        private ObservableCollection<CategoryInfo> _categoryInfos = new ObservableCollection<CategoryInfo>();
+        
+        /// <summary>
+        /// 分类的重复文件子类别
+        /// </summary>
+        public AggregateType AggregateType
+        {
+            get { return _aggregateType; }
+            set { _aggregateType = value; }
+        }
+
+        /// <summary>
+        /// 这个分类对应的所有重复文件子类别
+        /// </summary>
+        public ObservableCollection<CategoryInfo> CategoryInfos
+        {
+            get { return _categoryInfos; }
+            set { _categoryInfos = value; }
+        }
+
+        /// <summary>
+        /// A lower number sorts earlier. Zip and Other share 6, so they only separate by size or
+        /// keep their input order.
+        /// </summary>
+        private static readonly Dictionary<FileCategory, int> priorityDict = new Dictionary<FileCategory, int>()
+        {
+            {FileCategory.None,0},
+            {FileCategory.All,1 },
+            {FileCategory.Document,2 },
+            {FileCategory.Photo,3 },
+            {FileCategory.Video,4 },
+            {FileCategory.Audio,5 },
+            {FileCategory.Zip,6 },
+            {FileCategory.Other,6 },
+        };
+
+        /// <summary>
+        /// 重复文件子类别排序器
+        /// </summary>
+        public void Sort()
+        {
+            // This replaces the collection instance, so bindings must be raised or reattached by
+            // the caller.
+            CategoryInfos = Sort(CategoryInfos);
+        }
+
+        protected ObservableCollection<CategoryInfo> Sort(IEnumerable<CategoryInfo> categories)
+        {
+            // OrderBy is a stable sort, so items that compare equal keep their current relative
+            // order.
+            return new ObservableCollection<CategoryInfo>(categories.OrderBy(x => x, Comparer<CategoryInfo>.Create(Compare)));
+        }
+
+        /// <summary>
+        /// 重复文件子类别排序器
+        /// </summary>
+        protected int Compare(CategoryInfo x, CategoryInfo y)
+        {
+            // The indexer throws if a category is missing from priorityDict.
+            var x_p = priorityDict[x.FileCategory];
+            var y_p = priorityDict[y.FileCategory];
+
+            int r = 0;
+            // The sort mode is read from the first item only. An empty list is never compared, so
+            // First does not run on it.
+            switch (CategoryInfos.First().CategorySortType)
+            {
+                case CategorySortType.Default:
+                    r = x_p.CompareTo(y_p);
+                    break;
+                case CategorySortType.Size_Ascending:
+                    r = x.FileSize.CompareTo(y.FileSize);
+                    if (r == 0)
+                    {
+                        r = x_p.CompareTo(y_p);
+                    }
+                    break;
+                case CategorySortType.Size_Descending:
+                    r = x.FileSize.CompareTo(y.FileSize);
+                    if (r == 0)
+                    {
+                        r = x_p.CompareTo(y_p);
+                    }
+                    // Negating after the tie-break also reverses priority. Two 10 MB items with
+                    // priorities 2 and 3 come out as 3 before 2.
+                    r = -r;
+                    break;
+                default:
+                    break;
+            }
+
+            return r;
+        }
+
+        private void ChangeOtherCategoryCheckedBy(CategoryInfo categoryInfo)
+        {
+            // Only an "all" item spreads its selection, and it never applies it to itself.
+            if (categoryInfo.IsCategoryAll)
+            {
+                foreach (var category in CategoryInfos)
+                {
+                    if (categoryInfo != category)
+                        category.ApplyAllCategorySelect(categoryInfo);
+                }
+            }
+        }
+
+        public AggregateInfo()
+        {
+            CategoryInfos.CollectionChanged += (s, e) => {
+                // On every add, an "all" item must already be in the list, or First throws.
+                if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+                    ChangeOtherCategoryCheckedBy(CategoryInfos.First(x => x.IsCategoryAll));
+            };
+        }
+    }
+}

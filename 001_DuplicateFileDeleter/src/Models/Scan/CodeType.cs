@@ -1,0 +1,11 @@
+namespace DuplicateFileDeleter.Models.Scan
+{
+    /// <summary>
+    /// Selects hashing of a low portion of each file versus the whole file.
+    /// </summary>
+    public enum CodeType
+    {
+        Low,
+        WholeFile
+    }
+}

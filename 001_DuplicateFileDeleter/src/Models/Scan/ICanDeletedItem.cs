@@ -1,0 +1,7 @@
+namespace DuplicateFileDeleter.Models.Scan
+{
+    public interface ICanDeletedItem
+    {
+        bool IsDeleted { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DuplicateFileDeleter.Models.Scan
+{
+    public interface ISelectItem
+    {
+        /// <summary>
+        /// Selection flag used for bulk actions.
+        /// </summary>
+        bool IsSelected { get; set; }
+    }
+}

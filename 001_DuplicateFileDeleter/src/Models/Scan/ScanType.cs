@@ -1,0 +1,11 @@
+namespace DuplicateFileDeleter.Models.Scan
+{
+    /// <summary>
+    /// Content compares file data, while FileName matches on names alone.
+    /// </summary>
+    public enum ScanType
+    {
+        Content,
+        FileName
+    }
+}

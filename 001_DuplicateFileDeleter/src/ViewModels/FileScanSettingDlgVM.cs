@@ -1,0 +1,607 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Enums.PageToken;
+using DuplicateFileDeleter.Models.Scan;
+using TS.ControlLibV2.Dialog;
+using TS.MvvmLight.Command;
+using TS.Common.Helper;
+using System.Windows.Controls;
+
+namespace DuplicateFileDeleter.ViewModels
+{
+    /// <summary>
+    /// Settings dialog view model; it also accepts folders dropped onto it through IDragDropFiles.
+    /// </summary>
+    public class FileScanSettingDlgVM : VMBase, TS.ControlLibV2.Interfaces.IDragDropFiles
+    {
+        #region Field
+
+        private bool isNullExcludePath = false;
+        private object _toolTipContent;
+
+        #region 单选路径
+        public FileCategory UserOpenFileTypeDlg;
+        
+
+        //选择按钮
+        private PathChoicePageToken _selectType;
+
+        private bool isSubtractEnabled = true;
+        #endregion
+
+        #region 排除路径
+        private PathDataModel selectPath;
+        private ObservableCollection<PathDataModel> excludePath;
+        private int selectIndex;
+
+        #endregion
+
+        #region 文件类型
+        private bool isCBHiddenFiles;
+        private bool isCBZerobyte;
+        private bool isCBSystemFile;
+
+        private bool isRadioContent;
+        private bool isRadioAll;
+
+        private bool isCBOtherType;
+        private bool isCBVideoType;
+        private bool isCBAudioType;
+        private bool isCBPicture;
+        private bool isCBDocument;
+        private bool isCBAllFileType;
+        #endregion
+
+        #region 其他界面设置
+        private int threshold;
+        #endregion
+
+        #endregion
+
+        #region 命令
+        #region ExcuteFileTypeSetting
+        /// <summary>
+        /// ExcuteFileTypeSetting
+        /// </summary>
+        public DelegateCommand<object> ExcuteFileTypeSetting
+        {
+            get
+            {
+                return new DelegateCommand<object>(obj =>
+                {
+                    // Each checked category clears all five category flags through the backing
+                    // fields and switches to content mode, so after this at most the content radio
+                    // stays set.
+                    checkChoose(ref isCBOtherType);
+                    checkChoose(ref isCBVideoType);
+                    checkChoose(ref isCBAudioType);
+                    checkChoose(ref isCBPicture);
+                    checkChoose(ref isCBDocument);
+                });
+            }
+        }
+        #endregion
+        
+
+        #region ToolTip ExecuteSaveExcludePath
+        /// <summary>
+        /// ToolTip ExecuteSaveExcludePath
+        /// </summary>
+        public DelegateCommand ExecuteSaveExcludePath
+        {
+            get
+            {
+                return new DelegateCommand(obj =>
+                {
+                    var result = string.Empty;
+                    //得到以 ; 分割的字符     
+                    foreach (var path in excludePath)
+                    {
+                        // Same ';'-terminated format as the exclude dialog: "A;B;" for two
+                        // folders, so splitting adds a final empty entry.
+                        result += path.PathString + ";";
+                    }
+                    // 保存结果
+                    SQLiteConfigHelper.SetValue("ExcludePath", result);
+
+                    // 保存完成后需要修改Plugin中的Scan中值
+                    Scan.ExceptFolderName.Clear();
+                    if (!result.IsNullOrEmpty())
+                    {
+                        string[] excepts = result.Split(new char[] { ';' });
+                        foreach (var path in excepts)
+                        {
+                            Scan.ExceptFolderName.Add(path);
+                        }
+                    }
+                }, null);
+            }
+        }
+
+        #endregion
+
+        #region ExecuteAddExcludePath
+        /// <summary>
+        /// ExecuteAddExcludePath
+        /// </summary>
+        public DelegateCommand ExecuteAddExcludePath
+        {
+            get
+            {
+                return new DelegateCommand(obj =>
+                {
+                    OpenFolderDialogHelper dialog = new OpenFolderDialogHelper() { Multiselect = true };
+                    if (dialog.ShowDialog())
+                    {
+                        // The duplicate pre-check runs off the UI thread; only the collection
+                        // changes are marshalled back through the dispatcher.
+                        Task.Run(() =>
+                        {
+                            //外部预先检查，减少UI刷新列表次数
+                            List<string> dialogFilesToAdd = new List<string>();
+
+                            //排除类别//虚拟硬盘//快捷方式
+                            foreach (var filePath in dialog.FileNames)
+                            {
+                                // This first pass reads ExceptFolders from a worker thread, so the
+                                // dispatcher block checks again before adding in case the list
+                                // changed meanwhile.
+                                if (null == Scan.ExceptFolders.FirstOrDefault(path =>
+                                    TS.Common.Helper.PathHelper.IsEqual(path.PathString, filePath)))
+                                {
+                                    dialogFilesToAdd.Add(filePath);
+                                }
+                            }
+
+                            if (dialogFilesToAdd.Count > 0)
+                            {
+                                QKException.Act(() =>
+                                {
+                                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                    {
+                                        foreach (var filePath in dialogFilesToAdd)
+                                        {
+                                            if (!Scan.ExceptFolders.Any(path => TS.Common.Helper.PathHelper.IsEqual(path.PathString, filePath)))
+                                            {
+                                                Scan.ExceptFolders.Add(new PathDataModel(filePath));
+                                            }
+                                        }
+
+                                        // Raised once after the batch so bindings refresh a single
+                                        // time instead of per added folder.
+                                        Scan.ExceptFolders.RaisePropertyChanged("");
+                                    }));
+                                });
+                            }
+                        });
+                        
+                    }
+                }, null);
+            }
+        }
+        #endregion
+
+        #region ToolTip ExecuteSubtractExcludePath
+        /// <summary>
+        /// ToolTip ExecuteSubtractExcludePath
+        /// </summary>
+        public DelegateCommand<object> ExecuteSubtractExcludePath
+        {
+            get
+            {
+                return new DelegateCommand<object>(obj =>
+                {
+                    // When the last item is selected the index steps back one; with an empty list
+                    // this sets SelectIndex to -1.
+                    if (SelectIndex == ExcludePath.Count - 1)
+                    {
+                        SelectIndex = SelectIndex - 1;
+                    }
+                    else if (SelectIndex == 0 & ExcludePath.Count > 0)
+                    {
+                        SelectIndex = 0;
+                    }
+
+                    // This runs before the confirmation, so the first item becomes selected even
+                    // if the user then answers No.
+                    IndexCalculation();
+
+                    MessageWindow dialog = new MessageWindow(MessageWindow.DialogType.YesNo);
+                    dialog.Owner = App.WindowMain;
+                    dialog.SetMessageContent("是否确定移除所选的排除项？");
+                    var result = dialog.ShowDialog();
+                    // 用户确定操作
+                    if (result == true)
+                    {
+                        // 找到选中移除项
+                        var removePathes = new List<PathDataModel>();
+                        Scan.ExceptFolders.ForEach(path =>
+                        {
+                            if (path.IsSelected)
+                            {
+                                removePathes.Add(path);
+                            }
+                        });
+
+                        // 移除项
+                        removePathes.ForEach(c => { Scan.ExceptFolders.Remove(c); });
+                        // After removal the selection is reset to the first remaining entry, if
+                        // any.
+                        IndexCalculation();
+                    }
+                }, null);
+
+            }
+        }
+        #endregion
+
+
+        #region ExecuteDialogLoaded
+        /// <summary>
+        /// ExecuteDialogLoaded
+        /// </summary>
+        public DelegateCommand<object> ExecuteDialogLoaded
+        {
+            get
+            {
+                return new DelegateCommand<object>(obj =>
+                {
+                    // 给基本属性赋值
+                    SelectType = TempDataHelper.PathChoicePageToken;
+                    ExcludePath = Scan.ExceptFolders;
+
+                    if (selectIndex >= 0)
+                    {
+                        SelectIndex = selectIndex;
+                    }
+                    else
+                    {
+                        IndexCalculation();
+                    }
+                    // Reassigning the property pushes the value computed in the constructor
+                    // through the setter.
+                    IsNullExcludePath = isNullExcludePath;
+                });
+            }
+        }
+        #endregion
+        #region Minib ExecuteReSettingCmd
+        /// <summary>
+		/// Command
+		/// </summary>
+		public DelegateCommand ExecuteReSettingCmd
+        {
+            get
+            {
+                return new DelegateCommand(obj =>
+                {
+                    //1 复原路径选择控件
+                    SelectType = PathChoicePageToken.ContainSubfolders;
+
+                    //2 复原排除路径
+                    DefaultExceptFolder();
+
+                    //3 复原扫描设置
+                    ScanParameter.GetInstance().NotScanZeroByteFile = false;
+                    // The reset hides hidden and system files from scans but includes zero-byte
+                    // files.
+                    ScanParameter.GetInstance().NotScanHiddenFile = true;
+                    ScanParameter.GetInstance().NotScanSystemFile = true;
+
+                    ScanParameter.GetInstance().ExtensionCategory.Clear();
+                    // After reset only the Duplicate category is scanned.
+                    ScanParameter.GetInstance().ExtensionCategory.Add(DuplicateFileCategory.Duplicate);
+
+                    // The default similarity threshold is 90; SimlarThreshold below is set to the
+                    // same value so the screen matches.
+                    ScanParameter.GetInstance().SimilarThreshold = 90;
+
+                    //4 复原设置界面
+                    IsCBHiddenFiles = false;
+                    IsCBZerobyte = false;
+                    IsCBSystemFile = false;
+                    IsRadioContent = false;
+                    IsCBAll = false;
+                    IsCBDocument = false;
+                    IsCBPicture = false;
+                    IsCBAudio = false;
+                    IsCBVideo = false;
+                    IsCBOther = false;
+                    SimlarThreshold = 90;
+                });
+            }
+        }
+        #endregion
+        #endregion
+
+        #region 属性
+
+        // SelectType
+        public PathChoicePageToken SelectType
+        {
+            get { return _selectType; }
+            set
+            {
+                // Also written to TempDataHelper so the chosen path mode outlives this dialog
+                // instance.
+                _selectType = value;
+                TempDataHelper.PathChoicePageToken = value;
+            }
+        }
+
+        // IsNullExcludePath
+        public bool IsNullExcludePath
+        {
+            get { return isNullExcludePath; }
+            set
+            {
+                isNullExcludePath = value;
+            }
+        }
+
+        // SelectPath
+        public PathDataModel SelectPath
+        {
+            get { return selectPath; }
+            set
+            {
+                selectPath = value;
+            }
+        }
+
+        // ExcludePath
+        public ObservableCollection<PathDataModel> ExcludePath
+        {
+            get { return excludePath; }
+            set
+            {
+                excludePath = value;
+            }
+        }
+
+        // SelectIndex
+        public int SelectIndex
+        {
+            get { return selectIndex; }
+            set
+            {
+                selectIndex = value;
+            }
+        }
+
+        // IsSubtractEnabled
+        public bool IsSubtractEnabled
+        {
+            get { return isSubtractEnabled; }
+            set { isSubtractEnabled = value; }
+        }
+
+        #region 文件类型相关属性
+
+        public bool IsCBHiddenFiles
+        {
+            get { return isCBHiddenFiles; }
+            set { isCBHiddenFiles = value; }
+        }
+
+        public bool IsCBZerobyte
+        {
+            get { return isCBZerobyte; }
+            set { isCBZerobyte = value; }
+        }
+
+        public bool IsCBSystemFile
+        {
+            get { return isCBSystemFile; }
+            set { isCBSystemFile = value; }
+        }
+
+        public bool IsRadioContent
+        {
+            get { return isRadioContent; }
+            set { isRadioContent = value; }
+        }
+
+        public bool IsCBOther
+        {
+            get { return isCBOtherType; }
+            set { isCBOtherType = value; }
+        }
+
+        public bool IsCBVideo
+        {
+            get { return isCBVideoType; }
+            set { isCBVideoType = value; }
+        }
+
+        public bool IsCBAudio
+        {
+            get { return isCBAudioType; }
+            set { isCBAudioType = value; }
+        }
+
+        public bool IsCBPicture
+        {
+            get { return isCBPicture; }
+            set { isCBPicture = value; }
+        }
+
+        public bool IsCBDocument
+        {
+            get { return isCBDocument; }
+            set { isCBDocument = value; }
+        }
+
+        public bool IsCBAll
+        {
+            get { return isCBAllFileType; }
+            set { isCBAllFileType = value; }
+        }
+
+        #endregion
+
+        // SimlarThreshold
+        public int SimlarThreshold
+        {
+            get { return threshold; }
+            set { threshold = value; }
+        }
+        #endregion
+
+        #region 命令方法、静态方法
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public FileScanSettingDlgVM()
+        {
+            // 初始化ToolTip上的内容
+            ToolTipContentInit();
+            // 初始化异常路径
+            IsNullExcludePath = !Scan.ExceptFolders.Any();
+        }
+
+        /// <summary>
+        /// 初始化ToolTipContent
+        /// </summary>
+        private void ToolTipContentInit()
+        {
+            _toolTipContent = LocalStringResources.FileType;
+        }
+
+
+        /// <summary>
+        /// 复位排除路径
+        /// </summary>
+        private void DefaultExceptFolder()
+        {
+            QKException.Act(() =>
+            {
+                // Clears both the bound list and the name list, then stores an empty string, the
+                // same value a save of an empty list writes.
+                Scan.ExceptFolders.Clear();
+                Scan.ExceptFolderName.Clear();
+                SQLiteConfigHelper.SetValue("ExcludePath", "");
+            });
+        }
+
+        /// <summary>
+        /// 取消检查操作
+        /// </summary>
+        /// <param name="block"></param>
+        private void checkChoose(ref bool block)
+        {
+            if (block)
+            {
+                IsRadioContent = true;
+                isCBOtherType = false;
+                isCBVideoType = false;
+                isCBAudioType = false;
+                isCBPicture = false;
+                isCBDocument = false;
+            }
+        }
+
+        /// <summary>
+        /// 索引复位
+        /// </summary>
+        private void IndexCalculation()
+        {
+            if (excludePath.Count > 0)
+            {
+                excludePath[0].IsSelected = true;
+                SelectIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// 找文件后缀名对应的FileCategory
+        /// </summary>
+        /// <param name="extension"></param>
+        /// <returns></returns>
+        private int SelectExtensionCategory(string extension)
+        {
+            int fileType = DuplicateFileCategory.Documents_Office;
+
+            return fileType;
+        }
+
+        #endregion
+
+        #region 多文件拖动，接口实现
+        public void DropFiles(string name, string[] files)
+        {
+            //外部预先检查，减少UI刷新列表次数
+            List<string> dialogFilesToAdd = new List<string>();
+
+            //排除类别//虚拟硬盘//快捷方式
+            foreach (var filePath in files)
+            {
+                // Dropped folders are collected for a batched dispatcher add; dropped files are
+                // only kept if they are shell shortcuts to a folder.
+                if (Directory.Exists(filePath))
+                {
+                    if (!Scan.ExceptFolders.Any(path =>
+                        TS.Common.Helper.PathHelper.IsEqual(path.PathString, filePath)))
+                    {
+                        dialogFilesToAdd.Add(filePath);
+                    }
+                }
+                else if (File.Exists(filePath))
+                {
+                    var shortcut = new Shell32.Shell();
+                    // The shortcut is resolved through the Shell32 COM namespace of its parent
+                    // folder; a file that is not a link is skipped.
+                    var item = shortcut.NameSpace(Path.GetDirectoryName(filePath)).Items().Item(Path.GetFileName(filePath));
+                    if (item == null || !item.IsLink)
+                    {
+                        continue;
+                    }
+
+                    Shell32.ShellLinkObject link = item.GetLink;
+                    string linkPath = link.Path;
+
+                    if (Directory.Exists(linkPath))
+                    {
+                        if (!Scan.ExceptFolders.Any(path =>
+                            TS.Common.Helper.PathHelper.IsEqual(path.PathString, linkPath)))
+                        {
+                            // Shortcut targets are added immediately on the calling thread, not
+                            // batched with plain folders, so they need no list refresh call to
+                            // appear.
+                            Scan.ExceptFolders.Add(new PathDataModel(linkPath));
+                        }
+                    }
+                }
+            }
+
+            if (dialogFilesToAdd.Count > 0)
+            {
+                QKException.Act(() =>
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        foreach (var filePath in dialogFilesToAdd)
+                        {
+                            // Rechecked inside the dispatcher block because shortcut targets added
+                            // above, or an earlier drop, may already contain this path.
+                            if (!Scan.ExceptFolders.Any(path => TS.Common.Helper.PathHelper.IsEqual(path.PathString, filePath)))
+                            {
+                                Scan.ExceptFolders.Add(new PathDataModel(filePath));
+                            }
+                        }
+
+                        Scan.ExceptFolders.RaisePropertyChanged("");
+                    }));
+                });
+            }
+        }
+        #endregion
+    }
+}

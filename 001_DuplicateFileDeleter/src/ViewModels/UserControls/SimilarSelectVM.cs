@@ -1,0 +1,29 @@
+using System.Runtime.CompilerServices;
+using DuplicateFileDeleter.Common;
+using DuplicateFileDeleter.Common.GA;
+using DuplicateFileDeleter.Logic.Config;
+using DuplicateFileDeleter.Enums.PageToken;
+using TS.MvvmLight.Command;
+using BravoDor.MainWindow;
+using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Enums.Base;
+using BravoDor.MainWindow.PageMgr;
+
+namespace DuplicateFileDeleter.ViewModels.UserControls
+{
+    public class SimilarSelectVM : PageVMBase
+    {
+        public DelegateCommand StartBtnCommand { get; private set; }
+
+        private void StartBtnCommandHandler()
+        {
+            GACoreFunc(GaCategory.SimilarSelect, GaAction.StartClean);
+            MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.SimilarPathChoicePage.ToString(),
+                PathChoicePageToken.SimilarScanPage.ToString());
+        }
+        public SimilarSelectVM()
+        {
+            StartBtnCommand = new DelegateCommand(StartBtnCommandHandler);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using DuplicateFileDeleter.Common;
+using DuplicateFileDeleter.Common.GA;
+using DuplicateFileDeleter.Enums.PageToken;
+using DuplicateFileDeleter.Enums;
+using TS.MvvmLight.Command;
+using BravoDor.MainWindow;
+using TS.UI.PageContextMgr;
+using BravoDor.MainWindow.PageMgr;
+using TSCommon;
+using DuplicateFileDeleter.Helpers.ProductLink;
+using DuplicateFileDeleter.Const;
+using Microsoft.WindowsAPICodePack.Dialogs;
+using DuplicateFileDeleter.Common.Language;
+using TS.UI;
+
+namespace DuplicateFileDeleter.ViewModels.UserControls
+{
+    public class ToolBoxSelectVM : PageVMBase
+    {
+        public DelegateCommand StartBtnCommand { get; private set; }
+
+        private void StartBtnCommandHandler()
+        {
+            GACoreFunc(GaCategory.ToolBoxSelect, GaAction.StartClean);
+            MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.ToolBoxSelectPage.ToString(),
+                PathChoicePageToken.ToolBoxScanPage.ToString());
+        }
+        public ToolBoxSelectVM()
+        {
+            StartBtnCommand = new DelegateCommand(StartBtnCommandHandler);
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using DuplicateFileDeleter.Helpers;
+using DuplicateFileDeleter.Models.UserControls;
+using DuplicateFileDeleter.Resources.Strings;
+using TS.MvvmLight.Command;
+using ToolkitCore.TranslateHelper;
+using BravoDor.MainWindow;
+using BravoDor.MainWindow.PageMgr;
+using DuplicateFileDeleter.Enums.PageToken;
+using TSCommon.TS.Language;
+
+namespace DuplicateFileDeleter.ViewModels.UserControls
+{
+    /// <summary>
+    /// Page model for picking between media files and a local folder; the title keys and the
+    /// selected page token are kept in TypeChoice.
+    /// </summary>
+    public class TypeChoiceVM : PageVMBase
+    {
+        private TypeChoiceModel _typeChoice;
+
+        public TypeChoiceVM()
+        {
+            SwitchCmd = new DelegateCommand<object>(SwitchCmdDoHandler);
+        }
+
+        public TypeChoiceModel TypeChoice
+        {
+            get { return _typeChoice; }
+            set { _typeChoice = value; }
+        }
+
+        private string _titleCopy;
+
+        public string TitleCopy
+        {
+            get { return _titleCopy; }
+            set { _titleCopy = value; }
+        }
+        private string _titleName;
+
+        public string TitleName
+        {
+            get { return _titleName; }
+            set { _titleName = value; }
+        }
+
+        public DelegateCommand<object> SwitchCmd
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// The parameter must be a boxed PathChoicePageToken; any other type throws on the cast,
+        /// and tokens without a case leave everything unchanged.
+        /// </summary>
+        private void SwitchCmdDoHandler(object a)
+        {
+            //设置点击按钮效果
+            switch ((PathChoicePageToken)a)
+            {
+                case PathChoicePageToken.FileChoicePage:
+                    // TypeChoice must be assigned before this command runs, or this line throws.
+                    TypeChoice.SelectType = PathChoicePageToken.FileChoicePage;
+                    TitleCopy = "IDS_TITLE_COPY_MUSICS_AND_PHOTOS";
+                    // SelectType was just set to FileChoicePage, so this always yields
+                    // "IDS_COMMON_MUSICS".
+                    TitleName = TypeChoice.SelectType == PathChoicePageToken.FileChoicePage ? "IDS_COMMON_MUSICS" : "IDS_COMMON_PHOTOS";
+                    break;
+                case PathChoicePageToken.LocalFolderChoicePage:
+                    TypeChoice.SelectType = PathChoicePageToken.LocalFolderChoicePage;
+                    TitleCopy = "IDS_TITLE_COPY_FOLDER";
+                    // SelectType was just set above, so this always yields
+                    // "IDS_TITLE_FOLDER_NAME".
+                    TitleName = TypeChoice.SelectType == PathChoicePageToken.LocalFolderChoicePage ? "IDS_TITLE_FOLDER_NAME" : "IDS_TITLE_COPY_FOLDER";
+                    break;
+            }
+        }
+
+        private void NextCmdDoHandler()
+        {
+            NextPage();
+        }
+        //前进到下一个(本地磁盘/媒体位置)。
+        private void NextPage()
+        {
+            // Only the two choice tokens navigate; any other SelectType stays on the current page.
+            switch (TypeChoice.SelectType)
+            {
+                case PathChoicePageToken.FileChoicePage:
+                    //目标：musicandphoto页面
+                    MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.PathChoicePage.ToString(),
+                        PathChoicePageToken.FileChoicePage.ToString());
+                    break;
+                case PathChoicePageToken.LocalFolderChoicePage:
+                    //目标：folder页面
+                    MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.PathChoicePage.ToString(),
+                        PathChoicePageToken.LocalFolderChoicePage.ToString());
+                    break;
+            }
+        }
+        /// <summary>
+        /// obj is matched by its string form, so a token enum or its name as text both work; other
+        /// values leave the selection as it was.
+        /// </summary>
+        protected override void OnPageLoaded(object obj)
+        {
+            var token = obj.ToString();
+            switch (token)
+            {
+                case "FileChoicePage":
+                    TypeChoice.SelectType = PathChoicePageToken.FileChoicePage;
+                    break;
+                case "LocalFolderChoicePage":
+                    TypeChoice.SelectType = PathChoicePageToken.LocalFolderChoicePage;
+                    break;
+            }
+        }
+    }
+}
