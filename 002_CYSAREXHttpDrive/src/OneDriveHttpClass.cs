@@ -7,6 +7,7 @@ using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using CYSAREX.Common.Helper;
+using CYSAREX.Common.Type;
 using CYSAREX.HttpDrive.Helper;
 using CYSAREX.HttpDrive.Type;
 
@@ -16,12 +17,12 @@ namespace CYSAREX.HttpDrive
     {
         public static readonly string _clientId = "YOUR_CLIENT_ID"; // 您的 Azure AD 应用客户端 ID
         // OneDrive 授权的作用域 (Scope)，根据需要修改
-        public static readonly string _cloudUrlHost = "https://graph.microsoft.com";
-        public static readonly string _tokenUrlHost = "https://login.microsoftonline.com";
+        public static readonly string _cloudUrlHost = System.Configuration.ConfigurationManager.AppSettings["OneDriveGraphUrl"] ?? "https://graph.microsoft.com";
+        public static readonly string _tokenUrlHost = System.Configuration.ConfigurationManager.AppSettings["OneDriveLoginUrl"] ?? "https://login.microsoftonline.com";
         public static readonly string _tokenUrlPath = "/common/oauth2/v2.0/token";
         public static readonly string _clientSecret = "YOUR_CLIENT_SECRET";
 
-        public static readonly string _authUrl = "https://login.microsoftonline.com/common/oauth2/v2.0/authorize";
+        public static readonly string _authUrl = HttpClientHelper.CombineUrl(System.Configuration.ConfigurationManager.AppSettings["OneDriveLoginUrl"] ?? "https://login.microsoftonline.com", "/common/oauth2/v2.0/authorize");
 
         public static readonly string _oneDriveScope = "Files.ReadWrite offline_access User.Read Sites.ReadWrite.All";
         private static OneDriveTokenJsonDataType _tokenInfo = new OneDriveTokenJsonDataType(); // 存储 Access Token, Refresh Token等信息

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CYSAREX.Common.Type;
 using CYSAREX.HttpDrive.Type;
 
 namespace CYSAREX.HttpDrive

@@ -4,10 +4,7 @@ namespace DuplicateFileDeleter.BLL
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Threading;
-    using DuplicateFileDeleter.BLL.Targets;
     using DuplicateFileDeleter.Common.Bases;
-    using DuplicateFileDeleter.Common.FileSystem;
-    using DuplicateFileDeleter.Common.Logging;
     using DuplicateFileDeleter.Models.Scan;
     using DuplicateFileDeleter.Properties;
     using NLog;

@@ -10,9 +10,7 @@ namespace DuplicateFileDeleter.BLL
     using DuplicateFileDeleter.BLL.FileOperator;
     using DuplicateFileDeleter.Enums.Base;
     using DuplicateFileDeleter.Enums.DuplicateFile;
-    using DuplicateFileDeleter.LanguageManager;
     using DuplicateFileDeleter.Models.Base;
-    using DuplicateFileDeleter.Models.FileType;
 
     /// <summary>
     /// 清理管理类

@@ -1,6 +1,4 @@
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.UITypes.CleanUpdate;
-using TS.Common.Utils;
 
 namespace DuplicateFileDeleter.BLL
 {

@@ -1,8 +1,6 @@
 using DuplicateFileDeleter.Controls;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Helpers;
 using DuplicateFileDeleter.Models.Scan;
-using DuplicateFileDeleter.Services;
 using DuplicateFileDeleter.ViewModels;
 using System;
 using System.Collections.Concurrent;
@@ -13,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using TS.GifAnimation;
 using TS.MvvmLight.Interactivity;
 
 namespace DuplicateFileDeleter.Behaviors

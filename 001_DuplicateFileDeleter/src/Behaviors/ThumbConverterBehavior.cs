@@ -11,10 +11,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using DuplicateFileDeleter.Controls;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Helpers;
 using DuplicateFileDeleter.Models.Scan;
-using DuplicateFileDeleter.Services;
-using TS.GifAnimation;
 using TS.MvvmLight.Interactivity;
 using XamlAnimatedGif;
 

@@ -1,5 +1,3 @@
-using CommonRegister.ViewModels;
-using DllWrapper.Register;
 using DuplicateFileDeleter;
 using System;
 using System.Drawing;
@@ -13,7 +11,6 @@ using NLog;
 using TS.MvvmLight.Common.Control;
 using TS.MvvmLight.Common.Controls;
 using TS.MvvmLight.Common.Helpers;
-using TS.Media.Image;
 
 namespace DuplicateFileDeleter.Controls {
     /// <summary>

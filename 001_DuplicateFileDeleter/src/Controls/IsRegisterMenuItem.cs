@@ -1,4 +1,3 @@
-using CommonRegister.ViewModels;
 using DuplicateFileDeleter.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,10 +1,7 @@
-using DuplicateCommon.Tool;
 using DuplicateFileDeleter.ViewModels;
-using DuplicateFileDeleter.Windows;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TS.Media;
 using TS.MvvmLight.Common.Controls;
 
 namespace DuplicateFileDeleter.Controls

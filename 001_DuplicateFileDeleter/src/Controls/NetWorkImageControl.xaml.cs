@@ -1,9 +1,6 @@
 using DuplicateFileApi;
 using DuplicateFileApi.ApiCommon.FriendlyHelper;
-using DuplicateFileDeleter.Common.RuningEnvironment;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Interface;
-using DuplicateFileDeleter.Interface.FileClassifier;
 using NLog;
 using System;
 using System.Net;

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using CommonRegister.ViewModels;
-using DllWrapper.Register;
 using DuplicateFileDeleter.Common;
 using DuplicateFileDeleter.Models.DiskModels;
 using TS.MvvmLight.Common.Controls;
@@ -13,7 +11,6 @@ namespace DuplicateFileDeleter.Controls
 {
     using System.Timers;
 
-    using MoonPdfLib;
 
     using TS.ControlLibV2.Extensions;
 

@@ -1,4 +1,3 @@
-using TSet.Media;
 using System;
 using System.IO;
 using System.Windows;

@@ -1,6 +1,3 @@
-using DllWrapper.Register;
-using DuplicateFileDeleter.Utils;
-using FeedBack.Common;
 using NLog;
 using System.Collections.Generic;
 using System.IO;
@@ -9,8 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TS.MvvmLight.Common.Controls;
-using TSCommon.PurchaseExperience;
-using TSCommon.PurchaseExperience.Common;
 
 namespace DuplicateFileDeleter.Controls
 {

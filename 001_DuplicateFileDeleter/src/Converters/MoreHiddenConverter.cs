@@ -5,10 +5,8 @@ using System.Windows.Data;
 using Svg;
 using ModernUI.Controls;
 using ModernUITest.Controls;
-using DuplicateFileDeleter.ViewModel.V3Pages;
 using DuplicateFileApi.Models;
 using DuplicateFileDeleter.Enums.Base;
-using DuplicateFileDeleter.ViewModel;
 
 namespace DuplicateFileDeleter.Converters {
   public class MoreHiddenConverter : IValueConverter {

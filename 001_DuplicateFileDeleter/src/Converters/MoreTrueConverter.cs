@@ -6,7 +6,6 @@ using System.Windows.Data;
 using Svg;
 using ModernUI.Controls;
 using ModernUITest.Controls;
-using DuplicateFileDeleter.ViewModel.V3Pages;
 using DuplicateFileApi.Utils;
 
 namespace DuplicateFileDeleter.Converters {

@@ -1,8 +1,5 @@
 using DuplicateFileDeleter.Enums;
-using DuplicateFileDeleter.Services;
-using DuplicateFileDeleter.ViewModel;
 using TS.UI.Controls;
-using TSMonitorCLR;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

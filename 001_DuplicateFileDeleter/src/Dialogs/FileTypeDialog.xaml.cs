@@ -1,14 +1,7 @@
 using DuplicateFileDeleter.Controls;
 using DuplicateFileDeleter.Enums;
-using DuplicateFileDeleter.Enums.Attributes;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Interfaces;
-using DuplicateFileDeleter.ViewModel;
-using TS.WPF;
-using TS.File;
-using TS.Language;
 using TS.UI.Controls;
-using DotNetX;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using TS.Language.LanguageLogic;
 using TS.UI.Controls;
 using static DuplicateFileApi.GoogleAuthChecker;
 using static TSEmbeddedPurchase.Form1;

@@ -2,7 +2,6 @@ using DuplicateFileDeleter.Enums.Base;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
-using TS.Language.LanguageLogic;
 using TS.UI.Controls;
 using static TSEmbeddedPurchase.Form1;
 

@@ -1,11 +1,7 @@
-using DuplicateFileDeleter.Enums.Common;
-using DuplicateFileDeleter.Managers;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using TS.Language.LanguageLogic;
-using TS.Logic;
 using TS.UI.Controls;
 using Integer = TS.Class.Integer;
 

@@ -1,8 +1,5 @@
-using DuplicateFileBase.Common.DuplicateFileDeleter;
 using System.ComponentModel;
 using System.Windows;
-using TS.Class;
-using TS.Language.LanguageLogic;
 using TS.UI.Controls;
 
 namespace DuplicateFileDeleter.Dialogs

@@ -1,4 +1,3 @@
-using DuplicateFileDeleter.SubViewModel.ScanCompleteDialog;
 using TS.UI.Controls;
 using System.Runtime.CompilerServices;
 using System.Windows;

@@ -1,11 +1,7 @@
 using DuplicateFileDeleter.Controls;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
-using DuplicateFileDeleter.SubViewModel.MainPage.ViewState;
-using DuplicateFileDeleter.ViewModel;
-using TS.File;
 using TS.UI.Controls;
-using DotNetX;
 using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;

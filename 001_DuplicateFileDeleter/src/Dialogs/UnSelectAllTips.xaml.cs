@@ -1,10 +1,5 @@
-using DuplicateFileDeleter.Controls.ListBoxPresenter.Constant;
 using DuplicateFileDeleter.Enums.Base;
-using TS.WPF;
-using TS.File;
-using TS.Common;
 using TS.UI.Controls;
-using DotNetX;
 using System.Runtime.CompilerServices;
 using System.Windows;
 

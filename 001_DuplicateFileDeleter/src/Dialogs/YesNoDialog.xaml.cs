@@ -1,5 +1,4 @@
 using DuplicateFileDeleter.Enums.Base;
-using DuplicateFileDeleter.FolderWatching;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;

@@ -4,12 +4,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using DuplicateFileDeleter.Native;
-using FreeImageAPI;
-using TS.AgentService.DiskCleaner.Business.Classes;
-using TS.Common;
-using TS.Common.Classes.Log;
-using TS.LongPath;
 using FImage = FreeImageAPI.FreeImage;
 
 namespace DuplicateFileDeleter.Helper

@@ -2,7 +2,6 @@ using System.Configuration;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using TS.AgentService.DiskCleaner.Business.Classes;
 using TS.MvvmLight;
 
 namespace DuplicateFileDeleter.Helper

@@ -1,10 +1,5 @@
 using System.Windows;
 using System.Xml.Serialization;
-using TS.AgentService.DiskCleaner.Business.Classes;
-using TS.Common.Classes.Log;
-using TS.Common.Helper;
-using TS.UI.Control;
-using TS.Common;
 
 namespace DuplicateFileDeleter.Helper
 {

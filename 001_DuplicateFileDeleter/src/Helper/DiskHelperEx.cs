@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Microsoft.VisualBasic.Devices;
 using System.ServiceProcess;
-using System.Configuration.Install;
 using System.Management;
 using System.Runtime.CompilerServices;
 

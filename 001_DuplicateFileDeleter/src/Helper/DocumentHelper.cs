@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using TS.Common;
 
 namespace DuplicateFileDeleter.Helper
 {

@@ -1,5 +1,3 @@
-using DuplicateCommon;
-using TS.Logger;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System;
-using TS.Common.FlashBack;
 using static TS.Common.FlashBack.FlashBackCollect;
 
 namespace DuplicateFileDeleter.Helper

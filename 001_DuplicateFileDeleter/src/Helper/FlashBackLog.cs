@@ -1,6 +1,5 @@
 using System;
 using NLog;
-using TS.Common.FlashBack;
 
 namespace DuplicateFileDeleter.Helper
 {

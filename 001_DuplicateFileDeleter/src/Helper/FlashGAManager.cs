@@ -1,4 +1,3 @@
-using TS.Common.FlashBack;
 
 namespace DuplicateFileDeleter.Helper
 {

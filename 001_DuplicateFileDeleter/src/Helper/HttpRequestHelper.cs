@@ -1,9 +1,6 @@
-using DesktopCleaner.Helper;
 using System.Collections.Generic;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
-using TS.Base;
-using TS.Base.Native;
 using static TS.Base.CommonHelper;
 
 namespace DuplicateFileDeleter.Helper

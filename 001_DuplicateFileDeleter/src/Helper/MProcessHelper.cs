@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using DuplicateFileDeleter.Common;
-using DuplicateFileDeleter.Config;
 using NLog;
 
 namespace DuplicateFileDeleter.Helper

@@ -4,8 +4,6 @@ using System.IO.Pipes;
 using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using NLog;
-using GalriZa.Common;
-using GalriZa.Common.Win32Api;
 
 namespace DuplicateFileDeleter.Helper
 {

@@ -9,8 +9,6 @@ using System.Security.Principal;
 using System.Windows.Threading;
 using DuplicateFileDeleter.Models.Scan;
 using DuplicateFileDeleter.Properties;
-using TSUI.Services;
-using ZetaLongPaths;
 
 namespace DuplicateFileDeleter.Helper
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TS.Winform;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 

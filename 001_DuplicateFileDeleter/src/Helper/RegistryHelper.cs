@@ -1,13 +1,6 @@
 using Microsoft.Win32;
 using System.Security.Authentication;
 using System.Security.AccessControl;
-using TS.SystemAPIs;
-using TS.Extension;
-using DuplicateCommon.IOC;
-using DuplicateFileDeleter.IOCObject.Interface;
-using TS.Message;
-using DuplicateFileDeleter.MessageModel;
-using DuplicateFileDeleter.ModelConverters;
 using System.Management;
 using System.Runtime.CompilerServices;
 

@@ -5,7 +5,6 @@ using System.Security;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.Win32;
-using TS.Json;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;
 
 namespace DuplicateFileDeleter.Helper

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Management;
-using TS.Utility;
-using TS.Logger;
 using Microsoft.VisualBasic.Devices;
 
 namespace DuplicateFileDeleter.Helper

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DuplicateFileDeleter.IOCObject.Provider;
 using System.Runtime.CompilerServices;
 
 namespace DuplicateFileDeleter.Helper

@@ -1,4 +1,3 @@
-using TS.Common.Helpers;
 
 
 namespace DuplicateFileDeleter.Helper

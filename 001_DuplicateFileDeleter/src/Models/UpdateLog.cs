@@ -2,7 +2,6 @@ using System;
 
 using NLog;
 
-using UpdateCom.Helpers;
 
 
 namespace DuplicateFileDeleter.Models

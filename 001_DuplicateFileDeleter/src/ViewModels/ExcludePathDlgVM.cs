@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using DuplicateFileDeleter.Models.Scan;
 using TS.MvvmLight.Command;
-using TS.Common.Helper;
 using System.Windows.Controls;
 using TS.ControlLibV2.Dialog;
 

@@ -10,7 +10,6 @@ using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Models.Scan;
 using TS.ControlLibV2.Dialog;
 using TS.MvvmLight.Command;
-using TS.Common.Helper;
 using System.Windows.Controls;
 
 namespace DuplicateFileDeleter.ViewModels

@@ -4,13 +4,6 @@ using System.Linq;
 using System.Windows;
 using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.FileRelationship;
-using DuplicateFileDeleter.Log;
-using DuplicateFileDeleter.Monitor;
-using DuplicateFileDeleter.Setting;
-using DuplicateFileDeleter.Util.Helper;
-using DuplicateFileDeleter.ViewModels.FilterConditions;
-using FeedbackCommon;
 using TS.MvvmLight.Command;
 
 namespace DuplicateFileDeleter.ViewModels

@@ -5,25 +5,15 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
 using DuplicateFileDeleter.Dialogs;
-using DuplicateFileDeleter.Documents;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Resources;
-using DuplicateFileDeleter.Service;
-using DuplicateFileDeleter.Utils;
 using Microsoft.Win32;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using TS.MvvmLight.Command;
-using TS.Utility.Common;
 using System.Windows.Controls;
 using TS.MvvmLight;
-using TS.Utility.Filter;
-using TS.Utility;
-using TS.Utility.GlobalInitial;
-using TS.Utility.Common.Control;
 using System.Configuration;
-using TS.Utility.Common.PF;
 using System.Windows;
-using TS.Utility.Hook;
 using System.IO;
 
 namespace DuplicateFileDeleter.ViewModels

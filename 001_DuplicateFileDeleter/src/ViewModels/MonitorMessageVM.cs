@@ -1,5 +1,4 @@
 using DuplicateFileDeleter.Dialogs;
-using DuplicateFileDeleter.Utils;
 using System.Windows;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;

@@ -2,8 +2,6 @@ using DuplicateFileDeleter.Models;
 using System.Windows;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
-using TS.Utility;
-using TS.Utility.GlobalInitial;
 
 namespace DuplicateFileDeleter.ViewModels
 {

@@ -32,8 +32,6 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         protected virtual void OnPageLoaded(object obj)
         {
-            // _logger is never assigned in these base classes, so a subclass must set it before
-            // the page loads or this trace throws.
             _logger.Trace(string.Format("{0}界面已加载",this.GetType().ToString()));
         }
 

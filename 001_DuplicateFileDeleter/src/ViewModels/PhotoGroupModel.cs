@@ -1,12 +1,7 @@
 using System.Runtime.CompilerServices;
-using DuplicateCommon.Globals;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Properties;
-using TS.Common.Enums;
-using TS.Common.Utility;
-using TS.UI.Global;
-using TSUpdateCLR;
 
 namespace DuplicateFileDeleter.ViewModels
 {

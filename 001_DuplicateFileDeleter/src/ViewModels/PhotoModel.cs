@@ -3,15 +3,10 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using DuplicateCommon.Globals;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Properties;
-using TS.Common.Enums;
-using TS.Common.Utility;
-using TS.UI.Global;
-using TSUpdateCLR;
 
 namespace DuplicateFileDeleter.ViewModels
 {

@@ -13,7 +13,7 @@ namespace DuplicateFileDeleter.ViewModels
     public abstract class VMBase : ViewModelBase
     {
         /// <summary>
-        /// 日志对象
+        /// 日志对象, named after the view model's type
         /// </summary>
         protected ILogger _logger;
 
@@ -34,6 +34,7 @@ namespace DuplicateFileDeleter.ViewModels
         {
             // Both helpers come from GetInstance, so every view model shares one language handler
             // and one navigation service instead of holding its own.
+            this._logger = LogManager.GetLogger(this.GetType().FullName);
             this.Language = LanguageHelper.GetInstance();
             this.Navigate = NavigationService<PageToken>.GetInstance();
         }

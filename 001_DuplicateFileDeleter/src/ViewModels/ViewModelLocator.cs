@@ -3,6 +3,7 @@ using DuplicateFileDeleter.Enums.Base;
 using TS.MvvmLight;
 using TS.MvvmLight.Ioc;
 using TS.MvvmLight.Views;
+using DuplicateFileDeleter.Common.Bases;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -11,7 +12,7 @@ namespace DuplicateFileDeleter.ViewModels
     /// records the instance it returned in a field, so the matching Last* property gives the same
     /// object later without fetching it from the container again.
     /// </summary>
-    public class ViewModelLocator : BindBase
+    public class ViewModelLocator : NotifyPropertyChanged
     {
         private MainWindowVM _mainWindow;
         private HomePageVM _homePage;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using DuplicateFileDeleter.ViewModels;
-using TS.Logging.NLog;
 using NLog;
 using System.Diagnostics;
 using TS.UI.Controls;

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using CYSAREX.Common.Type;
 using CYSAREX.HttpDrive.Type;
 
 namespace CYSAREX.HttpDrive.DropBox

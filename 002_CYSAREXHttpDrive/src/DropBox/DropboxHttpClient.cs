@@ -23,13 +23,13 @@ namespace CYSAREX.HttpDrive.DropBox
     public class DropboxHttpClient
     {
         // 登陆网址
-        public static readonly string _authUrl = "https://www.dropbox.com/oauth2/authorize";
+        public static readonly string _authUrl = HttpClientHelper.CombineUrl(System.Configuration.ConfigurationManager.AppSettings["DropboxAuthUrl"] ?? "https://www.dropbox.com", "/oauth2/authorize");
         //AppId
         public static readonly string _clientId = "YOUR_APP_KEY";
         //AppSecert
         public static readonly string _clientSecret = "YOUR_APP_SECRET";
         //获取AccessToken
-        public static readonly string _tokenUrlHost = "https://api.dropboxapi.com";
+        public static readonly string _tokenUrlHost = System.Configuration.ConfigurationManager.AppSettings["DropboxApiUrl"] ?? "https://api.dropboxapi.com";
         /// <summary>
         /// Token endpoint path; both the code exchange and the refresh POST here, joined to
         /// _tokenUrlHost.
@@ -856,7 +856,7 @@ namespace CYSAREX.HttpDrive.DropBox
             string url = "";
 
             //无请求体，路径通过Dropbox-API-Arg请求头传递
-            url = "https://content.dropboxapi.com/2/files/get_thumbnail_v2";
+            url = HttpClientHelper.CombineUrl(System.Configuration.ConfigurationManager.AppSettings["DropboxContentUrl"] ?? "https://content.dropboxapi.com", "/2/files/get_thumbnail_v2");
 
             // param is empty, so the request sends a zero-length body; all arguments go in the
             // Dropbox-API-Arg header.

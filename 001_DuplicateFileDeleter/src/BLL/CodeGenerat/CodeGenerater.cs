@@ -1,4 +1,3 @@
-using DuplicateFileDeleter.Commons.GlobalConfigs;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Models.Scan;

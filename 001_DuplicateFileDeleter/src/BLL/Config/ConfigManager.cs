@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using TS.Common.HelperClasses;
-using TS.Common.LogSection;
 
 namespace DuplicateFileDeleter.BLL.Config
 {

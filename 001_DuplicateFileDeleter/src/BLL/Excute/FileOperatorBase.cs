@@ -6,9 +6,7 @@ using DuplicateFileDeleter.Models.Base;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using DuplicateFileDeleter.BLL.FileOperator;
-using DuplicateFileDeleter.Common.Helper;
 using DuplicateFileDeleter.Enums;
-using DuplicateFileDeleter.HardwareStatus;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 
 namespace DuplicateFileDeleter.BLL.Excute

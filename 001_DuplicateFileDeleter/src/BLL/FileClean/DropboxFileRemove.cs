@@ -1,11 +1,5 @@
-using DuplicateFileDeleter.Common.Helper;
-using DuplicateFileDeleter.Manager.Dropbox;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Common.Enums.FileOperator;
-using DuplicateFileDeleter.IDAL;
-using DuplicateFileDeleter.DALFactory;
-using TS.Common.Extensions;
 using DuplicateFileDeleter.Enums.Base;
 
 namespace DuplicateFileDeleter.BLL.FileClean

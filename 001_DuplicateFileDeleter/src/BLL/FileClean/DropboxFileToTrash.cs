@@ -1,9 +1,5 @@
-using DuplicateFileDeleter.Common.Helper;
-using DuplicateFileDeleter.Manager.Dropbox;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Common.Files;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using TS.Common.Extensions;
 using DuplicateFileDeleter.Enums.Base;
 
 namespace DuplicateFileDeleter.BLL.FileClean

@@ -1,9 +1,7 @@
-using DuplicateFileDeleter.Common.Log;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Helper;
-using DuplicateFileDeleter.Interface;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Common.DiskPartition;
 using System.Collections.Generic;

@@ -1,18 +1,8 @@
-using DuplicateFileDeleter.Common.Enums.FileOperator;
-using DuplicateFileDeleter.Common.Files;
-using DuplicateFileDeleter.Common.Helper;
-using DuplicateFileDeleter.IDAL;
-using DuplicateFileDeleter.DALFactory;
 using DuplicateFileDeleter.Enums;
-using DuplicateFileDeleter.Manager.MyPortable;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Utility;
 using System.Collections.Concurrent;
-using TS.Common.Config;
-using TS.Common.Extensions;
 using DuplicateFileDeleter.Common.DiskPartition;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Common.RecoveryArea;
 using DuplicateFileDeleter.Enums.Base;
 
 namespace DuplicateFileDeleter.BLL.FileClean

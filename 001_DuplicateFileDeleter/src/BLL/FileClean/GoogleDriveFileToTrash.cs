@@ -1,10 +1,5 @@
-using DuplicateFileDeleter.Common.Helper;
-using DuplicateFileDeleter.Manager.MyPortable;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Utility;
-using DuplicateFileDeleter.Common.Files;
 using DuplicateFileDeleter.Enums;
-using TS.Common.Extensions;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
 

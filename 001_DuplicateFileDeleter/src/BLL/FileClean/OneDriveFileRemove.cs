@@ -1,10 +1,5 @@
-using DuplicateFileDeleter.Common.Enums.FileOperator;
-using DuplicateFileDeleter.Common.Helper;
 using DuplicateFileDeleter.Enums;
-using DuplicateFileDeleter.Manager.MyPortable;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Utility;
-using TS.Common.Extensions;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
 

@@ -1,16 +1,9 @@
-using DuplicateFileDeleter.Common.Log;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Helper;
-using DuplicateFileDeleter.Hepler;
-using DuplicateFileDeleter.Hepler.GoogleDriver;
-using DuplicateFileDeleter.IC.ViewModel.Pages.DuplicateFile;
-using DuplicateFileDeleter.Interface;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Models.DuplicateFile;
 using DuplicateFileDeleter.Common.DiskPartition;
-using DuplicateFileDeleter.OneDriveV2.ApiProvider;
 using System.Security.Principal;
 
 namespace DuplicateFileDeleter.BLL.FileClean

@@ -1,11 +1,4 @@
-using DuplicateFileDeleter.BLL.FileCompare;
-using DuplicateFileDeleter.BLL.FileFilter;
-using DuplicateFileDeleter.BLL.FileOperateStrategy;
-using DuplicateFileDeleter.BLL.Tools;
-using DuplicateFileDeleter.BLL.TypeCore;
-using DuplicateFileDeleter.Common.File;
 using DuplicateFileDeleter.Common.GA;
-using DuplicateFileDeleter.Common.Service;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Models.Scan;

@@ -1,8 +1,4 @@
-using DuplicateFileDeleter.BLL.FileFilter;
-using DuplicateFileDeleter.BLL.Tools;
-using DuplicateFileDeleter.Common.File;
 using DuplicateFileDeleter.Common.GA;
-using DuplicateFileDeleter.Common.Service;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.Scan;
 using System.Collections.Concurrent;

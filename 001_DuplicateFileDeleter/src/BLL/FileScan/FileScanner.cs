@@ -7,7 +7,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading.Tasks;
-using TS.UI.Wpf.ViewModels.BaseViewModels;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {

@@ -1,5 +1,4 @@
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Models.Files;
 using DuplicateFileDeleter.Models.Scan;
 using System.Collections.Concurrent;
 

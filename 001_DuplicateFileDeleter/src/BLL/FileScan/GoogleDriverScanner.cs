@@ -1,11 +1,8 @@
-using DuplicateFileDeleter.Core;
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Models.Files;
 using DuplicateFileDeleter.Models.Scan;
 using NLog;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using TS.GoogleDrive.Model;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {

@@ -1,7 +1,5 @@
-using DuplicateFileDeleter.Core;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
-using DuplicateFileDeleter.Models.Files;
 using DuplicateFileDeleter.Models.Scan;
 using NLog;
 using System.Collections.Concurrent;

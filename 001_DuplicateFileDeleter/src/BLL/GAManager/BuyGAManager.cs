@@ -1,5 +1,3 @@
-using DuplicateFileDeleter.BLL.Tools;
-using DuplicateFileDeleter.BLL.UI;
 using DuplicateFileDeleter.Common.GA;
 using System.Management;
 using DuplicateFileDeleter.Enums.GA;

@@ -4,7 +4,6 @@ namespace DuplicateFileDeleter.Common.DiskPartition
     using System.IO;
     using System.Threading;
     using DuplicateFileDeleter.Common.Bases;
-    using DuplicateFileDeleter.Common.Logging;
 
     /// <summary>
     /// 分区信息

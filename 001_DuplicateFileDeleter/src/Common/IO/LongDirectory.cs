@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Security;
-using DuplicateFileDeleter.Common.NativeAPI;
 using System.Diagnostics;
 
 using System.IO;
 
 using Microsoft.Win32.SafeHandles;
 
-using DuplicateCommon;
-using DuplicateCommon.NativeAPI;
 
 namespace DuplicateFileDeleter.Common.IO
 {

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Win32.SafeHandles;
-using DuplicateFileDeleter.Common.ToolKit;
 using System.IO;
 using System.Security.AccessControl;
 using System.Runtime;

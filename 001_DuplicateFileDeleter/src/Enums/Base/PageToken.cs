@@ -1,14 +1,33 @@
 namespace DuplicateFileDeleter.Enums.Base
 {
     /// <summary>
-    /// Marked as flags, but Home is 0, so it is the value with no bits set; Scan is 1 and
-    /// SimilarImage is 2.
+    /// The pages and dialogs the navigation service opens.
     /// </summary>
-    [System.Flags]
     public enum PageToken : byte
     {
         Home,
         Scan,
-        SimilarImage
+        SimilarImage,
+        MainWindow,
+        HomePage,
+        DiskHomePage,
+        ExcludePathDlg,
+        FileTypeDlg,
+        ErrorPathDlg,
+        ScanPath,
+        GDFolderDlg,
+        DiskScanPath,
+        SimilarImagePage,
+        MonitorDlg,
+        MonitorMsgDlg,
+        FileSelect,
+        SimilarSelect,
+        TypeChoice,
+        PathTypeSelect,
+        CloudPathSelect,
+        LocalFolderSelect,
+        FileScanSettingDlg,
+        ToolBoxSelect,
+        OpenSelectFile
     }
 }

@@ -7,6 +7,8 @@ namespace DuplicateFileDeleter.Enums.Base
         /// </summary>
         Active,
         Deactivated,
-        Closed
+        Closed,
+        Unknown,
+        Shown
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using DuplicateFileDeleter.Models.DiskModels;
 using DuplicateFileDeleter.Models;
-using ZetaLongPaths;
 using System.IO;
 
 namespace DuplicateFileDeleter.Helper.DiskHelper

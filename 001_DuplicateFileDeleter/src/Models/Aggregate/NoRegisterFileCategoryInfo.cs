@@ -1,5 +1,4 @@
 using DuplicateFileDeleter.Enums.DuplicateFile;
-using DuplicateFileDeleter.Extension;
 
 namespace DuplicateFileDeleter.Models.Aggregate
 {

@@ -3,7 +3,6 @@ using ProtoBuf;
 using Microsoft.WindowsAPICodePack.Shell;
 using System.Linq;
 using System.Diagnostics;
-using ToolkitSupport;
 using System;
 using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 

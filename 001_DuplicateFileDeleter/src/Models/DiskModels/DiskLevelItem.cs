@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using TS.MvvmLight;
-using TS.WPF;
 
 namespace DuplicateFileDeleter.Models.DiskModels
 {

@@ -1,7 +1,6 @@
 using ProtoBuf;
 using System;
 using System.Runtime.Serialization;
-using WelmeNo.MediaCLR;
 namespace DuplicateFileDeleter.Models.DiskModels
 {
     /// <summary>

@@ -12,16 +12,10 @@ using System.Windows.Controls.Primitives;
 
 
 
-using LibcurlNET;
-using TS.Common.Main;
-using CommonRegister.ExcludeFunction;
-using TS.UI.Commons;
 using System.Media;
 
 using BugSplatDotNet;
-using FeedbackCommon;
 
-using DuplicateFileDeleter.Models.Common;
 
 namespace DuplicateFileDeleter.Models.Scan
 {

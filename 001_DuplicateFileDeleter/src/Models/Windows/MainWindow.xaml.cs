@@ -1,32 +1,31 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using DuplicateFileDeleter.Common.Bases;
-using DuplicateFileDeleter.Enums.PageToken;
+using DuplicateFileDeleter.Enums.Base;
 
 namespace DuplicateFileDeleter.Models.Windows
 {
     /// <summary>
-    /// Page-navigation state for the main window. Setters assign fields directly and raise no
-    /// change notification, so bindings only see values present when they first read.
+    /// Page-navigation state for the main window; each setter announces its change.
     /// </summary>
     public class MainModel : NotifyPropertyChanged
     {
         public MainModel() { }
-        private MainPageToken _CurrentPageToken;
+        private PageToken _CurrentPageToken;
         private UserControl _Content;
-        private Dictionary<MainPageToken, UserControl> _SwitchContents;
-        private MainPageToken _previousPageToken;
+        private Dictionary<PageToken, UserControl> _SwitchContents;
+        private PageToken _previousPageToken;
         /// <summary>
         /// Starts true, so the overlay counts as shown until something clears it.
         /// </summary>
         private bool _IsShowOcclusion = true; //蒙板是否在显示
 
 
-        public MainPageToken CurrentPageToken { get { return _CurrentPageToken; } set { _CurrentPageToken = value; } }
-        public UserControl Content { get { return _Content; } set { _Content = value; } }
-        public Dictionary<MainPageToken, UserControl> SwitchContents { get { return _SwitchContents; } set { _SwitchContents = value; } }
-        public MainPageToken PreviousPageToken { get { return _previousPageToken; } set { _previousPageToken = value; } }
-        public bool IsShowOcclusion { get { return _IsShowOcclusion; } set { _IsShowOcclusion = value; } }
+        public PageToken CurrentPageToken { get { return _CurrentPageToken; } set { _CurrentPageToken = value; OnPropertyChanged(nameof(CurrentPageToken)); } }
+        public UserControl Content { get { return _Content; } set { _Content = value; OnPropertyChanged(nameof(Content)); } }
+        public Dictionary<PageToken, UserControl> SwitchContents { get { return _SwitchContents; } set { _SwitchContents = value; OnPropertyChanged(nameof(SwitchContents)); } }
+        public PageToken PreviousPageToken { get { return _previousPageToken; } set { _previousPageToken = value; OnPropertyChanged(nameof(PreviousPageToken)); } }
+        public bool IsShowOcclusion { get { return _IsShowOcclusion; } set { _IsShowOcclusion = value; OnPropertyChanged(nameof(IsShowOcclusion)); } }
 
     }
 }

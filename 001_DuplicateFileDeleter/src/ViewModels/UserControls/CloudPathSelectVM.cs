@@ -5,8 +5,6 @@ using NLog;
 using TS.MvvmLight.Command;
 using TS.MvvmLight.Messenger;
 using System.Windows;
-using DuplicateFileDeleter.Service;
-using DuplicateFileDeleter.Views.Advanced;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using DuplicateFileDeleter.Models.Scan;
-using DuplicateFileDeleter.MVVM.Models;
 using TS.ControlLibV2.Interfaces;
 using TS.MvvmLight.Command;
 using IOPath = System.IO.Path;

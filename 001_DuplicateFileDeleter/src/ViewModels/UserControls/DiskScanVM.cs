@@ -21,24 +21,13 @@ using System.Windows.Threading;
 using BugSplatDotNet;
 using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.WindowsAPICodePack.Taskbar;
-using TS.Common;
-using TS.Common.Runtime;
 using TS.MvvmLight.Command;
-using TS.UI;
 using DuplicateFileDeleter.Helper.DiskHelper;
-using DuplicateFileDeleter.Helper.Language;
-using DuplicateFileDeleter.Helper.ServerHelper;
-using DuplicateFileDeleter.Log;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.DiskModels;
-using DuplicateFileDeleter.Models.OpenLink;
-using DuplicateFileDeleter.Models.Statistics;
 using DuplicateFileDeleter.Models.UserControls;
 using DuplicateFileDeleter.Properties;
-using DuplicateFileDeleter.Views.ATestTools;
-using DuplicateFileDeleter.Enums.BLL;
 using DuplicateFileDeleter.BLL.FileClean;
-using TS.Base.IO;
 using Util = DuplicateFileDeleter.Helper.Util;
 using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Enums.DuplicateFile;
@@ -46,10 +35,6 @@ using System.Threading;
 using DiskFileSystemItem = DuplicateFileDeleter.Models.DiskModels.DiskFileSystemItem;
 using NLog;
 using DuplicateFileDeleter.Enums.Base;
-using TS.Monitor;
-using TS.Monitor.Summary;
-using TS.Monitor.Summary.Helper;
-using TS.Monitor.Summary.Token;
 
 #endregion
 

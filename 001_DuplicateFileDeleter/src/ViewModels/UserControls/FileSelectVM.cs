@@ -1,13 +1,9 @@
 using DuplicateFileDeleter.Common.GA;
 using DuplicateFileDeleter.Common;
-using DuplicateFileDeleter.Const;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Resources.Strings;
 using TS.MvvmLight.Command;
-using TS.UI.PageContextMgr;
-using BravoDor.MainWindow;
-using BravoDor.MainWindow.PageMgr;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

@@ -1,13 +1,9 @@
 using DuplicateFileDeleter.Common;
 using DuplicateFileDeleter.Common.GA;
-using DuplicateFileDeleter.Common.Language;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.PageToken;
-using DuplicateFileDeleter.Logic.Config;
 using TS.MvvmLight.Command;
-using BravoDor.MainWindow;
-using BravoDor.MainWindow.PageMgr;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

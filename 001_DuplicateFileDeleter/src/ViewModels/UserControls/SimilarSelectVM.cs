@@ -1,13 +1,10 @@
 using System.Runtime.CompilerServices;
 using DuplicateFileDeleter.Common;
 using DuplicateFileDeleter.Common.GA;
-using DuplicateFileDeleter.Logic.Config;
 using DuplicateFileDeleter.Enums.PageToken;
 using TS.MvvmLight.Command;
-using BravoDor.MainWindow;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
-using BravoDor.MainWindow.PageMgr;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

@@ -3,15 +3,7 @@ using DuplicateFileDeleter.Common.GA;
 using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Enums;
 using TS.MvvmLight.Command;
-using BravoDor.MainWindow;
-using TS.UI.PageContextMgr;
-using BravoDor.MainWindow.PageMgr;
-using TSCommon;
-using DuplicateFileDeleter.Helpers.ProductLink;
-using DuplicateFileDeleter.Const;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using DuplicateFileDeleter.Common.Language;
-using TS.UI;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

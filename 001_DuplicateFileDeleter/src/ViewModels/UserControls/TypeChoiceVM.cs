@@ -1,12 +1,7 @@
-using DuplicateFileDeleter.Helpers;
 using DuplicateFileDeleter.Models.UserControls;
 using DuplicateFileDeleter.Resources.Strings;
 using TS.MvvmLight.Command;
-using ToolkitCore.TranslateHelper;
-using BravoDor.MainWindow;
-using BravoDor.MainWindow.PageMgr;
 using DuplicateFileDeleter.Enums.PageToken;
-using TSCommon.TS.Language;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

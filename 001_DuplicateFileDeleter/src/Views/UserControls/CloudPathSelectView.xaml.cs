@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using TS.Controls.MvvmLight;
-using DuplicateFileDeleter.Model.Base;
 using DuplicateFileDeleter.Controls;
 
 namespace DuplicateFileDeleter.Views.UserControls

@@ -14,6 +14,11 @@ namespace DuplicateFileDeleter.Views.Windows
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The loading animation PlayLoadingGif shows.
+        /// </summary>
+        public System.Uri GifSource { get; } = new System.Uri("pack://application:,,,/DuplicateFileDeleter;component/Images/loading.gif");
+
 
         /// <summary>
         /// this function only play loading gif

@@ -2,7 +2,6 @@ using DuplicateFileDeleter.BLL.CodeGenerat;
 using DuplicateFileDeleter.BLL.Excute;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
-using DuplicateFileDeleter.Models.Files;
 using DuplicateFileDeleter.Models.Scan;
 using System.Collections.Concurrent;
 

@@ -1,0 +1,26 @@
+using System.Diagnostics;
+using System.Windows;
+
+namespace DuplicateFileDeleter
+{
+    /// <summary>
+    /// The application: its start window comes from App.xaml; these statics are what the other files read.
+    /// </summary>
+    public partial class App : Application
+    {
+        /// <summary>
+        /// The main window, owner of the program's dialogs.
+        /// </summary>
+        public static Window WindowMain => Current?.MainWindow;
+
+        /// <summary>
+        /// The window dialogs return to.
+        /// </summary>
+        public static Window MainDialog => Current?.MainWindow;
+
+        /// <summary>
+        /// This program's process name.
+        /// </summary>
+        public static string ProcessName => Process.GetCurrentProcess().ProcessName;
+    }
+}

@@ -1,0 +1,6 @@
+namespace DuplicateFileDeleter.ViewModels
+{
+    public class HomePageVM : PageVMBase
+    {
+    }
+}
