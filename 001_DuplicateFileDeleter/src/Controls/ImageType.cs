@@ -7,6 +7,7 @@ namespace DuplicateFileDeleter.Controls
     {
         CantSupport,
         BitMap,
-        FreeImage
+        FreeImage,
+        Png
     }
 }

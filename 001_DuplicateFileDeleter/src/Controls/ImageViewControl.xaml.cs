@@ -8,7 +8,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using NLog;
-using TS.MvvmLight.Common.Control;
+using CommonRegister.ViewModels;
+using DuplicateFileDeleter.Helper;
 using TS.MvvmLight.Common.Controls;
 using TS.MvvmLight.Common.Helpers;
 
@@ -19,7 +20,7 @@ namespace DuplicateFileDeleter.Controls {
     public partial class ImageViewControl : UserControl {
         private static readonly NLog.ILogger _logger = NLog.LogManager.GetCurrentClassLogger();
 
-        public static readonly DependencyProperty ImagePathProperty = DependencyProperty.Register("ImagePath", typeof(string), typeof(ImageViewControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty ImagePathProperty = DependencyProperty.Register("ImagePath", typeof(string), typeof(ImageViewControl), new PropertyMetadata(null, (d, e) => ((ImageViewControl)d).GenerateAndDisplayPreviewImage((string)e.NewValue)));
         public string ImagePath {
             get { return (string)GetValue(ImagePathProperty); }
             set { SetValue(ImagePathProperty, value); }
@@ -118,6 +119,15 @@ namespace DuplicateFileDeleter.Controls {
                     TS.UI.AsyncOperation.Run(pShow);
                 });
             }
+        }
+
+        /// <summary>
+        /// Shows the image and nothing else, before a new preview starts.
+        /// </summary>
+        private void InitChildControl() {
+            this.CantOpenGrid.Visibility = Visibility.Collapsed;
+            this.txtLoading.Visibility = Visibility.Collapsed;
+            this.ImageContorl.Visibility = Visibility.Visible;
         }
 
         /// <summary>

@@ -1,7 +1,12 @@
-using DuplicateFileDeleter.ViewModels;
+using DuplicateFileDeleter.BLL.PreviewSupport;
+using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateCommon.Tool;
+using System;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Threading;
 using TS.MvvmLight.Common.Controls;
 
 namespace DuplicateFileDeleter.Controls
@@ -13,10 +18,9 @@ namespace DuplicateFileDeleter.Controls
     {
         #region 提供给外界的接口
         /// <summary>
-        /// Registered with a null default. The MediaPath wrapper does not pass values to or from
-        /// this property.
+        /// Registered with a null default; setting it (by the wrapper or a binding) opens the file.
         /// </summary>
-        public static readonly DependencyProperty MediaPathProperty = DependencyProperty.Register("MediaPath", typeof(string), typeof(MediaControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty MediaPathProperty = DependencyProperty.Register("MediaPath", typeof(string), typeof(MediaControl), new PropertyMetadata(null, (d, e) => ((MediaControl)d).InitPlayer()));
 
         /// <summary>
         /// IsDecoding has no CLR wrapper in this class, so it is set only through the dependency
@@ -31,6 +35,7 @@ namespace DuplicateFileDeleter.Controls
             // constructor has no matching unsubscribe, so the controller keeps a reference to
             // every MediaControl created.
             RegController.s_Instance.m_registerStatusShowEvent += new RegController.RegisterStatusShowEventHandler(this.OnRegisterStatusShow);
+            progressTimer.Tick += (s, a) => UpdateProgress();
             
         }
 
@@ -44,59 +49,82 @@ namespace DuplicateFileDeleter.Controls
 
         public string MediaPath
         {
-            // Always returns null, and the setter drops the value.
             get
             {
-                return null;
+                return (string)GetValue(MediaPathProperty);
             }
             set
             {
+                SetValue(MediaPathProperty, value);
             }
         }
         #endregion
         #region 播放相关的封装
         private void MediaControl_Loaded(object sender, RoutedEventArgs e)
         {
+            progressTimer.Start();
         }
 
         private void MediaControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            progressTimer.Stop();
+            media.Close();
         }
 
-        private void Media_MediaOpened(object sender, MediaOpenedEventArgs e)
+        private void Media_MediaOpened(object sender, RoutedEventArgs e)
         {
+            slider.Maximum = media.NaturalDuration.HasTimeSpan ? media.NaturalDuration.TimeSpan.TotalSeconds : 0;
         }
 
         void InitPlayer()
         {
+            playTB.IsChecked = false;
+            slider.Value = 0;
+            bool isAudio = PreviewSupport.GetSupportPerviewType(Path.GetExtension(MediaPath)) == SupportPreviewType.AudioSupport;
+            AudioBorder.Visibility = isAudio ? Visibility.Visible : Visibility.Collapsed;
+            bd_progress.Visibility = isAudio ? Visibility.Visible : Visibility.Collapsed;
+            media.Source = string.IsNullOrEmpty(MediaPath) ? null : new Uri(MediaPath);
+            // Manual loading opens the file only on Play or Pause; Pause shows a video's first frame.
+            if (media.Source != null)
+                media.Pause();
         }
 
         private void PlayTB_Checked(object sender, RoutedEventArgs e)
         {
+            media.Play();
         }
 
         private void PlayTB_Unchecked(object sender, RoutedEventArgs e)
         {
+            media.Pause();
         }
 
         private void Slider_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
+            isSeeking = true;
         }
 
         private void Slider_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
+            media.Position = TimeSpan.FromSeconds(slider.Value);
+            isSeeking = false;
         }
 
         private void Slider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
+            if (isSeeking)
+                media.Position = TimeSpan.FromSeconds(e.NewValue);
         }
 
         private void Grid_MouseEnter(object sender, MouseEventArgs e)
         {
+            bd_progress.Visibility = Visibility.Visible;
         }
 
         private void Grid_MouseLeave(object sender, MouseEventArgs e)
         {
+            if (AudioBorder.Visibility != Visibility.Visible)
+                bd_progress.Visibility = Visibility.Collapsed;
         }
 
         private void Keyword_Click(object sender, KeywordRoutedEventArgs e)
@@ -113,8 +141,12 @@ namespace DuplicateFileDeleter.Controls
         /// </summary>
         private bool isSeeking;
 
+        private readonly DispatcherTimer progressTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(500) };
+
         private void UpdateProgress()
         {
+            if (!isSeeking && media.Source != null)
+                slider.Value = media.Position.TotalSeconds;
         }
     }
 }

@@ -3,16 +3,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using DuplicateFileDeleter.Common;
-using DuplicateFileDeleter.Models.DiskModels;
+using CommonRegister.ViewModels;
+using DllWrapper.Register;
 using TS.MvvmLight.Common.Controls;
 
 namespace DuplicateFileDeleter.Controls
 {
     using System.Timers;
 
-
-    using TS.ControlLibV2.Extensions;
 
     using Timer = System.Timers.Timer;
 
@@ -29,13 +27,13 @@ namespace DuplicateFileDeleter.Controls
 
         /// <summary>
         /// Path of the PDF to preview; null by default, so no file is implied until a binding or
-        /// caller sets it.
+        /// caller sets it. Setting it opens the file.
         /// </summary>
         public static readonly DependencyProperty FilePathProperty = DependencyProperty.Register(
             "FilePath",
             typeof(string),
             typeof(PDFReaderControl),
-            new PropertyMetadata(null));
+            new PropertyMetadata(null, (d, e) => ((PDFReaderControl)d).RefreshContent()));
 
         /// <summary>
         /// Page number shown in tb_PageNum, kept as text so whatever is typed can be held before it
@@ -80,6 +78,23 @@ namespace DuplicateFileDeleter.Controls
 
         private void RefreshContent()
         {
+            this.CantOpenGrid.Visibility = Visibility.Collapsed;
+            try
+            {
+                if (string.IsNullOrEmpty(this.FilePath))
+                {
+                    this.pdfReaderControl.Unload();
+                }
+                else
+                {
+                    this.pdfReaderControl.OpenFile(this.FilePath);
+                }
+            }
+            catch (Exception)
+            {
+                this.pdfReaderControl.Unload();
+                this.CantOpenGrid.Visibility = Visibility.Visible;
+            }
         }
 
         public PDFReaderControl()
@@ -89,6 +104,10 @@ namespace DuplicateFileDeleter.Controls
 
         private void PDFReaderControl_OnLoaded(object sender, RoutedEventArgs e)
         {
+            if (this.pdfReaderControl.CurrentPageNumber == 0)
+            {
+                this.RefreshContent();
+            }
         }
 
         private void ProButton_OnFindProKeyForPayCallback(object sender, KeywordRoutedEventArgs args)
@@ -105,6 +124,8 @@ namespace DuplicateFileDeleter.Controls
 
         private void PDFReaderControl_OnUnloaded(object sender, RoutedEventArgs e)
         {
+            // Closes the document, so the file is not held open while it is not shown.
+            this.pdfReaderControl.Unload();
         }
 
         private void PDFReaderControl_OnLostFocus(object sender, RoutedEventArgs e)
@@ -121,46 +142,82 @@ namespace DuplicateFileDeleter.Controls
 
         private void DisplayPage(int n)
         {
+            this.pdfReaderControl.GotoPage(n);
+            this.tb_PageNum.Text = this.pdfReaderControl.CurrentPageNumber.ToString();
         }
 
         private void ShowTipWithTextAndTime(double n, string toolTipText)
         {
+            this._timer?.Dispose();
+            this.tb_ToolTip.Text = toolTipText;
+            this.bd_Tips.Visibility = Visibility.Visible;
+            this._timer = new Timer(n * 1000) { AutoReset = false };
+            this._timer.Elapsed += this.TimerOnElapsed;
+            this._timer.Start();
         }
 
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
         {
+            this.Dispatcher.BeginInvoke(new Action(() => this.bd_Tips.Visibility = Visibility.Collapsed));
         }
 
         private void tb_PageNum_TextChanged(object sender, TextChangedEventArgs e)
         {
+            this.StrPageNum = this.tb_PageNum.Text;
         }
 
         private void tb_PageNum_KeyDown(object sender, KeyEventArgs e)
         {
+            if (e.Key == Key.Enter)
+            {
+                this.HandleNextPage();
+            }
+            else if (e.Key == Key.Up || e.Key == Key.PageUp)
+            {
+                this.PreviewToNextPage();
+            }
+            else if (e.Key == Key.Down || e.Key == Key.PageDown)
+            {
+                this.NextToPreviewPage();
+            }
         }
 
         private void tb_PageNum_GotFocus(object sender, RoutedEventArgs e)
         {
+            this.tb_PageNum.SelectAll();
         }
 
         private void pdfReaderControl_PdfLoaded(object sender, EventArgs e)
         {
+            this.tb_PageNum.Text = this.pdfReaderControl.CurrentPageNumber.ToString();
         }
 
         private void tb_PageNum_LostFocus(object sender, RoutedEventArgs e)
         {
+            // A number typed but not confirmed with Enter is dropped.
+            this.tb_PageNum.Text = this.pdfReaderControl.CurrentPageNumber.ToString();
+        }
+
+        private void PrePage_Click(object sender, RoutedEventArgs e)
+        {
+            this.PreviewToNextPage();
+        }
+
+        private void NextPage_Click(object sender, RoutedEventArgs e)
+        {
+            this.NextToPreviewPage();
         }
 
         /// <summary>
-        /// Steps back one page. The three branches depend on CurrentPageNumber: on page 1 the value
-        /// 1 - 1 = 0 leaves StrPageNum as it is; on page 3 it is set to "2". Only a number of 0 or
-        /// less shows the first-page tip for 2 seconds.
+        /// Steps back one page. The three branches depend on CurrentPageNumber: with no document
+        /// (page 0) StrPageNum stays as it is; on page 1 the first-page tip shows for 2 seconds;
+        /// on page 3 StrPageNum is set to "2".
         /// </summary>
         private void PreviewToNextPage()
         {
-            // Exactly zero means the current page is page 1; this branch calls HandleNextPage
-            // without changing StrPageNum.
-            if (this.pdfReaderControl.CurrentPageNumber - 1 == 0)
+            // Zero means no document is open; this branch calls HandleNextPage without changing
+            // StrPageNum.
+            if (this.pdfReaderControl.CurrentPageNumber == 0)
             {
                 this.HandleNextPage();
             }
@@ -179,10 +236,32 @@ namespace DuplicateFileDeleter.Controls
 
         private void NextToPreviewPage()
         {
+            if (this.pdfReaderControl.CurrentPageNumber + 1 > this.pdfReaderControl.TotalPages)
+            {
+                this.ShowTipWithTextAndTime(2.0, "已经是最后一页了");
+            }
+            else
+            {
+                this.StrPageNum = (this.pdfReaderControl.CurrentPageNumber + 1).ToString();
+                this.HandleNextPage();
+            }
         }
 
+        /// <summary>
+        /// Shows the page StrPageNum names; text that is no page number of the document leaves the
+        /// current page shown.
+        /// </summary>
         private void HandleNextPage()
         {
+            int n;
+            if (int.TryParse(this.StrPageNum, out n) && n >= 1 && n <= this.pdfReaderControl.TotalPages)
+            {
+                this.DisplayPage(n);
+            }
+            else
+            {
+                this.DisplayPage(this.pdfReaderControl.CurrentPageNumber);
+            }
         }
     }
 }

@@ -1,4 +1,7 @@
+using DllWrapper.Register;
+using DuplicateFileDeleter.BLL.PreviewSupport;
 using NLog;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -13,9 +16,10 @@ namespace DuplicateFileDeleter.Controls
     {
         #region dependency property
         /// <summary>
-        /// Defaults to null, so no file is loaded until a path is assigned.
+        /// Defaults to null, so no file is loaded until a path is assigned; assigning one, through
+        /// the setter or a binding, loads the file.
         /// </summary>
-        public static readonly DependencyProperty FilePathProperty = DependencyProperty.Register("FilePath", typeof(string), typeof(TxtReaderControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty FilePathProperty = DependencyProperty.Register("FilePath", typeof(string), typeof(TxtReaderControl), new PropertyMetadata(null, (d, e) => ((TxtReaderControl)d).LoadFileContent()));
         public string FilePath
         {
             get
@@ -24,11 +28,7 @@ namespace DuplicateFileDeleter.Controls
             }
             set
             {
-                // Storing the path comes before loading, so the load sees the new value.
                 SetValue(FilePathProperty, value);
-                // Runs only through this setter; a binding writing FilePathProperty directly does
-                // not trigger a load.
-                LoadFileContent();
             }
         }
         #endregion
@@ -53,6 +53,39 @@ namespace DuplicateFileDeleter.Controls
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Reads the file named by FilePath into <see cref="lines"/> and shows its first page; a
+        /// file that cannot be read shows CantOpenGrid.
+        /// </summary>
+        private void LoadFileContent()
+        {
+            lines = new List<string>();
+            index = 0;
+            IsFileReadDone = false;
+            CantOpenGrid.Visibility = Visibility.Collapsed;
+            txtReader.Visibility = Visibility.Visible;
+            try
+            {
+                if (!string.IsNullOrEmpty(FilePath))
+                {
+                    lines = TxtPaging.ReadLines(FilePath);
+                }
+                IsFileReadDone = true;
+            }
+            catch (Exception)
+            {
+                CantOpenGrid.Visibility = Visibility.Visible;
+                txtReader.Visibility = Visibility.Collapsed;
+            }
+            ShowPage();
+        }
+
+        private void ShowPage()
+        {
+            tb_ShowText.Text = TxtPaging.GetPage(lines, index);
+            textBox_ScrollViewer.ScrollToTop();
+        }
+
         private void CommonRegister_RegisterStateChanged(RegisterResult result, CommonRegister.ViewModels.RegisterInfoModel model)
         {
         }
@@ -61,19 +94,29 @@ namespace DuplicateFileDeleter.Controls
         }
         public Encoding GetType(FileStream fs)
         {
-                return null;
+                return TxtPaging.GetEncoding(fs);
         }
         #region 判断是否无BOM格式的UTF8，True 为 UTF-8 
         private bool IsUTF8Bytes(byte[] data)
         {
-              return true;
+              return TxtPaging.IsUTF8Bytes(data);
         }
         #endregion
         private void tbKeyDown(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (index + 1 < TxtPaging.PageCount(lines?.Count ?? 0))
+            {
+                index++;
+                ShowPage();
+            }
         }
         private void tbKeyUp(object sender, System.Windows.RoutedEventArgs e)
         {
+            if (index > 0)
+            {
+                index--;
+                ShowPage();
+            }
         }
    
         #region IconProgress相关

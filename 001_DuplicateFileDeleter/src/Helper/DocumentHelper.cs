@@ -80,7 +80,7 @@ namespace DuplicateFileDeleter.Helper
         {
             // Keys are bare extensions without the leading dot, so callers must strip the dot
             // before a lookup. The byte value carries nothing; the dictionary is used as a set.
-            TextExtensions = new Dictionary<string, byte>(StringUtils.InsensitiveComparer)
+            TextExtensions = new Dictionary<string, byte>(StringComparer.OrdinalIgnoreCase)
             {
                 {"rtf", 0},
                 {"txt", 0},

@@ -135,5 +135,22 @@ namespace DuplicateFileDeleter.Helper
             }
             return false;
         }
+
+        /// <summary>
+        /// AssocQueryString flags (ASSOCF); None asks for the default lookup.
+        /// </summary>
+        [Flags]
+        private enum AssocF : uint
+        {
+            None = 0
+        }
+
+        /// <summary>
+        /// What AssocQueryString returns (ASSOCSTR); Command is the verb's command line.
+        /// </summary>
+        private enum AssocStr
+        {
+            Command = 1
+        }
     }
 }

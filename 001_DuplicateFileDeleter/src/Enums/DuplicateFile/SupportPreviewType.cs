@@ -11,6 +11,10 @@ namespace DuplicateFileDeleter.Enums.DuplicateFile
         PDFSupport,
         OfficeSupport,
         ImageSupport,
-        None
+        None,
+        /// <summary>
+        /// The name PreviewSupport gives None: no preview for this extension.
+        /// </summary>
+        NotSupport = None
     }
 }
