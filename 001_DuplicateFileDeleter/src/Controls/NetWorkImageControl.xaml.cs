@@ -31,21 +31,15 @@ namespace DuplicateFileDeleter.Controls {
             set { SetValue(UrlPathProperty, value); }
         }
         //File Category
-        public static readonly DependencyProperty FileCategoryProperty = DependencyProperty.Register("ShowFileCategory", typeof(FileCategory), typeof(NetWorkImageControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty FileCategoryProperty = DependencyProperty.Register("ShowFileCategory", typeof(FileCategory), typeof(NetWorkImageControl), new PropertyMetadata(FileCategory.None));
 
-        /// <summary>
-        /// The cast fails if the property still holds its registered default of null.
-        /// </summary>
         public FileCategory ShowFileCategory {
             get { return (FileCategory)GetValue(FileCategoryProperty); }
             set { SetValue(FileCategoryProperty, value); }
         }
         //Load from Service IcoOption
-        public static readonly DependencyProperty IsGetByteProperty = DependencyProperty.Register("IsGetByte", typeof(bool), typeof(NetWorkImageControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty IsGetByteProperty = DependencyProperty.Register("IsGetByte", typeof(bool), typeof(NetWorkImageControl), new PropertyMetadata(false));
 
-        /// <summary>
-        /// Same as above: reading this property throws while it still holds its null default.
-        /// </summary>
         public bool IsGetByte {
             get { return (bool)GetValue(IsGetByteProperty); }
             set { SetValue(IsGetByteProperty, value); }
@@ -91,10 +85,10 @@ namespace DuplicateFileDeleter.Controls {
                     this.ImageContorl.Source = image;
 
                 }
-                this.AdornerType(LoadedType.Yes);
+                this.AdornerType(LoadedType.Success);
 
             } else {
-                this.AdornerType(LoadedType.No);
+                this.AdornerType(LoadedType.LoadedFail);
             }
         }
 
@@ -111,14 +105,14 @@ namespace DuplicateFileDeleter.Controls {
                     // running.
                     this.rotateAnimation();
                     break;
-                case LoadedType.No:
+                case LoadedType.LoadedFail:
                     this.Grid_Loading.Visibility = Visibility.Hidden;
                     this.Grid_Failed.Visibility = Visibility.Visible;
                     loadingGif.Visibility = Visibility.Hidden;
                     // Collapsed takes the image out of layout, so only the failure panel remains.
                     this.ImageContorl.Visibility = Visibility.Collapsed;
                     break;
-                case LoadedType.Yes:
+                case LoadedType.Success:
                     // Collapsed here, while the other states use Hidden, so the loading grid takes
                     // no layout space once the picture is shown.
                     this.Grid_Loading.Visibility = Visibility.Collapsed;
@@ -182,7 +176,7 @@ namespace DuplicateFileDeleter.Controls {
             // work starts.
             if (IsGetByte) {
                 await Task.Yield();
-                string projectPath = (string)App.Current.Properties["ProjectPath"];
+                string projectPath = (string)Application.Current.Properties["ProjectPath"];
                 return this.GetByte($"+{projectPath}={ShowFileCategory}");
             }
 
