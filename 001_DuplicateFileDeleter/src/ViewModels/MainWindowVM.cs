@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using DuplicateFileDeleter.Enums.Base;
@@ -16,10 +17,17 @@ namespace DuplicateFileDeleter.ViewModels
     public class MainWindowVM : VMBase
     {
         /// <summary>
-        /// The dialog windows, by token.
+        /// The dialog windows, by token: their class names in DuplicateFileDeleter.Dialogs.
         /// </summary>
-        private static readonly Dictionary<PageToken, Func<Window>> Dialogs = new Dictionary<PageToken, Func<Window>>
+        private static readonly Dictionary<PageToken, string> Dialogs = new Dictionary<PageToken, string>
         {
+            { PageToken.ExcludePathDlg, "ExcludePathDialog" },
+            { PageToken.FileTypeDlg, "FileTypeDialog" },
+            { PageToken.GDFolderDlg, "GoogleDriveFolderDlg" },
+            { PageToken.MonitorDlg, "MonitorDialog" },
+            { PageToken.MonitorMsgDlg, "MonitorMessageDlg" },
+            { PageToken.FileScanSettingDlg, "FileScanSettingDialog" },
+            { PageToken.OpenSelectFile, "OpenSelectFileDialog" },
         };
 
         /// <summary>
@@ -52,9 +60,10 @@ namespace DuplicateFileDeleter.ViewModels
         private bool Show(PageToken token, object viewModel, object parameter)
         {
             PageVMBase page = viewModel as PageVMBase;
-            if (Dialogs.TryGetValue(token, out Func<Window> createDialog))
+            if (Dialogs.TryGetValue(token, out string dialogName))
             {
-                Window dialog = createDialog();
+                Window dialog = CreateDialog(dialogName, parameter);
+                if (dialog == null) return false;
                 dialog.DataContext = viewModel;
                 if (page != null)
                 {
@@ -81,6 +90,18 @@ namespace DuplicateFileDeleter.ViewModels
             this.Main.CurrentPageToken = token;
             this.Main.Content = view;
             return true;
+        }
+
+        /// <summary>
+        /// Makes the named dialog window, handing it the parameter when a constructor takes it;
+        /// null while the window's class is not in the build.
+        /// </summary>
+        private static Window CreateDialog(string name, object parameter)
+        {
+            Type type = typeof(MainWindowVM).Assembly.GetType("DuplicateFileDeleter.Dialogs." + name);
+            if (type == null) return null;
+            ConstructorInfo withParameter = parameter == null ? null : type.GetConstructor(new[] { parameter.GetType() });
+            return (Window)(withParameter != null ? withParameter.Invoke(new[] { parameter }) : Activator.CreateInstance(type));
         }
     }
 }

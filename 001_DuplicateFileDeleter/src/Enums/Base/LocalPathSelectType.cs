@@ -8,10 +8,14 @@ namespace DuplicateFileDeleter.Enums.Base
         /// <summary>
         /// 本地磁盘
         /// </summary>
-        LocalDisk,
+        Normal,
         /// <summary>
         /// 云盘等
         /// </summary>
-        CloudDrives
+        CloudDrives,
+        /// <summary>
+        /// Music and photos only
+        /// </summary>
+        Media
     }
 }

@@ -28,6 +28,7 @@ namespace DuplicateFileDeleter.Enums.Base
         LocalFolderSelect,
         FileScanSettingDlg,
         ToolBoxSelect,
-        OpenSelectFile
+        OpenSelectFile,
+        DiskAnalytics
     }
 }

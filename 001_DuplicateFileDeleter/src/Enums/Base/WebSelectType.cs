@@ -7,6 +7,7 @@ namespace DuplicateFileDeleter.Enums.Base
         /// </summary>
         OneDrive,
         Dropbox,
-        GoogleDrive
+        GoogleDrive,
+        YanDexDrive
     }
 }

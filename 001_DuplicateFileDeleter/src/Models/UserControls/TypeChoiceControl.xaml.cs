@@ -19,11 +19,11 @@ namespace DuplicateFileDeleter.Models.UserControls
         /// </summary>
         private Dictionary<PathChoicePageToken, UserControl> _SwitchContents = new Dictionary<PathChoicePageToken, UserControl>();
         /// <summary>
-        /// Previous and current both start at SelectTypePage, so going back before any navigation
+        /// Previous and current both start at PathTypeSelectPage, so going back before any navigation
         /// stays on that page.
         /// </summary>
-        private PathChoicePageToken _PreviousPageToken = PathChoicePageToken.SelectTypePage;
-        private PathChoicePageToken _CurrentPageToken = PathChoicePageToken.SelectTypePage;
+        private PathChoicePageToken _PreviousPageToken = PathChoicePageToken.PathTypeSelectPage;
+        private PathChoicePageToken _CurrentPageToken = PathChoicePageToken.PathTypeSelectPage;
         /// <summary>
         /// The remaining tokens get no initializer and hold the enum's default (zero) value until
         /// assigned.
@@ -38,7 +38,7 @@ namespace DuplicateFileDeleter.Models.UserControls
         public Dictionary<PathChoicePageToken, UserControl> SwitchContents { get { return _SwitchContents; } set { _SwitchContents = value; } }
         public PathChoicePageToken PreviousPageToken { get { return _PreviousPageToken; } set { _PreviousPageToken = value; } }
         public PathChoicePageToken CurrentPageToken { get { return _CurrentPageToken; } set { _CurrentPageToken = value; } }
-        public PathChoicePageToken SelectTypePageToken { get { return _SelectTypePageToken; } set { _SelectTypePageToken = value; } }
+        public PathChoicePageToken SelectType { get { return _SelectTypePageToken; } set { _SelectTypePageToken = value; } }
         public PathChoicePageToken PreRecomdPage { get { return _PreRecomdPage; } set { _PreRecomdPage = value; } }
         public PathChoicePageToken PreSimilRecomdPage { get { return _PreSimilRecomdPage; } set { _PreSimilRecomdPage = value; } }
         public PathChoicePageToken PreToolboxPage { get { return _PreToolboxPage; } set { _PreToolboxPage = value; } }

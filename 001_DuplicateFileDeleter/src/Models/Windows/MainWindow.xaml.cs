@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using DuplicateFileDeleter.Common.Bases;
-using DuplicateFileDeleter.Enums.Base;
 
 namespace DuplicateFileDeleter.Models.Windows
 {
+    // Inside the namespace, so it wins over the copy DuplicateFileDeleter.Models.PageToken.
+    using PageToken = DuplicateFileDeleter.Enums.Base.PageToken;
+
     /// <summary>
     /// Page-navigation state for the main window; each setter announces its change.
     /// </summary>

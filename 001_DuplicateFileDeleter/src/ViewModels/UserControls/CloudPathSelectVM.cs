@@ -3,7 +3,6 @@ using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
 using NLog;
 using TS.MvvmLight.Command;
-using TS.MvvmLight.Messenger;
 using System.Windows;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
@@ -98,17 +97,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 }
 
                 //开始扫描
-                MessengerManager.Default.Send("", MessageTokens.GoToScanPageToken);
-                // The scan page is requested first, then the same running state is passed to the
-                // ready page.
-                MessengerManager.Default.Send(runningState, MessageTokens.GoToReadyPageToken);
+                // The scan page gets the running state as its parameter.
+                Navigate.NavigateTo(PageToken.ScanPath, runningState);
             }
         }
 
         //返回
         private void Exec_BackBtnCommand()
         {
-            MessengerManager.Default.Send("", MessageTokens.ScanToStartPageToken);
+            Navigate.GoBack();
         }
 
         /// <summary>

@@ -1,27 +1,30 @@
 using DuplicateFileDeleter.Common.GA;
 using DuplicateFileDeleter.Common;
 using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.PageToken;
-using DuplicateFileDeleter.Resources.Strings;
+using DuplicateFileDeleter.Models.UserControls;
 using TS.MvvmLight.Command;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {
     /// <summary>
-    /// Page model for the file-selection page; its only action sends the analytics event and then
-    /// opens the scan page.
+    /// Page model for the file-selection page (music and photos): the user picks folders, and
+    /// Start opens the scan page.
     /// </summary>
     public class FileSelectVM : PageVMBase
     {
         public DelegateCommand StartBtnCommand { get; private set; }
+
+        /// <summary>
+        /// The folders to search for duplicate music and photos.
+        /// </summary>
+        public FolderSelectModel FolderSelect { get; } = new FolderSelectModel(LocalPathSelectType.Media);
+
         private void StartBtnCommandHandler()
         {
-            // The analytics event is sent before navigation, so it is recorded even if the page
-            // change fails.
-            GACoreFunc(GaCategory.FileSelect, GaAction.StartClean);
-            // The first token names the page being left and the second the page to open.
-            MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.FileChoicePage.ToString(),
-                PathChoicePageToken.ScanPage.ToString());
+            // The scan page gets the folders and the media mode as its parameter.
+            Navigate.NavigateTo(PageToken.ScanPath, FolderSelect);
         }
         public FileSelectVM()
         {

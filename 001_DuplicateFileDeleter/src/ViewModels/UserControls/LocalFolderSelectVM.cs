@@ -1,25 +1,31 @@
 using DuplicateFileDeleter.Common;
 using DuplicateFileDeleter.Enums;
-using DuplicateFileDeleter.Resources.Strings.Menu;
 using TS.MvvmLight.Command;
 using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Common.GA;
 using DuplicateFileDeleter.Models;
-using DuplicateFileDeleter.Resources.Strings;
+using DuplicateFileDeleter.Enums.Base;
+using PageToken = DuplicateFileDeleter.Enums.Base.PageToken;
+using DuplicateFileDeleter.Models.UserControls;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {
     /// <summary>
-    /// Page model for the local-folder page; it defines no commands or state of its own beyond the
-    /// base page model.
+    /// Page model for the local-folder page: the user picks folders, and Start opens the scan page.
     /// </summary>
     public class LocalFolderSelectVM:PageVMBase
     {
         /// <summary>
-        /// Empty constructor; everything else comes from PageVMBase.
+        /// The folders to search for duplicate files of every kind.
         /// </summary>
+        public FolderSelectModel FolderSelect { get; } = new FolderSelectModel(LocalPathSelectType.Normal);
+
+        public DelegateCommand StartBtnCommand { get; private set; }
+
         public LocalFolderSelectVM()
         {
+            // The scan page gets the folders and the normal mode as its parameter.
+            StartBtnCommand = new DelegateCommand(() => Navigate.NavigateTo(PageToken.ScanPath, FolderSelect));
         }
     }
 }

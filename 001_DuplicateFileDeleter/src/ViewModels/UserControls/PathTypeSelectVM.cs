@@ -30,23 +30,23 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         }
 
         /// <summary>
-        /// The mode is logged first, then the page is chosen from it, and only after that is it
-        /// saved to config.
+        /// The page is chosen from the mode, and only after that is the mode saved to config.
         /// </summary>
         private void ScanStartBtnCommandHandler(object a)
         {
-            GAFunc(GaEvent.FinderMode, LanguageManager.Instance.CurrentCultureInfo, LocalPathType.ToString());
-            // Only Normal and Media lead to another page; any other value still gets logged and
+            // Normal, Media and CloudDrives each lead to their page; any other value is still
             // saved but no page opens.
             if (LocalPathType == LocalPathSelectType.Normal)
             {
-                MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.PathChoicePage.ToString(),
-                    PathChoicePageToken.LocalFolderChoicePage.ToString());
+                Navigate.NavigateTo(PageToken.LocalFolderSelect);
             }
             else if (LocalPathType == LocalPathSelectType.Media)
             {
-                MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.PathChoicePage.ToString(),
-                    PathChoicePageToken.FileChoicePage.ToString());
+                Navigate.NavigateTo(PageToken.FileSelect);
+            }
+            else if (LocalPathType == LocalPathSelectType.CloudDrives)
+            {
+                Navigate.NavigateTo(PageToken.CloudPathSelect, WebSelectType.OneDrive);
             }
             // Saved even when no branch above matched, so config always reflects the last value
             // set here.
@@ -55,7 +55,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
         private void BackBtnCommandHandler()
         {
-            MainWindow.Instance.PageMgr.GoPreviousPageContext();
+            Navigate.GoBack();
         }
 
         /// <summary>

@@ -14,9 +14,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
         private void StartBtnCommandHandler()
         {
-            GACoreFunc(GaCategory.SimilarSelect, GaAction.StartClean);
-            MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.SimilarPathChoicePage.ToString(),
-                PathChoicePageToken.SimilarScanPage.ToString());
+            Navigate.NavigateTo(PageToken.SimilarImagePage);
         }
         public SimilarSelectVM()
         {

@@ -2,6 +2,7 @@ using DuplicateFileDeleter.Common;
 using DuplicateFileDeleter.Common.GA;
 using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Enums.Base;
 using TS.MvvmLight.Command;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
@@ -13,9 +14,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
         private void StartBtnCommandHandler()
         {
-            GACoreFunc(GaCategory.ToolBoxSelect, GaAction.StartClean);
-            MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.ToolBoxSelectPage.ToString(),
-                PathChoicePageToken.ToolBoxScanPage.ToString());
+            Navigate.NavigateTo(PageToken.DiskHomePage);
         }
         public ToolBoxSelectVM()
         {

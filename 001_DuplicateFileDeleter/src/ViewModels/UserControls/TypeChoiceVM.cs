@@ -1,6 +1,6 @@
 using DuplicateFileDeleter.Models.UserControls;
-using DuplicateFileDeleter.Resources.Strings;
 using TS.MvvmLight.Command;
+using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.PageToken;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
@@ -11,11 +11,12 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
     /// </summary>
     public class TypeChoiceVM : PageVMBase
     {
-        private TypeChoiceModel _typeChoice;
+        private TypeChoiceModel _typeChoice = new TypeChoiceModel();
 
         public TypeChoiceVM()
         {
             SwitchCmd = new DelegateCommand<object>(SwitchCmdDoHandler);
+            NextCmd = new DelegateCommand(NextCmdDoHandler);
         }
 
         public TypeChoiceModel TypeChoice
@@ -29,14 +30,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         public string TitleCopy
         {
             get { return _titleCopy; }
-            set { _titleCopy = value; }
+            set { _titleCopy = value; RaisePropertyChanged(); }
         }
         private string _titleName;
 
         public string TitleName
         {
             get { return _titleName; }
-            set { _titleName = value; }
+            set { _titleName = value; RaisePropertyChanged(); }
         }
 
         public DelegateCommand<object> SwitchCmd
@@ -44,6 +45,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             get;
             private set;
         }
+
+        /// <summary>
+        /// Opens the page picked with SwitchCmd.
+        /// </summary>
+        public DelegateCommand NextCmd { get; private set; }
 
         /// <summary>
         /// The parameter must be a boxed PathChoicePageToken; any other type throws on the cast,
@@ -54,20 +60,19 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //设置点击按钮效果
             switch ((PathChoicePageToken)a)
             {
-                case PathChoicePageToken.FileChoicePage:
-                    // TypeChoice must be assigned before this command runs, or this line throws.
-                    TypeChoice.SelectType = PathChoicePageToken.FileChoicePage;
+                case PathChoicePageToken.FileSelectPage:
+                    TypeChoice.SelectType = PathChoicePageToken.FileSelectPage;
                     TitleCopy = "IDS_TITLE_COPY_MUSICS_AND_PHOTOS";
-                    // SelectType was just set to FileChoicePage, so this always yields
+                    // SelectType was just set to FileSelectPage, so this always yields
                     // "IDS_COMMON_MUSICS".
-                    TitleName = TypeChoice.SelectType == PathChoicePageToken.FileChoicePage ? "IDS_COMMON_MUSICS" : "IDS_COMMON_PHOTOS";
+                    TitleName = TypeChoice.SelectType == PathChoicePageToken.FileSelectPage ? "IDS_COMMON_MUSICS" : "IDS_COMMON_PHOTOS";
                     break;
-                case PathChoicePageToken.LocalFolderChoicePage:
-                    TypeChoice.SelectType = PathChoicePageToken.LocalFolderChoicePage;
+                case PathChoicePageToken.LocalFolderSelectPage:
+                    TypeChoice.SelectType = PathChoicePageToken.LocalFolderSelectPage;
                     TitleCopy = "IDS_TITLE_COPY_FOLDER";
                     // SelectType was just set above, so this always yields
                     // "IDS_TITLE_FOLDER_NAME".
-                    TitleName = TypeChoice.SelectType == PathChoicePageToken.LocalFolderChoicePage ? "IDS_TITLE_FOLDER_NAME" : "IDS_TITLE_COPY_FOLDER";
+                    TitleName = TypeChoice.SelectType == PathChoicePageToken.LocalFolderSelectPage ? "IDS_TITLE_FOLDER_NAME" : "IDS_TITLE_COPY_FOLDER";
                     break;
             }
         }
@@ -82,15 +87,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             // Only the two choice tokens navigate; any other SelectType stays on the current page.
             switch (TypeChoice.SelectType)
             {
-                case PathChoicePageToken.FileChoicePage:
+                case PathChoicePageToken.FileSelectPage:
                     //目标：musicandphoto页面
-                    MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.PathChoicePage.ToString(),
-                        PathChoicePageToken.FileChoicePage.ToString());
+                    Navigate.NavigateTo(PageToken.FileSelect);
                     break;
-                case PathChoicePageToken.LocalFolderChoicePage:
+                case PathChoicePageToken.LocalFolderSelectPage:
                     //目标：folder页面
-                    MainWindow.Instance.PageMgr.GoNextPageContext(PathChoicePageToken.PathChoicePage.ToString(),
-                        PathChoicePageToken.LocalFolderChoicePage.ToString());
+                    Navigate.NavigateTo(PageToken.LocalFolderSelect);
                     break;
             }
         }
@@ -100,14 +103,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// </summary>
         protected override void OnPageLoaded(object obj)
         {
-            var token = obj.ToString();
+            var token = obj?.ToString();
             switch (token)
             {
-                case "FileChoicePage":
-                    TypeChoice.SelectType = PathChoicePageToken.FileChoicePage;
+                case "FileSelectPage":
+                    TypeChoice.SelectType = PathChoicePageToken.FileSelectPage;
                     break;
-                case "LocalFolderChoicePage":
-                    TypeChoice.SelectType = PathChoicePageToken.LocalFolderChoicePage;
+                case "LocalFolderSelectPage":
+                    TypeChoice.SelectType = PathChoicePageToken.LocalFolderSelectPage;
                     break;
             }
         }
