@@ -2,6 +2,8 @@ using DuplicateFileApi;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
+using DuplicateFileDeleter.Enums.SimlarImage;
 namespace DuplicateFileDeleter.BLL
 {
 	/// <summary>
@@ -85,6 +87,35 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				_photos = value;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The auto-select rules that name one photo of a group.
+	/// </summary>
+	public static class AutoSelectRule
+	{
+		/// <summary>
+		/// The photo the rule names in one group (the first of equals), or default for the rules
+		/// that name none (None, Reverse, NotAll).
+		/// </summary>
+		public static T Pick<T>(IList<T> photos, AutoSelectType type, Func<T, long> size, Func<T, DateTime> time, Func<T, long> pixels)
+		{
+			switch (type)
+			{
+				case AutoSelectType.Biggest:
+					return photos.OrderByDescending(size).FirstOrDefault();
+				case AutoSelectType.Smallest:
+					return photos.OrderBy(size).FirstOrDefault();
+				case AutoSelectType.Newest:
+					return photos.OrderByDescending(time).FirstOrDefault();
+				case AutoSelectType.Oldest:
+					return photos.OrderBy(time).FirstOrDefault();
+				case AutoSelectType.HighestResolution:
+					return photos.OrderByDescending(pixels).FirstOrDefault();
+				default:
+					return default(T);
 			}
 		}
 	}
