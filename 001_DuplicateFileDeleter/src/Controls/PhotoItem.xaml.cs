@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
+using TSet.Media;
 
 using SvgImageProperty = TSet.Media.SvgImage.SvgImageProperty;
 
@@ -117,12 +118,12 @@ namespace DuplicateFileDeleter.Controls
             get
             {
 
-                return null;
+                return (ImageSource)GetValue(ContentProperty);
             }
 
             set
             {
-         
+                SetValue(ContentProperty, value);
             }
         }
         public Visibility BottomVisible
@@ -130,22 +131,23 @@ namespace DuplicateFileDeleter.Controls
             get
             {
 
-                return default(Visibility);
+                return (Visibility)GetValue(BottomVisibleProperty);
             }
             set
             {
-                
+                SetValue(BottomVisibleProperty, value);
             }
         }
         public bool IsSelected
         {
             get
             {
-                return true;
+                return (bool)GetValue(IsSelectedProperty);
             }
 
             set
             {
+                SetValue(IsSelectedProperty, value);
             }
         }
         public string ImagePath
@@ -154,11 +156,11 @@ namespace DuplicateFileDeleter.Controls
             {
 
 
-                return null;
+                return (string)GetValue(ImagePathProperty);
             }
             set 
             {
-              
+                SetValue(ImagePathProperty, value);
              }
         }
         #endregion

@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using System.Windows;
 using TS.UI.Controls;
+using TS.MvvmLight.Ioc;
+using DuplicateFileDeleter.ViewModels;
 
 namespace DuplicateFileDeleter.Dialogs
 {
@@ -53,7 +55,7 @@ namespace DuplicateFileDeleter.Dialogs
                     {
                         if (!closeArgs.Cancel)
                         {
-                            App.MainDialog.Activate();
+                            Application.Current.MainWindow.Activate();
                         }
 
                     }
@@ -63,8 +65,8 @@ namespace DuplicateFileDeleter.Dialogs
 
                 // The closed notice and the clean-up start run after Close has returned, in this
                 // order.
-                DuplicateFileDeleter.Program.DuplicateFileDeleterMainDialog.RemoveImageTipDialog_Closed();
-                closeArgs.Cancel = DuplicateFileDeleter.Program.DuplicateFileDeleterMainDialog.RemoveImageStart();
+                SimpleIoc.Default.GetInstance<SimilarImageVM>().RemoveImageTipDialog_Closed();
+                closeArgs.Cancel = SimpleIoc.Default.GetInstance<SimilarImageVM>().RemoveImageStart();
 
 
             };

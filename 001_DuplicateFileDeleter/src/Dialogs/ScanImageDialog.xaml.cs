@@ -38,11 +38,13 @@ namespace DuplicateFileDeleter.Dialogs
         /// </summary>
         private void img_MouseEnter(object sender, MouseButtonEventArgs e)
         {
-			
+			CloseWin();
         }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
+            _previweWin = null;
         }
 
         /// <summary>
@@ -51,7 +53,16 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ShowImage(string fileName, Point location)
         {
-			
+			if (_previweWin == null)
+			{
+				_previweWin = new ScanImageDialog();
+			}
+			_previweWin.img.Source = LoadPicture(fileName);
+			_previweWin.Width = _previewWinSize.Width;
+			_previweWin.Height = _previewWinSize.Height;
+			_previweWin.Left = location.X;
+			_previweWin.Top = location.Y;
+			_previweWin.Show();
         }
 
         /// <summary>
@@ -61,7 +72,21 @@ namespace DuplicateFileDeleter.Dialogs
         {
             // Callers get null when no image is loaded, so they must handle a null result.
             BitmapImage ret = null;
-			
+			try
+			{
+				var image = new BitmapImage();
+				image.BeginInit();
+				// Loaded whole and let go, so the file can still be removed while it is shown.
+				image.CacheOption = BitmapCacheOption.OnLoad;
+				image.DecodePixelWidth = (int)_previewWinSize.Width;
+				image.UriSource = new Uri(path);
+				image.EndInit();
+				image.Freeze();
+				ret = image;
+			}
+			catch (Exception)
+			{
+			}
             return ret;
         }
 
@@ -69,7 +94,7 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void CloseWin()
         {
-            
+            _previweWin?.Close();
         }
     }
 }

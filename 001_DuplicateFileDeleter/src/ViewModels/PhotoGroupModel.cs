@@ -1,7 +1,7 @@
+using System.Collections.ObjectModel;
 using System.Runtime.CompilerServices;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Properties;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -33,16 +33,16 @@ namespace DuplicateFileDeleter.ViewModels
 		/// </summary>
 		public int GroupPhotosCount
 		{
-			get;
+			get => Get<int>();
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set;
+			set => Set(value);
 		}
 
 		public long GroupPhotosSize
 		{
-			get;
+			get => Get<long>();
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set;
+			set => Set(value);
 		}
 
 		/// <summary>
@@ -50,23 +50,23 @@ namespace DuplicateFileDeleter.ViewModels
 		/// </summary>
 		public string GroupPhotosSizeStr
 		{
-			get;
+			get => Get<string>();
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set;
+			set => Set(value);
 		}
 
 		public bool IsSelectGroup
 		{
-			get;
+			get => Get<bool>();
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set;
+			set => Set(value);
 		}
 
 		public bool IsSelectGroupChild
 		{
-			get;
+			get => Get<bool>();
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set;
+			set => Set(value);
 		}
 
 		/// <summary>
@@ -74,10 +74,15 @@ namespace DuplicateFileDeleter.ViewModels
 		/// </summary>
 		public int SelectedCount
 		{
-			get;
+			get => Get<int>();
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set;
+			set => Set(value);
 		}
+
+		/// <summary>
+		/// The group's photos, shown under its header.
+		/// </summary>
+		public ObservableCollection<PhotoModel> Photos { get; } = new ObservableCollection<PhotoModel>();
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public PhotoGroupModel()

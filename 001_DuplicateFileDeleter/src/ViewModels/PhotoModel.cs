@@ -6,7 +6,6 @@ using System.Windows;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Base;
-using DuplicateFileDeleter.Properties;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -91,27 +90,40 @@ namespace DuplicateFileDeleter.ViewModels
 		public bool IsOldest { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 
 		/// <summary>
-		/// Always null, whatever FileSize holds; bindings to it show nothing.
+		/// FileSize in B, KB, MB, GB or TB.
 		/// </summary>
 		public string FileSizeStr
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return ToSizeString(FileSize);
 			}
 		}
 
 		/// <summary>
-		/// Always null; it does not combine the path, size or dates.
+		/// The path, size, resolution and last change in one text.
 		/// </summary>
 		public string FileInfo
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return null;
+				return string.Format("{0}\n{1}  {2}\n{3:g}", FullPath, FileSizeStr, ImageSize, LastChangedTime);
 			}
+		}
+
+		/// <summary>
+		/// A byte count in the largest unit that keeps it at 1 or more.
+		/// </summary>
+		public static string ToSizeString(long size)
+		{
+			string[] units = { "B", "KB", "MB", "GB", "TB" };
+			double value = size;
+			int unit = 0;
+			for (; value >= 1024 && unit < units.Length - 1; unit++)
+				value /= 1024;
+			return string.Format("{0:0.##} {1}", value, units[unit]);
 		}
 
 		/// <summary>
@@ -159,7 +171,7 @@ namespace DuplicateFileDeleter.ViewModels
 
 		public bool CanPreview { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 
-		public bool IsChecked { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+		public bool IsChecked { [MethodImpl(MethodImplOptions.NoInlining)] get => Get<bool>(); [MethodImpl(MethodImplOptions.NoInlining)] set => Set(value); }
 
 		/// <summary>
 		/// Group totals copied onto each photo; nothing here keeps them in step with the group's
