@@ -12,18 +12,16 @@ namespace DuplicateFileDeleter.Helper
     {
         public static readonly DependencyProperty ThumbWidthProperty;
 
-        /// <summary>
-        /// Always 0, whatever the metadata default is.
-        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetExCornerRadius(DependencyObject obj)
         {
-            return (double)0;
+            return (double)obj.GetValue(ThumbWidthProperty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetExCornerRadius(DependencyObject obj, double value)
         {
+            obj.SetValue(ThumbWidthProperty, value);
         }
 
         static ThumbWidthHelper()
