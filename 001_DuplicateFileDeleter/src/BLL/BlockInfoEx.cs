@@ -1,6 +1,7 @@
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Scan;
+using CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType;
 
 namespace DuplicateFileDeleter.BLL
 {
@@ -17,11 +18,11 @@ namespace DuplicateFileDeleter.BLL
         #region IsNone
 
         /// <summary>
-        /// True for null, the shared empty block, a negative index, or a zero size.
+        /// True for null, the shared empty block, or a zero length.
         /// </summary>
         public static bool IsNone(this BlockInfo blockInfo)
         {
-            return blockInfo == null || blockInfo == _noneBlockInfo || blockInfo.Index < 0 || blockInfo.Size == 0;
+            return blockInfo == null || blockInfo == _noneBlockInfo || blockInfo.Length == 0;
         }
 
         #endregion
@@ -51,7 +52,7 @@ namespace DuplicateFileDeleter.BLL
         /// </summary>
         public static BlockInfo GetWholeBlockInfo(IFileInfo fileInfo)
         {
-            return fileInfo != null && fileInfo.Length > 0 ? new BlockInfo(0, fileInfo.Length) : _noneBlockInfo;
+            return fileInfo != null && fileInfo.Size > 0 ? new BlockInfo(0, fileInfo.Size) : _noneBlockInfo;
         }
 
         #endregion
@@ -64,7 +65,7 @@ namespace DuplicateFileDeleter.BLL
         {
             // (0, 0) means the whole file, so it is not valid here. GetRealBlockInfo then expands
             // it.
-            return blockInfo != null && (blockInfo.Index > 0 || blockInfo.Size > 0);
+            return blockInfo != null && (blockInfo.Start > 0 || blockInfo.Length > 0);
         }
 
         #endregion

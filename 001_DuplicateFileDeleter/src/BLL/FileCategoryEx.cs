@@ -20,7 +20,7 @@ namespace DuplicateFileDeleter.BLL
         /// </summary>
         public static readonly Dictionary<FileCategory, List<string>> _defDictExts;
         private static readonly Dictionary<FileCategory, List<string>> DictDefectiveExts;
-        public static Dictionary<FileCategory, List<string>> DictExts { get; }
+        public static Dictionary<FileCategory, List<string>> DictExts { get; } = new Dictionary<FileCategory, List<string>>();
         /// <summary>
         /// Returns the default dictionary itself rather than a copy, so changes made through it
         /// also change the defaults.
@@ -48,11 +48,21 @@ namespace DuplicateFileDeleter.BLL
         #region GetFileCategory
 
         /// <summary>
-        /// isZip lets the caller mark the extension as coming from an archive entry.
+        /// The first category of DictExts (Photo, Video, Audio, Document) listing the extension
+        /// (with or without its dot, any case); Other when none does. isZip lets the caller mark the
+        /// extension as coming from an archive entry.
         /// </summary>
         public static FileCategory GetFileCategory(this string ext, bool isZip = false)
         {
-            return default(FileCategory);
+            if (isZip)
+                return FileCategory.Zip;
+            var key = (ext ?? string.Empty).TrimStart('.').ToLowerInvariant();
+            foreach (var pair in DictExts)
+            {
+                if (pair.Value.Contains(key))
+                    return pair.Key;
+            }
+            return FileCategory.Other;
         }
 
         #endregion
@@ -70,8 +80,16 @@ namespace DuplicateFileDeleter.BLL
 
         #region Private
 
+        /// <summary>
+        /// DictExts starts as a copy of the defaults.
+        /// </summary>
         private static void Init()
         {
+            DictExts.Clear();
+            foreach (var pair in _defDictExts)
+            {
+                DictExts.Add(pair.Key, new List<string>(pair.Value));
+            }
         }
 
         #endregion

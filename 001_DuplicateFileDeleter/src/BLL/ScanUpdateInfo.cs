@@ -1,12 +1,13 @@
 using TS.ControlLibV2.Extends;
+using DuplicateFileDeleter.Common.Bases;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 namespace DuplicateFileDeleter.BLL
 {
 	/// <summary>
 	/// Snapshot of scan progress: totals across all categories, the file being scanned, percent
-	/// done and elapsed time as display text. Plain fields raise no change notifications.
+	/// done and elapsed time as display text. Each setter tells the bindings.
 	/// </summary>
-	public class ScanUpdateInfo
+	public class ScanUpdateInfo : NotifyPropertyChanged
 	{
 		private ulong mAllCount;
 
@@ -29,6 +30,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				mAllCount = value;
+				OnPropertyChanged("AllCount");
 			}
 		}
 
@@ -41,6 +43,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				mAllSize = value;
+				OnPropertyChanged("AllSize");
 			}
 		}
 
@@ -53,6 +56,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				mCurrentFilePath = value;
+				OnPropertyChanged("CurrentFilePath");
 			}
 		}
 
@@ -65,6 +69,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				mPercent = value;
+				OnPropertyChanged("Percent");
 			}
 		}
 
@@ -77,6 +82,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				mUsedTime = value;
+				OnPropertyChanged("UsedTime");
 			}
 		}
 
@@ -89,6 +95,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				_ScanInfoDict = value;
+				OnPropertyChanged("ScanInfoDict");
 			}
 		}
 

@@ -1,11 +1,9 @@
-using TS.ControlLibV2.Bases;
+using NotifyPropertyChangedBase = DuplicateFileDeleter.Common.Bases.NotifyPropertyChanged;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 namespace DuplicateFileDeleter.BLL
 {
 	/// <summary>
-	/// Per-category totals for one row of the progress view. Although the base class supports
-	/// change notification, these setters never raise it, so bound views see new values only when
-	/// the item is re-read.
+	/// Per-category totals for one row of the progress view; each setter tells the bindings.
 	/// </summary>
 	public class ScanUpdateItemInfo : NotifyPropertyChangedBase
 	{
@@ -26,6 +24,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				_Category = value;
+				OnPropertyChanged("Category");
 			}
 		}
 
@@ -38,6 +37,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				_AllCount = value;
+				OnPropertyChanged("AllCount");
 			}
 		}
 
@@ -50,6 +50,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				_AllSize = value;
+				OnPropertyChanged("AllSize");
 			}
 		}
 
@@ -62,6 +63,7 @@ namespace DuplicateFileDeleter.BLL
 			set
 			{
 				_categoryTitles = value;
+				OnPropertyChanged("CategoryTitles");
 			}
 		}
 	}

@@ -15,11 +15,20 @@ namespace DuplicateFileDeleter.Models
 
         private ulong _length;
 
+        public BlockInfo()
+        {
+        }
+
         public BlockInfo(uint count, ulong length)
         {
             Count = count;
             Length = length;
         }
+
+        /// <summary>
+        /// 块起点 (offset in the file)
+        /// </summary>
+        public ulong Start { get; set; }
 
         /// <summary>
         /// 块大小

@@ -5,10 +5,16 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows;
+using DuplicateFileDeleter.BLL;
+using DuplicateFileDeleter.BLL.Factory;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Models.Scan;
+using CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType;
+using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
+using FileStatus = DuplicateFileDeleter.Enums.DuplicateFile.FileStatus;
+using SelectItemBindBase = DuplicateFileDeleter.Common.Bases.NotifyPropertyChanged;
 
 namespace DuplicateFileDeleter.Models
 {
@@ -17,6 +23,18 @@ namespace DuplicateFileDeleter.Models
         #region 收集文件類型的 Lang Code
         private static readonly ConcurrentDictionary<FileStatus, ConcurrentDictionary<string, string>> _fileCodeDicDicDic = new ConcurrentDictionary<FileStatus, ConcurrentDictionary<string, string>>();
         private static ConcurrentDictionary<string, string> _fileCodeDic = new ConcurrentDictionary<string, string>();
+        #endregion
+        #region public int Id
+        /// <summary>
+        /// 文件在掃描結果中的編號
+        /// </summary>
+        public int Id { get; set; }
+        #endregion
+        #region public bool IsExistFile
+        /// <summary>
+        /// 同名掃描時已有同名文件
+        /// </summary>
+        public bool IsExistFile { get; set; }
         #endregion
         #region public string ParentId
         /// <summary>
@@ -133,14 +151,17 @@ namespace DuplicateFileDeleter.Models
         }
         #endregion
         #region public Visibility WarningVisibility
-        private Visibility _warningVisibility = Visibility.Collapsed;
+        /// <summary>
+        /// Kept as a number so that the type loads where WPF does not (the engine's tests under Mono).
+        /// </summary>
+        private int _warningVisibility = (int)Visibility.Collapsed;
         /// <summary>
         /// 警告訊息的能見度
         /// </summary>
         public Visibility WarningVisibility
         {
-            get { return _warningVisibility; }
-            set { _warningVisibility = value; }
+            get { return (Visibility)_warningVisibility; }
+            set { _warningVisibility = (int)value; }
         }
         #endregion
         #region public bool IsRemindCheckAll
@@ -250,7 +271,7 @@ namespace DuplicateFileDeleter.Models
         }
         #endregion
         #region public bool? IsSelected
-        private bool? _isSelected;
+        private bool? _isSelected = false;
         /// <summary>
         /// 表示這個文件是否可被選中
         /// </summary>
@@ -289,6 +310,7 @@ namespace DuplicateFileDeleter.Models
                                 FileStatus = FileStatus.Recommend;
                         }
                     }
+                    OnPropertyChanged(nameof(IsSelected));
                 }
             }
         }
@@ -354,38 +376,14 @@ namespace DuplicateFileDeleter.Models
             FileName = file.Name;
             Size = (ulong)file.Length;
             SizeStr = file.Length.ToString();
-            FileCategory = FileCategory.File;
-            // _status starts as Recommend, so this assignment is a no-op and leaves IsSelected
-            // null until something else sets it.
+            FileCategory = file.Extension.GetFileCategory();
+            // _status starts as Recommend and IsSelected as false (not checked), so this
+            // assignment changes nothing.
             FileStatus = FileStatus.Recommend;
             FileExtension = file.Extension;
-            FileDirLock = App.IsUrlLocalPath(FullPath);
+            FileDirLock = FileInfoEx.IsUrlLocalPath(FullPath);
             FileAttributes = file.Attributes;
             ModifyTime = file.LastWriteTime;
-        }
-        #endregion
-        #region public ScanFileInfo(GoogleDriveFile gdFile)
-        /// <summary>
-        /// 掃描或收集檔案的部分都是在這裡初始化。
-        /// </summary>
-        /// <param name="gdFile"></param>
-        public ScanFileInfo(TS.GoogleDrive.Model.GoogleDriveFile gdFile)
-        {
-            FileId = gdFile.Id;
-            FullPath = gdFile.FullPath;
-            ParentId = gdFile.ParentId;
-            FileName = gdFile.Name;
-            // A negative size from the source would wrap to a very large ulong under this
-            // unchecked cast.
-            Size = (ulong)gdFile.SizeLong;
-            SizeStr = gdFile.Size;
-            FileCategory = FileCategory.File;
-            FileStatus = FileStatus.Recommend;
-            FileExtension = gdFile.FileExtension;
-            FileDirLock = gdFile.DirLock;
-            FileAttributes = gdFile.FileAttributes;
-            ModifyTime = gdFile.ModifyTime_DT;
-            WebViewLink = gdFile.WebViewLink;
         }
         #endregion
         #region public ScanFileInfo(DriveFileInfo driveFile)
@@ -395,18 +393,16 @@ namespace DuplicateFileDeleter.Models
         /// <param name="driveFile"></param>
         public ScanFileInfo(CYSAREX.HttpDrive.Type.DriveFileInfo driveFile)
         {
-            FileId = driveFile.Href;
-            FullPath = driveFile.FullPath;
-            ParentId = driveFile.ParentId;
+            FileId = driveFile.Id;
+            FullPath = driveFile.VirtualPath;
+            ParentId = driveFile.ParentID;
             FileName = driveFile.Name;
-            Size = (ulong)driveFile.GetSizeLong();
-            SizeStr = driveFile.GetSizeStr();
-            FileCategory = FileCategory.File;
+            Size = driveFile.Size;
+            SizeStr = driveFile.Size.ToString();
+            FileCategory = System.IO.Path.GetExtension(driveFile.Name).GetFileCategory();
             FileStatus = FileStatus.Recommend;
-            FileExtension = driveFile.FileExtension;
-            FileDirLock = driveFile.DirLock;
-            FileAttributes = driveFile.FileAttributes;
-            ModifyTime = driveFile.ModifyTime;
+            FileExtension = System.IO.Path.GetExtension(driveFile.Name);
+            ModifyTime = driveFile.LastModified;
             OpenLink = driveFile.OpenLink;
         }
         #endregion
@@ -425,10 +421,10 @@ namespace DuplicateFileDeleter.Models
             FileName = (new System.IO.FileInfo(file)).Name;
             Size = (ulong)(new System.IO.FileInfo(file)).Length;
             SizeStr = (new System.IO.FileInfo(file)).Length.ToString();
-            FileCategory = FileCategory.File;
+            FileCategory = (new System.IO.FileInfo(file)).Extension.GetFileCategory();
             FileStatus = FileStatus.Recommend;
             FileExtension = (new System.IO.FileInfo(file)).Extension;
-            FileDirLock = App.IsUrlLocalPath((new System.IO.FileInfo(file)).Directory.FullName);
+            FileDirLock = FileInfoEx.IsUrlLocalPath((new System.IO.FileInfo(file)).Directory.FullName);
             FileAttributes = (new System.IO.FileInfo(file)).Attributes;
             ModifyTime = (new System.IO.FileInfo(file)).LastWriteTime;
         }
@@ -437,10 +433,8 @@ namespace DuplicateFileDeleter.Models
         #region public void GeneraterFeatureCode(CodeType codeType)
         public void GeneraterFeatureCode(CodeType codeType)
         {
-            // NTFS local files use the file-id code when the scan-register option is on.
-            // Drive-backed bitmap types and every other case fall back to an MD5 code built with
-            // both extra arguments zero.
-            FeatureCode = App.Config.NetFunction_UsingScanRegister.V == true && App.DiskIsNTFS(FullPath) && !(this is IGoogleDriveFileBitmap || this is IDriveFileBitmap) ? new FeatureCodeFileId(this) as IFeatureCode : new FeatureCodeMD5(this, 0, 0) as IFeatureCode;
+            // The generator registered for the code type hashes the file.
+            FeatureCode = CodeGeneraterFactory.Generate(this, codeType);
             // Check-then-add on a concurrent dictionary can race. TryAdd keeps it harmless,
             // because a losing thread's empty dictionary is discarded and the indexer below reads
             // the one that won.
@@ -454,11 +448,8 @@ namespace DuplicateFileDeleter.Models
         #region public void WarningInfoChange(string newLanguageName)
         public void WarningInfoChange(string newLanguageName)
         {
-            // The info log level's name selects the SystemInfo text table; any other name is
-            // looked up in ErrorLibrary.
-            if (newLanguageName == NLog.LogLevel.Info.Name)
-                WarningInfo = SystemInfo.Info(newLanguageName);
-            else WarningInfo = TS.SystemData.ErrorLibrary.Info(newLanguageName);
+            // The text tables it read (SystemInfo, TS.SystemData.ErrorLibrary) are not part of this
+            // program, so the warning text stays as it is.
         }
         #endregion
         #region public bool Clean(CleanType cleanType)
@@ -469,25 +460,11 @@ namespace DuplicateFileDeleter.Models
         /// </summary>
         public bool Clean(CleanType cleanType)
         {
-            // The cleanup is staged: SourceList first, then BitmapList, then StopRun. Light and
-            // File stop after the first stage and MD5 after the second. A null list means that
-            // stage already ran, so false is returned without going further.
-            if (FeatureCode is FeatureCodeMD5 codeMD5)
-            {
-                if (codeMD5.SourceList == null)
-                    return false;
-                codeMD5.SourceList = null;
-                if (cleanType == CleanType.Light || cleanType == CleanType.File)
-                    return true;
-                if (codeMD5.BitmapList == null)
-                    return false;
-                codeMD5.BitmapList = null;
-                if (cleanType == CleanType.MD5)
-                    return true;
-            }
-            // StopRun is reached for non-MD5 feature codes, including a null FeatureCode, and for
-            // MD5 clean types other than Light, File and MD5.
-            StopRun();
+            // Only the feature code is held besides the fields the list shows; false when it was
+            // already released.
+            if (FeatureCode == null)
+                return false;
+            FeatureCode = null;
             return true;
         }
         #endregion

@@ -2,6 +2,7 @@ using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Models.Scan;
 using DuplicateFileDeleter.Enums.DuplicateFile;
+using CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType;
 
 using System;
 using System.Collections.Concurrent;
@@ -23,7 +24,7 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
         private static readonly ulong MinLength = 10 * 1024 * 1024;
 
         public virtual CodeType CodeType { get { return default(CodeType); } }
-        protected static ulong MinWholeFileLength
+        internal static ulong MinWholeFileLength
         {
             get
             {
@@ -47,11 +48,11 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
             var fileBlockInfo = new List<string>();
             // The plan is materialised once so the lazy Blocks sequence is not recomputed on each
             // pass.
-            var blockInfos = Blocks(fileInfo.Length, blockCount, lengthPercent).ToList();
+            var blockInfos = Blocks(fileInfo.Size, blockCount, lengthPercent).ToList();
 
             // FileShare.ReadWrite lets the file be hashed while other processes still hold it open
             // for writing.
-            using (var stream = new MStream(fileInfo.Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite,
+            using (var stream = new MStream(fileInfo.FullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite,
                 fileInfo.FileId))
             {
                 byte[] buffer;
@@ -77,7 +78,7 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
              
         private static string FileHash(IFileInfo file, BlockInfo block)
         {
-            using (var stream = new MStream(file.Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, file.FileId))
+            using (var stream = new MStream(file.FullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, file.FileId))
             {
                 stream.Seek((long)block.Start, SeekOrigin.Begin);
                 var buffer = new byte[block.Length];
@@ -91,7 +92,7 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
         /// </summary>
         private static byte[] FileHashBytes(IFileInfo file, BlockInfo block)
         {
-            using (var stream = new MStream(file.Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, file.FileId))
+            using (var stream = new MStream(file.FullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, file.FileId))
             {
                 stream.Seek((long)block.Start, SeekOrigin.Begin);
                 var buffer = new byte[block.Length];
@@ -119,10 +120,10 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
                 // Blocks are contiguous from offset 0: with size 125, starts are 0, 125, 250, 375.
                 info.Start = Convert.ToUInt64(start * size);
 
-                // A block running past the end is cut to the remaining bytes, so no read goes
-                // beyond the file length.
+                // A block running past the end is cut to the remaining bytes (none when it starts
+                // at or after the end), so no read goes beyond the file length.
                 info.Length = info.Start + size > length
-                    ? length - info.Start
+                    ? (info.Start < length ? length - info.Start : 0)
                     : size;
 
                 return info;

@@ -2,6 +2,7 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
 {
     using DuplicateFileDeleter.Enums.DuplicateFile;
     using DuplicateFileDeleter.Models.Scan;
+    using CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType;
     
     
     /// <summary>

@@ -9,7 +9,7 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
     public class WholeCodeGenerater : CodeGenerater
     {
         public override CodeType CodeType { get { return CodeType.WholeFile; } }
-        protected override uint BlockCount { get { return default(uint); } }
-        protected override uint LengthPercent { get { return default(uint); } }
+        protected override uint BlockCount { get { return 4; } }
+        protected override uint LengthPercent { get { return 1; } }
     }
 }

@@ -6,6 +6,7 @@ using DuplicateFileDeleter.Models.Base;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using DuplicateFileDeleter.BLL.FileOperator;
+using DuplicateFileDeleter.BLL.Ex;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 
@@ -74,30 +75,29 @@ namespace DuplicateFileDeleter.BLL.Excute
         #region 公有属性
 
         /// <summary>
-        /// As written, this always returns true.
+        /// True once Stop was called, and before the first Start.
         /// </summary>
         protected bool NeedStop
         {
             get
             {                
-                return true;
+                return _cancellationToken == null || _cancellationToken.IsCancellationRequested;
             }
         }
 
         protected long _allNeedOperateCount = 0;
         /// <summary>
-        /// The getter always returns 0 and the setter discards the value, so _allNeedOperateCount
-        /// is never exposed.
+        /// Files added so far (AddOperateFiles).
         /// </summary>
         public long AllNeedOperateCount
         {
             get
             {
-                return 0;
+                return Interlocked.Read(ref _allNeedOperateCount);
             }
             set
             {
-                
+                Interlocked.Exchange(ref _allNeedOperateCount, value);
             }
         }
 
@@ -107,17 +107,17 @@ namespace DuplicateFileDeleter.BLL.Excute
 
         protected long _needNextUpdateCount = 0;
         /// <summary>
-        /// Like AllNeedOperateCount, the getter always returns 0 and the setter ignores its input.
+        /// Files handed on to the next operation so far (ToUpdateFile).
         /// </summary>
         public long NeedNextOperateCount
         {
             get
             {
-                return 0;
+                return Interlocked.Read(ref _needNextUpdateCount);
             }
             set
             {
-                
+                Interlocked.Exchange(ref _needNextUpdateCount, value);
             }
         }
 
@@ -134,29 +134,59 @@ namespace DuplicateFileDeleter.BLL.Excute
 
         #region 公有方法
 
+        /// <summary>
+        /// Starts the worker; files may be added before or after.
+        /// </summary>
         public void Start()
         {
-            
+            if (_isRunning)
+                return;
+            _isRunning = true;
+            _endAddFiles = false;
+            _cancellationToken = new CancellationTokenSource();
+            _updateStopwatch.Restart();
+            _checkStopwatch.Restart();
+            AfterStart();
+            _task = Task.Factory.StartNew(TaskWork, TaskCreationOptions.LongRunning);
         }
 
+        /// <summary>
+        /// Ends the run early: the worker leaves the files not yet handled and reports OperateFinished.
+        /// </summary>
         public void Stop()
         {
-            
+            _cancellationToken?.Cancel();
+            _autoResetEvent.Set();
         }
       
+        /// <summary>
+        /// Blocks until the run has ended and OperateFinished has been raised.
+        /// </summary>
         public void Wait()
         {
-            
+            while (Volatile.Read(ref _isRunning))
+            {
+                _waitTaskFinished.WaitOne(_updateInterval);
+            }
         }
 
         public void AddOperateFiles(List<T> fileInfos)
         {
-            
+            foreach (var fileInfo in fileInfos)
+            {
+                _cacheNeedOperateFiles.Add(fileInfo);
+            }
+            Interlocked.Add(ref _allNeedOperateCount, fileInfos.Count);
+            _autoResetEvent.Set();
         }
 
+        /// <summary>
+        /// No more files will come: the worker ends once it has handled those it has.
+        /// </summary>
         public void EndAddOperateFiles()
         {
-           
+            _endAddFiles = true;
+            _autoResetEvent.Set();
         }
 
         #endregion
@@ -164,12 +194,54 @@ namespace DuplicateFileDeleter.BLL.Excute
         #region 受保护方法
         protected void TaskWork()
         {
-            
+            try
+            {
+                while (!NeedStop)
+                {
+                    if (_cacheNeedOperateFiles.TryTake(out T scanFile))
+                    {
+                        try
+                        {
+                            OperateFile(scanFile);
+                        }
+                        catch (Exception)
+                        {
+                            // A file that cannot be read or handled is reported, the others go on.
+                            ToUpdateErrorPath(scanFile.FullPath);
+                        }
+                        _operatedCount++;
+                        _operatedSize += scanFile.Size;
+                        _lastOperFile = scanFile;
+                        OnUpdateCurrentInfo(scanFile);
+                        OnUpdateNextOperateFiles();
+                    }
+                    else if (Volatile.Read(ref _endAddFiles) && _cacheNeedOperateFiles.IsEmpty)
+                    {
+                        break;
+                    }
+                    else
+                    {
+                        _autoResetEvent.WaitOne(_updateInterval);
+                        OnUpdateNextOperateFiles();
+                    }
+                }
+            }
+            finally
+            {
+                TaskCompleted();
+            }
         }
 
+        /// <summary>
+        /// Hands on what is left, reports the last progress, then OperateFinished.
+        /// </summary>
         protected void TaskCompleted()
         {
-           
+            OnUpdateNextOperateFiles(true);
+            OnUpdateCurrentInfo(_lastOperFile as T, true);
+            OnOperateFinished();
+            _isRunning = false;
+            _waitTaskFinished.Set();
         }
 
         protected virtual void AfterStart()
@@ -182,19 +254,64 @@ namespace DuplicateFileDeleter.BLL.Excute
            
         }
 
+        /// <summary>
+        /// Hands the file on to the next operation (UpdateNextOperateFiles).
+        /// </summary>
         protected void ToUpdateFile(T scanFile)
         {
-           
+            _cacheOperatedFiles.Add(scanFile);
+            Interlocked.Increment(ref _needNextUpdateCount);
+        }
+
+        /// <summary>
+        /// Hands on every file whose key an earlier file had: the first file of a key waits in the
+        /// dictionary, the second takes it along (its entry becomes null), later ones go alone.
+        /// </summary>
+        protected void ToUpdateRepeatedFile<TKey>(ConcurrentDictionary<TKey, T> files, TKey key, T scanFile)
+        {
+            if (files.TryAdd(key, scanFile))
+                return;
+            if (files.TryGetValue(key, out T first) && first != null && files.TryUpdate(key, null, first))
+            {
+                ToUpdateFile(first);
+            }
+            ToUpdateFile(scanFile);
         }
 
         protected void ToUpdateErrorPath(string errorPath)
         {
-            
+            lock (_lockObj)
+            {
+                _errorFolders.Add(errorPath);
+            }
         }
 
         protected void OnOperateFinished()
         {
+            List<string> errorFolders;
+            lock (_lockObj)
+            {
+                errorFolders = new List<string>(_errorFolders);
+            }
+            OperateFinished?.Invoke(OperateType, errorFolders, _lastOperFile);
+        }
 
+        /// <summary>
+        /// Reports the progress at most every _updateInterval ms, unless power is set.
+        /// </summary>
+        private void OnUpdateCurrentInfo(T currentFile, bool power = false)
+        {
+            if (!power && _updateStopwatch.ElapsedMilliseconds < _updateInterval)
+                return;
+            _updateStopwatch.Restart();
+            UpdateCurrentInfo?.Invoke(OperateType, new OperatorUpdateInfo<T>
+            {
+                AllCount = AllNeedOperateCount,
+                OperatorCount = _operatedCount,
+                NewOperateCount = NeedNextOperateCount,
+                OperatorSize = _operatedSize,
+                CurrentOperatorFile = currentFile
+            });
         }
 
         /// <summary>
@@ -203,17 +320,38 @@ namespace DuplicateFileDeleter.BLL.Excute
         /// </summary>
         protected void OnUpdateNextOperateFiles(bool power = false)
         {
-            
+            if (!power && _checkStopwatch.ElapsedMilliseconds < _updateInterval && _cacheOperatedFiles.Count < _updateCount)
+                return;
+            _checkStopwatch.Restart();
+            var files = _cacheOperatedFiles.TakeAll();
+            if (files.Count > 0)
+            {
+                UpdateNextOperateFiles?.Invoke(OperateType, files);
+            }
         }
        
+        /// <summary>
+        /// Forgets the files and counts of the last run.
+        /// </summary>
         public virtual void Clear()
         {
-            
+            _cacheNeedOperateFiles.Clear();
+            _cacheOperatedFiles.Clear();
+            lock (_lockObj)
+            {
+                _errorFolders.Clear();
+            }
+            _lastOperFile = null;
+            _allNeedOperateCount = 0;
+            _needNextUpdateCount = 0;
+            _operatedCount = 0;
+            _operatedSize = 0;
         }
 
         public virtual void Dispose()
         {
-            
+            Stop();
+            Clear();
         }
         #endregion
     }

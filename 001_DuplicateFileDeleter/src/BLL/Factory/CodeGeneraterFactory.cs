@@ -1,6 +1,7 @@
 using DuplicateFileDeleter.BLL.CodeGenerat;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.Scan;
+using CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +10,7 @@ using System.Reflection;
 namespace DuplicateFileDeleter.BLL.Factory
 {
     /// <summary>
-    /// Holds one shared generator per non-public concrete CodeGenerater subclass, keyed by its
+    /// Holds one shared generator per concrete CodeGenerater subclass, keyed by its
     /// runtime type and filled by the static constructor.
     /// </summary>
     public class CodeGeneraterFactory : ExcuterFactory<CodeGenerater>
@@ -36,7 +37,7 @@ namespace DuplicateFileDeleter.BLL.Factory
         /// </summary>
         public static CodeGenerater Create(CodeType codeType)
         {
-            var type = Assembly.GetExecutingAssembly().GetTypes().Where(c => { return c.IsClass && !c.IsVisible && c.IsAbstract == false && c.IsSubclassOf(typeof(CodeGenerater)); }).SingleOrDefault(o => (CreateObject(o) as CodeGenerater).CodeType == codeType);
+            var type = GetExcuterTypes().Where(c => { return c.IsClass && c.IsAbstract == false && c.IsSubclassOf(typeof(CodeGenerater)); }).SingleOrDefault(o => (CreateObject(o) as CodeGenerater).CodeType == codeType);
             return ExcuterFactory<CodeGenerater>.CreateObject(type) as CodeGenerater;
         }
     }

@@ -16,14 +16,30 @@ namespace DuplicateFileDeleter.BLL.Factory
             // Clearing first keeps a repeated Init from hitting duplicate keys in Add.
             _codeGeneraters.Clear();
 
-            // !IsVisible keeps only non-public types, so public subclasses are never registered.
-            var excuters = Assembly.GetExecutingAssembly().GetTypes().Where(c => { return c.IsClass && !c.IsVisible && c.IsAbstract == false && c.IsSubclassOf(typeof(T)); }).ToList();
+            var excuters = GetExcuterTypes().Where(c => { return c.IsClass && c.IsAbstract == false && c.IsSubclassOf(typeof(T)); }).ToList();
 
             excuters.ForEach(type =>
             {
                 var obj = CreateObject(type);
                 _codeGeneraters.Add(type, obj as T);
             });
+        }
+
+        /// <summary>
+        /// The types of this assembly that load. GetTypes throws as soon as one type cannot (its
+        /// library missing at run time, as WPF under Mono), while a factory needs only its own
+        /// subclasses.
+        /// </summary>
+        protected static IEnumerable<Type> GetExcuterTypes()
+        {
+            try
+            {
+                return Assembly.GetExecutingAssembly().GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
         }
 
         protected static bool IsParent(Type sub, Type parent)

@@ -8,7 +8,7 @@ using System.Reflection;
 namespace DuplicateFileDeleter.BLL.Factory
 {
     /// <summary>
-    /// Builds one shared scanner per non-public concrete FileScanner subclass in this assembly,
+    /// Builds one shared scanner per concrete FileScanner subclass in this assembly,
     /// registered once when the class is first used.
     /// </summary>
     public class FileScannerFactory: ExcuterFactory<FileScanner>
@@ -34,7 +34,7 @@ namespace DuplicateFileDeleter.BLL.Factory
         /// </summary>
         public static FileScanner Create(ScanType scanType)
         {
-            var type = Assembly.GetExecutingAssembly().GetTypes().Where(c => { return c.IsClass && !c.IsVisible && c.IsAbstract == false && c.IsSubclassOf(typeof(FileScanner)); }).SingleOrDefault(o => (CreateObject(o) as FileScanner).ScanType == scanType);
+            var type = GetExcuterTypes().Where(c => { return c.IsClass && c.IsAbstract == false && c.IsSubclassOf(typeof(FileScanner)); }).SingleOrDefault(o => (CreateObject(o) as FileScanner).ScanType == scanType);
             var result = CreateObject(type) as FileScanner;
             return result;
         }

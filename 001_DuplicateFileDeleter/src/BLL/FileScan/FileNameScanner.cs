@@ -3,23 +3,27 @@ using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.Scan;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using OperateType = DuplicateFileDeleter.Enums.DuplicateFile.OperateType;
+using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {
     /// <summary>
-    /// Treats files that share a file name as duplicates, keeping one entry per name.
+    /// Treats files that share a file name (in any letter case) as duplicates: they go on to the
+    /// results as one group per name.
     /// </summary>
     public class FileNameScanner : FileScanner
     {
         /// <summary>
         /// Keyed by file name only, not by path, so files with the same name in different folders
-        /// collide. Concurrent because OperateFile may run from several scan threads.
+        /// collide; letter case is ignored, as for the folders. Concurrent because OperateFile may
+        /// run from several scan threads.
         /// </summary>
-        protected ConcurrentDictionary<string, IScanFileInfo> _dictScanInfos = new ConcurrentDictionary<string, IScanFileInfo>();
+        protected ConcurrentDictionary<string, IScanFileInfo> _dictScanInfos = new ConcurrentDictionary<string, IScanFileInfo>(System.StringComparer.OrdinalIgnoreCase);
 
-        public override ScanType ScanType => ScanType.Delete;
+        public override ScanType ScanType => ScanType.FileName;
 
-        public override OperateType OperateType => OperateType.Duplicate;
+        public override OperateType OperateType => OperateType.FileName;
 
 
         protected override void OperateFile(IScanFileInfo scanFile)
@@ -39,8 +43,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
                     ///存在的文件属性替换为后一个文件的属性。
                     scanFile.IsExistFile = true;
 
-                  // The base decides which of the two same-named files is redundant; null means no
-                  // replacement entry.
+                  // The base hands both same-named files on and returns the entry that replaces the
+                  // stored one; null means no replacement entry.
                   var redundantInfo= DeleteFileWhenFileNameEqualBase(scanFile, file);
 
                     if (redundantInfo != null)

@@ -1,3 +1,4 @@
+using DuplicateFileDeleter.BLL.Ex;
 using DuplicateFileDeleter.BLL.Excute;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
@@ -6,7 +7,12 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
+using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
+using OperateType = DuplicateFileDeleter.Enums.DuplicateFile.OperateType;
+using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {
@@ -26,15 +32,14 @@ namespace DuplicateFileDeleter.BLL.FileScan
         protected ConcurrentDictionary<string, bool> _cacheFolders = new ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
-        /// Unlike the concurrent caches beside it, this is a plain list, so any adds from more than
-        /// one thread at once need their own lock around them.
-        /// </summary>
-        public List<string> _errorFolders = new List<string>();
-
-        /// <summary>
         /// 缓存文件对象
         /// </summary>
         protected ConcurrentBag<IScanFileInfo> _cacheFiles = new ConcurrentBag<IScanFileInfo>();
+
+        /// <summary>
+        /// Files found so far per category (count, size); guarded by _lockObj.
+        /// </summary>
+        protected readonly Dictionary<FileCategory, ScanUpdateItemInfo> _categoryInfos = new Dictionary<FileCategory, ScanUpdateItemInfo>();
         #endregion
 
         #region 属性
@@ -54,6 +59,11 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         protected Stopwatch _stopwatch;
 
+        /// <summary>
+        /// The categories to scan besides those ScanParameter allows (e.g. only media); All by default.
+        /// </summary>
+        public FileCategory ScanCategory { get; set; } = FileCategory.All;
+
         #endregion
         #region 构造函数
         /// <summary>
@@ -68,6 +78,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         protected override void AfterStart()
         {
+            _stopwatch = Stopwatch.StartNew();
+            Task.Run(() => ScanTargetDirs()).ContinueWith(OperatorTask_Completed);
         }
 
         /// <summary>
@@ -83,7 +95,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         protected void ScanTargetDirs()
         {
-           
+            ScanFolders(TargetDirs ?? new List<string>());
         }
 
         /// <summary>
@@ -93,13 +105,134 @@ namespace DuplicateFileDeleter.BLL.FileScan
 
         protected virtual void ScanFolders(List<string> dirs)
         {
+            foreach (var dir in dirs)
+            {
+                if (NeedStop)
+                    break;
+                ScanFolder(dir);
+            }
         }
 
         /// <summary>
-        /// 查找重复文件
+        /// 查找重复文件: the folder and its sub-folders, skipping the excluded ones and those seen
+        /// before; folders that cannot be read (or do not exist) go to the error list.
         /// </summary>
         protected void ScanFolder(string folderPath)
         {
+            var parameter = ScanParameter.GetInstance();
+            var folders = new Stack<string>();
+            folders.Push(folderPath);
+            while (folders.Count > 0 && !NeedStop)
+            {
+                var path = folders.Pop();
+                if (IsExceptFolder(path) || !_cacheFolders.TryAdd(path, true))
+                    continue;
+                if (!CanEnumerate(path))
+                {
+                    ToUpdateErrorPath(path);
+                    continue;
+                }
+                var files = new List<IScanFileInfo>();
+                try
+                {
+                    var dir = new DirectoryInfo(path);
+                    foreach (var file in dir.EnumerateFiles())
+                    {
+                        if (IsScanFile(file, parameter))
+                            files.Add(new ScanFileInfo(file));
+                    }
+                    foreach (var subDir in dir.EnumerateDirectories())
+                    {
+                        if (!IsSkippedAttributes(subDir.Attributes, parameter) && (subDir.Attributes & FileAttributes.ReparsePoint) == 0)
+                            folders.Push(subDir.FullName);
+                    }
+                }
+                catch (Exception)
+                {
+                    ToUpdateErrorPath(path);
+                }
+                if (files.Count > 0)
+                {
+                    AddCategoryCounts(files);
+                    AddOperateFiles(files);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The zero-byte, hidden, system and category options of ScanParameter, and ScanCategory.
+        /// </summary>
+        private bool IsScanFile(FileInfo file, ScanParameter parameter)
+        {
+            if (parameter.NotScanZeroByteFile && file.Length == 0)
+                return false;
+            if (IsSkippedAttributes(file.Attributes, parameter))
+                return false;
+            var categories = parameter.ExtensionCategory.Count == 0 ? FileCategory.All
+                : (FileCategory)parameter.ExtensionCategory.Aggregate(0, (all, category) => all | category);
+            return (categories & ScanCategory & file.Extension.GetFileCategory()) != 0;
+        }
+
+        private static bool IsSkippedAttributes(FileAttributes attributes, ScanParameter parameter)
+        {
+            return (parameter.NotScanHiddenFile && (attributes & FileAttributes.Hidden) != 0)
+                || (parameter.NotScanSystemFile && (attributes & FileAttributes.System) != 0);
+        }
+
+        /// <summary>
+        /// A folder in Scan.ExceptFolderName or below one.
+        /// </summary>
+        private static bool IsExceptFolder(string path)
+        {
+            return Scan.ExceptFolderName.Where(except => !string.IsNullOrEmpty(except)).Any(except =>
+            {
+                var folder = except.TrimEnd('\\', '/');
+                return path.Equals(folder, StringComparison.OrdinalIgnoreCase)
+                    || path.StartsWith(folder + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
+            });
+        }
+
+        private void AddCategoryCounts(List<IScanFileInfo> files)
+        {
+            lock (_lockObj)
+            {
+                foreach (var file in files)
+                {
+                    if (!_categoryInfos.TryGetValue(file.FileCategory, out var info))
+                    {
+                        info = new ScanUpdateItemInfo { Category = file.FileCategory };
+                        _categoryInfos.Add(file.FileCategory, info);
+                    }
+                    info.AllCount++;
+                    info.AllSize += file.Size;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Copies of the per-category counts of the files found so far.
+        /// </summary>
+        public List<ScanUpdateItemInfo> GetCategoryInfos()
+        {
+            lock (_lockObj)
+            {
+                return _categoryInfos.Values.Select(info => new ScanUpdateItemInfo { Category = info.Category, AllCount = info.AllCount, AllSize = info.AllSize }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Name scan: both files of an equal name go on to the next step (the stored one only the
+        /// first time); the later file replaces the stored entry.
+        /// </summary>
+        protected IScanFileInfo DeleteFileWhenFileNameEqualBase(IScanFileInfo newFile, IScanFileInfo storedFile)
+        {
+            if (!storedFile.IsExistFile)
+            {
+                storedFile.IsExistFile = true;
+                ToUpdateFile(storedFile);
+            }
+            ToUpdateFile(newFile);
+            return newFile;
         }
 
         /// <summary>
@@ -130,7 +263,18 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="path"></param>
         private bool CanEnumerate(string path)
         {
-            return true;
+            try
+            {
+                using (var entries = Directory.EnumerateFileSystemEntries(path).GetEnumerator())
+                {
+                    entries.MoveNext();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -138,6 +282,13 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         public override void Clear()
         {
+            base.Clear();
+            _cacheFolders.Clear();
+            _cacheFiles.Clear();
+            lock (_lockObj)
+            {
+                _categoryInfos.Clear();
+            }
         }
 
         /// <summary>
@@ -145,6 +296,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         public override void Dispose()
         {
+            base.Dispose();
         }
         #endregion
         #region 事件
@@ -154,6 +306,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         private void FileOperator_FilesOperated()
         {
+            _stopwatch?.Stop();
+            EndAddOperateFiles();
         }
 
 
@@ -163,6 +317,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="obj"></param>
         private void OperatorTask_Completed(Task obj)
         {
+            // Also after a failed walk: the worker then ends with the files it has.
+            FileOperator_FilesOperated();
         }
         #endregion
 

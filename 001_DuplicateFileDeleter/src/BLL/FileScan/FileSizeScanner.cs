@@ -1,6 +1,7 @@
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.Scan;
 using System.Collections.Concurrent;
+using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {
@@ -22,7 +23,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <summary>
         /// 扫描方式
         /// </summary>
-        public override ScanType ScanType { get; } = ScanType.FileSize;
+        public override ScanType ScanType { get; } = ScanType.Content;
 
         #endregion
 
@@ -32,6 +33,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         public FileSizeScanner() : base()
         {
+            _dictScanInfos = new ConcurrentDictionary<ulong, IScanFileInfo>();
         }
         #endregion
         #region 方法
@@ -40,6 +42,17 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         protected override void OperateFile(IScanFileInfo scanFile)
         {
+            // Files of a size seen before go on to the content stage.
+            ToUpdateRepeatedFile(_dictScanInfos, scanFile.Size, scanFile);
+        }
+
+        /// <summary>
+        /// 清空
+        /// </summary>
+        public override void Clear()
+        {
+            base.Clear();
+            _dictScanInfos.Clear();
         }
 
         /// <summary>
@@ -47,6 +60,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         public override void Dispose()
         {
+            base.Dispose();
+            _dictScanInfos.Clear();
         }
         #endregion
 

@@ -6,6 +6,10 @@ namespace DuplicateFileDeleter.Enums.DuplicateFile
         /// Whether group totals count files or add up sizes.
         /// </summary>
         Count,
-        Size
+        Size,
+        /// <summary>
+        /// Totals per file category.
+        /// </summary>
+        Category
     }
 }

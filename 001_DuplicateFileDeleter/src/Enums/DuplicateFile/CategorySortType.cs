@@ -7,6 +7,12 @@ namespace DuplicateFileDeleter.Enums.DuplicateFile
     {
         Count,
         Size,
-        Format
+        Format,
+        /// <summary>
+        /// By category priority, then by size ascending or descending.
+        /// </summary>
+        Default,
+        Size_Ascending,
+        Size_Descending
     }
 }

@@ -34,6 +34,15 @@ namespace DuplicateFileDeleter.Enums.DuplicateFile
         /// <summary>
         /// 网络不可用
         /// </summary>
-        GoogleDriveNoNet
+        GoogleDriveNoNet,
+
+        /// <summary>
+        /// Selection states of a scanned file: kept (not checked), frozen (never changes again),
+        /// not deletable (check box cleared), checked for removal.
+        /// </summary>
+        Recommend,
+        None,
+        Forbid,
+        Delete
     }
 }

@@ -3,6 +3,7 @@ using DuplicateFileDeleter.Enums.DuplicateFile;
 using System.Collections.ObjectModel;
 using System.Linq;
 using TS.MvvmLight;
+using BindBase = DuplicateFileDeleter.Common.Bases.NotifyPropertyChanged;
 using System;
 
 namespace DuplicateFileDeleter.Models.Scan
@@ -18,7 +19,7 @@ namespace DuplicateFileDeleter.Models.Scan
         public AggregateType AggregateType
         {
             get { return _aggregateType; }
-            set { _aggregateType = value; }
+            set { _aggregateType = value; OnPropertyChanged(nameof(AggregateType)); }
         }
 
         /// <summary>
@@ -27,23 +28,23 @@ namespace DuplicateFileDeleter.Models.Scan
         public ObservableCollection<CategoryInfo> CategoryInfos
         {
             get { return _categoryInfos; }
-            set { _categoryInfos = value; }
+            set { _categoryInfos = value; OnPropertyChanged(nameof(CategoryInfos)); }
         }
 
         /// <summary>
         /// A lower number sorts earlier. Zip and Other share 6, so they only separate by size or
         /// keep their input order.
         /// </summary>
-        private static readonly Dictionary<FileCategory, int> priorityDict = new Dictionary<FileCategory, int>()
+        private static readonly Dictionary<DuplicateFileDeleter.Enums.DuplicateFile.FileCategory, int> priorityDict = new Dictionary<DuplicateFileDeleter.Enums.DuplicateFile.FileCategory, int>()
         {
-            {FileCategory.None,0},
-            {FileCategory.All,1 },
-            {FileCategory.Document,2 },
-            {FileCategory.Photo,3 },
-            {FileCategory.Video,4 },
-            {FileCategory.Audio,5 },
-            {FileCategory.Zip,6 },
-            {FileCategory.Other,6 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.None,0},
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.All,1 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.Document,2 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.Photo,3 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.Video,4 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.Audio,5 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.Zip,6 },
+            {DuplicateFileDeleter.Enums.DuplicateFile.FileCategory.Other,6 },
         };
 
         /// <summary>
@@ -51,8 +52,8 @@ namespace DuplicateFileDeleter.Models.Scan
         /// </summary>
         public void Sort()
         {
-            // This replaces the collection instance, so bindings must be raised or reattached by
-            // the caller.
+            // This replaces the collection instance (the setter tells the bindings); the Add handler
+            // of the constructor stays on the old one, so sort after the last category is added.
             CategoryInfos = Sort(CategoryInfos);
         }
 

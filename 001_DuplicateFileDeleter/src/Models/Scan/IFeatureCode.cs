@@ -15,7 +15,7 @@ namespace DuplicateFileDeleter.Models.Scan
         /// <summary>
         /// Base64， Hash类型
         /// </summary>
-        CodeType CodeType { get; set; }
+        DuplicateFileDeleter.Enums.DuplicateFile.CodeType CodeType { get; set; }
 
         /// <summary>
         /// True when there is no code yet. Check it before comparing fingerprints.

@@ -2,7 +2,6 @@ using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using System;
 using System.Collections.Generic;
-using System.Windows;
 using TS.ControlLibV2.Interfaces;
 
 namespace DuplicateFileDeleter.Models.Scan
@@ -18,7 +17,6 @@ namespace DuplicateFileDeleter.Models.Scan
         /// The group that owns this file. It must agree with ParentId.
         /// </summary>
         FileGroupInfo OwnerGroup { get; set; }
-        Visibility WarningVisibility { get; set; }
         /// <summary>
         /// 一,特征码的HASH、Base64
         /// </summary>
@@ -29,7 +27,7 @@ namespace DuplicateFileDeleter.Models.Scan
         /// <summary>
         /// Builds FeatureCode. Until then the file cannot be matched by content.
         /// </summary>
-        void GeneraterFeatureCode(CodeType codeType);
+        void GeneraterFeatureCode(DuplicateFileDeleter.Enums.DuplicateFile.CodeType codeType);
         void WarningInfoChange(string newLanguageName);
         /// <summary>
         /// Returns whether cleaning with the given mode succeeded.
@@ -39,5 +37,9 @@ namespace DuplicateFileDeleter.Models.Scan
         /// Set when the file or its folder is locked.
         /// </summary>
         bool FileDirLock { get; set; }
+        /// <summary>
+        /// Set by the name scan on a file whose name another file already has.
+        /// </summary>
+        bool IsExistFile { get; set; }
     }
 }

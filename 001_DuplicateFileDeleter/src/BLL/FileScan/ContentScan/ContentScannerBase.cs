@@ -1,9 +1,11 @@
 using DuplicateFileDeleter.BLL.CodeGenerat;
 using DuplicateFileDeleter.BLL.Excute;
+using DuplicateFileDeleter.BLL.Factory;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models;
 using DuplicateFileDeleter.Models.Scan;
 using System.Collections.Concurrent;
+using CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType;
 
 namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
 {
@@ -21,9 +23,9 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         protected ConcurrentDictionary<string, IScanFileInfo> _dictScanInfos;
 
         /// <summary>
-        /// 代码生成器
+        /// 代码生成器 (the one registered for CodeType)
         /// </summary>
-        protected readonly CodeGenerater _codeGenerat = CodeGenerater.Instance;
+        protected readonly CodeGenerater _codeGenerat;
         #endregion
 
         #region 属性
@@ -40,6 +42,8 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         /// </summary>
         public ContentScannerBase() : base()
         {
+            _dictScanInfos = new ConcurrentDictionary<string, IScanFileInfo>();
+            _codeGenerat = CodeGeneraterFactory.Create(CodeType);
         }
 
 
@@ -55,6 +59,9 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         /// <param name="scanFile"></param>
         protected override void OperateFile(IScanFileInfo scanFile)
         {
+            // Files whose code another file had go on to the next stage.
+            scanFile.FeatureCode = _codeGenerat.Generate(scanFile);
+            ToUpdateRepeatedFile(_dictScanInfos, scanFile.FeatureCode.Code, scanFile);
         }
 
         /// <summary>
@@ -62,6 +69,8 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         /// </summary>
         public override void Clear()
         {
+            base.Clear();
+            _dictScanInfos.Clear();
         }
 
         /// <summary>
@@ -69,6 +78,8 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         /// </summary>
         public override void Dispose()
         {
+            base.Dispose();
+            _dictScanInfos.Clear();
         }
         #endregion
     }

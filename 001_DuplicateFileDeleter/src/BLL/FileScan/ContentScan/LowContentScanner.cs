@@ -12,12 +12,12 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         /// <summary>
         /// 代码类型
         /// </summary>
-        public override CodeType CodeType { get; } = CodeType.TimeLastSize;
+        public override CodeType CodeType { get; } = CodeType.Low;
 
         /// <summary>
         /// 文件操作类型
         /// </summary>
-        public override OperateType OperateType { get; } = OperateType.Normal;
+        public override OperateType OperateType { get; } = OperateType.Low;
         #endregion
         #region 构造函数
         /// <summary>

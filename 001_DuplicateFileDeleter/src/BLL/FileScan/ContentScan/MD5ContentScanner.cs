@@ -12,12 +12,12 @@ namespace DuplicateFileDeleter.BLL.FileScan.ContentScan
         /// <summary>
         /// 代码类型
         /// </summary>
-        public override CodeType CodeType { get; } = CodeType.MD5;
+        public override CodeType CodeType { get; } = CodeType.WholeFile;
 
         /// <summary>
         /// 文件操作类型
         /// </summary>
-        public override OperateType OperateType { get; } = OperateType.Normal;
+        public override OperateType OperateType { get; } = OperateType.WholeFile;
         #endregion
         #region 构造函数
         /// <summary>

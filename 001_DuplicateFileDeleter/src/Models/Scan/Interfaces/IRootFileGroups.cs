@@ -16,7 +16,7 @@ namespace DuplicateFileDeleter.Models.Scan.Interfaces
         ConcurrentBag<FileGroupInfo> AllFileGroups { get; set; }
         //过滤后的文件
         BindableCollection<FileGroupInfo> FileGroups { get; set; }
-        List<FileCategory> FilterCategorys { get; set; }
+        List<DuplicateFileDeleter.Enums.DuplicateFile.FileCategory> FilterCategorys { get; set; }
 
         /// <summary>
         /// The totals below are kept by Update. Call it after selection or filters change.
