@@ -63,7 +63,9 @@ namespace DuplicateFileDeleter.Models.Scan
                 : status == AutoSelectTypeModel.AutoSelectOld ? files.LastOrDefault() : null;
             foreach (var file in files)
             {
-                file.FileStatus = status != AutoSelectTypeModel.UnAllSelect && file != kept ? DuplicateFileDeleter.Enums.DuplicateFile.FileStatus.Delete : DuplicateFileDeleter.Enums.DuplicateFile.FileStatus.Recommend;
+                file.FileStatus = status != AutoSelectTypeModel.UnAllSelect && file != kept
+                    ? DuplicateFileDeleter.Enums.DuplicateFile.FileStatus.Delete
+                    : DuplicateFileDeleter.Enums.DuplicateFile.FileStatus.Recommend;
             }
             Update();
         }
