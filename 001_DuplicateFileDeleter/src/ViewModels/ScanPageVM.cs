@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using DuplicateFileDeleter.BLL;
 using DuplicateFileDeleter.BLL.Excute;
+using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Models.UserControls;
 using DuplicateFileDeleter.Models.Scan;
 using TS.MvvmLight.Command;
 using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
@@ -120,6 +122,11 @@ namespace DuplicateFileDeleter.ViewModels
                     break;
                 case ScanType scanType:
                     ScanType = scanType;
+                    break;
+                case FolderSelectModel select:
+                    folders.AddRange(select.Folders);
+                    if (select.PathType == LocalPathSelectType.Media)
+                        categories = FileCategory.Photo | FileCategory.Video | FileCategory.Audio;
                     break;
             }
             if (folders.Count == 0)
