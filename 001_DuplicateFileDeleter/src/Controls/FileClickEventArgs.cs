@@ -12,10 +12,19 @@ namespace DuplicateFileDeleter.Controls
         #region Fields
 
         /// <summary>
-        /// Readonly field with no constructor that assigns it, so File always returns null unless
-        /// the field is set elsewhere.
+        /// The file clicked, set by the constructor.
         /// </summary>
         private readonly DiskFileSystemItem file;
+
+        #endregion
+
+        #region Constructors
+
+        public FileClickEventArgs(RoutedEvent routedEvent, object source, DiskFileSystemItem file)
+            : base(routedEvent, source)
+        {
+            this.file = file;
+        }
 
         #endregion
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -8,6 +10,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using DuplicateFileDeleter.Models.DiskModels;
+
+// The default template of TreeMap (with its PART_Canvas) lives in this assembly's Themes/Generic.xaml.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
 
 namespace DuplicateFileDeleter.Controls;
 
@@ -137,6 +142,11 @@ public class TreeMap : Control
     private readonly List<Border> _borders = [];
     private bool _isInitialized;
 
+    /// <summary>
+    /// The tile the left button went down on.
+    /// </summary>
+    private Border _pressedBorder;
+
     // 定义一个静态构造函数，用于注册依赖属性
     static TreeMap()
     {
@@ -162,6 +172,14 @@ public class TreeMap : Control
     // 当控件加载时触发
     private void OnLoaded(object sender, RoutedEventArgs e)
     {
+        if (!_isInitialized)
+        {
+            _isInitialized = true;
+            SizeChanged += OnSizeChanged;
+            _delayTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(200) };
+            _delayTimer.Tick += Timer_Tick;
+        }
+        EnqueueRedraw();
     }
 
     // 应用模板时获取画布
@@ -170,26 +188,53 @@ public class TreeMap : Control
         // The result is null when the template lacks a Canvas named PART_Canvas; drawing code must
         // allow for a missing canvas.
         _canvas = GetTemplateChild("PART_Canvas") as Canvas;
+        if (_canvas != null)
+        {
+            _canvas.SizeChanged += Area_SizeChanged;
+        }
+        EnqueueRedraw();
     }
 
     // 当ItemsSource属性发生变化时的回调方法
     private static void RedrawPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
+        var map = (TreeMap)d;
+        if (e.OldValue is INotifyCollectionChanged oldCollection)
+        {
+            oldCollection.CollectionChanged -= map.OnCollectionChanged;
+        }
+        if (e.OldValue is INotifyPropertyChanged oldSource)
+        {
+            oldSource.PropertyChanged -= map.OnInnerPropertyChanged;
+        }
+        if (e.NewValue is INotifyCollectionChanged newCollection)
+        {
+            newCollection.CollectionChanged += map.OnCollectionChanged;
+        }
+        if (e.NewValue is INotifyPropertyChanged newSource)
+        {
+            newSource.PropertyChanged += map.OnInnerPropertyChanged;
+        }
+        map.EnqueueRedraw();
     }
 
     // 当ItemsSource的内部属性发生变化时的回调方法
     private void OnInnerPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
+        EnqueueRedraw();
     }
 
     // 当ItemsSource集合发生变化时的回调方法
     private void OnCollectionChanged(object s, NotifyCollectionChangedEventArgs e)
     {
+        EnqueueRedraw();
     }
 
     // 当SelectedFile属性发生变化时的回调方法
     private static void textChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
+        // The selected tile is drawn lighter, so a new selection repaints the map.
+        ((TreeMap)d).EnqueueRedraw();
     }
 
     // 当尺寸发生变化时的回调方法
@@ -229,103 +274,233 @@ public class TreeMap : Control
     // 处理单个Border元素
     private void releaseBorder(Border border)
     {
+        border.MouseEnter -= showButton;
+        border.MouseLeave -= hideButton;
+        border.MouseLeftButtonDown -= Border_MouseLeftButtonDown;
+        border.MouseLeftButtonUp -= Border_MouseLeftButtonUp;
+        border.ContextMenu = null;
+        _canvas?.Children.Remove(border);
     }
 
     // 绘制文件树
     private void Draw()
     {
+        _redrawRequired = false;
+        foreach (var border in _borders)
+        {
+            releaseBorder(border);
+        }
+        _borders.Clear();
+
+        // Without the template's canvas, or before it has a size, there is nothing to draw on.
+        if (_canvas == null || ItemsSource == null || _canvas.ActualWidth <= 0 || _canvas.ActualHeight <= 0)
+        {
+            renderdone();
+            return;
+        }
+
+        _lastSize = new Size(_canvas.ActualWidth, _canvas.ActualHeight);
+        var items = filterRenderableBox(ItemsSource.ToList());
+        var sizes = items.Select(i => (long)i.Size).ToList();
+        var rects = getVisibleRange(sizes, _lastSize.Height, _lastSize.Width, sizes.Sum());
+        for (var index = 0; index < items.Count; index++)
+        {
+            var border = renderSingleBorder(0, rects[index], items[index]);
+            _borders.Add(border);
+            _canvas.Children.Add(border);
+        }
+        renderdone();
     }
 
     // 过滤可绘制的箱子
     private List<DiskFileSystemItem> filterRenderableBox(List<DiskFileSystemItem> items)
     {
-        return default;
+        // Empty items would get no area; the rest are laid out biggest first.
+        return items.Where(i => i != null && i.Size > 0).OrderByDescending(i => i.Size).ToList();
     }
 
     // 渲染结束
     private void renderdone()
     {
+        _rendering = false;
+        // A redraw asked for while drawing runs once more now.
+        if (_redrawRequired)
+        {
+            Dispatcher.BeginInvoke(new Action(TryDraw), DispatcherPriority.Background);
+        }
     }
 
     // 渲染单个文件项
     private Border renderSingleBorder(int level, Rect divRect, DiskFileSystemItem i)
     {
-        return default;
+        var border = new Border
+        {
+            Width = Math.Max(0, divRect.Width),
+            Height = Math.Max(0, divRect.Height),
+            Background = new SolidColorBrush(getColor((long)i.Size, i == SelectedFile)),
+            BorderBrush = Brushes.White,
+            BorderThickness = new Thickness(level == 0 ? 1 : 0.5),
+            ToolTip = $"{i.FullPath}{Environment.NewLine}{valueToString((long)i.Size)}",
+            Tag = i,
+        };
+        // Only tiles big enough to read get a caption.
+        if (divRect.Width > 40 && divRect.Height > 30)
+        {
+            border.Child = new TextBlock
+            {
+                Text = $"{i.Name}{Environment.NewLine}{valueToString((long)i.Size)}",
+                Foreground = Brushes.White,
+                TextTrimming = TextTrimming.CharacterEllipsis,
+                Margin = new Thickness(4),
+                IsHitTestVisible = false,
+            };
+        }
+        Canvas.SetLeft(border, divRect.X);
+        Canvas.SetTop(border, divRect.Y);
+        bindClickCommand(border, i);
+        bindButtonAction(border, i);
+        return border;
     }
 
     // 绑定文件项的点击命令
     private void bindClickCommand(Border c, DiskFileSystemItem data)
     {
+        c.MouseLeftButtonDown += Border_MouseLeftButtonDown;
+        c.MouseLeftButtonUp += Border_MouseLeftButtonUp;
     }
 
     // 绑定右键菜单响应
     private void bindRightClickResponse(Border c, DiskFileSystemItem data, ICommand command, string btnType,
         Visibility? visibility = null)
     {
+        if (command == null)
+        {
+            return;
+        }
+        c.ContextMenu ??= new ContextMenu();
+        c.ContextMenu.Items.Add(new MenuItem
+        {
+            Header = btnType,
+            Command = command,
+            CommandParameter = data,
+            Visibility = visibility ?? Visibility.Visible,
+        });
     }
 
     // 绑定按钮事件
     private void bindButtonAction(Border c, DiskFileSystemItem data)
     {
+        c.MouseEnter += showButton;
+        c.MouseLeave += hideButton;
+        bindRightClickResponse(c, data, FileOptionCommand, "Option");
+        bindRightClickResponse(c, data, FileIgnoreCommand, "Ignore");
+        bindRightClickResponse(c, data, FileOpenCommand, "Open", data.IsDirectory || System.IO.File.Exists(data.FullPath) ? Visibility.Visible : Visibility.Collapsed);
     }
 
     // 鼠标进入文件項
     private void showButton(object a, MouseEventArgs e)
     {
+        if (a is Border border)
+        {
+            border.Opacity = 0.8;
+        }
     }
 
     // 鼠标离开
     private void hideButton(object a, MouseEventArgs e)
     {
+        if (a is Border border)
+        {
+            border.Opacity = 1;
+        }
     }
 
     // 鼠标按下
     private void Border_MouseLeftButtonDown(object a, MouseButtonEventArgs e)
     {
+        if (a is Border border)
+        {
+            _pressedBorder = border;
+            e.Handled = true;
+        }
     }
 
     // 鼠标抬起
     private void Border_MouseLeftButtonUp(object a, MouseButtonEventArgs e)
     {
+        // A click is a press and a release on the same tile.
+        if (!(a is Border border) || border != _pressedBorder || !(border.Tag is DiskFileSystemItem data))
+        {
+            _pressedBorder = null;
+            return;
+        }
+        _pressedBorder = null;
+        e.Handled = true;
+        SelectedFile = data;
+        RaiseEvent(new FileClickEventArgs(FileClickEvent, this, data));
+        var parameter = FileClickCommandParameter ?? data;
+        if (FileClickCommand?.CanExecute(parameter) == true)
+        {
+            FileClickCommand.Execute(parameter);
+        }
     }
 
     // 计算可见的范围
     private List<Rect> getVisibleRange(List<long> rectSize, double height, double width, long viewGroupSize)
     {
-        return default;
-    }
-
-    // 判断范围是否符合条件
-    private bool filterRange(List<long> value, double sum, double width, double n, long b, bool isLast, double height)
-    {
-        return default;
-    }
-
-    // 计算比率
-    private double calculate(List<long> values, double x, double y, double length, long param, bool param1)
-    {
-        return default;
+        return TreeMapLayout.Squarify(rectSize, 0, 0, width, height, viewGroupSize)
+            .Select(r => new Rect(r[0], r[1], r[2], r[3])).ToList();
     }
 
     // 获取指定值的颜色
     private Color getColor(long value, bool isWin = false, byte increase = 255)
     {
-        return default;
+        // Hue runs from green (1 KB and less) to red (100 GB and more) on a log scale; the
+        // selected tile is drawn lighter.
+        var t = Math.Max(0, Math.Min(1, (Math.Log10(Math.Max(1, value)) - 3) / 8));
+        var red = (byte)(60 + 170 * t);
+        var green = (byte)(170 - 110 * t);
+        var blue = (byte)60;
+        if (isWin)
+        {
+            red = (byte)Math.Min(255, red + 50);
+            green = (byte)Math.Min(255, green + 50);
+            blue = (byte)Math.Min(255, blue + 50);
+        }
+        return Color.FromArgb(increase, red, green, blue);
     }
 
     // 将指定值转换为文本
     private string valueToString(long value)
     {
-        return default;
+        string[] units = { "B", "KB", "MB", "GB", "TB" };
+        double size = value;
+        var unit = 0;
+        while (size >= 1024 && unit < units.Length - 1)
+        {
+            size /= 1024;
+            unit++;
+        }
+        return unit == 0 ? $"{value} B" : $"{size:0.##} {units[unit]}";
     }
 
     // 定时器触发的回调方法
     private void Timer_Tick(object sender, EventArgs e)
     {
+        _delayTimer.Stop();
+        EnqueueRedraw();
     }
 
     // 画布区域大小发生变化时的回调方法
     private void Area_SizeChanged(object sender, SizeChangedEventArgs e)
     {
+        // While the canvas is being resized the redraw waits until the size stays put.
+        if (_delayTimer == null)
+        {
+            EnqueueRedraw();
+            return;
+        }
+        _delayTimer.Stop();
+        _delayTimer.Start();
     }
 }

@@ -4,9 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 
-using Svg;
-using ModernUI.Controls;
-
 namespace DuplicateFileDeleter.Converters {
   public class SizeToColorConverter : IValueConverter {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -16,7 +13,7 @@ namespace DuplicateFileDeleter.Converters {
       // A non-Int64 value throws on the unbox.
       Int64 size = (Int64)value;
       // Bytes are truncated to whole GiB, e.g. 5,905,580,032 bytes (5.5 GiB) gives 5.
-      return GetColor((int)(size * 1.0 / (1024 * 1024 * 1024)));
+      return new SolidColorBrush(GetColor((int)(size * 1.0 / (1024 * 1024 * 1024))));
 
     }
 
@@ -41,7 +38,7 @@ namespace DuplicateFileDeleter.Converters {
       if (value <= 20)             
         return Color.FromArgb(200 , (byte)(255 - 5 * 255 / 5 + (value - 15) * 255 / 5) , 00 , 255);     
       if (value <= 25)             
-        return Color.FromArgb(200 , 00 , (byte)(255 - (value - 20) * 255 / 5) , (byte)(255 - 3.5 * (value - 20) * 255 / 5));  
+        return Color.FromArgb(200 , 00 , (byte)(255 - (value - 20) * 255 / 5) , (byte)Math.Max(0, 255 - 3.5 * (value - 20) * 255 / 5));  
       return Color.FromArgb(200 , 00 , 0 , (byte)(255 - (value - 20) * 255 / 15)); 
     }
   }

@@ -265,7 +265,7 @@ namespace DuplicateFileDeleter.Helper
                 Icon icon = null;
                 // A zero handle means no icon was produced, either because the file is missing or
                 // because the shell returned nothing.
-                if ((int)idl != 0)
+                if (idl != IntPtr.Zero)
                 {
                     LOGHELPER1.Mail("GetFileIcon - With SHGFI_SELECTED ");
                     // Clone makes the managed Icon independent of the native handle, so
@@ -446,7 +446,7 @@ namespace DuplicateFileDeleter.Helper
 
         static SystemIconHelper()
         {
-            IID_IImageList = new Guid("7100");
+            IID_IImageList = new Guid("46EB5926-582E-4017-9FDF-E8998DAA0950");
         }
     }
 }

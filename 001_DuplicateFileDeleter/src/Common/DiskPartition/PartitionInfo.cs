@@ -119,7 +119,7 @@ namespace DuplicateFileDeleter.Common.DiskPartition
             }
             catch (Exception e)
             {
-                Logger.Instance.Error(e);
+                NLog.LogManager.GetCurrentClassLogger().Error(e);
             }
         }
 
@@ -141,7 +141,7 @@ namespace DuplicateFileDeleter.Common.DiskPartition
                 }
                 catch (Exception e)
                 {
-                    Logger.Instance.Error(e);
+                    NLog.LogManager.GetCurrentClassLogger().Error(e);
                 }
                 finally
                 {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using DuplicateFileDeleter.Models.DiskModels;
-using DuplicateFileDeleter.Models;
 using System.IO;
+using System.Threading;
 
 namespace DuplicateFileDeleter.Helper.DiskHelper
 {
@@ -27,6 +27,31 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
         private readonly HashSet<string> _filesSet;
         private readonly object _fileListLock;
         private long _sizeThreshold;
+        private static readonly NLog.Logger _logger = NLog.LogManager.GetCurrentClassLogger();
+        private static DiskFileSystemBuilder _instance;
+
+        /// <summary>
+        /// The one builder the disk pages share.
+        /// </summary>
+        public static DiskFileSystemBuilder GetInstance()
+        {
+            return _instance ?? (_instance = new DiskFileSystemBuilder());
+        }
+
+        /// <summary>
+        /// The tree built so far: one child per folder added.
+        /// </summary>
+        public DiskFileSystemItem Root => GetHierarchy();
+
+        /// <summary>
+        /// Folders the user checked by hand on the disk page.
+        /// </summary>
+        public List<DiskFileSystemItem> ManualChooseDir { get; } = new List<DiskFileSystemItem>();
+
+        /// <summary>
+        /// Cancels a running AddOrUpdateDirectory.
+        /// </summary>
+        public CancellationToken CancellationToken { get; set; }
 
         /// <summary>
         /// Size threshold in bytes for duplicate detection
@@ -74,6 +99,8 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             {
                 _filesList.Clear();
                 _filesSet.Clear();
+                _root = null;
+                _rootPath = newRootPath;
             }
         }
 
@@ -88,17 +115,17 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             while (stack.Count > 0)
             {
                 var item = stack.Pop();
-                if (item.Type == DiskFileSystemItemType.File)
+                if (!item.IsDirectory)
                 {
                     _filesList.Add(item);
-                    _filesSet.Add(item.Path); // Already normalized
+                    _filesSet.Add(item.FullPath); // Already normalized
                     continue;
                 }
-                if (item.ChildItems != null)
+                if (item.Children != null)
                 {
-                    for (int i = 0; i < item.ChildItems.Count; i++)
+                    for (int i = 0; i < item.Children.Count; i++)
                     {
-                        stack.Push(item.ChildItems[i]);
+                        stack.Push(item.Children[i]);
                     }
                 }
             }
@@ -132,12 +159,12 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             var now = lastModifiedTime ?? DateTime.Now;
             var fileItem = new DiskFileSystemItem
             {
-                IsPath = true,
-                Path = normalizedPath,
-                Type = DiskFileSystemItemType.File,
+                Name = Path.GetFileName(normalizedPath),
+                FullPath = normalizedPath,
+                IsDirectory = false,
                 Size = size,
-                NrOfAllFiles = 1,
-                LastModified = now
+                TotalFileCount = 1,
+                LastModifiedTime = now
             };
 
             // The list, the set and the tree are updated together under the caller's lock, so the
@@ -154,17 +181,16 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             {
                 _root = new DiskFileSystemItem
                 {
-                    IsPath = true,
-                    Path = null,
-                    Type = DiskFileSystemItemType.Directory,
-                    ChildItems = new List<DiskFileSystemItem>()
+                    FullPath = null,
+                    IsDirectory = true,
+                    Children = new List<DiskFileSystemItem>()
                 };
             }
 
             // The path is split on backslashes and the last part is taken as the file name. For
             // "C:\a\b.txt" the parts are "C:", "a", "b.txt", which gives directory nodes "C:\" and
             // "C:\a\" with the file under the second.
-            var parts = fileItem.Path.Split('\\');
+            var parts = fileItem.FullPath.Split('\\', '/');
             var currentNode = _root;
             for (int i = 0; i < parts.Length - 1; i++)
             {
@@ -172,7 +198,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                 // never create nameless folders.
                 if (string.IsNullOrEmpty(parts[i]))
                     continue;
-                var next = DiskModel.GetChildItem(currentNode, parts[i] + "\\");
+                var next = currentNode.Children?.FirstOrDefault(c => c.IsDirectory && c.Name == parts[i]);
                 if (next == null)
                 {
                     // Normalize the directory path building
@@ -185,30 +211,30 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     }
                     else
                     {
-                        dirPath = currentNode.Path + parts[i] + "\\";
+                        dirPath = currentNode.FullPath + parts[i] + "\\";
                     }
                     next = new DiskFileSystemItem
                     {
-                        IsPath = true,
-                        Path = dirPath,
-                        Type = DiskFileSystemItemType.Directory,
-                        ChildItems = new List<DiskFileSystemItem>(),
-                        ParentItem = currentNode
+                        Name = parts[i],
+                        FullPath = dirPath,
+                        IsDirectory = true,
+                        Children = new List<DiskFileSystemItem>(),
+                        Parent = currentNode
                     };
-                    if (currentNode.ChildItems == null)
+                    if (currentNode.Children == null)
                     {
-                        currentNode.ChildItems = new List<DiskFileSystemItem>();
+                        currentNode.Children = new List<DiskFileSystemItem>();
                     }
-                    currentNode.ChildItems.Add(next);
+                    currentNode.Children.Add(next);
                 }
                 currentNode = next;
             }
             if (currentNode != null)
             {
-                if (currentNode.ChildItems == null)
-                    currentNode.ChildItems = new List<DiskFileSystemItem>();
-                currentNode.ChildItems.Add(fileItem);
-                fileItem.ParentItem = currentNode;
+                if (currentNode.Children == null)
+                    currentNode.Children = new List<DiskFileSystemItem>();
+                currentNode.Children.Add(fileItem);
+                fileItem.Parent = currentNode;
             }
         }
 
@@ -224,9 +250,9 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                 // unlike _filesSet.
                 foreach (var item in _filesList.ToList())
                 {
-                    if (item.Path == path)
+                    if (item.FullPath == path)
                     {
-                        var deleteResult = _filesSet.Remove(item.Path);
+                        var deleteResult = _filesSet.Remove(item.FullPath);
                         DeleteFromHierarchy(item);
                         // Reports success if the item left either the list or the set.
                         return _filesList.Remove(item) || deleteResult;
@@ -245,35 +271,27 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             // Scans one folder and everything below it with an explicit stack instead of
             // recursion. It returns false if any subfolder could not be listed or was skipped for
             // length.
-            var dirInfo = new ZlpDirectoryInfo(dirPath);
-            var dirItem = new DiskFileSystemItem()
-            {
-                IsPath = true,
-                Path = dirInfo.FullName,
-                Type = DiskFileSystemItemType.Directory
-            };
-            DuplicateFileDeleter.Models.Message.ProcessAddlMessageContent = $"{FeedbackCommon.AppLogic.GetValueOf("$_ADDING")}: {dirItem.Path}";
+            var dirInfo = new DirectoryInfo(dirPath);
             if (_root == null)
             {
-                // The root path always ends in a backslash, so "C:\data" becomes "C:\data\".
-                _rootPath = dirInfo.FullName[dirInfo.FullName.Length - 1] != '\\' ? $@"{ dirInfo.FullName}\": dirInfo.FullName;
+                // The root holds every folder added as one child each, so it has no path of its
+                // own.
                 _root = new DiskFileSystemItem()
                 {
-                    IsPath = true,
-                    Path = _rootPath,
-                    Type = DiskFileSystemItemType.Directory,
-                    ChildItems = new List<DiskFileSystemItem>(),
+                    FullPath = _rootPath,
+                    IsDirectory = true,
+                    Children = new List<DiskFileSystemItem>(),
                 };
             }
 
             if (dirInfo.FullName.Length > 256)
             {
-                AppStatic.Logger($"too long path ({dirInfo.FullName.Length} characters):{dirInfo.FullName}", NLog.LogLevel.Warn);
+                _logger.Warn($"too long path ({dirInfo.FullName.Length} characters):{dirInfo.FullName}");
             }
 
             bool addRes = true;
-            var stack = new Stack<Tuple<IZlpFileSystemInfo, DiskFileSystemItem>>();
-            stack.Push(Tuple.Create<IZlpFileSystemInfo, DiskFileSystemItem>(dirInfo, _root));
+            var stack = new Stack<Tuple<FileSystemInfo, DiskFileSystemItem>>();
+            stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(dirInfo, _root));
             while (stack.Count > 0)
             {
                 var popItem = stack.Pop();
@@ -281,25 +299,14 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                 var parentItem = popItem.Item2;
                 // On cancellation the partly built level is cleared and the scan stops at once, so
                 // the tree keeps only what was finished before it.
-                if (MonitorThreadWorkProcess1.IsCancellationRequested)
+                if (CancellationToken.IsCancellationRequested)
                 {
                     parentItem.Clear();
-                    AppStatic.Logger(">>>CANCELLED<<<:", NLog.LogLevel.Warn);
+                    _logger.Warn(">>>CANCELLED<<<:");
                     break;
                 }
-                if (entryInfo is ZlpFileInfo fileInfo)
+                if (entryInfo is FileInfo fileInfo)
                 {
-                    // When shortcut checking is off, media files that resolve to an existing
-                    // target other than themselves are skipped, so a link and its target are not
-                    // both listed.
-                    if (!DMessage.CheckMenuModel.AllowCheckShortCut 
-                        && DiskDirectoryWatcher.VideoAndAudio.Contains(fileInfo.Extension.ToLower()))
-                    {
-                        string linkTarget = VideoAudioInfoProvider.GetWindowsShortCutTargetFromShellFile(fileInfo.FullName);
-                        if (linkTarget != fileInfo.FullName && File.Exists(linkTarget))
-                            continue;
-                    }
-
                     string fullPath = null;
                     try
                     {
@@ -307,24 +314,23 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     }
                     catch (Exception ex)
                     {
-                        AppStatic.Logger(ex);
-                        AppStatic.Logger($"too long path please shorten location or file name to proceed: " +
-                            $"{fileInfo.FullName}({fileInfo.FullName.Length} characters)", NLog.LogLevel.Warn);
+                        _logger.Error(ex);
+                        _logger.Warn($"too long path please shorten location or file name to proceed: " +
+                            $"{fileInfo.FullName}({fileInfo.FullName.Length} characters)");
                     }
                     // Refresh makes Length and LastWriteTime reflect the file's state now rather
                     // than any cached values.
                     fileInfo.Refresh();
                     var fileItem = new DiskFileSystemItem()
                     {
-                        IsPath = true,
-                        Path = fullPath,
-                        Type = DiskFileSystemItemType.File,
-                        ParentItem = parentItem,
+                        Name = fileInfo.Name,
+                        FullPath = fullPath,
+                        IsDirectory = false,
+                        Parent = parentItem,
                         Size = (ulong)fileInfo.Length,
-                        NrOfAllFiles = 1,
-                        LastModified = fileInfo.LastWriteTime
+                        TotalFileCount = 1,
+                        LastModifiedTime = fileInfo.LastWriteTime
                     };
-                    DuplicateFileDeleter.Models.Message.ProcessAddlMessageContent = $"{FeedbackCommon.AppLogic.GetValueOf("$_ADDING")}: {fileItem.Path}";
                     if (_fileListLock != null)
                     {
                         // Only the flat index is shared across threads, so only it is locked. The
@@ -335,36 +341,34 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                             _filesSet.Add(fullPath);
                         }
                     }
-                    if (parentItem.ChildItems == null)
+                    if (parentItem.Children == null)
                     {
-                        parentItem.ChildItems = new List<DiskFileSystemItem>();
+                        parentItem.Children = new List<DiskFileSystemItem>();
                     }
-                    parentItem.ChildItems.Add(fileItem);
+                    parentItem.Children.Add(fileItem);
                 }
-                else if (entryInfo is ZlpDirectoryInfo dirInfox)
+                else if (entryInfo is DirectoryInfo dirInfox)
                 {
-                    ZlpDirectoryInfo[] subDirs;
-                    ZlpFileInfo[] subFiles;
+                    DirectoryInfo[] subDirs;
+                    FileInfo[] subFiles;
                     try
                     {
-                        // Reparse points such as junctions are entered only when shortcut checking
-                        // is on. Otherwise they are logged and not descended, which keeps a link
-                        // from looping back into a folder already scanned.
-                        if (DMessage.CheckMenuModel.AllowCheckShortCut
-                        || !ZlpIOHelper.GetFileAttributes(dirInfox.FullName).HasFlag(ZetaLongPaths.Native.FileAttributes.ReparsePoint))
+                        // Reparse points such as junctions are logged and not descended, which keeps
+                        // a link from looping back into a folder already scanned.
+                        if (!File.GetAttributes(dirInfox.FullName).HasFlag(FileAttributes.ReparsePoint))
                         {
                             subDirs = dirInfox.GetDirectories();
                             subFiles = dirInfox.GetFiles();
                         }
                         else
                         {
-                            AppStatic.Logger($"Reparse error scanning directory {dirInfox.FullName}:", NLog.LogLevel.Error);
+                            _logger.Error($"Reparse error scanning directory {dirInfox.FullName}:");
                             continue;
                         }
                     }
                     catch (Exception ex)
                     {
-                        AppStatic.Logger(ex);
+                        _logger.Error(ex);
                         addRes = false;
                             continue;
                     }
@@ -373,40 +377,40 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     // their contents.
                     if (fullPath.Length > 256)
                     {
-                        AppStatic.Logger($"too long path({fullPath.Length} characters): {fullPath}", NLog.LogLevel.Warn);
+                        _logger.Warn($"too long path({fullPath.Length} characters): {fullPath}");
                         addRes = false;
                             continue;
                     }
                     // Direct children of _root keep the path as ZetaLongPaths reports it. Deeper
                     // folders get a trailing separator so that child paths can be compared by
                     // prefix.
-                    if (parentItem != _root && fullPath[fullPath.Length - 1] != '\\')
+                    if (parentItem != _root && fullPath[fullPath.Length - 1] != Path.DirectorySeparatorChar)
                     {
-                        fullPath += AppStatic.DirSeparator;
+                        fullPath += Path.DirectorySeparatorChar;
                     }
                     var dirItem1 = new DiskFileSystemItem()
                     {
-                        IsPath = true,
-                        Path = fullPath,
-                        Type = DiskFileSystemItemType.Directory,
-                        ParentItem = parentItem,
-                        ChildItems = new List<DiskFileSystemItem>(),
+                        Name = dirInfox.Name,
+                        FullPath = fullPath,
+                        IsDirectory = true,
+                        Parent = parentItem,
+                        Children = new List<DiskFileSystemItem>(),
                     };
-                    if (parentItem.ChildItems == null)
+                    if (parentItem.Children == null)
                     {
-                        parentItem.ChildItems = new List<DiskFileSystemItem>();
+                        parentItem.Children = new List<DiskFileSystemItem>();
                     }
-                    parentItem.ChildItems.Add(dirItem1);
+                    parentItem.Children.Add(dirItem1);
                     
                     for (int i = 0; i < subDirs.Length; i++)
                     {
-                        stack.Push(Tuple.Create<IZlpFileSystemInfo, DiskFileSystemItem>(subDirs[i], dirItem1));
+                        stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(subDirs[i], dirItem1));
                     }
                     // Files are pushed after subfolders, so the stack pops them first and a
                     // folder's files are added before its subfolders are entered.
                     for (int i = 0; i < subFiles.Length; i++)
                     {
-                        stack.Push(Tuple.Create<IZlpFileSystemInfo, DiskFileSystemItem>(subFiles[i], dirItem1));
+                        stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(subFiles[i], dirItem1));
                     }
                 }
             }
@@ -424,17 +428,17 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             while (stack.Count > 0)
             {
                 var currentNode = stack.Pop();
-                if (currentNode.Type == DiskFileSystemItemType.File)
+                if (!currentNode.IsDirectory)
                 {
                     totalSize += (long)currentNode.Size;
                     fileCount += 1;
                     continue;
                 }
-                if (currentNode.ChildItems != null)
+                if (currentNode.Children != null)
                 {
-                    for (int j = 0; j < currentNode.ChildItems.Count; j++)
+                    for (int j = 0; j < currentNode.Children.Count; j++)
                     {
-                        stack.Push(currentNode.ChildItems[j]);
+                        stack.Push(currentNode.Children[j]);
                     }
                 }
             }
@@ -443,7 +447,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
         // BFS Concurrent - no recursion, uses explicit queue
         private void ComputeSizesParallel(DiskFileSystemItem root, int numThreads)
         {
-            if (root.Type != DiskFileSystemItemType.Directory || root.ChildItems == null)
+            if (!root.IsDirectory || root.Children == null)
             {
                 return;
             }
@@ -461,20 +465,20 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                         long totalSize = 0;
                         int fileCount = 0;
                         Walk(node, ref totalSize, ref fileCount);
-                        node.Size += (ulong)totalSize;
-                        node.NrOfAllFiles += fileCount;
+                        node.Size = (ulong)totalSize;
+                        node.TotalFileCount = fileCount;
 
-                        if (node.ChildItems != null)
+                        if (node.Children != null)
                         {
                             // The child list is locked while it is read, so enqueuing does not
                             // collide with another writer that also locks it. Only directories are
                             // queued, because a file's own size is already final.
-                            lock (node.ChildItems)
+                            lock (node.Children)
                             {
-                                for (int j = 0; j < node.ChildItems.Count; j++)
+                                for (int j = 0; j < node.Children.Count; j++)
                                 {
-                                    var child = node.ChildItems[j];
-                                    if (child.Type == DiskFileSystemItemType.Directory)
+                                    var child = node.Children[j];
+                                    if (child.IsDirectory)
                                     {
                                         queue.Enqueue(child);
                                     }
@@ -496,21 +500,21 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             // Climbs to the topmost ancestor and searches from there by path. The node removed is
             // the first match found in depth-first order.
             var rootItem = item;
-            while (rootItem.ParentItem != null)
+            while (rootItem.Parent != null)
             {
-                rootItem = rootItem.ParentItem;
+                rootItem = rootItem.Parent;
             }
             DiskFileSystemItem characterLocation = null;
             if (rootItem != null)
             {
-                characterLocation = FindNode(rootItem, item.Path);
+                characterLocation = FindNode(rootItem, item.FullPath);
             }
             if (characterLocation != null)
             {
-                var parent = characterLocation.ParentItem;
+                var parent = characterLocation.Parent;
                 if (parent != null)
                 {
-                    parent.ChildItems.Remove(characterLocation);
+                    parent.Children.Remove(characterLocation);
                 }
             }
         }
@@ -523,15 +527,15 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             {
                 var data = stack.Pop();
                 // Exact, case-sensitive path comparison.
-                if (data.Path == path)
+                if (data.FullPath == path)
                 {
                     return data;
                 }
-                else if (data.ChildItems != null)
+                else if (data.Children != null)
                 {
-                    for (int i = 0; i < data.ChildItems.Count; i++)
+                    for (int i = 0; i < data.Children.Count; i++)
                     {
-                        stack.Push(data.ChildItems[i]);
+                        stack.Push(data.Children[i]);
                     }
                 }
             }
@@ -560,22 +564,6 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             
             _root?.Clear();
             _root = null;
-        }
-
-        private bool IsWatcherEntityOrRemoved(DiskFileSystemItem item)
-        {
-            // Because && binds tighter than ||, file items always return true. Directories return
-            // true only when all three folder conditions hold.
-            if (item.Type == DiskFileSystemItemType.File
-                //if not in the folder list to monitor
-                || item.Path.Length < 80
-                && !item.Path.Split('\\')[1].ContainsCaseInsensitive("users")
-                     && MD.AppMonitorData.FKs.All(data => item.Path.ContainsCaseInsensitive(data.Path) == false))
-            {
-                return true;
-            }
-
-            return false;
         }
         #endregion
 
@@ -626,18 +614,18 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
         {
             void Sort(DiskFileSystemItem node)
             {
-                if (node.ChildItems == null || 0 == node.ChildItems.Count)
+                if (node.Children == null || 0 == node.Children.Count)
                 {
                     return;
                 }
                 else
                 {
                     // Sorts by file count, largest first, at every level.
-                    node.ChildItems.Sort(new Comparison<DiskFileSystemItem>
-                    ((x, y) => y.NrOfAllFiles.CompareTo(x.NrOfAllFiles)));
-                    for (int i = 0; i < node.ChildItems.Count; i++)
+                    node.Children.Sort(new Comparison<DiskFileSystemItem>
+                    ((x, y) => y.TotalFileCount.CompareTo(x.TotalFileCount)));
+                    for (int i = 0; i < node.Children.Count; i++)
                     {
-                        Sort(node.ChildItems[i]);
+                        Sort(node.Children[i]);
                     }
                 }
             }
@@ -649,72 +637,6 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
         public DiskFileSystemItem GetHierarchy()
         {
             return _root;
-        }
-
-        private DiskFileSystemItem CopyRootForFilterResult(DiskFileSystemItem root)
-        {
-            // The copy starts with zero size and count. Files marked as duplicates are added as
-            // the same objects, not copies, while other folders are filtered recursively.
-            DiskFileSystemItem res = new DiskFileSystemItem()
-            {
-                IsPath = true,
-                Path = root.Path,
-                Type = root.Type,
-                Size = 0,
-                NrOfAllFiles = 0,
-            };
-
-            try
-            {
-                try
-                {
-                    if (root.ChildItems != null)
-                    {
-                        res.ChildItems = new List<DiskFileSystemItem>();
-                        for (int i = 0; i < root.ChildItems.Count; i++)
-                        {
-                            var data = root.ChildItems[i];
-                            if (data.ToDuplicate)
-                            {
-                                if (data.Type == DiskFileSystemItemType.File)
-                                {
-                                    res.ChildItems.Add(data);
-                                }
-                                else
-                                {
-                                    var resChildItem = DuplicateHelper.TreeFilterDuplicate(data);
-                                    if (resChildItem != null)
-                                    {
-                                        res.ChildItems.Add(resChildItem);
-                                    }
-                                }
-                            }
-                            else
-                            {
-                                var nextRound = CopyRootForFilterResult(data);
-                                if (nextRound != null)
-                                {
-                                    res.ChildItems.Add(nextRound);
-                                }
-                            }
-                        }
-                    }
-                }
-                catch (Exception ex)
-                {
-                    AppStatic.Logger(ex);
-                }
-
-                return res;
-            }
-            catch (Exception e)
-            {
-                AppStatic.Logger(e);
-            }
-
-            // Null is returned only when the outer handler catches an exception. Errors inside the
-            // loop still return the partial result.
-            return null;
         }
 
         public bool AddItem(DiskFileSystemItem item)

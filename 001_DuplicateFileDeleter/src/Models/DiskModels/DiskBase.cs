@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using ProtoBuf;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Linq;
 using System.Diagnostics;
 using System;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 
 namespace DuplicateFileDeleter.Models.DiskModels {
     /// <summary>
@@ -208,7 +206,7 @@ namespace DuplicateFileDeleter.Models.DiskModels {
                     (header |= (byte)((offsetLength & 0b111) << 4)),
                     (sizeHeader |= (byte)((startLength & 0b111) << 4))
                 };
-                result.AddRange(payload.Reverse());
+                result.AddRange(payload.AsEnumerable().Reverse());
                 result.Add(Convert.ToByte(138));
                 //0b10001010
                 return result.ToArray();
@@ -250,7 +248,7 @@ namespace DuplicateFileDeleter.Models.DiskModels {
                         offsetValue = ReadValue(offsetWidth, offsetBytes, 0);
                         startValue = ReadValue(startWidth, startBytes, 0);
                         sizeValue = ReadValue(first >> 4, data, offset + 1);
-                        System.Diagnostics.Debug.Assert(first == marker, $"a != i, {first} != {marker}, error data: {JsonV3.SerializeObject(data)}");
+                        System.Diagnostics.Debug.Assert(first == marker, $"a != i, {first} != {marker}, error data: {Newtonsoft.Json.JsonConvert.SerializeObject(data)}");
                         StorageInfo storage = new StorageInfo() {
                             Offset = offsetValue,
                             Start = startValue,

@@ -1,10 +1,10 @@
 using System;
 using System.IO;
-using TS.MvvmLight;
+using DuplicateFileDeleter.Common.Bases;
 
 namespace DuplicateFileDeleter.Models.DiskModels
 {
-    public class DiskLevelItem : BindBase
+    public class DiskLevelItem : NotifyPropertyChanged
     {
         public DiskFileSystemItem DiskFile { get; set; }
         public bool IsRoot { get; set; } = false;
@@ -28,7 +28,7 @@ namespace DuplicateFileDeleter.Models.DiskModels
                 Name = "所有硬盘";
             }
             this.InitName();
-            this.Loaded += DiskLevelItem_Loaded;
+            DiskLevelItem_Loaded(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace DuplicateFileDeleter.Models.DiskModels
                 DriveInfo drive = new System.IO.DriveInfo(DiskFile.FullPath);
                 VolumeLabel = drive.VolumeLabel;
                 // Only the first character, the drive letter, is compared, ignoring case.
-                if (string.Equals(DiskFile.FullPath[0].ToString(), AppGlobal.Instance.system.SystemDir[0].ToString(), StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(DiskFile.FullPath[0].ToString(), Environment.SystemDirectory[0].ToString(), StringComparison.OrdinalIgnoreCase))
                 {
                     IsSystemDisk = true;
                 }

@@ -1,4 +1,3 @@
-using static DuplicateFileDeleter.Common;
 using ProtoBuf;
 using System;
 

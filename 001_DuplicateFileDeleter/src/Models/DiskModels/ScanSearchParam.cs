@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using static DuplicateFileDeleter.Common;
 using ProtoBuf;
 
 namespace DuplicateFileDeleter.Models.DiskModels

@@ -1,4 +1,3 @@
-using static DuplicateFileDeleter.Common;
 using ProtoBuf;
 
 namespace DuplicateFileDeleter.Models.DiskModels

@@ -5,7 +5,6 @@ using System.Management;
 
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Shapes;
 using System.Windows.Media.Animation;
 using System.Windows.Controls.Primitives;
 
@@ -14,7 +13,6 @@ using System.Windows.Controls.Primitives;
 
 using System.Media;
 
-using BugSplatDotNet;
 
 
 namespace DuplicateFileDeleter.Models.Scan
@@ -28,6 +26,7 @@ namespace DuplicateFileDeleter.Models.Scan
         private bool isInternalDisk;
         private bool isMountedDisk;
         private string dirName;
+        private int fileCount;
 
         public int Type
         {
@@ -38,13 +37,22 @@ namespace DuplicateFileDeleter.Models.Scan
         public long Size
         {
             get { return size; }
-            set { size = value; }
+            set { size = value; OnPropertyChanged(nameof(Size)); }
         }
 
         public string Name
         {
             get { return name; }
             set { name = value; }
+        }
+
+        /// <summary>
+        /// Number of files (and, for a folder, subfolders) at its top level.
+        /// </summary>
+        public int FileCount
+        {
+            get { return fileCount; }
+            set { fileCount = value; OnPropertyChanged(nameof(FileCount)); }
         }
 
         public bool IsSystemDisk
@@ -93,6 +101,15 @@ namespace DuplicateFileDeleter.Models.Scan
         }
         private void clearStoreDataInMain(object sender, EventArgs e)
         {
+        }
+
+        /// <summary>
+        /// A row of the disk analysis list: the folder's name and path; size and count are filled in
+        /// later.
+        /// </summary>
+        public DiskPathDataModel(string name, string dirPath) : base(dirPath, false)
+        {
+            Name = name;
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.Windows;
 using TS.MvvmLight.Command;
-using TS.MvvmLight.Messenger;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {

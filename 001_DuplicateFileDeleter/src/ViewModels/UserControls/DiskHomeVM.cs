@@ -8,7 +8,10 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
+using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileDeleter.Helper.DiskHelper;
 using DuplicateFileDeleter.Models.Scan;
+using DuplicateFileDeleter.Properties;
 using TS.ControlLibV2.Interfaces;
 using TS.MvvmLight.Command;
 using IOPath = System.IO.Path;
@@ -107,7 +110,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             // RefreshLastPath is async void, so the scan starts without waiting for the size to
             // finish.
             RefreshLastPath();
-            MainVM.Ins.StartScan();
+            Navigate.NavigateTo(PageToken.DiskScanPath, UIPathList.Select(p => p.Path).ToList());
         }
 
         async void RefreshLastPath()
@@ -118,13 +121,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var path = item.Path;
             // The size is computed on a worker thread, and the result is written back after the
             // await. Only the last entry in the list is refreshed.
-            item.Size = (await Task.Run(() => GetDirectorySize(path))).ToString();
+            item.Size = await Task.Run(() => GetDirectorySize(path));
         }
 
         #region File
 
         public void DropFiles(string name, string[] files)
         {
+            DropFiles(files.ToList());
         }
 
         public async void DropFiles(List<string> files)
@@ -242,9 +246,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             // This runs synchronously on the calling thread, so a large tree delays the UI until
             // the walk ends.
-            a.Size = GetDirectorySize(a.Path).ToString();
+            a.Size = GetDirectorySize(a.Path);
 
-            a.FileCount = CountFiles(a.Path).ToString();
+            a.FileCount = CountFiles(a.Path);
         }
 
         int CountFiles(string a)
@@ -308,8 +312,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             try
             {
-                path.FileCount = CountFiles(a).ToString();
-                path.Size = (await Task.Run(() => GetDirectorySize(a))).ToString();
+                path.FileCount = CountFiles(a);
+                path.Size = await Task.Run(() => GetDirectorySize(a));
             }
             catch (UnauthorizedAccessException e)
             {
