@@ -473,15 +473,7 @@ public class TreeMap : Control
     // 将指定值转换为文本
     private string valueToString(long value)
     {
-        string[] units = { "B", "KB", "MB", "GB", "TB" };
-        double size = value;
-        var unit = 0;
-        while (size >= 1024 && unit < units.Length - 1)
-        {
-            size /= 1024;
-            unit++;
-        }
-        return unit == 0 ? $"{value} B" : $"{size:0.##} {units[unit]}";
+        return DuplicateFileDeleter.Helper.Util.GetFileSizeString(value);
     }
 
     // 定时器触发的回调方法

@@ -16,6 +16,47 @@ namespace DuplicateFileDeleter.Models.DiskModels
         public bool IsSystemDisk { get; set; }
 
         /// <summary>
+        /// What this entry stands for in the disk page's drive list (all drives or one drive).
+        /// </summary>
+        public DiskTypeStatus DiskTypeStatus { get; set; }
+
+        private bool isChecked;
+
+        /// <summary>
+        /// Whether this entry is the one chosen in the drive list.
+        /// </summary>
+        public bool IsChecked
+        {
+            get { return isChecked; }
+            set { isChecked = value; OnPropertyChanged(nameof(IsChecked)); }
+        }
+
+        /// <summary>
+        /// The text shown for this entry; the same as Name.
+        /// </summary>
+        public string Header
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        public string FontPath { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+
+        /// <summary>
+        /// The drive this entry stands for; null for all drives.
+        /// </summary>
+        public DriveInfo Drive { get; set; }
+
+        /// <summary>
+        /// An entry of the drive list, filled in by the caller.
+        /// </summary>
+        public DiskLevelItem() : this(null)
+        {
+        }
+
+        /// <summary>
         /// A null diskFile stands for the top level covering all disks, named by the fixed literal
         /// instead of a path.
         /// </summary>
@@ -53,6 +94,45 @@ namespace DuplicateFileDeleter.Models.DiskModels
             else
             {
                 this.IsEnable = true;
+            }
+        }
+
+        /// <summary>
+        /// Checks (or unchecks) the files of the list that lie on this entry's drive or folder (all
+        /// of them for the all-drives entry).
+        /// </summary>
+        public void OparetionFilter(bool changed, System.Collections.IEnumerable source)
+        {
+            foreach (var item in Matching(source))
+            {
+                if (!item.IsDirectory)
+                {
+                    item.IsFlag = changed;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Checks (or unchecks) every tile of the treemap, files and folders, that lies on this
+        /// entry's drive or folder.
+        /// </summary>
+        public void TreeMapOparetionFilter(bool changed, System.Collections.IEnumerable source)
+        {
+            foreach (var item in Matching(source))
+            {
+                item.IsFlag = changed;
+            }
+        }
+
+        private System.Collections.Generic.IEnumerable<DiskFileSystemItem> Matching(System.Collections.IEnumerable source)
+        {
+            var root = Drive?.Name ?? DiskFile?.FullPath;
+            foreach (var item in source ?? new object[0])
+            {
+                if (item is DiskFileSystemItem file && (root == null || (file.FullPath ?? "").StartsWith(root, StringComparison.OrdinalIgnoreCase)))
+                {
+                    yield return file;
+                }
             }
         }
 

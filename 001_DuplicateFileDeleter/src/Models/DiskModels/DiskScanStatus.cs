@@ -8,5 +8,9 @@ namespace DuplicateFileDeleter.Models.DiskModels
         None=0,
         Scanning=1,
         Complete=2,
+        Loading=3,
+        DeleteAnalysising=4,
+        SelectRubbish=5,
+        SelectDelete=6,
     }
 }

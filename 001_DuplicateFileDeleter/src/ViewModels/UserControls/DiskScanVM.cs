@@ -17,9 +17,9 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Data;
 using System.Windows.Threading;
 using BugSplatDotNet;
-using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.WindowsAPICodePack.Taskbar;
 using TS.MvvmLight.Command;
 using DuplicateFileDeleter.Helper.DiskHelper;
@@ -32,6 +32,7 @@ using Util = DuplicateFileDeleter.Helper.Util;
 using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using System.Threading;
+using TS.Monitor;
 using DiskFileSystemItem = DuplicateFileDeleter.Models.DiskModels.DiskFileSystemItem;
 using NLog;
 using DuplicateFileDeleter.Enums.Base;
@@ -364,8 +365,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             {
                 // Group items add 0 and directories are summed separately by Length, so each
                 // top-level child is counted once.
-                var fileSize = Traverse(SystemBuilder.Root?.Childes?.Where(a => !a.IsDirectory)?.Select(a => Convert.ToInt64(a.IsGroup ? 0 : a.Length))?.ToList(), (a, b) => a + b);
-                var dirSize = SystemBuilder.Root?.Childes?.Where(a => a.IsDirectory)?.Sum(a => Convert.ToInt64(a.Length));
+                var fileSize = Traverse(SystemBuilder.Root?.Children?.Where(a => !a.IsDirectory)?.Select(a => Convert.ToInt64(a.IsGroup ? 0 : a.Size))?.ToList(), (a, b) => a + b);
+                var dirSize = SystemBuilder.Root?.Children?.Where(a => a.IsDirectory)?.Sum(a => Convert.ToInt64(a.Size));
                 var size = dirSize + fileSize;
                 return string.Format(Lang.FileStatisticsFormat, ScanCount, Util.GetFileSizeString((long)size));
             }
@@ -798,13 +799,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             IsClearEnd = true;
 
-            DuplicateFileApi.Start();
-
             TaskbarManager.Instance.ApplicationId = ApplicationHelper.GetApplicationGuid().ToString();
 
-            // The CleanType setter also writes to the setting for this process's bitness, so every
-            // assignment here is persisted before the next line reads settings.
-            CleanType = Settings.Default.CleanTypeDir == 1 ? CleanType.MoveTo : CleanType.RecycleFile;
+            // The field is set here, not the CleanType setter (which writes the setting for this
+            // process's bitness), so the saved mode read below is not overwritten first.
+            _cleanType = Settings.Default.CleanTypeDir == 1 ? CleanType.MoveToDirectory : CleanType.MoveToRecycleBin;
 
             CleanTypeUnit = Settings.Default.CleanTypeDir;
 
@@ -821,7 +820,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //选择类型
             DiskSelectType = Settings.Default.DiskSelectType == (int)DiskTypeStatus.All
                 ? DiskTypeStatus.All
-                : DiskTypeStatus.Folder;
+                : DiskTypeStatus.Directory;
 
             //索引FireDb
             DuplicateFileApi.Statistics.IndexFile();
@@ -837,9 +836,6 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             //删除主按钮
             ExecuteAllDeleteCommand.Subscribe(OnAllDelete);
-
-            //加载页面
-            PageLoadedCommand.Subscribe(OnPageLoaded);
 
             //取消扫描的Command
             ExecuteCancelCommand.Subscribe(OnOutCancelled);
@@ -879,6 +875,12 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             //删除上下文菜单点击
             ExecuteDeleteOptionItem.Subscribe(OnDeleteOptionItem);
+            DeleteOptions = new List<DeleteOptionItem>
+            {
+                new DeleteOptionItem { Header = "Clean", DeleteOption = () => { if (SelectedFile != null) ActionClear(SelectedFile); } },
+                new DeleteOptionItem { Header = "Delete permanently", DeleteOption = () => { if (SelectedFile != null) ActionDelete(SelectedFile); } },
+                new DeleteOptionItem { Header = "Show in folder", DeleteOption = () => { if (SelectedFile != null) StartExplorer(SelectedFile); } },
+            };
 
 
             //删除方式CleanTypeCB Team选项发生改变
@@ -924,17 +926,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private void OpMapDiskFilesOnCollectionChanged(object obj, NotifyCollectionChangedEventArgs e)
         {
             //获取选中文件个数和文件大小
-            OpCount = Traverse(OpMapDiskFiles?.ToList(), (a, b) => Convert.ToInt32((a.IsChecked ?? false) ? (1 + b) : b));
+            OpCount = Traverse(OpMapDiskFiles?.ToList(), (a, b) => Convert.ToInt32((a.IsFlag ?? false) ? (1 + b) : b));
             var size = Traverse(OpMapDiskFiles?.ToList(),
-                (a, b) => ((a.IsChecked ?? false) ? a.Length : 0) + b);
+                (a, b) => ((a.IsFlag ?? false) ? a.Size : 0) + b);
 
             //假如主界面改变，手动选中的文件夹
             var manualList = SystemBuilder.ManualChooseDir.Where(a =>
                 OpMapDiskFiles.Any(b => b.Id == a.Id)
             ).ToList();
-            OpCount = OpCount + Traverse(manualList, (a, b) => Convert.ToInt32((a.IsChecked ?? false) ? (1 + b) : b));
+            OpCount = OpCount + Traverse(manualList, (a, b) => Convert.ToInt32((a.IsFlag ?? false) ? (1 + b) : b));
             size = size + Traverse(manualList,
-                (a, b) => ((a.IsChecked ?? false) ? a.Length : 0) + b);
+                (a, b) => ((a.IsFlag ?? false) ? a.Size : 0) + b);
 
 
             OpSize = (long)size;
@@ -971,7 +973,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             //清除空选项
-            reverseList.RemoveAll(a => !(a.IsChecked ?? false));
+            reverseList.RemoveAll(a => !(a.IsFlag ?? false));
 
             //过滤掉子部分文件夹
             for (var index = 0; index < reverseList.Count; index++)
@@ -983,13 +985,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 var list = reverseFile.GetFilesFromLoopFolder();
                 // A folder stays checked only if every non-directory file beneath it is checked;
                 // one unchecked file unchecks the folder.
-                if (list.Any(a => !a.IsDirectory && !(a.IsChecked ?? false)))
+                if (list.Any(a => !a.IsDirectory && !(a.IsFlag ?? false)))
                 {
-                    reverseFile.IsChecked = false;
+                    reverseFile.IsFlag = false;
                     continue;
                 }
 
-                reverseFile.IsChecked = true;
+                reverseFile.IsFlag = true;
             }
         }
 
@@ -1000,24 +1002,24 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             //选中文件个数
             OpCount = Traverse(OpMapDiskFiles?.ToList(),
-                (a, b) => Convert.ToInt32((a.IsChecked ?? false) ? (1 + b) : b));
+                (a, b) => Convert.ToInt32((a.IsFlag ?? false) ? (1 + b) : b));
             var size = Traverse(OpMapDiskFiles?.ToList(),
-                (a, b) => ((a.IsChecked ?? false) ? a.Length : 0) + b);
+                (a, b) => ((a.IsFlag ?? false) ? a.Size : 0) + b);
 
 
             //获取手动选择的文件信息
             var manualList = SystemBuilder.ManualChooseDir.Where(a =>
                 OpMapDiskFiles.Any(b => b.Id == a.Id) &&
-                !OpMapDiskFiles.Any(c => (c.IsChecked ?? false) && c.IsDirectory &&
-                                         Directory.Exists(c.FullName) && c.ParentsReverse.Contains(a))
+                !OpMapDiskFiles.Any(c => (c.IsFlag ?? false) && c.IsDirectory &&
+                                         Directory.Exists(c.FullPath) && c.ParentsReverse.Contains(a))
             ).ToList();
 
             // Here each checked manual dir adds exactly 1. The collection-changed handler instead
             // adds 1 to the running value.
             OpCount = OpCount + Traverse(manualList,
-                          (a, b) => Convert.ToInt32((a.IsChecked ?? false) ? 1 : 0) + b);
+                          (a, b) => Convert.ToInt32((a.IsFlag ?? false) ? 1 : 0) + b);
             size = size + Traverse(manualList,
-                       (a, b) => ((a.IsChecked ?? false) ? a.Length : 0) + b);
+                       (a, b) => ((a.IsFlag ?? false) ? a.Size : 0) + b);
 
             OpSize = (long)size;
         }
@@ -1063,7 +1065,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var computerFriendlyItem = new DiskLevelItem
             {
                 DiskTypeStatus = DiskTypeStatus.All,
-                IsChecked = DiskType == DiskTypeStatus.All || DiskType == DiskTypeStatus.Null,
+                IsChecked = DiskType == DiskTypeStatus.All || DiskType == DiskTypeStatus.None,
                 Header = Lang.AllDisk,
                 FontPath = "/ImagesPng;Component/Images/tongyongtubiao2.png",
                 Width = 15,
@@ -1083,13 +1085,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             for (var i = 0; i < drives.Length; i++)
             {
                 //不是光卡，CDRor DVD
-                if (!WindowsApi.IsNotOptodrive(drives[i].RootDirectory + drives[i].Name))
+                if (!WindowsApi.IsNotOptodrive(drives[i].Name))
                 {
                     continue;
                 }
 
                 //不可用
-                if (!WindowsApi.IsDriveReady(drives[i].RootDirectory + drives[i].Name))
+                if (!WindowsApi.IsDriveReady(drives[i].Name))
                 {
                     continue;
                 }
@@ -1110,7 +1112,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 var driveItem = new DiskLevelItem
                 {
                     Drive = drive,
-                    DiskTypeStatus = DiskTypeStatus.Personal,
+                    DiskTypeStatus = DiskTypeStatus.Disk,
                     IsChecked = drive.Name == DiskType.ToString(),
                     Header = drive.Name,
                     FontPath = "/ImagesPng;Component/Images/hzi.png",
@@ -1163,7 +1165,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 IsUnLoaded = true;
                 // The scan animation is shown again only if a scan or delete analysis was running
                 // when the page came back.
-                if (DiskScanStatus != DiskScanStatus.Analysising && DiskScanStatus != DiskScanStatus.DeleteAnalysising)
+                if (DiskScanStatus != DiskScanStatus.Scanning && DiskScanStatus != DiskScanStatus.DeleteAnalysising)
                 {
                     return;
                 }
@@ -1171,6 +1173,22 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 ScanViewFlashVisibility = Visibility.Visible;
                 ScanViewAnimationFlashVisibility = Visibility.Visible;
             });
+
+            // DiskHome passes the folders to analyse; with none, a page never scanned analyses all
+            // drives of its drive list.
+            var folders = (obj as IEnumerable<string>)?.ToList();
+            if (folders != null && folders.Count > 0)
+            {
+                Settings.Default.DiskSelectedDirs = new System.Collections.Specialized.StringCollection();
+                Settings.Default.DiskSelectedDirs.AddRange(folders.ToArray());
+                Settings.Default.DiskIsDirSelect = true;
+                StartDiskScan();
+            }
+            else if (DiskScanStatus == DiskScanStatus.None)
+            {
+                Settings.Default.DiskIsDirSelect = false;
+                StartDiskScan();
+            }
         }
 
         #endregion
@@ -1213,7 +1231,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private void StartDiskScan()
         {
             TaskbarManager.Instance.SetProgressState(TaskbarProgressBarState.Indeterminate);
-            DiskScanStatus = DiskScanStatus.Analysising;
+            DiskScanStatus = DiskScanStatus.Scanning;
 
             //加载定向文件夹
             DiskFileSystemPoolWindowStart();
@@ -1266,11 +1284,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             LogHitHelper.Instance.Error(e.Message + e.StackTrace);
                         }
 
-                        // A directory whose SubMemorySize is still 0 but whose Length is not a
-                        // zero directory has not been sized yet, so FastCountFile runs once over
-                        // the whole set before the totals are built.
-                        if (taskActionList.SelectMany(a => a.Value.Select(b => new { a.Key, b.SubMemorySize, b.Length }))
-                            .Any(a => a.SubMemorySize == 0 && a.Length.IsNotNoZeroDirectory()))
+                        // A directory whose Size is still 0 but which is not an empty directory
+                        // has not been sized yet, so FastCountFile runs once over the whole set
+                        // before the totals are built.
+                        if (taskActionList.SelectMany(a => a.Value)
+                            .Any(a => a.Size == 0 && a.IsNotNoZeroDirectory()))
                         {
                             var disManager = new DiskFileSystemPoolUnSequenceManager(taskActionList);
                             disManager.FastCountFile();
@@ -1295,7 +1313,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             else
             {
                 //数据库
-                DefinedFileSystemItem = new DiskFileSystemItem { Childes = new List<DiskFileSystemItem>() };
+                DefinedFileSystemItem = new DiskFileSystemItem { Children = new List<DiskFileSystemItem>() };
                 SetTotalSize = DefinedFileSystemItem.SetTotalSize;
 
                 //自定义文件集合建立
@@ -1313,22 +1331,6 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     systemTaskActionList.ContinueWith(
                         delegate
                         {
-                            // This is chained to the same task as the outer continuation, so the
-                            // task has already completed here. It queues the stop step right away
-                            // and does not wait for the DirRoot work started below.
-                            systemTaskActionList.ContinueWith(delegate
-                            {
-                                if (!haveFinished)
-                                {
-                                    lock (StopLock)
-                                    {
-                                        haveFinished = true;
-
-                                        StopProcessScan();
-                                    }
-                                }
-                            });
-
                             // Unlike the all-drives branch, entries are trimmed here before they
                             // enter the ignore set.
                             var ignoreDir = Settings.Default.DiskIgnoreDir.OfType<string>().Select(a => a.Trim())
@@ -1346,9 +1348,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                                 delegate
                                 {
                                     var actionList = DirRoot(lsp, true);
-                                    if (actionList.SelectMany(a =>
-                                        a.Value.Select(b => new { a.Key, b.SubMemorySize, b.Length }))
-                                        .Any(a => a.SubMemorySize == 0 && a.Length.IsNotNoZeroDirectory()))
+                                    if (actionList.SelectMany(a => a.Value)
+                                        .Any(a => a.Size == 0 && a.IsNotNoZeroDirectory()))
                                     {
                                         var disManager = new DiskFileSystemPoolUnSequenceManager(actionList);
                                         disManager.FastCountFile();
@@ -1356,6 +1357,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
                                     //统计总数
                                     InitFileDic(actionList);
+
+                                    // The stop step follows the DirRoot work and the totals.
+                                    if (!haveFinished)
+                                    {
+                                        lock (StopLock)
+                                        {
+                                            haveFinished = true;
+
+                                            StopProcessScan();
+                                        }
+                                    }
                                 },
                                 cancellationToken, TaskCreationOptions.LongRunning, System.Threading.Tasks.TaskScheduler.Default);
                         }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
@@ -1393,7 +1405,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
                     UIDispatcher.EnvokeOnUIThreadAsync(delegate
                     {
-                        UiProgressBarControl.Value = 100;
+                        Progress = 100;
                         TaskbarManager.Instance.SetProgressValue(100, 100);
 
                         ScanViewAnimationFlashVisibility = Visibility.Collapsed;
@@ -1446,11 +1458,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             ////一键选中
             var fileLists = (from item in OpMapDiskFiles
-                             where !item.IsDirectory && (item.IsChecked ?? false)
+                             where !item.IsDirectory && (item.IsFlag ?? false)
                              select item);
 
             var dirList = from item in OpMapDiskFiles
-                          where item.ChildFiles.Any() && (item.IsChecked ?? false)
+                          where item.ChildFiles.Any() && (item.IsFlag ?? false)
                           select item;
 
             //包含手动选择的文件夹
@@ -1520,7 +1532,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     if (VideoViewer != null && VideoViewer.IsPlaying())
                     {
                         var videoFile =
-                            files.FirstOrDefault(a => a.FullName == VideoViewer.ONowPlayingItem.sDirOrFullFileName);
+                            files.FirstOrDefault(a => a.FullPath == VideoViewer.ONowPlayingItem.sDirOrFullFileName);
                         if (videoFile != null)
                         {
                             await UIDispatcher.EnvokeOnUIThreadAsync(delegate { VideoViewer?.Stop(); });
@@ -1532,15 +1544,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
                     switch (cleanType)
                     {
-                        case CleanType.MoveTo:
+                        case CleanType.MoveToDirectory:
                             RemoveDic.Clean(file);
                             break;
 
-                        case CleanType.RecycleFile:
+                        case CleanType.MoveToRecycleBin:
                             RemoveRecycle.Clean(file);
                             break;
 
-                        case CleanType.FastDel:
+                        case CleanType.Delete:
                             RemoveDelete.Clean(file);
                             break;
                     }
@@ -1549,7 +1561,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     RemoveNum = count + RemoveNum;
                     // Example: a folder with SubMemorySize 300 after 1,000 already removed makes
                     // RemoveSize 1,300; RemoveNum grows by count, not by the folder's file total.
-                    RemoveSize = (ulong)file.SubMemorySize + RemoveSize;
+                    RemoveSize = (ulong)file.Size + RemoveSize;
                     RemoveSizeStr =
                         string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
 
@@ -1574,18 +1586,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 RemoveSizeOrDeleteItemLock(file);
             });
 
-            // Only the current SelectedFile is removed here, which may not be the folder passed
-            // in.
+            // The folder passed in leaves the list.
             await UIDispatcher.EnvokeOnUIThreadAsync(delegate
             {
-                //执行右键删除
-                if (SelectedFile == null)
-                {
-                    return;
-                }
-
                 //清理需要修改选中文件的值
-                OpMapDiskFiles.Remove(SelectedFile);
+                OpMapDiskFiles?.Remove(file);
             });
 
             ActionClearShowProgress(file, true);
@@ -1612,7 +1617,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     if (VideoViewer != null && VideoViewer.IsPlaying())
                     {
                         var videoFile =
-                            file.ChildFiles.FirstOrDefault(a => a.FullName == VideoViewer.ONowPlayingItem.sDirOrFullFileName);
+                            file.FullPath == VideoViewer.ONowPlayingItem.sDirOrFullFileName ? file : null;
                         if (videoFile != null)
                         {
                             await UIDispatcher.EnvokeOnUIThreadAsync(delegate { VideoViewer?.Stop(); });
@@ -1626,22 +1631,22 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     switch (cleanType)
                     {
                         //剪切
-                        case CleanType.MoveTo:
+                        case CleanType.MoveToDirectory:
                             RemoveDic.Clean(file);
                             break;
                         //回收站
-                        case CleanType.RecycleFile:
+                        case CleanType.MoveToRecycleBin:
                             RemoveRecycle.Clean(file);
                             break;
                         //强制删除
-                        case CleanType.FastDel:
+                        case CleanType.Delete:
                             RemoveDelete.Clean(file);
                             break;
                     }
 
                     //统计文件s大小
                     RemoveNum = count + RemoveNum;
-                    RemoveSize = (ulong)file.SubMemorySize + RemoveSize;
+                    RemoveSize = (ulong)file.Size + RemoveSize;
                     RemoveSizeStr =
                         string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
 
@@ -1720,11 +1725,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     // a hold-and-rename is tried, and only if both fail is the item dropped from
                     // the list with an error.
                     if (Settings.Default.IsUseLockException &&
-                        cleanType == CleanType.MoveTo)
+                        cleanType == CleanType.MoveToDirectory)
                     {
                         var runtimeAssembly = Assembly.GetExecutingAssembly().Location;
                         var fileDir = Path.GetDirectoryName(runtimeAssembly);
-                        var exeFile = CleanTask.FullName;
+                        var exeFile = CleanTask.FullPath;
                         if (DuplicateFileApi.Process.KillProcessUsingFiles(
                             Path.Combine(fileDir ?? string.Empty, @"Handle64.exe"), new[] { exeFile }))
                         {
@@ -1732,7 +1737,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                         }
                         else
                         {
-                            if (DuplicateFileApi.Process.HoldFileToDelete(CleanTask.FullName, out string newFileName))
+                            if (DuplicateFileApi.Process.HoldFileToDelete(CleanTask.FullPath, out string newFileName))
                             {
                                 RemoveDic.Clean(CleanTask);
                             }
@@ -1755,7 +1760,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     {
                         // In other modes the user must confirm; OK forces a fast delete, and
                         // Cancel drops the item without touching the file.
-                        if (MessageBoxResult.OK != Procedure.Show(CleanTask.FullName + Environment.NewLine +
+                        if (MessageBoxResult.OK != Procedure.Show(CleanTask.FullPath + Environment.NewLine +
                             Lang.SelectedFileIsCurrentlyInUseAndCannotBeDeletedDoYouWantToForceDeleteTheOperation,
                             Lang.IntelligentlyCleanTheFile, MessageBoxButton.OKCancel, MessageBoxImage.Information))
                         {
@@ -1768,20 +1773,20 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             return;
                         }
 
-                        cleanType = CleanType.FastDel;
+                        cleanType = CleanType.Delete;
                     }
                 }
 
                 //执行文件操作
                 switch (cleanType)
                 {
-                    case CleanType.MoveTo:
+                    case CleanType.MoveToDirectory:
                         RemoveDic.Clean(CleanTask);
                         break;
-                    case CleanType.RecycleFile:
+                    case CleanType.MoveToRecycleBin:
                         RemoveRecycle.Clean(CleanTask);
                         break;
-                    case CleanType.FastDel:
+                    case CleanType.Delete:
                         RemoveDelete.Clean(CleanTask);
                         break;
                 }
@@ -1827,18 +1832,18 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //清除文件
             switch (CleanType)
             {
-                case CleanType.MoveTo:
+                case CleanType.MoveToDirectory:
                     // Comparing with true treats a false or null result from the cleaner as
                     // Failed.
-                    return RemoveDic.Clean(fileInfo) == true
-                        ? CleanResult.OK
-                        : CleanResult.Failed;
-                case CleanType.RecycleFile:
-                    return RemoveRecycle.Clean(fileInfo) == true ? CleanResult.OK : CleanResult.Failed;
-                case CleanType.FastDel:
-                    return RemoveDelete.Clean(fileInfo) == true ? CleanResult.OK : CleanResult.Failed;
+                    return RemoveDic.Clean(fileInfo) == CleanResult.Success
+                        ? CleanResult.Success
+                        : CleanResult.Faild;
+                case CleanType.MoveToRecycleBin:
+                    return RemoveRecycle.Clean(fileInfo) == CleanResult.Success ? CleanResult.Success : CleanResult.Faild;
+                case CleanType.Delete:
+                    return RemoveDelete.Clean(fileInfo) == CleanResult.Success ? CleanResult.Success : CleanResult.Faild;
                 default:
-                    return CleanResult.Failed;
+                    return CleanResult.Faild;
             }
         }
 
@@ -1858,27 +1863,27 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var remove_Size = 0.ToUlong();
             switch (cleanType)
             {
-                case CleanType.MoveTo:
+                case CleanType.MoveToDirectory:
                     RemoveDic.Clean(fileInfo);
                     break;
 
-                case CleanType.RecycleFile:
+                case CleanType.MoveToRecycleBin:
                     RemoveRecycle.Clean(fileInfo);
                     break;
 
-                case CleanType.FastDel:
+                case CleanType.Delete:
                     RemoveDelete.Clean(fileInfo);
                     break;
             }
 
             //统计文件大小
-            while (remove_Size != (ulong)fileInfo.SubMemorySize)
+            while (remove_Size != (ulong)fileInfo.Size)
             {
-                remove += (long)fileInfo.SubMemorySize;
+                remove += (long)fileInfo.Size;
                 OpCount += fileInfo.ChildFiles.Count;
-                OpSize = OpSize + (long)fileInfo.SubMemorySize;
+                OpSize = OpSize + (long)fileInfo.Size;
 
-                remove_Size = (ulong)fileInfo.SubMemorySize + remove_Size;
+                remove_Size = (ulong)fileInfo.Size + remove_Size;
 
                 removeCount = fileInfo.ChildFiles.Count + removeCount;
                 ActionClearBigFileShowProgress(removeCount, index);
@@ -1888,7 +1893,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             // Totals are added after the loop even when the loop did not run.
             RemoveNum = fileInfo.ChildFiles.Count + RemoveNum;
-            RemoveSize = (ulong)fileInfo.SubMemorySize + RemoveSize;
+            RemoveSize = (ulong)fileInfo.Size + RemoveSize;
             RemoveSizeStr =
                 string.Format(Lang.StatisticsFormat, RemoveNum,
                     Util.GetFileSizeString(RemoveSize));
@@ -1901,7 +1906,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private void UpdateTotalRemoveCount(DiskFileSystemItem fileInfo)
         {
             OpCount += fileInfo.ChildFiles.Count;
-            OpSize += (long)fileInfo.SubMemorySize;
+            OpSize += (long)fileInfo.Size;
         }
 
         /// <summary>
@@ -1922,6 +1927,25 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
 
         /// <summary>
+        /// Folds the items of a list into one number (count or size), starting from 0; a null
+        /// list gives 0.
+        /// </summary>
+        private int Traverse(List<DiskFileSystemItem> list, Func<DiskFileSystemItem, int, int> func)
+        {
+            return list == null ? 0 : list.Aggregate(0, (b, a) => func(a, b));
+        }
+
+        private ulong Traverse(List<DiskFileSystemItem> list, Func<DiskFileSystemItem, ulong, ulong> func)
+        {
+            return list == null ? 0UL : list.Aggregate(0UL, (b, a) => func(a, b));
+        }
+
+        private long Traverse(List<long> list, Func<long, long, long> func)
+        {
+            return list == null ? 0L : list.Aggregate(0L, (b, a) => func(a, b));
+        }
+
+        /// <summary>
         /// 是否为网盘
         /// </summary>
         /// <param name="drive"></param>
@@ -1931,7 +1955,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             try
             {
                 // A "normal" drive is type "Fixed"
-                if ((drive.DriveType == DriveType.Fixed) | (drive.DriveType == DriveType.CDRom))
+                if ((drive.DriveType == DriveType.Fixed) | (drive.DriveType == DriveType.CDRom) |
+                    (drive.DriveType == DriveType.Removable) | (drive.DriveType == DriveType.Ram))
                 {
                     return false; // the root is a single hard drive (don't check for mapping)
                 }
@@ -1969,17 +1994,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             var listFiles = CurrentView.Cast<DiskFileSystemItem>();
-            var hasList = listFiles.Where(a => !a.IsDirectory && (a.IsChecked ?? false)).ToList();
+            var hasList = listFiles.Where(a => !a.IsDirectory && (a.IsFlag ?? false)).ToList();
             var noList = listFiles.Except(hasList).ToList();
             foreach (var o in hasList)
             {
-                o.IsChecked = false;
+                o.IsFlag = false;
             }
 
             //取消上次
             foreach (var o in noList)
             {
-                if (string.IsNullOrWhiteSpace(o.FullName))
+                if (string.IsNullOrWhiteSpace(o.FullPath))
                 {
                     continue;
                 }
@@ -2006,17 +2031,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //取消上次
             foreach (var o in noList)
             {
-                if (string.IsNullOrWhiteSpace(o.FullName))
+                if (string.IsNullOrWhiteSpace(o.FullPath))
                 {
                     continue;
                 }
 
-                if (o.ParentFolder != null && o.IsChecked.IsNotTrue())
+                if (o.Parent != null && o.IsFlag.IsNotTrue())
                 {
-                    o.ParentFolder.IsChecked = false;
+                    o.Parent.IsFlag = false;
                 }
 
-                if (string.IsNullOrWhiteSpace(o.FullName))
+                if (string.IsNullOrWhiteSpace(o.FullPath))
                 {
                     continue;
                 }
@@ -2033,16 +2058,16 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private void StartExplorer(DiskFileSystemItem file)
         {
             //文件替换/符号为"\"
-            var path = Path.GetDirectoryName(file.FullName).Replace("/", "\\");
+            var path = Path.GetDirectoryName(file.FullPath).Replace("/", "\\");
             if (file.IsDirectory)
             {
                 // explorer.exe /select opens the containing folder with the item highlighted; a
                 // directory's path is rebuilt from its parent and short name.
-                Process.Start(@"explorer.exe", "/select,\"" + (path + "\\" + file.NameShort) + "\"");
+                Process.Start(@"explorer.exe", "/select,\"" + (path + "\\" + file.Name) + "\"");
                 return;
             }
 
-            Process.Start(@"explorer.exe", "/select,\"" + file.FullName + "\"");
+            Process.Start(@"explorer.exe", "/select,\"" + file.FullPath + "\"");
         }
 
         #endregion
@@ -2294,12 +2319,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             //是否为64位系统
-            var number = CleanTypeUnit > 1 ? (int)CleanType.RecycleFile : CleanTypeUnit;
-            // On 64-bit only the setting is written; the 32-bit branch also updates CleanType,
-            // whose setter writes the same setting again.
+            // p is the index chosen in the combo box, in CleanType's order.
+            CleanTypeUnit = p.ToInt32();
+            var number = CleanTypeUnit > (int)CleanType.MoveToDirectory || CleanTypeUnit < 0 ? (int)CleanType.MoveToRecycleBin : CleanTypeUnit;
+            // Both branches update CleanType, whose setter writes the same setting again.
             if (IntPtr.Size == 8)
             {
                 Settings.Default.DiskCleanTypeX64 = number;
+                CleanType = (CleanType)number;
             }
             else
             {
@@ -2318,7 +2345,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private void OnCallBackClick()
         {
             //判断是否没有head则还原
-            if (FileBuilder.AllFiles.All(a => a.NameShort != @"此电脑"))
+            if (CurrentDiskFile?.Parent == null || CurrentDiskFile.Parent == SystemBuilder.Root)
             {
                 UIGridMain_Visibility = Visibility.Collapsed;
                 UIGridTreeMap_Visibility = Visibility.Visible;
@@ -2326,7 +2353,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
                 //清空移除
                 UIProgressBar_Visibility = Visibility.Collapsed;
-                AnimateHelper.AlphaShow(ScanViewAnimationFlashOpacity, 0);
+                ScanViewAnimationFlashOpacity = 0;
                 ScanViewAnimationTextVisibility = Visibility.Collapsed;
                 ScanViewTextVisibility = Visibility.Visible;
 
@@ -2355,17 +2382,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //判断模式
             switch (CleanType)
             {
-                case CleanType.MoveTo:
+                case CleanType.MoveToDirectory:
                     // Move-to counts as available when some drive letter matches the first
                     // character of CleanMoveToPath, ignoring case. Recycle and fast delete always
                     // pass.
-                    return DriveInfo.GetDrives().Any(
-                        aDrive => CleanType == CleanType.MoveTo &&
+                    return !string.IsNullOrEmpty(Settings.Default.CleanMoveToPath) && DriveInfo.GetDrives().Any(
+                        aDrive => CleanType == CleanType.MoveToDirectory &&
                                   string.Equals(aDrive.Name[0].ToString(),
                                       Settings.Default.CleanMoveToPath[0].ToString(),
                                       StringComparison.CurrentCultureIgnoreCase));
-                case CleanType.RecycleFile:
-                case CleanType.FastDel:
+                case CleanType.MoveToRecycleBin:
+                case CleanType.Delete:
                     return true;
                 default:
                     return false;
@@ -2479,6 +2506,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             {
                 return;
             }
+
+            Settings.Default.CleanMoveToPath = folderDialog.SelectedPath;
         }
         #endregion
 
@@ -2515,8 +2544,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //确认状态
             var currentFile = CurrentView.OfType<DiskFileSystemItem>();
             var noDirView = currentFile.Where(a => !a.IsDirectory);
-            var ct1 = noDirView.Count(a => a.IsChecked == null);
-            var haveCheckView = noDirView.Count(a => a.IsChecked ?? false);
+            var ct1 = noDirView.Count(a => a.IsFlag == null);
+            var haveCheckView = noDirView.Count(a => a.IsFlag ?? false);
             var currentCheck = haveCheckView + ct1;
 
             var viewCount = noDirView.Count();
@@ -2577,7 +2606,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                                    double.Parse(a.VersionNumber) > double.Parse(a.Version);
                         }).ToList();
 
-                    getRe = getRe?.Where(a => SelectedDirs.Any(b => b.NameShort.Contains(a.Version))).ToList();
+                    getRe = getRe?.Where(a => SelectedDirs.Any(b => b.Name.Contains(a.Version))).ToList();
                     if (getRe == null || getRe.Count <= 0)
                     {
                         //无处理项，退出
@@ -2588,8 +2617,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                         var now = DateTime.Now;
                         foreach (var tag in getRe)
                         {
-                            var ani = SelectedDirs.First(a => a.NameShort.Contains(tag.Version));
-                            var lstDir = ani.Childes.Where(a => a.IsDirectory && Date(a.NameShort) <= now)
+                            var ani = SelectedDirs.First(a => a.Name.Contains(tag.Version));
+                            var lstDir = ani.Children.Where(a => a.IsDirectory && Date(a.Name) <= now)
                                 .ToList();
                             // A product with a single dated folder is left alone; otherwise every
                             // folder dated up to now is checked.
@@ -2601,7 +2630,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             //非最后个目录全部移除
                             foreach (var dir in lstDir)
                             {
-                                dir.IsChecked = true;
+                                dir.IsFlag = true;
                             }
                         }
                     }
@@ -2637,7 +2666,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 if (miniCapacity.ToLong() > 0L)
                 {
                     //当空间大于最小存储空间则不提示
-                    if (IsSatisfy(files.Sum(a => (long)a.SubMemorySize)))
+                    if (IsSatisfy(files.Sum(a => (long)a.Size)))
                     {
                         //清理
                         foreach (var file in files)
@@ -2718,5 +2747,629 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             _diskLevelItems.Clear();
         }
+
+        #region 页面状态
+
+        private Visibility _scanViewFlashVisibility = Visibility.Collapsed;
+        private Visibility _scanViewAnimationFlashVisibility = Visibility.Collapsed;
+        private Visibility _scanViewTextVisibility = Visibility.Collapsed;
+        private Visibility _scanViewAnimationTextVisibility = Visibility.Collapsed;
+        private Visibility _scanViewBackVisibility = Visibility.Collapsed;
+        private Visibility _scanViewPreviousVisibility = Visibility.Collapsed;
+        private Visibility _uiGridMainVisibility = Visibility.Collapsed;
+        private Visibility _uiGridTreeMapVisibility = Visibility.Visible;
+        private Visibility _uiProgressBarVisibility = Visibility.Visible;
+        private Visibility _uiFileOpCountVisibility = Visibility.Collapsed;
+        private Visibility _diskDeleteAllCommandVisibility = Visibility.Visible;
+        private Visibility _borderIntelligentDeleteVisibility = Visibility.Visible;
+        private bool _diskDeleteAllCommandIsEnabled;
+        private OpViewState _opViewState = OpViewState.Main;
+        private double _clipStateMaskOpacity = 1.0;
+        private double _scanViewAnimationFlashOpacity = 1.0;
+        private int _comboBoxIndex = (int)ComboBoxType.All;
+
+        /// <summary>Scan animation shown while scanning.</summary>
+        public Visibility ScanViewFlashVisibility { get => _scanViewFlashVisibility; set => Set(ref _scanViewFlashVisibility, value); }
+        public Visibility ScanViewAnimationFlashVisibility { get => _scanViewAnimationFlashVisibility; set => Set(ref _scanViewAnimationFlashVisibility, value); }
+        /// <summary>Scan totals shown when the scan ended.</summary>
+        public Visibility ScanViewTextVisibility { get => _scanViewTextVisibility; set => Set(ref _scanViewTextVisibility, value); }
+        public Visibility ScanViewAnimationTextVisibility { get => _scanViewAnimationTextVisibility; set => Set(ref _scanViewAnimationTextVisibility, value); }
+        /// <summary>Back (one level up) button.</summary>
+        public Visibility ScanView_Back_Visibility { get => _scanViewBackVisibility; set => Set(ref _scanViewBackVisibility, value); }
+        public Visibility ScanView_Previous_Visibility { get => _scanViewPreviousVisibility; set => Set(ref _scanViewPreviousVisibility, value); }
+        /// <summary>List of the current folder.</summary>
+        public Visibility UIGridMain_Visibility { get => _uiGridMainVisibility; set => Set(ref _uiGridMainVisibility, value); }
+        /// <summary>Treemap of the current level.</summary>
+        public Visibility UIGridTreeMap_Visibility { get => _uiGridTreeMapVisibility; set => Set(ref _uiGridTreeMapVisibility, value); }
+        public Visibility UIProgressBar_Visibility { get => _uiProgressBarVisibility; set => Set(ref _uiProgressBarVisibility, value); }
+        /// <summary>The "N files, size" line of the checked items.</summary>
+        public Visibility UIFileOpCount_Visibility { get => _uiFileOpCountVisibility; set => Set(ref _uiFileOpCountVisibility, value); }
+        public Visibility DiskDeleteAllCommand_Visibility { get => _diskDeleteAllCommandVisibility; set => Set(ref _diskDeleteAllCommandVisibility, value); }
+        public Visibility BorderIntelligentDelete_Visibility { get => _borderIntelligentDeleteVisibility; set => Set(ref _borderIntelligentDeleteVisibility, value); }
+        /// <summary>One-click clean is enabled while something is checked.</summary>
+        public bool DiskDeleteAllCommandIsEnabled { get => _diskDeleteAllCommandIsEnabled; set => Set(ref _diskDeleteAllCommandIsEnabled, value); }
+        public OpViewState OpView_State { get => _opViewState; set => Set(ref _opViewState, value); }
+        public double ClipStateMaskOpacity { get => _clipStateMaskOpacity; set => Set(ref _clipStateMaskOpacity, value); }
+        public double ScanViewAnimationFlashOpacity { get => _scanViewAnimationFlashOpacity; set => Set(ref _scanViewAnimationFlashOpacity, value); }
+        /// <summary>State of the check-all filter box (ComboBoxType).</summary>
+        public int ComboBoxIndex { get => _comboBoxIndex; set => Set(ref _comboBoxIndex, value); }
+
+        /// <summary>Keys of the dictionary the filter boxes pass: the changed check state and the entry.</summary>
+        public object SelectedTextIndex { get; } = nameof(SelectedTextIndex);
+        public object ComboBoxTextKey { get; } = nameof(ComboBoxTextKey);
+
+        /// <summary>Levels passed on the way down, the topmost first.</summary>
+        public ObservableCollection<DiskLevelItem> LevelLeftVMs { get; } = new ObservableCollection<DiskLevelItem>();
+
+        /// <summary>The items of the delete context menu.</summary>
+        public List<DeleteOptionItem> DeleteOptions { get; }
+
+        /// <summary>The program's version, for crash reports.</summary>
+        public string Version => Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+        #endregion
+
+        #region 扫描状态
+
+        private CancellationTokenSource _cancellationDel = new CancellationTokenSource();
+        private CancellationTokenSource CancellationDel => _cancellationDel;
+        private CancellationTokenSource CancellationDelScan { get; set; } = new CancellationTokenSource();
+        private readonly object StopLock = new object();
+        private bool haveFinished;
+        private BlockingCollection<DiskFileSystemItem> SystemreItemChanneling = new BlockingCollection<DiskFileSystemItem>();
+        private readonly FileLockMonitor booleanUseLockedByMonitor = new FileLockMonitor();
+        private readonly List<DiskFileSystemItem> _cleaningItems = new List<DiskFileSystemItem>();
+
+        /// <summary>Root of the folder scan; SetTotalSize works out its sizes.</summary>
+        private DiskFileSystemItem DefinedFileSystemItem { get; set; }
+        private Action SetTotalSize { get; set; }
+        /// <summary>The folders the folder scan analyses.</summary>
+        private ObservableCollection<DiskFileSystemItem> LoadFolderList { get; set; } = new ObservableCollection<DiskFileSystemItem>();
+        /// <summary>The places scanned (drives or folders), as tree items.</summary>
+        private List<DiskFileSystemItem> SelectedDirs { get; set; } = new List<DiskFileSystemItem>();
+
+        /// <summary>The media preview's player (the preview page sets it); null while none plays.</summary>
+        public IVideoViewer VideoViewer { get; set; }
+
+        /// <summary>Asks for one item to be cleaned with the locked-file handling of Action_Clear.</summary>
+        private event Action<DiskFileSystemItem> OnActionClear;
+
+        #endregion
+
+        #region 扫描引擎
+
+        /// <summary>
+        /// Readies a new scan: fresh cancellation, empty lists, the scan animation shown.
+        /// </summary>
+        private void DiskFileSystemPoolWindowStart()
+        {
+            _cancellationDel = new CancellationTokenSource();
+            CancellationDelScan = new CancellationTokenSource();
+            SystemBuilder.CancellationToken = CancellationDelScan.Token;
+            SystemreItemChanneling = new BlockingCollection<DiskFileSystemItem>();
+            haveFinished = false;
+            ScanCount = 0;
+            Progress = 0;
+            SystemBuilder.ManualChooseDir.Clear();
+            TreeMapDiskFiles = new ObservableCollection<DiskFileSystemItem>();
+            OpMapDiskFiles = new ObservableCollection<DiskFileSystemItem>();
+            LevelLeftVMs.Clear();
+            CurrentDiskFile = null;
+            ScanViewFlashVisibility = Visibility.Visible;
+            ScanViewAnimationFlashVisibility = Visibility.Visible;
+            ScanViewTextVisibility = Visibility.Collapsed;
+            UIProgressBar_Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Ends the scan state once the tree is done.
+        /// </summary>
+        private void DiskFileSystemPoolWindowStop()
+        {
+            DiskScanStatus = DiskScanStatus.Complete;
+            TaskbarManager.Instance.SetProgressState(TaskbarProgressBarState.NoProgress);
+            UIDispatcher.EnvokeOnUIThreadAsync(delegate
+            {
+                UIFileOpCount_Visibility = Visibility.Visible;
+                RaisePropertyChanged(() => ScanSizeStr);
+            });
+        }
+
+        /// <summary>
+        /// The quick preview loads per selected file (preview page); nothing is prepared ahead.
+        /// </summary>
+        private void LoadPreViewQuick()
+        {
+        }
+
+        /// <summary>
+        /// Empties the big-file list of the last scan before the new one fills it.
+        /// </summary>
+        private void ThreadBackgroundDB()
+        {
+            FileBuilder.RemoveSizeCount(FileBuilder.AllFiles.ToList());
+        }
+
+        /// <summary>
+        /// The folders to leave out, as full paths without a trailing separator.
+        /// </summary>
+        private List<string> UAdjustIgnoreDir(HashSet<string> ignoreDir)
+        {
+            var result = new List<string>();
+            foreach (var dir in ignoreDir.Where(a => !string.IsNullOrWhiteSpace(a)))
+            {
+                try
+                {
+                    result.Add(TrimDir(Path.GetFullPath(dir.Trim())));
+                }
+                catch (Exception e)
+                {
+                    LogHitHelper.Instance.Error(dir, e);
+                }
+            }
+            return result;
+        }
+
+        private static string TrimDir(string path)
+        {
+            return path != null && path.Length > 1 ? path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) : path;
+        }
+
+        /// <summary>
+        /// Scans every drive of the drive list (the chosen one, or all) into the tree.
+        /// </summary>
+        private ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> RefreshTask(List<string> lsp)
+        {
+            var drives = DiskLevelItems.Where(a => a.DiskTypeStatus == DiskTypeStatus.Disk && a.Drive != null).ToList();
+            var chosen = drives.Where(a => a.IsChecked).ToList();
+            var roots = (chosen.Count > 0 ? chosen : drives).Select(a => a.Drive.Name).ToList();
+            SystemBuilder.Clear();
+            for (var i = 0; i < roots.Count && !CancellationDelScan.IsCancellationRequested; i++)
+            {
+                SystemBuilder.AddOrUpdateDirectory(roots[i]);
+                Progress = 25 + 50.0 * (i + 1) / roots.Count;
+            }
+            return DirRoot(lsp, false);
+        }
+
+        /// <summary>
+        /// Registers the chosen folders and scans them into the tree on a worker; null when none
+        /// of them exists.
+        /// </summary>
+        private Task StartTask(List<string> projectFiles)
+        {
+            var folders = projectFiles.Where(Directory.Exists).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            if (folders.Count == 0)
+            {
+                return null;
+            }
+            foreach (var folder in folders)
+            {
+                LoadFolderList.Add(new DiskFileSystemItem { Name = Path.GetFileName(TrimDir(folder)), FullPath = folder, IsDirectory = true });
+            }
+            var token = CancellationDelScan.Token;
+            return Task.Run(delegate
+            {
+                SystemBuilder.Clear();
+                for (var i = 0; i < folders.Count && !token.IsCancellationRequested; i++)
+                {
+                    SystemBuilder.AddOrUpdateDirectory(folders[i]);
+                    Progress = 25 + 50.0 * (i + 1) / folders.Count;
+                }
+            }, token);
+        }
+
+        /// <summary>
+        /// Takes the ignored folders out of the tree built so far, works out its sizes and gives
+        /// each scanned place with its tree item.
+        /// </summary>
+        private ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> DirRoot(List<string> lsp, bool isFolder)
+        {
+            var result = new ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>>();
+            lock (_diskDataLock)
+            {
+                var root = SystemBuilder.Root;
+                if (root == null)
+                {
+                    return result;
+                }
+                var ignored = root.GetFilesFromLoopFolder()
+                    .Where(a => a.IsDirectory && lsp.Contains(TrimDir(a.FullPath), StringComparer.OrdinalIgnoreCase)).ToList();
+                foreach (var item in ignored)
+                {
+                    SystemBuilder.RemoveItem(item);
+                }
+                SystemBuilder.GetLiveHierarchy();
+                if (isFolder)
+                {
+                    DefinedFileSystemItem = root;
+                    SetTotalSize = DefinedFileSystemItem.SetTotalSize;
+                }
+                foreach (var item in root.Children ?? new List<DiskFileSystemItem>())
+                {
+                    result[new DiskFileSystemPoolConstRuleParameter(item.FullPath)] = new List<DiskFileSystemItem> { item };
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Totals of the scan: the big-file list, the file count and the treemap of the places
+        /// scanned (the place itself when only one was).
+        /// </summary>
+        private void InitFileDic(ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> dict)
+        {
+            var roots = dict.Values.SelectMany(a => a).ToList();
+            FileBuilder.Build(roots);
+            SelectedDirs = roots;
+            ScanCount = FileBuilder.AllFiles.Count;
+            Progress = 90;
+            UIDispatcher.EnvokeOnUIThreadAsync(delegate
+            {
+                if (roots.Count == 1)
+                {
+                    SetTreeMapFile(roots[0]);
+                }
+                else
+                {
+                    ShowLevel(null, roots);
+                }
+                RaisePropertyChanged(() => ScanSizeStr);
+            });
+        }
+
+        /// <summary>
+        /// Goes down into a folder (its treemap and list); a file becomes the selected item.
+        /// </summary>
+        private void SetTreeMapFile(DiskFileSystemItem file)
+        {
+            if (file == null)
+            {
+                return;
+            }
+            if (!file.IsDirectory)
+            {
+                SelectedFile = file;
+                return;
+            }
+            ShowLevel(file, file.Children ?? new List<DiskFileSystemItem>());
+        }
+
+        /// <summary>
+        /// Goes up one level from the list shown; at the top the places scanned are shown.
+        /// </summary>
+        private void SetTreeMapFile(ObservableCollection<DiskFileSystemItem> files)
+        {
+            var parent = CurrentDiskFile?.Parent;
+            if (parent == null || parent == SystemBuilder.Root)
+            {
+                ShowLevel(null, SelectedDirs);
+                return;
+            }
+            SetTreeMapFile(parent);
+        }
+
+        private void ShowLevel(DiskFileSystemItem folder, IEnumerable<DiskFileSystemItem> items)
+        {
+            var list = items.OrderByDescending(a => a.Size).ToList();
+            if (OpMapDiskFiles != null)
+            {
+                OpMapDiskFiles.CollectionChanged -= OpMapDiskFilesOnCollectionChanged;
+            }
+            CurrentDiskFile = folder;
+            TreeMapDiskFiles = new ObservableCollection<DiskFileSystemItem>(list);
+            OpMapDiskFiles = new ObservableCollection<DiskFileSystemItem>(list);
+            OpMapDiskFiles.CollectionChanged += OpMapDiskFilesOnCollectionChanged;
+            CurrentView = sorttmp(OpMapDiskFiles);
+            LevelLeftVMs.Clear();
+            if (folder != null)
+            {
+                foreach (var level in folder.ParentsReverse.Where(a => a != SystemBuilder.Root).Concat(new[] { folder }))
+                {
+                    LevelLeftVMs.Add(new DiskLevelItem(level));
+                }
+            }
+            ScanView_Back_Visibility = folder == null ? Visibility.Collapsed : Visibility.Visible;
+            UIGridMain_Visibility = Visibility.Visible;
+            UIGridTreeMap_Visibility = Visibility.Visible;
+            UpdateOptionSize();
+            DiskDeleteAllCommandState();
+        }
+
+        /// <summary>
+        /// The list as the page shows it, biggest first.
+        /// </summary>
+        private ICollectionView sorttmp(ObservableCollection<DiskFileSystemItem> files)
+        {
+            var view = new ListCollectionView(files);
+            view.SortDescriptions.Add(new SortDescription(nameof(DiskFileSystemItem.Size), ListSortDirection.Descending));
+            return view;
+        }
+
+        /// <summary>
+        /// After an item was checked or unchecked: a folder passes its state to everything in it,
+        /// then the "N files, size" sum and the clean button follow.
+        /// </summary>
+        private void SetSelectionState(IEnumerable<DiskFileSystemItem> files)
+        {
+            if (files == null)
+            {
+                return;
+            }
+            if (Util.LastSelectItem is DiskFileSystemItem changed && changed.IsDirectory && files.Contains(changed))
+            {
+                foreach (var item in changed.GetFilesFromLoopFolder())
+                {
+                    item.IsFlag = changed.IsFlag;
+                }
+            }
+            if (OpMapDiskFiles == null)
+            {
+                return;
+            }
+            UpdateOptionSize();
+            DiskDeleteAllCommandState();
+            RaisePropertyChanged(() => OpSizeStr);
+        }
+
+        /// <summary>
+        /// Sizes changed: the totals shown follow.
+        /// </summary>
+        private void OnSizeUpdata(object sender, EventArgs e)
+        {
+            UIDispatcher.EnvokeOnUIThreadAsync(delegate
+            {
+                RaisePropertyChanged(() => ScanSizeStr);
+                if (OpMapDiskFiles != null)
+                {
+                    UpdateOptionSize();
+                    RaisePropertyChanged(() => OpSizeStr);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The open-file monitor finished: the scan stops once.
+        /// </summary>
+        private void OnProcessScanFinish(object sender, EventArgs e)
+        {
+            lock (StopLock)
+            {
+                if (haveFinished)
+                {
+                    return;
+                }
+                haveFinished = true;
+                StopProcessScan();
+            }
+        }
+
+        #endregion
+
+        #region 清理
+
+        /// <summary>
+        /// One-click clean: every checked item of the tree (and the folders checked by hand), a
+        /// folder taking what is in it, with the clean mode chosen.
+        /// </summary>
+        private void CallBackDiskFile()
+        {
+            var root = SystemBuilder.Root;
+            var files = root == null ? new List<DiskFileSystemItem>() : root.GetFilesFromLoopFolder().Where(a => a.IsFlag ?? false).ToList();
+            files.AddRange(SystemBuilder.ManualChooseDir.Where(a => (a.IsFlag ?? false) && !files.Contains(a)));
+            files = files.Where(a => !a.ParentsReverse.Any(b => files.Contains(b))).ToList();
+            DiskScanStatus = DiskScanStatus.SelectRubbish;
+            IntelligentCleanSelectd(files);
+        }
+
+        /// <summary>Cleans one item, minding files another program holds open.</summary>
+        private void ActionClear(DiskFileSystemItem file)
+        {
+            OnActionClear?.Invoke(file);
+        }
+
+        private void ActionClear(List<DiskFileSystemItem> files)
+        {
+            foreach (var file in files)
+            {
+                ActionClear(file);
+            }
+        }
+
+        /// <summary>Removes one item at once, without the open-file check.</summary>
+        private async void ActionDelete(DiskFileSystemItem file)
+        {
+            if (file.IsDirectory)
+            {
+                await RemoveDirectoryOption(file, file.TotalFileCount);
+            }
+            else
+            {
+                await RemoveFileOption(file, 1);
+            }
+        }
+
+        private void ActionDelete(List<DiskFileSystemItem> files)
+        {
+            foreach (var file in files)
+            {
+                ActionDelete(file);
+            }
+        }
+
+        private void UOnActionClear(DiskFileSystemItem file)
+        {
+            CleanTask = file;
+            Action_Clear();
+        }
+
+        /// <summary>Sizes of an item about to be cleaned, from what it holds.</summary>
+        private void SetProcessSizeOrFileCount(DiskFileSystemItem file)
+        {
+            file?.SetTotalSize();
+        }
+
+        /// <summary>Marks an item as being cleaned.</summary>
+        private void SaveTreeMapItem(DiskFileSystemItem file)
+        {
+            lock (_diskDataLock)
+            {
+                _cleaningItems.Add(file);
+            }
+        }
+
+        /// <summary>An item was cleaned: it leaves the treemap and the list.</summary>
+        private void InCallBackDiskFile(DiskFileSystemItem file)
+        {
+            lock (_diskDataLock)
+            {
+                _cleaningItems.Remove(file);
+            }
+            UIDispatcher.EnvokeOnUIThreadAsync(delegate
+            {
+                TreeMapDiskFiles?.Remove(file);
+                OpMapDiskFiles?.Remove(file);
+            });
+        }
+
+        /// <summary>
+        /// An item gone from the disk leaves the tree and the big-file list, and the sizes above it
+        /// are worked out anew; an item still there stays.
+        /// </summary>
+        private void RemoveSizeOrDeleteItemLock(DiskFileSystemItem file)
+        {
+            if (file == null || File.Exists(file.FullPath) || Directory.Exists(file.FullPath))
+            {
+                return;
+            }
+            lock (_diskDataLock)
+            {
+                FileBuilder.RemoveSizeCount(file.IsDirectory ? file.GetFilesFromLoopFolder() : new List<DiskFileSystemItem> { file });
+                SystemBuilder.RemoveItem(file);
+                SystemBuilder.GetLiveHierarchy();
+            }
+            Util.SizeUpdata(this);
+        }
+
+        /// <summary>Progress after an item was cleaned; the level shown is drawn anew when asked.</summary>
+        private void ActionClearShowProgress(DiskFileSystemItem file, bool refresh = false)
+        {
+            UIDispatcher.EnvokeOnUIThreadAsync(delegate
+            {
+                ScanCount = FileBuilder.AllFiles.Count;
+                RaisePropertyChanged(() => RemoveSizeStr);
+                if (refresh && CurrentDiskFile != null)
+                {
+                    SetTreeMapFile(CurrentDiskFile);
+                }
+            });
+        }
+
+        private void ActionClearBigFileShowProgress(int removeCount, int index)
+        {
+            Progress = Math.Min(100, removeCount * 100.0 / Math.Max(1, FileBuilder.AllFiles.Count + removeCount));
+        }
+
+        /// <summary>
+        /// True when the move-to folder's drive keeps at least MiniCapacity bytes free after the
+        /// items moved there; other clean modes take no space.
+        /// </summary>
+        private bool IsSatisfy(long size)
+        {
+            if (CleanType != CleanType.MoveToDirectory || string.IsNullOrEmpty(Settings.Default.CleanMoveToPath))
+            {
+                return true;
+            }
+            try
+            {
+                var drive = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(Settings.Default.CleanMoveToPath)));
+                return drive.AvailableFreeSpace - size >= Settings.Default.MiniCapacity;
+            }
+            catch (Exception e)
+            {
+                LogHitHelper.Instance.Error(Settings.Default.CleanMoveToPath, e);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The date a dated folder name stands for ("2023-05-01", "20230501", "2023.05.01");
+        /// DateTime.MaxValue when the name is none.
+        /// </summary>
+        private DateTime Date(string name)
+        {
+            string[] formats = { "yyyy-MM-dd", "yyyyMMdd", "yyyy.MM.dd", "yyyy_MM_dd" };
+            return DateTime.TryParseExact(name, formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)
+                ? date
+                : DateTime.MaxValue;
+        }
+
+        /// <summary>
+        /// Folders dropped on the ignore area join the folders the drive scan leaves out.
+        /// </summary>
+        private void ConflictHint(List<string> paths)
+        {
+            foreach (var path in paths.Where(Directory.Exists))
+            {
+                if (!Settings.Default.DiskIgnoreDir.Contains(path))
+                {
+                    Settings.Default.DiskIgnoreDir.Add(path);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A folder of the path bar was chosen: the page goes to it.
+        /// </summary>
+        private Task DiskOpMapFolderPathChangedFromDialog(object obj)
+        {
+            var folder = obj as DiskFileSystemItem ?? (obj as DiskLevelItem)?.DiskFile;
+            if (folder == null)
+            {
+                ShowLevel(null, SelectedDirs);
+            }
+            else
+            {
+                SetTreeMapFile(folder);
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// An item was double-clicked: it is shown in the file manager.
+        /// </summary>
+        private void DiskOpMapDoubleFolderPathChanged(object obj)
+        {
+            if (obj is DiskFileSystemItem file && !string.IsNullOrEmpty(file.FullPath))
+            {
+                StartExplorer(file);
+            }
+        }
+
+        #endregion
+
+        #region 类型
+
+        /// <summary>One item of the delete context menu.</summary>
+        public class DeleteOptionItem
+        {
+            public string Header { get; set; }
+            public Action DeleteOption { get; set; }
+        }
+
+        /// <summary>The media preview's player, as the clean steps stop it.</summary>
+        public interface IVideoViewer
+        {
+            bool IsPlaying();
+            NowPlayingItem ONowPlayingItem { get; }
+            void Stop();
+        }
+
+        public class NowPlayingItem
+        {
+            public string sDirOrFullFileName { get; set; }
+        }
+
+        #endregion
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
+using DuplicateFileDeleter.Helper;
 
 namespace DuplicateFileDeleter.Views.UserControls
 {
@@ -10,11 +11,19 @@ namespace DuplicateFileDeleter.Views.UserControls
     public partial class DiskScanView : UserControl
     {
         /// <summary>
-        /// Only loads the XAML; the view has no logic of its own here.
+        /// Loads the XAML.
         /// </summary>
         public DiskScanView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// A list item was checked or unchecked: the page works out the checked sum anew.
+        /// </summary>
+        private void OnItemChecked(object sender, RoutedEventArgs e)
+        {
+            Util.SelectChanged((sender as FrameworkElement)?.DataContext);
         }
     }
 }
