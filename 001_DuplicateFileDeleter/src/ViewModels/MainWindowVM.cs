@@ -65,6 +65,7 @@ namespace DuplicateFileDeleter.ViewModels
                 Window dialog = CreateDialog(dialogName, parameter);
                 if (dialog == null) return false;
                 dialog.DataContext = viewModel;
+                if (viewModel is OpenSelectFileDlgVM fileDialog) fileDialog.ShowScanFileInfo = parameter as Models.ScanFileInfo;
                 if (page != null)
                 {
                     page.View = dialog;
