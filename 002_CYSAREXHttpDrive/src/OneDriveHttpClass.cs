@@ -139,6 +139,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;
@@ -218,6 +219,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;
@@ -349,7 +351,7 @@ namespace CYSAREX.HttpDrive
                             {
                                 hasChildrenFolder = HasChildrenFolder(folder.id);
                             }
-                            driveDireList.Add(new DriveDireInfo(folder.name, folder.id, hasChildrenFolder, folder.parentReference.path));
+                            driveDireList.Add(new DriveDireInfo(folder.name, folder.id, hasChildrenFolder, FormattedPath(folder.parentReference.path, folder.name)));
                         }
                         // Further pages are fetched recursively, so one call returns every folder
                         // across all pages.
@@ -365,6 +367,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;
@@ -418,7 +421,7 @@ namespace CYSAREX.HttpDrive
                             {
                                 hasChildrenFolder = HasChildrenFolder(folder.id);
                             }
-                            driveDireList.Add(new DriveDireInfo(folder.name, folder.id, hasChildrenFolder, folder.parentReference.path));
+                            driveDireList.Add(new DriveDireInfo(folder.name, folder.id, hasChildrenFolder, FormattedPath(folder.parentReference.path, folder.name)));
                         }
                         if (folderInfos.nextLink != null)
                         {
@@ -430,6 +433,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;
@@ -498,7 +502,7 @@ namespace CYSAREX.HttpDrive
                                 }
                                 // Files without a quickXorHash are left out of the results
                                 // entirely.
-                                if (string.IsNullOrEmpty(file.file.hashes.quickXorHash))
+                                if (string.IsNullOrEmpty(file.file?.hashes?.quickXorHash))
                                 {
                                     continue;
                                 }
@@ -526,6 +530,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;
@@ -548,8 +553,8 @@ namespace CYSAREX.HttpDrive
         {
             // Only the drive-root prefix is replaced. For example, "/drive/root:/word/subword"
             // with "a.mp4" becomes "MyDrive\word/subword\a.mp4", and the remaining slashes are
-            // left as they are.
-            return Path.Combine(filePath.Replace("/drive/root:/", "MyDrive\\"), fileName);
+            // left as they are; "/drive/root:" with "a.mp4" becomes "MyDrive\a.mp4".
+            return Path.Combine(filePath.Replace("/drive/root:/", "MyDrive\\").Replace("/drive/root:", "MyDrive"), fileName);
         }
         /// <summary>
         /// 1.6.4 遍历file——>nextLink
@@ -585,7 +590,7 @@ namespace CYSAREX.HttpDrive
                                 {
                                     lastModifiedDateTime = DateTime.Now;
                                 }
-                                if (string.IsNullOrEmpty(file.file.hashes.quickXorHash))
+                                if (string.IsNullOrEmpty(file.file?.hashes?.quickXorHash))
                                 {
                                     continue;
                                 }
@@ -609,6 +614,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;
@@ -667,6 +673,7 @@ namespace CYSAREX.HttpDrive
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (var errorResponse = ex.Response)
                 {
                     var resp = (HttpWebResponse)errorResponse;

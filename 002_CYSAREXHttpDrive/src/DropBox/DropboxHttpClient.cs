@@ -160,7 +160,8 @@ namespace CYSAREX.HttpDrive.DropBox
             catch (WebException ex)
             {
                 // ex.Response is null for connection errors such as DNS or timeout, so this block
-                // assumes an HTTP error response was received.
+                // runs only when an HTTP error response was received.
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;
@@ -225,6 +226,8 @@ namespace CYSAREX.HttpDrive.DropBox
                         //授权结果
                         var result = reader.ReadToEnd();
                         DropboxTokenType tokenInfo = ConvertHelper.DeserializeObject<DropboxTokenType>(result);
+                        // The refresh answer carries no refresh_token; the one held stays in use.
+                        tokenInfo.refresh_token = tokenInfo.refresh_token ?? _tokenInfo.refresh_token;
                         _tokenInfo = tokenInfo;
                         // Same 80% margin as at login. tokenInfo is null if parsing failed, which
                         // throws here.
@@ -235,6 +238,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;
@@ -432,6 +436,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;
@@ -444,9 +449,9 @@ namespace CYSAREX.HttpDrive.DropBox
                         Console.WriteLine(text);
                     }
                 }
-                // Execution falls through to the final assignment, so a web error still ends with
-                // CloudLoginSuccess and the partial list.
+                // A web error ends with CloudLoginFail and the partial list.
                 cloudStateType = CloudStateType.CloudLoginFail;
+                return _driveDireInfos;
             }
             catch (Exception)
             {
@@ -541,6 +546,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;
@@ -657,6 +663,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;
@@ -825,6 +832,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;
@@ -866,7 +874,7 @@ namespace CYSAREX.HttpDrive.DropBox
             req.Headers.Add("Authorization", "Bearer " + _tokenInfo.access_token);
             //jpeg，png
             //大小usage_restriction的w64h64~ w960h640
-            req.Headers.Add("Dropbox-API-Arg", "{\"format\":\"jpeg\",\"mode\":\"strict\",\"quality\":\"quality_80\",\"resource\":{\".tag\":\"path\",\"path\":\"" + filePath + "\"},\"size\":\"w960h640\"}");
+            req.Headers.Add("Dropbox-API-Arg", "{\"format\":\"jpeg\",\"mode\":\"strict\",\"quality\":\"quality_80\",\"resource\":{\".tag\":\"path\",\"path\":" + JsonConvert.SerializeObject(filePath, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii }) + "},\"size\":\"w960h640\"}");
             req.ContentType = "application/octet-stream";
             req.ContentLength = bs.Length;
             try
@@ -898,6 +906,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch (WebException ex)
             {
+                if (ex.Response != null)
                 using (WebResponse response = ex.Response)
                 {
                     HttpWebResponse httpResponse = (HttpWebResponse)response;

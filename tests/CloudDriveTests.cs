@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using CloudDriveServer;
+using CYSAREX.Common.Helper;
+using CYSAREX.Common.Type;
+using CYSAREX.HttpDrive;
+using CYSAREX.HttpDrive.DropBox;
+using CYSAREX.HttpDrive.Type;
+using Xunit;
+
+namespace DuplicateFileDeleter.Tests
+{
+    /// <summary>
+    /// 002's OneDrive and Dropbox clients against the stand-in server serving a temp folder. The
+    /// server listens on the port tests/App.config names for every cloud host; the browser step of
+    /// sign-in is done by requesting the address the program opens.
+    /// </summary>
+    public class CloudDriveTests : IDisposable
+    {
+        private static readonly string[] HostKeys = { "OneDriveGraphUrl", "OneDriveLoginUrl", "DropboxAuthUrl", "DropboxApiUrl", "DropboxContentUrl" };
+        private readonly string _drive = Path.Combine(Path.GetTempPath(), "CloudDriveTests_" + Guid.NewGuid().ToString("N"));
+        private readonly DriveServer _server;
+
+        public CloudDriveTests()
+        {
+            // Fails before any 002 class reads a host when a setting does not point at the stand-in.
+            string baseUrl = ConfigurationManager.AppSettings[HostKeys[0]];
+            Assert.All(HostKeys, key => Assert.Equal(baseUrl, ConfigurationManager.AppSettings[key]));
+            Directory.CreateDirectory(_drive);
+            _server = new DriveServer(_drive);
+            _server.Start(new Uri(baseUrl).Port);
+            WebSiteHelper.Browser = url =>
+            {
+                using (WebClient browser = new WebClient())
+                {
+                    browser.DownloadString(url);
+                }
+            };
+        }
+
+        public void Dispose()
+        {
+            _server.Stop();
+            Directory.Delete(_drive, true);
+            if (Directory.Exists(_server.TrashFolder))
+            {
+                Directory.Delete(_server.TrashFolder, true);
+            }
+        }
+
+        [Fact]
+        public void SignInGetsTokenAndAccountThroughTheRedirect()
+        {
+            SignIn();
+            Assert.Equal(_server.Email, OneDriveWrapper.Instance.UserEmail);
+            Assert.Equal(_server.Email, DropboxDriveWrapper.Instance.UserEmail);
+            Assert.True(OneDriveWrapper.Instance.IsDriveAuth());
+            Assert.True(DropboxDriveWrapper.Instance.IsDriveAuth());
+        }
+
+        [Fact]
+        public void FolderListFollowsEveryPageAndMarksFoldersWithSubfolders()
+        {
+            Directory.CreateDirectory(Path.Combine(_drive, "a"));
+            Directory.CreateDirectory(Path.Combine(_drive, "b", "c"));
+            Directory.CreateDirectory(Path.Combine(_drive, "d"));
+            Write("e.txt", "not a folder");
+            _server.PageSize = 1;
+            SignIn();
+
+            List<DriveDireInfo> oneDrive = OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState);
+            List<DriveDireInfo> dropbox = DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
+
+            Assert.Equal(CloudStateType.CloudLoginSuccess, oneDriveState);
+            Assert.Equal(CloudStateType.CloudLoginSuccess, dropboxState);
+            foreach (List<DriveDireInfo> folders in new[] { oneDrive, dropbox })
+            {
+                Assert.Equal(new[] { "a", "b", "d" }, folders.Select(f => f.name));
+                Assert.Equal(new[] { false, true, false }, folders.Select(f => f.isChildFolder));
+            }
+            // Each folder's own path, as the files' paths are written.
+            Assert.Equal(Path.Combine("MyDrive", "b"), oneDrive[1].VirtualPath);
+            Assert.Equal("/b", dropbox[1].VirtualPath);
+        }
+
+        [Fact]
+        public void ScanReportsEveryFileOnEveryPageWithEqualHashesForEqualContent()
+        {
+            Write("x.txt", "same content");
+            Write("sub/y.txt", "same content");
+            Write("z.txt", "other content");
+            _server.PageSize = 1;
+            SignIn();
+
+            foreach (List<DriveFileInfo> files in Scan())
+            {
+                Assert.Equal(new[] { "x.txt", "y.txt", "z.txt" }, files.Select(f => f.Name));
+                Assert.Equal(files[0].Md5, files[1].Md5);
+                Assert.NotEqual(files[0].Md5, files[2].Md5);
+                Assert.Equal((ulong)"same content".Length, files[0].Size);
+            }
+            Assert.Equal(Path.Combine("MyDrive", "x.txt"), Scan()[0][0].VirtualPath);
+        }
+
+        [Fact]
+        public void RemoveMovesToTrashOrDeletesForGoodAndReportsIt()
+        {
+            Write("a.txt", "a");
+            Write("b.txt", "b");
+            Write("c.txt", "c");
+            SignIn();
+            List<DriveFileInfo>[] files = Scan();
+
+            Assert.True(OneDriveWrapper.Instance.RemoveFile(files[0][0].Id, "a.txt", false));
+            Assert.True(OneDriveWrapper.Instance.RemoveFile(files[0][1].Id, "b.txt", true));
+            Assert.True(DropboxDriveWrapper.Instance.RemoveFile(files[1][2].Id, files[1][2].VirtualPath, true));
+
+            Assert.Empty(Directory.GetFiles(_drive));
+            Assert.Equal(new[] { "a.txt", "c.txt" }, Directory.GetFiles(_server.TrashFolder).Select(Path.GetFileName).OrderBy(n => n));
+            // A file that is gone already is reported, not thrown.
+            Assert.False(OneDriveWrapper.Instance.RemoveFile(files[0][0].Id, "a.txt", false));
+            Assert.False(DropboxDriveWrapper.Instance.RemoveFile(files[1][2].Id, files[1][2].VirtualPath, true));
+        }
+
+        [Fact]
+        public void ThumbnailsOfImagesComeBackAsJpegAndOtherFilesHaveNone()
+        {
+            using (Bitmap image = new Bitmap(64, 48))
+            {
+                image.Save(Path.Combine(_drive, "photo.png"), ImageFormat.Png);
+                // A name the Dropbox-API-Arg header can only carry escaped.
+                image.Save(Path.Combine(_drive, "фото \"1\".png"), ImageFormat.Png);
+            }
+            Write("note.txt", "text");
+            SignIn();
+            List<DriveFileInfo> oneDrive = Scan()[0];
+
+            string url = OneDriveWrapper.Instance.GetThumbImgPath(oneDrive.Single(f => f.Name == "photo.png").Id);
+            using (WebClient client = new WebClient())
+            {
+                AssertJpeg(client.DownloadData(url));
+            }
+            AssertJpeg(DropboxDriveWrapper.Instance.GetThumbImgPath("/фото \"1\".png"));
+            Assert.Equal("", OneDriveWrapper.Instance.GetThumbImgPath(oneDrive.Single(f => f.Name == "note.txt").Id));
+            Assert.Null(DropboxDriveWrapper.Instance.GetThumbImgPath("/note.txt"));
+        }
+
+        [Fact]
+        public void AnExpiredTokenIsRefreshedEachTimeItExpires()
+        {
+            Directory.CreateDirectory(Path.Combine(_drive, "a"));
+            _server.ExpiresIn = 1;
+            SignIn();
+            for (int i = 0; i < 2; i++)
+            {
+                Thread.Sleep(2100);
+                OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState);
+                DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
+                Assert.Equal(CloudStateType.CloudLoginSuccess, oneDriveState);
+                Assert.Equal(CloudStateType.CloudLoginSuccess, dropboxState);
+            }
+        }
+
+        [Fact]
+        public void RefusedTokenAndDroppedConnectionAreReportedNotThrown()
+        {
+            Directory.CreateDirectory(Path.Combine(_drive, "a"));
+            Write("p.png", "no image");
+            SignIn();
+            for (int i = 0; i < 2; i++)
+            {
+                // First the server answers 401, then nothing listens any more.
+                if (i == 0)
+                {
+                    _server.RevokeTokens();
+                }
+                else
+                {
+                    _server.Stop();
+                }
+                Assert.Null(OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState));
+                DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
+                Assert.Equal(CloudStateType.CloudLoginFail, oneDriveState);
+                Assert.Equal(CloudStateType.CloudLoginFail, dropboxState);
+                Assert.Equal("", OneDriveWrapper.Instance.GetThumbImgPath("root"));
+                Assert.Null(DropboxDriveWrapper.Instance.GetThumbImgPath("/p.png"));
+                Assert.False(OneDriveWrapper.Instance.IsDriveAuth());
+            }
+        }
+
+        private void Write(string rel, string text)
+        {
+            string path = Path.Combine(_drive, rel);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+
+        private static void SignIn()
+        {
+            Assert.True(OneDriveWrapper.Instance.LoginOneDrive());
+            Assert.True(DropboxDriveWrapper.Instance.LoginDropBox());
+        }
+
+        /// <summary>The whole drive as each client's scan reports it (OneDrive, then Dropbox), by name.</summary>
+        private static List<DriveFileInfo>[] Scan()
+        {
+            List<DriveDireInfo> root = new List<DriveDireInfo> { new DriveDireInfo("root", "root", true, "") };
+            List<DriveFileInfo> oneDrive = new List<DriveFileInfo>();
+            List<DriveFileInfo> dropbox = new List<DriveFileInfo>();
+            Action<List<DriveFileInfo>> toOneDrive = oneDrive.AddRange;
+            Action<List<DriveFileInfo>> toDropbox = dropbox.AddRange;
+            OneDriveWrapper.Instance.AnalysisDriveFileInfoEventAction += toOneDrive;
+            DropboxDriveWrapper.Instance.AnalysisDriveFileInfoEventAction += toDropbox;
+            OneDriveWrapper.Instance.StartScan(root);
+            DropboxDriveWrapper.Instance.StartScan(root);
+            OneDriveWrapper.Instance.AnalysisDriveFileInfoEventAction -= toOneDrive;
+            DropboxDriveWrapper.Instance.AnalysisDriveFileInfoEventAction -= toDropbox;
+            return new[] { oneDrive.OrderBy(f => f.Name).ToList(), dropbox.OrderBy(f => f.Name).ToList() };
+        }
+
+        private static void AssertJpeg(byte[] bytes)
+        {
+            Assert.True(bytes != null && bytes.Length > 2 && bytes[0] == 0xFF && bytes[1] == 0xD8);
+        }
+    }
+}
