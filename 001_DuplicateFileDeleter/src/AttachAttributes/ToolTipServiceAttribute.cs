@@ -6,12 +6,12 @@ namespace DuplicateFileDeleter.AttachAttributes
     {
         /// <summary>
         /// Attached flag for showing tooltips on disabled controls; defaults to false, and its
-        /// change callback leaves the element unchanged.
+        /// change callback passes the value on to ToolTipService.ShowOnDisabled.
         /// </summary>
         public static readonly DependencyProperty EnableToolTipOnDisabledProperty = DependencyProperty.RegisterAttached("EnableToolTipOnDisabled", typeof(bool), typeof(ToolTipServiceAttribute),
             new PropertyMetadata(false, (s, e) =>
             {
-
+                System.Windows.Controls.ToolTipService.SetShowOnDisabled(s, (bool)e.NewValue);
             }));
 
         public static bool GetEnableToolTipOnDisabled(DependencyObject obj)

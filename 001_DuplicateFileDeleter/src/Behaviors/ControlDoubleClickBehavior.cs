@@ -20,14 +20,14 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         /// <param name="obj">UI object</param>
         /// <returns>DisableDoubleClick</returns>
-        public static bool GetDisableDoubleClick(DependencyObject obj) => true;
+        public static bool GetDisableDoubleClick(DependencyObject obj) => (bool)obj.GetValue(DisableDoubleClickProperty);
 
         /// <summary>
         /// Set the DisableDoubleClick into specified UI object
         /// </summary>
         /// <param name="obj">UI object</param>
         /// <param name="value">DisableDoubleClick</param>
-        public static void SetDisableDoubleClick(DependencyObject obj, bool value) { }
+        public static void SetDisableDoubleClick(DependencyObject obj, bool value) { obj.SetValue(DisableDoubleClickProperty, value); }
 
         /// <summary>
         /// WPF calls this only when the attached value really changes, for example from the default
@@ -35,6 +35,7 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnDisableDoubleClickChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            Hook(d, e, OnDisableDoubleClickPreviewMouseLeftButtonDown);
         }
 
         /// <summary>
@@ -43,6 +44,11 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnDisableDoubleClickPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs ee)
         {
+            // The second press of a double click never reaches the control.
+            if (ee.ClickCount > 1)
+            {
+                ee.Handled = true;
+            }
         }
 
         #endregion DisableDoubleClick
@@ -59,14 +65,14 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         /// <param name="obj">UI object</param>
         /// <returns>EnableDoubleClick</returns>
-        public static bool GetEnableDoubleClick(DependencyObject obj) => true;
+        public static bool GetEnableDoubleClick(DependencyObject obj) => (bool)obj.GetValue(EnableDoubleClickProperty);
 
         /// <summary>
         /// Set the EnableDoubleClick into specified UI object
         /// </summary>
         /// <param name="obj">UI object</param>
         /// <param name="value">EnableDoubleClick</param>
-        public static void SetEnableDoubleClick(DependencyObject obj, bool value) { }
+        public static void SetEnableDoubleClick(DependencyObject obj, bool value) { obj.SetValue(EnableDoubleClickProperty, value); }
 
         /// <summary>
         /// This is registered for EnableDoubleClick the same way as OnDisableDoubleClickChanged. It
@@ -74,6 +80,7 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnEnableDoubleClickChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            Hook(d, e, OnEnableDoubleClickPreviewMouseLeftButtonDown);
         }
 
         /// <summary>
@@ -82,6 +89,15 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnEnableDoubleClickPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs ee)
         {
+            // A double click runs the attached Command with the attached CommandParameter.
+            var element = (DependencyObject)s;
+            var command = GetCommand(element);
+            var parameter = GetCommandParameter(element);
+            if (ee.ClickCount == 2 && command != null && command.CanExecute(parameter))
+            {
+                command.Execute(parameter);
+                ee.Handled = true;
+            }
         }
 
         #endregion EnableDoubleClick
@@ -98,14 +114,14 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         /// <param name="obj">The DependencyObject to get the property value from.</param>
         /// <returns>The property value.</returns>
-        public static ICommand GetCommand(DependencyObject obj) => default;
+        public static ICommand GetCommand(DependencyObject obj) => (ICommand)obj.GetValue(CommandProperty);
 
         /// <summary>
         /// Sets the ICommand property value.
         /// </summary>
         /// <param name="obj">The DependencyObject to set the property value on.</param>
         /// <param name="value">The to set the property value on.</param>
-        public static void SetCommand(DependencyObject obj, ICommand value) { }
+        public static void SetCommand(DependencyObject obj, ICommand value) { obj.SetValue(CommandProperty, value); }
 
         #endregion Command
 
@@ -121,14 +137,14 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         /// <param name="obj">The DependencyObject to get the property value from.</param>
         /// <returns>The property value.</returns>
-        public static object GetCommandParameter(DependencyObject obj) => default;
+        public static object GetCommandParameter(DependencyObject obj) => obj.GetValue(CommandParameterProperty);
 
         /// <summary>
         /// Sets the CommandParameter property value.
         /// </summary>
         /// <param name="obj">The DependencyObject to set the property value on.</param>
         /// <param name="value">The to set the property value on.</param>
-        public static void SetCommandParameter(DependencyObject obj, object value) { }
+        public static void SetCommandParameter(DependencyObject obj, object value) { obj.SetValue(CommandParameterProperty, value); }
 
         #endregion CommandParameter
 
@@ -144,14 +160,14 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         /// <param name="obj">UI object</param>
         /// <returns>DisableToggleDoubleClick</returns>
-        public static bool GetDisableToggleDoubleClick(DependencyObject obj) => true;
+        public static bool GetDisableToggleDoubleClick(DependencyObject obj) => (bool)obj.GetValue(DisableToggleDoubleClickProperty);
 
         /// <summary>
         /// Set the DisableToggleDoubleClick into specified UI object
         /// </summary>
         /// <param name="obj">UI object</param>
         /// <param name="value">DisableToggleDoubleClick</param>
-        public static void SetDisableToggleDoubleClick(DependencyObject obj, bool value) { }
+        public static void SetDisableToggleDoubleClick(DependencyObject obj, bool value) { obj.SetValue(DisableToggleDoubleClickProperty, value); }
 
         /// <summary>
         /// This is the change callback for DisableToggleDoubleClick, kept separate from
@@ -159,6 +175,7 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnDisableToggleDoubleClickChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            Hook(d, e, OnDisableToggleDoubleClickPreviewMouseLeftButtonDown);
         }
 
         /// <summary>
@@ -167,8 +184,28 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnDisableToggleDoubleClickPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs ee)
         {
+            // A ToggleButton would otherwise flip twice on a double click.
+            if (ee.ClickCount > 1)
+            {
+                ee.Handled = true;
+            }
         }
 
         #endregion DisableToggleDoubleClick
+
+        /// <summary>
+        /// Adds the handler when the option turns true and removes it when it turns false.
+        /// </summary>
+        private static void Hook(DependencyObject d, DependencyPropertyChangedEventArgs e, MouseButtonEventHandler handler)
+        {
+            if (d is UIElement element)
+            {
+                element.PreviewMouseLeftButtonDown -= handler;
+                if ((bool)e.NewValue)
+                {
+                    element.PreviewMouseLeftButtonDown += handler;
+                }
+            }
+        }
     }
 }

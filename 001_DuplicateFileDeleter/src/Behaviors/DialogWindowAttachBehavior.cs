@@ -19,16 +19,21 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         public static readonly DependencyProperty IsBindingToSystemCommandsProperty = DependencyProperty.RegisterAttached("IsBindingToSystemCommands", typeof(bool), typeof(DialogWindowAttachBehavior), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender, OnIsBindingToSystemCommandsChanged));
 
-        public static bool GetIsBindingToSystemCommands(DependencyObject obj) => true;
+        public static bool GetIsBindingToSystemCommands(DependencyObject obj) => (bool)obj.GetValue(IsBindingToSystemCommandsProperty);
 
-        public static void SetIsBindingToSystemCommands(DependencyObject obj, bool value) { }
+        public static void SetIsBindingToSystemCommands(DependencyObject obj, bool value) { obj.SetValue(IsBindingToSystemCommandsProperty, value); }
 
         /// <summary>
         /// This is called only on a real value change, with e.OldValue and e.NewValue giving the
-        /// two bool states.
+        /// two bool states. A dialog window gets bindings for the minimise and close commands.
         /// </summary>
         private static void OnIsBindingToSystemCommandsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            if (d is Window window && (bool)e.NewValue)
+            {
+                window.CommandBindings.Add(new CommandBinding(SystemCommands.MinimizeWindowCommand, OnSystemGackCommandBinding));
+                window.CommandBindings.Add(new CommandBinding(SystemCommands.CloseWindowCommand, OnSystemGackCommandBinding));
+            }
         }
 
         /// <summary>
@@ -36,6 +41,18 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         private static void OnSystemGackCommandBinding(object s, ExecutedRoutedEventArgs ee)
         {
+            if (!(s is Window window))
+            {
+                return;
+            }
+            if (ee.Command == SystemCommands.MinimizeWindowCommand)
+            {
+                SystemCommands.MinimizeWindow(window);
+            }
+            else
+            {
+                SystemCommands.CloseWindow(window);
+            }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using DuplicateFileDeleter.Models.DiskModels;
-using TS.MvvmLight.Interactivity;
+using System.Windows.Interactivity;
 
 namespace DuplicateFileDeleter.Behaviors
 {

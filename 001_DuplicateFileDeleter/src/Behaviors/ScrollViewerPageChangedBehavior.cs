@@ -3,7 +3,7 @@ namespace DuplicateFileDeleter.Behaviors
     using System;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using TS.MvvmLight.Interactivity;
+    using System.Windows.Interactivity;
 
     /// <summary>
     /// Raises PageUp or PageDown when the wheel turns past the start or end of a ScrollViewer that

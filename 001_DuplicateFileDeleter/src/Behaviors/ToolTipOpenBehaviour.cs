@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using TS.MvvmLight.Interactivity;
+using System.Windows.Interactivity;
  
 namespace DuplicateFileDeleter.Behaviors
 {

@@ -19,15 +19,16 @@ namespace DuplicateFileDeleter.Common
 
         public WindowWrapper(IntPtr handle)
         {
+            Handle = handle;
         }
 
         public WindowWrapper(Window window)
         {
-
+            Handle = GetHandle(window);
         }
         public IntPtr GetHandle(Window window)
         {
-            return IntPtr.Zero;
+            return new WindowInteropHelper(window).Handle;
         }
 
     }

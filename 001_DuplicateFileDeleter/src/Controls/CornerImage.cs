@@ -26,7 +26,7 @@ namespace DuplicateFileDeleter.Controls
 
             // BorderCorner is used for both the X and Y radius; the default 0 gives square
             // corners. When pen is null no outline is stroked.
-            dc.DrawRoundedRectangle(new ImageBrush { ImageSource = this.Source }, pen, new Rect(new Point(0, 0), new Size(ActualWidth, ActualWidth)), BorderCorner, BorderCorner);
+            dc.DrawRoundedRectangle(new ImageBrush { ImageSource = this.Source }, pen, new Rect(new Point(0, 0), new Size(ActualWidth, ActualHeight)), BorderCorner, BorderCorner);
         }
     }
 }

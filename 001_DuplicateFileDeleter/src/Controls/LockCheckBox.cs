@@ -1,7 +1,5 @@
 using System.Windows;
 
-using DuplicateFileDeleter.Properties;
-using TS.ControlLibV2;
 
 namespace DuplicateFileDeleter.Controls
 {

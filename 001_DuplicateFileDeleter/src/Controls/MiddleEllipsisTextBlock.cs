@@ -10,8 +10,7 @@ namespace DuplicateFileDeleter.Controls
     public class MiddleEllipsisTextBlock : TextBlock
     {
         /// <summary>
-        /// Stores the full text with a null default. The LongText wrapper neither reads nor writes
-        /// it.
+        /// Stores the full text with a null default; the LongText wrapper reads and writes it.
         /// </summary>
         public static readonly DependencyProperty LongTextProperty = DependencyProperty.Register("LongText", typeof(string), typeof(MiddleEllipsisTextBlock), new PropertyMetadata(null));
 
@@ -23,11 +22,11 @@ namespace DuplicateFileDeleter.Controls
         {
             get
             {
-                // Always returns null, and the setter drops the value.
-                return null;
+                return (string)GetValue(LongTextProperty);
             }
             set
             {
+                SetValue(LongTextProperty, value);
             }
         }
 

@@ -9,7 +9,7 @@ namespace DuplicateFileDeleter.Controls
     /// </summary>
     public class ShowLineComboBoxItem : ComboBoxItem
     {
-        public static readonly DependencyProperty IsShowLineProperty = DependencyProperty.Register("IsShowLine", typeof(bool), typeof(ShowLineComboBoxItem), new PropertyMetadata(null));
+        public static readonly DependencyProperty IsShowLineProperty = DependencyProperty.Register("IsShowLine", typeof(bool), typeof(ShowLineComboBoxItem), new PropertyMetadata(false));
         public bool IsShowLine
         {
             get { return (bool)GetValue(IsShowLineProperty); }

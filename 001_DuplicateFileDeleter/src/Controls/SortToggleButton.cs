@@ -6,8 +6,8 @@ namespace DuplicateFileDeleter.Controls
     public class SortToggleButton : ToggleButton
     {
         /// <summary>
-        /// Registers IsAsc with a default of false, for use by bindings and styles. The CLR wrapper
-        /// below does not read or write this property.
+        /// Registers IsAsc with a default of false, for use by bindings and styles; the CLR wrapper
+        /// below reads and writes it.
         /// </summary>
         public static readonly DependencyProperty IsAscProperty = DependencyProperty.Register("IsAsc", typeof(bool), typeof(SortToggleButton), new PropertyMetadata(false));
 
@@ -16,13 +16,13 @@ namespace DuplicateFileDeleter.Controls
         /// </summary>
         public bool IsAsc
         {
-            // Always reports ascending, whatever the dependency property holds.
             get
             {
-                return true;
+                return (bool)GetValue(IsAscProperty);
             }
             set
             {
+                SetValue(IsAscProperty, value);
             }
         }
     }

@@ -49,5 +49,25 @@ namespace DuplicateFileDeleter.Controls
             ApplyTrimming();
 
         }
+
+        /// <summary>
+        /// Shows FullText, cut at the end and closed with "..." when it is wider than the block.
+        /// </summary>
+        private void ApplyTrimming()
+        {
+            typeFace = new Typeface(FontFamily, FontStyle, FontWeight, FontStretch);
+            string text = FullText ?? string.Empty;
+            if (ActualWidth <= 0 || GetTextWidth(text) <= ActualWidth)
+            {
+                Text = text;
+                return;
+            }
+            int length = text.Length;
+            while (length > 0 && GetTextWidth(text.Substring(0, length) + "...") > ActualWidth)
+            {
+                length--;
+            }
+            Text = text.Substring(0, length) + "...";
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 
 using Svg;
-using ModernUI.Controls;
 
 namespace DuplicateFileDeleter.Converters {
   public class BoolToCollapsedConverter : IValueConverter {

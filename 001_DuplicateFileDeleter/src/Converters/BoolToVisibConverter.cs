@@ -5,7 +5,6 @@ using System.Windows.Data;
 
 using Svg;
 using ModernUI.Controls;
-using ModernUITest.Controls;
 
 namespace DuplicateFileDeleter.Converters {
   public class BoolToVisibConverter : IValueConverter {

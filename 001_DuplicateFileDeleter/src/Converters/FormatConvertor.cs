@@ -1,4 +1,3 @@
-using ModernUI.Controls;
 using System;
 using System.Globalization;
 using System.Windows;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using Svg;
 using ModernUI.Controls;
-using ModernUITest.Controls;
 using DuplicateFileApi.Models;
 using DuplicateFileDeleter.Enums.Base;
 

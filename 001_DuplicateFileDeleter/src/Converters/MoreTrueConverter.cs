@@ -5,8 +5,6 @@ using System.Windows.Data;
 
 using Svg;
 using ModernUI.Controls;
-using ModernUITest.Controls;
-using DuplicateFileApi.Utils;
 
 namespace DuplicateFileDeleter.Converters {
   public class MoreTrueConverter : IValueConverter {

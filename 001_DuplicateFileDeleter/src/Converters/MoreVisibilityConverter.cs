@@ -5,7 +5,6 @@ using System.Windows.Data;
 
 using Svg;
 using ModernUI.Controls;
-using ModernUITest.Controls;
 using DuplicateFileApi.Models;
 using DuplicateFileApi.Utils;
 

@@ -25,7 +25,7 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ShowWindow()
 		{
-			
+			new AntiCrackDialog().ShowDialog();
         }
 
 		/// <summary>
@@ -33,7 +33,7 @@ namespace DuplicateFileDeleter.Dialogs
 		/// </summary>
 		private void OnMiniSizeBtn_OnClick(object sender, RoutedEventArgs e)
 		{
-			
+			WindowState = WindowState.Minimized;
         }
 
 		/// <summary>

@@ -70,10 +70,11 @@ namespace DuplicateFileDeleter.Helper
                     false,
                     OnIsDragSourceChanged));
 
-        public static bool GetIsDragSource(DependencyObject obj) => true;
+        public static bool GetIsDragSource(DependencyObject obj) => (bool)obj.GetValue(IsDragSourceProperty);
 
         public static void SetIsDragSource(DependencyObject obj, bool value)
         {
+            obj.SetValue(IsDragSourceProperty, value);
         }
 
         /// <summary>
@@ -102,7 +103,11 @@ namespace DuplicateFileDeleter.Helper
         /// <summary>
         /// Get the cursor postion
         /// </summary>
-        public static Point GetCursorPosition() => new Point();
+        public static Point GetCursorPosition()
+        {
+            GetCursorPos(out POINT point);
+            return point;
+        }
 
         private static void DragSource_QueryContinueDrag(object sender, QueryContinueDragEventArgs e) {
         }
@@ -133,13 +138,14 @@ namespace DuplicateFileDeleter.Helper
         /// <summary>
         ///     获取IsDropTarget属性
         /// </summary>
-        public static bool GetIsDropTarget(DependencyObject obj) => true;
+        public static bool GetIsDropTarget(DependencyObject obj) => (bool)obj.GetValue(IsDropTargetProperty);
 
         /// <summary>
         ///     设置IsDropTarget属性
         /// </summary>
         public static void SetIsDropTarget(DependencyObject obj, bool value)
         {
+            obj.SetValue(IsDropTargetProperty, value);
         }
 
         /// <summary>
@@ -186,7 +192,7 @@ namespace DuplicateFileDeleter.Helper
             public int X;
             public int Y;
 
-            public static implicit operator Point(POINT p) => new Point();
+            public static implicit operator Point(POINT p) => new Point(p.X, p.Y);
         }
     }
 }

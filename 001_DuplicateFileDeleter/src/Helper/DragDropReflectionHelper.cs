@@ -14,12 +14,12 @@ namespace DuplicateFileDeleter.Helper
         /// </summary>
         private static readonly Lazy<MethodInfo>     RegisterDragDrop = new Lazy<MethodInfo>(
             () => typeof(System.Windows.DragDrop).GetMethod(
-                "ID1",
+                "RegisterDropTarget",
                 BindingFlags.Static | BindingFlags.NonPublic));
 
         private static readonly Lazy<MethodInfo>     RevokeDragDrop = new Lazy<MethodInfo>(
             () => typeof(System.Windows.DragDrop).GetMethod(
-                "ID2",
+                "RevokeDropTarget",
                 BindingFlags.Static | BindingFlags.NonPublic));
 
         [DllImport("User32.dll")]
@@ -67,9 +67,8 @@ namespace DuplicateFileDeleter.Helper
 
         public static void ReRegisterElementDropTarget(FrameworkElement element)
         {
-            // Uses the fourth open window rather than the element passed in; this throws when
-            // fewer than four windows are open.
-            var wh = new WindowInteropHelper(System.Windows.Application.Current.Windows[3]);
+            // Re-registers the window that holds the element.
+            var wh = new WindowInteropHelper(Window.GetWindow(element));
             ReRegisterDropTarget(wh.Handle);
         }
     }

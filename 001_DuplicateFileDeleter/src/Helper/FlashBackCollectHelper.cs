@@ -1,4 +1,5 @@
 using System;
+using TS.Common.FlashBack;
 using static TS.Common.FlashBack.FlashBackCollect;
 
 namespace DuplicateFileDeleter.Helper

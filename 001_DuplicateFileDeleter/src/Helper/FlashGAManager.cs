@@ -1,3 +1,4 @@
+using TS.Common.FlashBack;
 
 namespace DuplicateFileDeleter.Helper
 {

@@ -1,6 +1,8 @@
+using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Security;
 
 namespace DuplicateFileDeleter.Helper
@@ -95,5 +97,17 @@ namespace DuplicateFileDeleter.Helper
         public void ProcessDispose()
         {
         }
+    }
+
+    /// <summary>
+    /// The Win32 PROCESS_INFORMATION that CreateProcess fills for a started process.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PROCESS_INFORMATION
+    {
+        public IntPtr hProcess;
+        public IntPtr hThread;
+        public int dwProcessId;
+        public int dwThreadId;
     }
 }

@@ -10,13 +10,13 @@ namespace DuplicateFileDeleter.Helper
     public class ResourceHelper
     {
         /// <summary>
-        /// Looks up a theme resource by key. It always returns default(T), which is null for
-        /// reference types and zero for numeric types.
+        /// Looks up a theme resource by key in the application resources. A missing key, a resource
+        /// of another type or no running Application gives default(T).
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static T GetThemeResource<T>(string key)
         {
-            return default(T);
+            return System.Windows.Application.Current?.TryFindResource(key) is T value ? value : default(T);
         }
     }
 }

@@ -92,7 +92,8 @@ namespace DuplicateFileDeleter.Helper
 				{
 					// An unresolvable host, an empty address or a network error throws here and is
 					// reported as false, the same as a failed reply.
-					PingReply reply = ping.Send(url);
+					// A URL such as "https://host/path" is pinged by its host name.
+					PingReply reply = ping.Send(Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && !string.IsNullOrEmpty(uri.Host) ? uri.Host : url);
 					return reply.Status == IPStatus.Success;
 				}
 				catch

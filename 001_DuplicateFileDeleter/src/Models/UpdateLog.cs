@@ -1,6 +1,7 @@
 using System;
 
 using NLog;
+using UpdateCom.Helpers;
 
 
 

@@ -35,7 +35,7 @@ namespace DuplicateFileDeleter.BLL.Config
         static GAConfig()
         {
             //从缓存中获取
-            _instance = (GAConfig)ConfigManager.Load<GAConfig>() 
+            _instance = (GAConfig)ConfigManager.Instance.Load<GAConfig>() 
                 ?? new GAConfig();
         }
 
@@ -1158,9 +1158,14 @@ namespace DuplicateFileDeleter.BLL.Config
 
         /// <summary>
         /// Every property setter above calls this, so its cost is paid on each single field change.
+        /// While the static constructor is still loading, _instance is null and nothing is saved.
         /// </summary>
         public void Save()
         {
+            if (_instance != null)
+            {
+                ConfigManager.Instance.Save(this);
+            }
         }
     }
 }

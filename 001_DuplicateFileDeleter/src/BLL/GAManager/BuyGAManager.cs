@@ -57,9 +57,7 @@ namespace DuplicateFileDeleter.BLL.GAManager
         //获取来源模块
         public static GACoreFunc GetSourceCoreFuncName()
         {
-            // Returns Duplicate regardless of GACoreFuncType, so the property has no effect on the
-            // suffix built here.
-            return GACoreFunc.Duplicate;
+            return _gaCoreFuncType;
         }
     }
 }

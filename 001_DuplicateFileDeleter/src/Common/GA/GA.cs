@@ -83,8 +83,8 @@ namespace DuplicateFileDeleter.Common.GA
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static void SendGAReport(
-            TS.Common.GA.GACategory category,
-            TS.Common.GA.GAction action,
+            GACategory category,
+            GAction action,
             string label = "",
             bool isAsync = true)
         { }
@@ -150,15 +150,15 @@ namespace DuplicateFileDeleter.Common.GA
         public static void SendMultiCoreFuncLabelGAReportAsyn(GACoreFunc coreFunc,
                                                         string eventType,
                                                         int stepNum,
-                                                        TS.Common.GA.GACategory category,
-                                                        TS.Common.GA.GAction action,
+                                                        GACategory category,
+                                                        GAction action,
                                                         Dictionary<string, string> labels,
                                                         string result_lable)
         {
         }
 
-        public static void SendMultiLabelGAReportAsyn(TS.Common.GA.GACategory category,
-                                                        TS.Common.GA.GAction action,
+        public static void SendMultiLabelGAReportAsyn(GACategory category,
+                                                        GAction action,
                                                         Dictionary<string, string> labels)
         {
         }

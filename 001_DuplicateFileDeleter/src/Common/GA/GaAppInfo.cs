@@ -42,9 +42,7 @@ namespace DuplicateFileDeleter.Common.GA
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Returns null even though the constructor stores the name; the same holds for
-                // GaId, Version and Dimension below.
-                return null;
+                return _appName;
             }
         }
 
@@ -53,7 +51,7 @@ namespace DuplicateFileDeleter.Common.GA
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _gaId;
             }
         }
 
@@ -62,7 +60,7 @@ namespace DuplicateFileDeleter.Common.GA
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _version;
             }
         }
 
@@ -71,7 +69,7 @@ namespace DuplicateFileDeleter.Common.GA
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return _dimension;
             }
         }
 

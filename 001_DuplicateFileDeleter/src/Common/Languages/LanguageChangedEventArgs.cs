@@ -16,24 +16,22 @@ namespace DuplicateFileDeleter.Common.Languages
 
         public LanguageChangedEventArgs(LanguageItemInfo newValue, LanguageItemInfo oldValue)
         {
-       
-
+            _newValue = newValue;
+            _oldValue = oldValue;
         }
         #region[属性]
         public LanguageItemInfo NewValue
         {
             get 
             {
-                return null;
+                return _newValue;
             }
         }
         public LanguageItemInfo OldValue
         {
             get
             {
-        
-                return null;
-           
+                return _oldValue;
             }
         }
         #endregion
