@@ -1,5 +1,7 @@
 using System.Windows;
 
+using DuplicateFileDeleter.Properties;
+using TS.ControlLibV2;
 
 namespace DuplicateFileDeleter.Controls
 {

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 
 using Svg;
+using ModernUI.Controls;
 
 namespace DuplicateFileDeleter.Converters {
   public class BoolToCollapsedConverter : IValueConverter {

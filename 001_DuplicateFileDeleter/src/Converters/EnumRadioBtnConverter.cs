@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 
 using Svg;
+using ModernUI.Controls;
 
 namespace DuplicateFileDeleter.Converters {
     //radio控件转换器，如果value和parameter相等，返回true，否则返回false

@@ -1,3 +1,4 @@
+using ModernUI.Controls;
 using System;
 using System.Globalization;
 using System.Windows;

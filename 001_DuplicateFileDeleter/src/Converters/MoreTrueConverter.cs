@@ -5,6 +5,7 @@ using System.Windows.Data;
 
 using Svg;
 using ModernUI.Controls;
+using DuplicateFileApi.Utils;
 
 namespace DuplicateFileDeleter.Converters {
   public class MoreTrueConverter : IValueConverter {
