@@ -6,6 +6,7 @@ namespace DuplicateFileDeleter.BLL
     using System.IO;
     using System.Linq;
     using System.Timers;
+    using DuplicateFileDeleter.BLL.Factory;
     using DuplicateFileDeleter.BLL.FileClean;
     using DuplicateFileDeleter.BLL.FileOperator;
     using DuplicateFileDeleter.Enums.Base;
@@ -18,7 +19,7 @@ namespace DuplicateFileDeleter.BLL
     /// <typeparam name="T"></typeparam>
     public partial class CleanManager<T> : IDisposable where T : class, IFileInfoBase
     {
-        private FileCleaner<T> _cleaner = new FileCleaner<T>();
+        private FileCleaner<T> _cleaner = FileCleanerFactory<T>.Create(CleanType.MoveToRecycleBin);
 
         private Action<CleanUpdateInfo> _updateInfo;
 
@@ -103,6 +104,7 @@ namespace DuplicateFileDeleter.BLL
             // them again and they fire more than once.
             _cleaner.FinishCleanFile += CleanFile;
             _cleaner.FinishOperation += SendFinishInformation;
+            _cleaner.UpdateCurrentInfo += SendOperatorInformation;
             _updateTimer.Start();
 
             _scanStopwatch = Stopwatch.StartNew();
@@ -110,8 +112,8 @@ namespace DuplicateFileDeleter.BLL
 
         private void OnUpdateTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            // Progress is reported only while the path being processed still exists on disk.
-            if (Directory.Exists(_cleaner.ProcessingPath))
+            // Progress is reported once a file is being processed.
+            if (!string.IsNullOrEmpty(_cleaner.ProcessingPath))
             {
                 double totalSeconds = _scanStopwatch.Elapsed.TotalSeconds;
                 // Splits elapsed seconds into hours, minutes and seconds, e.g. 3725.4 s gives 1, 2
@@ -152,8 +154,10 @@ namespace DuplicateFileDeleter.BLL
                 _updateTimer.Elapsed -= OnUpdateTimerElapsed;
                 _updateTimer = null;
             }
-            // Only the file handler is removed here; the finish handler stays attached.
+            // Every handler Start added is removed here.
             _cleaner.FinishCleanFile -= new Action<OperateType, List<string>, IFileInfoBase>(CleanFile);
+            _cleaner.FinishOperation -= SendFinishInformation;
+            _cleaner.UpdateCurrentInfo -= SendOperatorInformation;
         }
 
         /// <summary>
@@ -179,7 +183,7 @@ namespace DuplicateFileDeleter.BLL
 
             // Replaces the existing entry for any of the given paths, so the same file is not
             // counted twice.
-            int num = CleanFileInfos.FindIndex((T a) => filePaths.Contains(a.FilePath));
+            int num = CleanFileInfos.FindIndex((T a) => filePaths.Contains(a.FullPath));
             if (num != -1)
             {
                 CleanFileInfos.RemoveAt(num);
@@ -194,6 +198,7 @@ namespace DuplicateFileDeleter.BLL
         /// <param name="info"></param>
         private void SendOperatorInformation(OperateType operateType, OperatorUpdateInfo<T> info)
         {
+            _currentPercent = info.AllCount > 0 ? info.OperatorCount * 100f / info.AllCount : 0;
             CleanUpdateInfo cleanUpdateInfo = new CleanUpdateInfo
             {
                 Type = ProcessType.PublicInformation,
@@ -218,7 +223,7 @@ namespace DuplicateFileDeleter.BLL
                 Type = ProcessType.PublicInformation,
                 ScanHandleType = ScanHandleType.Finish,
                 Time = this._scanStopwatch.Elapsed,
-                Info = LText.Instance.ImageMain,
+                Info = Resources.Strings.ImageMain,
                 CurrentPercent = CurrentPercent
             };
 

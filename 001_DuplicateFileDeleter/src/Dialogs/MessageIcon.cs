@@ -9,6 +9,7 @@ namespace DuplicateFileDeleter.Dialogs
         Information,
         Normal,
         Question,
-        Error
+        Error,
+        Warning
     }
 }

@@ -24,7 +24,14 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ShowDialog(string saveSpace, string documentsCount, string CostTime)
         {
-			
+			ScanCompleteDialog dialog = new ScanCompleteDialog
+			{
+				tbSaveSpace = { Text = saveSpace },
+				tbDocumentsCount = { Text = documentsCount },
+				tbCostTime = { Text = CostTime },
+				Owner = Application.Current.MainWindow
+			};
+			dialog.ShowDialog();
         }
 
 		/// <summary>
@@ -33,7 +40,7 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void BtnCloseClick(object sender, RoutedEventArgs e)
 		{
-			
+			Close();
         }
 	}
 }

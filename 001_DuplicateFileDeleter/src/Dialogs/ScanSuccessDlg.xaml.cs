@@ -22,7 +22,7 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btn_okClick(object sender, RoutedEventArgs e)
 		{
-			
+			Close();
 		}
 	}
 }

@@ -24,19 +24,20 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public UnSelectAllTips(string fileName,TipsDialogType type)
         {
-			
+			InitializeComponent();
+			tb_tips.Text = string.Format(type == TipsDialogType.LockedTips ? DuplicateFileDeleter.Resources.Strings.LockedTips : DuplicateFileDeleter.Resources.Strings.SelectAllTip, fileName);
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btn_ok_Click(object sender, RoutedEventArgs e)
 		{
-			
+			DialogResult = true;
         }
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btn_cancel_Click(object sender, RoutedEventArgs e)
 		{
-			
+			DialogResult = false;
         }
     }
 }

@@ -13,10 +13,10 @@ namespace DuplicateFileDeleter.Dialogs
     {
 
         /// <summary>
-        /// Defaults to YES, so a dialog closed without either button click still reports YES if
-        /// DialogResult were true; ShowDialog maps any other close to NO.
+        /// Defaults to OK (yes), so a dialog closed without either button click still reports OK if
+        /// DialogResult were true; ShowDialog maps any other close to Cancel (no).
         /// </summary>
-        private YesNoDialogResult buttonResult = YesNoDialogResult.YES;
+        private YesNoDialogResult buttonResult = YesNoDialogResult.OK;
         public YesNoDialogResult ButtonResult
         {
             get
@@ -63,12 +63,12 @@ namespace DuplicateFileDeleter.Dialogs
             if (title != "")
                 dialog.title.Text = title;
             // Closing by any means other than the two buttons gives a DialogResult that is not
-            // true, which is reported as NO.
+            // true, which is reported as Cancel.
             if (dialog.ShowDialog() == true)
             {
                 return dialog.ButtonResult;
             }
-            return YesNoDialogResult.NO;
+            return YesNoDialogResult.Cancel;
         }
         public static YesNoDialogResult ShowDialog(string text,
             string okContent,
@@ -98,16 +98,17 @@ namespace DuplicateFileDeleter.Dialogs
             {
                 return dialog.ButtonResult;
             }
-            return YesNoDialogResult.NO;
+            return YesNoDialogResult.Cancel;
         }
         //以最上层的窗口作为Owner，如检测到InfoDialog，说明为弹窗期间点击了通知中心中的按钮，此时应该把当前操作的弹窗作为Owner
         private static void SetOwner(YesNoDialog dialog)
         {
-            // The first InfoDialog found wins, in the order Application.Windows lists them;
+            // The first notification dialog (the ModernDialog windows) found wins, in the order
+            // Application.Windows lists them;
             // otherwise the main window owns the dialog.
             foreach (Window win in Application.Current.Windows)
             {
-                if (win.GetType() == typeof(InfoDialog))
+                if (win is ModernDialog)
                 {
                     dialog.Owner = win;
                     return;
@@ -142,14 +143,14 @@ namespace DuplicateFileDeleter.Dialogs
         }
         private void Ok_Click(object sender, RoutedEventArgs e)
         {
-            buttonResult = YesNoDialogResult.YES;
+            buttonResult = YesNoDialogResult.OK;
             DialogResult = true;
             Close();
         }
 
         private void Cancel_Click(object sender, RoutedEventArgs e)
         {
-            buttonResult = YesNoDialogResult.NO;
+            buttonResult = YesNoDialogResult.Cancel;
             // DialogResult is set true on cancel too, so the caller tells the buttons apart by
             // ButtonResult, not by DialogResult.
             DialogResult = true;

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using DuplicateFileDeleter.BLL.FileClean;
 
 namespace DuplicateFileDeleter.Helper
 {
@@ -190,6 +192,58 @@ namespace DuplicateFileDeleter.Helper
                         FileOperationFlags.FOF_NOERRORUI |
                         FileOperationFlags.FOF_SILENT,
                         out operationResult);
+        }
+
+        /// <summary>
+        /// What moving one file came to; NewPath when the file was given another path.
+        /// </summary>
+        public class OperationResult
+        {
+            public FileOperationResultType Result { get; set; }
+
+            public string NewPath { get; set; }
+        }
+
+        /// <summary>
+        /// Moves one file to the recycle bin through the shell, which finds the partition's bin from
+        /// the path itself; a bin without room keeps the file (Hold). The partition, drive type and
+        /// suffix are the caller's context and change nothing here.
+        /// </summary>
+        public OperationResult MoveToRecyleBin(string partition, string longPath, DriveType driveType, string suffix)
+        {
+            MoveToRecycleBin(longPath, true, out FileOperationResult code);
+            return new OperationResult { Result = ToResultType(code) };
+        }
+
+        /// <summary>
+        /// Maps a shell result to the cleaners' result.
+        /// </summary>
+        private static FileOperationResultType ToResultType(FileOperationResult code)
+        {
+            switch (code)
+            {
+                case FileOperationResult.SUCCESS:
+                    return FileOperationResultType.Sucess;
+                case FileOperationResult.DE_FileUsing:
+                case FileOperationResult.DE_ACCESSDENIEDSRC:
+                    return FileOperationResultType.FileOpen;
+                case FileOperationResult.DE_SAMEFILE:
+                case FileOperationResult.DE_FLDDESTISFILE:
+                case FileOperationResult.DE_FILEDESTISFLD:
+                    return FileOperationResultType.Conflict;
+                case FileOperationResult.DE_RECYCLEBIN_SIZENOTENOUGH:
+                    return FileOperationResultType.Hold;
+                default:
+                    return FileOperationResultType.Fail;
+            }
+        }
+
+        /// <summary>
+        /// The roots of this machine's drives.
+        /// </summary>
+        public static List<string> GetPartitions()
+        {
+            return DriveInfo.GetDrives().Select(d => d.Name).ToList();
         }
 
         public static Dictionary<string, long> GetPartitionsRecycleBinUsedSize(List<string> partitions)

@@ -9,6 +9,8 @@ using System.Security.Principal;
 using System.Windows.Threading;
 using DuplicateFileDeleter.Models.Scan;
 using DuplicateFileDeleter.Properties;
+using TSUI.Services;
+using ZetaLongPaths;
 
 namespace DuplicateFileDeleter.Helper
 {

@@ -72,7 +72,7 @@ namespace DuplicateFileDeleter.Helper
         {
             Process currentProcess = Process.GetCurrentProcess();
             
-            typeof(StorageHelper).Log().Info("当前程序的内存信息：{0} MB(TotalProcessorTime={1}, UserProcessorTime={2},VirtualMemorySize={3})"
+            NLog.LogManager.GetLogger(typeof(StorageHelper).FullName).Info("当前程序的内存信息：{0} MB(TotalProcessorTime={1}, UserProcessorTime={2},VirtualMemorySize={3})"
                 , currentProcess.WorkingSet64 / MB
                 , currentProcess.TotalProcessorTime
                 , currentProcess.UserProcessorTime

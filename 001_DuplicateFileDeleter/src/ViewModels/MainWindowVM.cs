@@ -22,6 +22,7 @@ namespace DuplicateFileDeleter.ViewModels
         private static readonly Dictionary<PageToken, string> Dialogs = new Dictionary<PageToken, string>
         {
             { PageToken.ExcludePathDlg, "ExcludePathDialog" },
+            { PageToken.ErrorPathDlg, "ErrorPathDialog" },
             { PageToken.FileTypeDlg, "FileTypeDialog" },
             { PageToken.GDFolderDlg, "GoogleDriveFolderDlg" },
             { PageToken.MonitorDlg, "MonitorDialog" },

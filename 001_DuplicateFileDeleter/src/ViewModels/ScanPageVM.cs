@@ -1,15 +1,24 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using DuplicateFileDeleter.BLL;
 using DuplicateFileDeleter.BLL.Excute;
+using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.UserControls;
 using DuplicateFileDeleter.Models.Scan;
+using DuplicateFileDeleter.Resources;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using TS.MvvmLight.Command;
+using CleanTypeModel = DuplicateFileDeleter.Models.Clean.CleanTypeModel;
 using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
+using FileStatus = DuplicateFileDeleter.Enums.DuplicateFile.FileStatus;
+using MessageIcon = DuplicateFileDeleter.Dialogs.MessageIcon;
 using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
+using YesNoDialogResult = DuplicateFileDeleter.Dialogs.YesNoDialogResult;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -17,7 +26,8 @@ namespace DuplicateFileDeleter.ViewModels
     /// The duplicate search page (PageToken.ScanPath). It starts the search when it loads, shows the
     /// progress, can stop, then lists the groups with the per-category summary and the auto-select
     /// choices. A file is checked for removal when its FileStatus is Delete (ScanFileInfo.IsSelected);
-    /// RootFileGroups.GetSelectedFiles() returns the checked files.
+    /// RootFileGroups.GetSelectedFiles() returns the checked files; RemoveCommand removes them the
+    /// chosen way (CleanType).
     /// </summary>
     public class ScanPageVM : PageVMBase
     {
@@ -27,12 +37,22 @@ namespace DuplicateFileDeleter.ViewModels
         private AggregateInfo _aggregateInfo = new AggregateInfo();
         private List<string> _errorFolders = new List<string>();
         private bool _isScanning;
+        private CleanType _cleanType = CleanType.MoveToRecycleBin;
+        private string _moveToPath;
+        private bool _isCleaning;
+        private CleanUpdateInfo _cleanInfo = new CleanUpdateInfo();
+        /// <summary>
+        /// The tips the user asked not to see again.
+        /// </summary>
+        private readonly HashSet<TipsDialogType> _noRemindTips = new HashSet<TipsDialogType>();
 
         public ScanPageVM()
         {
             StopCommand = new DelegateCommand(OnStop);
             AutoSelectCommand = new DelegateCommand<object>(OnAutoSelect);
             CategorySelectCommand = new DelegateCommand<object>(OnCategorySelect);
+            RemoveCommand = new DelegateCommand(OnRemove);
+            SelectMoveToPathCommand = new DelegateCommand(OnSelectMoveToPath);
         }
 
         #region ICommand
@@ -51,7 +71,57 @@ namespace DuplicateFileDeleter.ViewModels
         /// categories.
         /// </summary>
         public DelegateCommand<object> CategorySelectCommand { get; }
+
+        /// <summary>
+        /// Removes the checked files the chosen way.
+        /// </summary>
+        public DelegateCommand RemoveCommand { get; }
+
+        /// <summary>
+        /// Picks the folder MoveToDirectory moves the files into.
+        /// </summary>
+        public DelegateCommand SelectMoveToPathCommand { get; }
         #endregion
+
+        /// <summary>
+        /// The ways the page offers to remove the checked files.
+        /// </summary>
+        public List<CleanTypeModel> CleanTypes { get; } = new List<CleanTypeModel>
+        {
+            new CleanTypeModel { CleanTypeEnum = CleanType.MoveToRecycleBin, ShowText = Strings.CleanTypeMoveToRecycleBin },
+            new CleanTypeModel { CleanTypeEnum = CleanType.Delete, ShowText = Strings.CleanTypeDelete },
+            new CleanTypeModel { CleanTypeEnum = CleanType.MoveToDirectory, ShowText = Strings.CleanTypeMoveToDirectory },
+        };
+
+        public CleanType CleanType
+        {
+            get { return _cleanType; }
+            set { _cleanType = value; RaisePropertyChanged(nameof(CleanType)); }
+        }
+
+        /// <summary>
+        /// The folder MoveToDirectory moves the files into.
+        /// </summary>
+        public string MoveToPath
+        {
+            get { return _moveToPath; }
+            set { _moveToPath = value; RaisePropertyChanged(nameof(MoveToPath)); }
+        }
+
+        public bool IsCleaning
+        {
+            get { return _isCleaning; }
+            private set { _isCleaning = value; RaisePropertyChanged(nameof(IsCleaning)); }
+        }
+
+        /// <summary>
+        /// The progress of the removal.
+        /// </summary>
+        public CleanUpdateInfo CleanInfo
+        {
+            get { return _cleanInfo; }
+            private set { _cleanInfo = value; RaisePropertyChanged(nameof(CleanInfo)); }
+        }
 
         /// <summary>
         /// Content (the default) or FileName.
@@ -174,6 +244,104 @@ namespace DuplicateFileDeleter.ViewModels
             }
             var selected = AggregateInfo.CategoryInfos.Where(category => category.IsSelected).Select(category => category.FileCategory).ToList();
             RootFileGroups.FilterCategorys = selected.Count > 0 ? selected : new List<FileCategory> { FileCategory.None };
+            RootFileGroups.UpdateExpand();
+        }
+
+        private void OnSelectMoveToPath()
+        {
+            var dialog = new CommonOpenFileDialog { IsFolderPicker = true, Title = Strings.SelectMoveToPath, InitialDirectory = MoveToPath };
+            if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
+                MoveToPath = dialog.FileName;
+        }
+
+        /// <summary>
+        /// After the confirmation and the tips (a whole group checked, a locked file checked), removes
+        /// the checked files in the background; the progress shows meanwhile, then the summary, the
+        /// files that failed, and the results without the removed files.
+        /// </summary>
+        private void OnRemove()
+        {
+            var files = RootFileGroups.GetSelectedFiles();
+            if (files.Count == 0 || IsCleaning)
+                return;
+            if (CleanType == CleanType.MoveToDirectory && string.IsNullOrEmpty(MoveToPath))
+                OnSelectMoveToPath();
+            if (CleanType == CleanType.MoveToDirectory && string.IsNullOrEmpty(MoveToPath))
+                return;
+            var text = string.Format(Strings.RemoveConfirm, files.Count, files.Sum(f => (decimal)f.Size), CleanTypes.First(t => t.CleanTypeEnum == CleanType).ShowText);
+            if (YesNoDialog.ShowDialog(text, Strings.RemoveConfirmOk, Strings.RemoveConfirmCancel, MessageIcon.Warning) != YesNoDialogResult.OK)
+                return;
+            var wholeGroup = RootFileGroups.AllFileGroups.FirstOrDefault(g => g.Files.All(f => f.FileStatus == FileStatus.Delete));
+            if (wholeGroup != null && !ShowTips(wholeGroup.FileName, TipsDialogType.SelectAllTip))
+                return;
+            var locked = files.FirstOrDefault(f => f.FileDirLock);
+            if (locked != null && !ShowTips(locked.FileName, TipsDialogType.LockedTips))
+                return;
+
+            IsCleaning = true;
+            CleanInfo = new CleanUpdateInfo();
+            var manager = CleanManager<IScanFileInfo>.Instance;
+            manager.UpdateInfo += OnCleanUpdate;
+            manager.CleanFinished += OnCleanFinished;
+            manager.Clean(CleanType, files, MoveToPath);
+        }
+
+        /// <summary>
+        /// Shows the tip unless the user asked not to see it again; true to go on.
+        /// </summary>
+        private bool ShowTips(string fileName, TipsDialogType type)
+        {
+            if (_noRemindTips.Contains(type))
+                return true;
+            var tips = new UnSelectAllTips(fileName, type) { Owner = Application.Current.MainWindow };
+            bool goOn = tips.ShowDialog() == true;
+            if (goOn && tips.IsNotNeedRemindTips)
+                _noRemindTips.Add(type);
+            return goOn;
+        }
+
+        private void OnCleanUpdate(CleanUpdateInfo info)
+        {
+            Invoke(() =>
+            {
+                // The timer reports the path and the time, the cleaner the file it handled: each
+                // keeps what the other showed.
+                info.CurrentPath = info.CurrentPath ?? info.Info;
+                info.HaveScannedComputedHour = info.HaveScannedComputedHour ?? CleanInfo.HaveScannedComputedHour;
+                CleanInfo = info;
+            });
+        }
+
+        private void OnCleanFinished(string statistic)
+        {
+            var manager = CleanManager<IScanFileInfo>.Instance;
+            manager.UpdateInfo -= OnCleanUpdate;
+            manager.CleanFinished -= OnCleanFinished;
+            View.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                IsCleaning = false;
+                RemoveCleanedFiles(manager.CleanedFiles);
+                ScanCompleteDialog.ShowDialog(manager.CleanedSize + " bytes", manager.CleanedFiles.Count.ToString(), manager.CleanTime.ToString(@"hh\:mm\:ss"));
+                if (manager.ErrorPaths.Count > 0)
+                    Navigate.NavigateTo(PageToken.ErrorPathDlg, manager.ErrorPaths);
+                else if (RootFileGroups.AllFileGroups.IsEmpty)
+                    new ScanSuccessDlg { Owner = Application.Current.MainWindow }.ShowDialog();
+            }));
+        }
+
+        /// <summary>
+        /// Takes the removed files out of their groups and drops the groups left with fewer than two
+        /// files.
+        /// </summary>
+        private void RemoveCleanedFiles(List<IScanFileInfo> removed)
+        {
+            foreach (var group in removed.Select(f => f.OwnerGroup).Distinct().ToList())
+            {
+                foreach (var file in removed.Where(f => f.OwnerGroup == group))
+                    group.Files.Remove(file);
+                group.Update();
+            }
+            RootFileGroups.AllFileGroups = new ConcurrentBag<FileGroupInfo>(RootFileGroups.AllFileGroups.Where(g => g.Files.Count > 1));
             RootFileGroups.UpdateExpand();
         }
     }

@@ -8,6 +8,8 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using DuplicateFileApi;
 using DuplicateFileDeleter.BLL;
+using DuplicateFileDeleter.BLL.Factory;
+using DuplicateFileDeleter.BLL.FileClean;
 using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.SimlarImage;
 using DuplicateFileDeleter.Views;
@@ -288,8 +290,12 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         private static List<PhotoModel> RemovePhotos(List<PhotoModel> photos)
         {
-            // LEAD: join the cleaners here: FileCleanerFactory<PhotoModel>.Create(<the clean type the settings choose>),
-            // Start(), AddOperateFiles(photos), EndAddOperateFiles(), Wait(); the line below then keeps what they removed.
+            FileCleaner<PhotoModel> cleaner = FileCleanerFactory<PhotoModel>.Create(Enums.Base.CleanType.MoveToRecycleBin);
+            cleaner.Clear();
+            cleaner.Start();
+            cleaner.AddOperateFiles(photos);
+            cleaner.EndAddOperateFiles();
+            cleaner.Wait();
             return photos.Where(p => !File.Exists(p.FullPath)).ToList();
         }
 

@@ -16,12 +16,22 @@ namespace DuplicateFileDeleter.BLL.Factory
         private static readonly Dictionary<CleanType, FileCleaner<T>> cleaners = new Dictionary<CleanType, FileCleaner<T>>();
 
         /// <summary>
-        /// Returns false and keeps the existing entry when any cleaner already reports this
-        /// CleanType.
+        /// The local cleaners: delete, recycle bin, move to a folder.
+        /// </summary>
+        static FileCleanerFactory()
+        {
+            Register<FileDelete<T>>(CleanType.Delete);
+            Register<FileMoveToRecycleBin<T>>(CleanType.MoveToRecycleBin);
+            Register<FileMoveDire<T>>(CleanType.MoveToDirectory);
+        }
+
+        /// <summary>
+        /// Returns false and keeps the existing entry when a cleaner is registered under this
+        /// CleanType already.
         /// </summary>
         public static bool Register<FC>(CleanType cleanType) where FC : FileCleaner<T>
         {
-            if (cleaners.Where(d => d.Value.CleanType == cleanType).Count() > 0)
+            if (cleaners.ContainsKey(cleanType))
                 return false;
 
             cleaners.Add(cleanType, CreateObject(typeof(FC)) as FC);
@@ -35,8 +45,8 @@ namespace DuplicateFileDeleter.BLL.Factory
 
         public static FileCleaner<T> Create(CleanType cleanType)
         {
-            // Throws unless exactly one registered cleaner reports the CleanType.
-            return cleaners.Single(d => d.Value.CleanType == cleanType).Value;
+            // Throws when no cleaner is registered under the CleanType.
+            return cleaners[cleanType];
         }
     }
 }

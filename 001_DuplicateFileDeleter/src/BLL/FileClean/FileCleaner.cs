@@ -4,6 +4,7 @@ using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Common.DiskPartition;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -43,10 +44,33 @@ namespace DuplicateFileDeleter.BLL.FileClean
         public virtual long MaxCleanerCount { get; set; } = 0;
 
         public bool CanClear => true;
+
+        /// <summary>
+        /// The file being cleaned; OperateFileRelease reports on it.
+        /// </summary>
+        protected T ProcessingFile { get; set; }
+
+        public string ProcessingPath => ProcessingFile?.FullPath;
+
+        /// <summary>
+        /// The cleaners' settings.
+        /// </summary>
+        protected CleanerConfig config { get; } = new CleanerConfig();
+
+        /// <summary>
+        /// Raised for each file once it is handled (OperateFileRelease): its path and the file.
+        /// </summary>
+        public event Action<OperateType, List<string>, IFileInfoBase> FinishCleanFile;
+
+        /// <summary>
+        /// Raised when the run has ended.
+        /// </summary>
+        public event Action FinishOperation;
         #region 构造函数
 
         public FileCleaner() : base()
         {
+            OperateFinished += (operateType, errorPaths, lastFile) => FinishOperation?.Invoke();
         }
 
         #endregion
@@ -70,7 +94,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
         /// </summary>
         protected override void OperateFile(T scanFile)
         {
-            GetLog().Warn("OperateFile");
+            ExcuteClean(scanFile);
         }
 
         /// <summary>
@@ -86,24 +110,55 @@ namespace DuplicateFileDeleter.BLL.FileClean
         protected CleanResult Clean(T fileInfo)
         {
             // Only Sucess counts as a cleaned file; any other result, Hold included, comes back as
-            // CleanResult.Fail.
+            // CleanResult.Faild.
             var result = FileDeleter.Instance.Clean(fileInfo, CleanType, IsReged);
             switch (result.Result)
             {
                 case FileOperationResultType.Sucess:
-                    OperateFileRelease(true, CleanType.Text);
+                    OperateFileRelease(true, CleanType.ToString());
                     break;
                 // Hold is reported as a failed release; results other than Sucess and Hold report
                 // nothing here.
                 case FileOperationResultType.Hold:
-                    OperateFileRelease(false, CleanType.Text);
+                    OperateFileRelease(false, CleanType.ToString());
                     break;
             }
-            return result.Result == FileOperationResultType.Sucess ? CleanResult.Sucess : CleanResult.Fail;
+            return result.Result == FileOperationResultType.Sucess ? CleanResult.Success : CleanResult.Faild;
+        }
+
+        /// <summary>
+        /// Reports how the file being cleaned came out: a removed file takes the status of its
+        /// removal, a failed one joins the error paths; FinishCleanFile then carries it.
+        /// </summary>
+        protected void OperateFileRelease(bool ok, string text)
+        {
+            T file = ProcessingFile;
+            if (ok)
+                file.FileStatus = OperateType == OperateType.MoveToRecycleBin ? FileStatus.MovedToRecycleBin : FileStatus.Deleted;
+            else
+                ToUpdateErrorPath(file.FullPath);
+            GetLog().Info("{0} {1}: {2}", text, ok, file.FullPath);
+            FinishCleanFile?.Invoke(OperateType, new List<string> { file.FullPath }, file);
+        }
+
+        protected NLog.Logger GetLog()
+        {
+            return NLog.LogManager.GetLogger(GetType().Name);
         }
 
         #endregion
 
         #endregion
+
+        /// <summary>
+        /// The cleaners' settings.
+        /// </summary>
+        public class CleanerConfig
+        {
+            /// <summary>
+            /// Handed to the shell helper with each file moved to the recycle bin.
+            /// </summary>
+            public string CleanFileSuffix { get; set; } = string.Empty;
+        }
     }
 }

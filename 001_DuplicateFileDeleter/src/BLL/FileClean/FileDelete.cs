@@ -36,6 +36,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
             {
                 return;
             }
+            ProcessingFile = fileInfo;
             /// 分区
             var root = fileInfo.GetFileRoot();
             // An empty or whitespace root is treated as a local file and cleaned without a
@@ -49,11 +50,11 @@ namespace DuplicateFileDeleter.BLL.FileClean
             }
             /// 存在分区时
             var partition = FileDeleter.Partitions.Values.FirstOrDefault(i => i.PartitionName.ToLower() == root);
-            // With no matching partition the file is only logged, and no release is reported for
-            // it.
+            // With no matching partition the file is logged and reported as failed.
             if (partition == null)
             {
                 GetLog().Warn("cannot found");
+                OperateFileRelease(false, "cannot found");
 
             }
             else

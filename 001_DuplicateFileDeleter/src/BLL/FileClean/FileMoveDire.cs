@@ -1,6 +1,9 @@
 using DuplicateFileDeleter.Enums;
+using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Base;
+using System;
 using System.Collections.Concurrent;
+using System.IO;
 using DuplicateFileDeleter.Common.DiskPartition;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
@@ -8,8 +11,8 @@ using DuplicateFileDeleter.Enums.Base;
 namespace DuplicateFileDeleter.BLL.FileClean
 {
     /// <summary>
-    /// Moves files into another folder after checking that the target partition has enough free
-    /// space. _noSpaceIndexs remembers which partitions lacked room.
+    /// Moves files into another folder (MoveToPath) after checking that the target partition has
+    /// enough free space. _noSpaceIndexs remembers which partitions lacked room.
     /// </summary>
     public class FileMoveDire<T> : FileCleaner<T>
        where T : class, IFileInfoBase
@@ -21,16 +24,21 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                return new CleanType();
+                return CleanType.MoveToDirectory;
             }
         }
         public override OperateType OperateType
         {
             get
             {
-                return new OperateType();
+                return OperateType.MoveToDirectory;
             }
         }
+
+        /// <summary>
+        /// The folder the files are moved into.
+        /// </summary>
+        public string MoveToPath { get; set; }
 
         #endregion
 
@@ -55,19 +63,43 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         public override void ExcuteClean(T fileInfo)
         {
-            
+            OperateFile(fileInfo);
         }
 
         #endregion
         #region 受保护方法
 
         /// <summary>
-        /// This is private rather than an override, so the base worker never calls it. Work enters
-        /// through ExcuteClean.
+        /// Moves the file into MoveToPath under a name no file there has yet ("name(1).ext", ...);
+        /// a file that is gone, in use, or finds no room there is reported as failed.
         /// </summary>
-        private void OperateFile(T scanFile)
+        protected override void OperateFile(T scanFile)
         {
-           
+            ProcessingFile = scanFile;
+            if (!File.Exists(scanFile.FullPath))
+            {
+                ChangeToInvalid(scanFile);
+                return;
+            }
+            if (!CheckPathSizeEnough(scanFile))
+            {
+                scanFile.FileStatus = FileStatus.DirSizeNotEnough;
+                ChangeToInvalid(scanFile);
+                return;
+            }
+            try
+            {
+                File.Move(scanFile.FullPath, PathHelper.GetValidFilePath(MoveToPath, Path.GetFileName(scanFile.FullPath), true));
+                ChangeToComplete(scanFile);
+            }
+            catch (IOException)
+            {
+                ChangeToInvalid(scanFile);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                ChangeToInvalid(scanFile);
+            }
         }
         
         /// <summary>
@@ -80,12 +112,12 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         private void ChangeToInvalid(T scanFile)
         {
-            
+            OperateFileRelease(false, OperateType.ToString());
         }
 
         private void ChangeToComplete(T scanFile)
         {
-           
+            OperateFileRelease(true, OperateType.ToString());
         }
         #endregion
         /// <summary>
@@ -95,8 +127,8 @@ namespace DuplicateFileDeleter.BLL.FileClean
         /// <returns></returns>
         public bool CheckPathSizeEnough(T fileInfo)
         {
-            // Always returns false, so every file is treated as lacking space.
-            return false;
+            var drive = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(MoveToPath)));
+            return (ulong)drive.AvailableFreeSpace >= fileInfo.Size;
         }
     }
 }

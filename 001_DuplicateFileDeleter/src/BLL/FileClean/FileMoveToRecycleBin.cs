@@ -18,14 +18,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
     {
         #region 属性
 
-        public override CleanType CleanType { get; } = CleanType.Delete;
+        public override CleanType CleanType { get; } = CleanType.MoveToRecycleBin;
 
         #endregion
 
         /// <summary>
         /// 操作类型
         /// </summary>
-        public override OperateType OperateType { get; } = OperateType.Delete;
+        public override OperateType OperateType { get; } = OperateType.MoveToRecycleBin;
 
         #region 方法
 
@@ -47,6 +47,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
                 GetLog().Warn("找不到文件留存");
                 return;
             }
+            ProcessingFile = fileInfo;
             var root = fileInfo.GetFileRoot();
             // Local files are recorded through FileDeleter directly, and any result other than
             // Sucess is reported as a failure.
@@ -54,14 +55,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
             {
                 /// 本地时
                 IsReged = false;
-                var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, fileInfo.FilePath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, root, OperateType);
+                var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), fileInfo.FullPath, fileInfo.Size.ToString(), null, root, OperateType);
                 switch (FileDeleter.Instance.MoveToRecyleBin(fs).Result)
                 {
                     case FileOperationResultType.Sucess:
-                        OperateFileRelease(true, OperateType.Text);
+                        OperateFileRelease(true, OperateType.ToString());
                         break;
                     default:
-                        OperateFileRelease(false, OperateType.Text);
+                        OperateFileRelease(false, OperateType.ToString());
                         break;
                 }
                 return;
@@ -71,6 +72,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
             if (partition.Value == null)
             {
                 GetLog().Warn("cannot found");
+                OperateFileRelease(false, "cannot found");
                 return;
             }
             /// 用户移动文件时检查回收站大小
@@ -78,14 +80,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
             /// 如果回收站空间不足则需要返回
             if (!CheckRecycleBinSizeEnough(partition.Key, fileInfo))
             {
-                var penddingFile = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, fileInfo.FilePath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, root, OperateType);
+                var penddingFile = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), fileInfo.FullPath, fileInfo.Size.ToString(), null, root, OperateType);
                 switch (FileDeleter.Instance.MoveToRecyleBin(penddingFile).Result)
                 {
                     case FileOperationResultType.Sucess:
-                        OperateFileRelease(true, OperateType.Text);
+                        OperateFileRelease(true, OperateType.ToString());
                         break;
                     default:
-                        OperateFileRelease(false, OperateType.Text);
+                        OperateFileRelease(false, OperateType.ToString());
                         break;
                 }
                 return;
@@ -102,25 +104,25 @@ namespace DuplicateFileDeleter.BLL.FileClean
         /// Maps a move result to the report; on success with a new path, the file is recorded again
         /// under that path.
         /// </summary>
-        private void OptionResult(T fileInfo, FileOperationHelper.FileOperationResult result)
+        private void OptionResult(T fileInfo, FileOperationHelper.OperationResult result)
         {
             switch (result.Result)
             {
                 case FileOperationResultType.Sucess:
-                    OperateFileRelease(true, OperateType.Text);
+                    OperateFileRelease(true, OperateType.ToString());
                     if (!string.IsNullOrWhiteSpace(result.NewPath))
                     {
-                        var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, result.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                        var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), result.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
                         FileDeleter.Instance.MoveToRecyleBin(fs);
                     }
                     break;
-                // A conflict is reported as success with a message that the target already exists.
+                // A conflict is reported as a failure with a message that the target already exists.
                 case FileOperationResultType.Conflict:
-                    OperateFileRelease(true, "移到到回收站失败，目标文件已经存在");
+                    OperateFileRelease(false, "移到到回收站失败，目标文件已经存在");
                     break;
                 case FileOperationResultType.FileOpen:
                     GetLog().Warn("FileOccupated - 文件占用 - " + fileInfo.GetLongPath());
-                    OperateFileRelease(false, OperateType.Text);
+                    OperateFileRelease(false, OperateType.ToString());
                     break;
                 // CreateNewPath records any path it got back, then tries the move once more with
                 // the same arguments.
@@ -128,7 +130,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
                     var oldResult = result;
                     if (!string.IsNullOrWhiteSpace(oldResult.NewPath))
                     {
-                        var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, oldResult.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                        var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), oldResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
                         FileDeleter.Instance.MoveToRecyleBin(fs); ;
                     }
                     /// 调用删除
@@ -138,28 +140,28 @@ namespace DuplicateFileDeleter.BLL.FileClean
                     switch (newResutl.Result)
                     {
                         case FileOperationResultType.Sucess:
-                            OperateFileRelease(true, OperateType.Text);
+                            OperateFileRelease(true, OperateType.ToString());
                             // If the retry gives no new path, the path from the first attempt is
                             // recorded instead.
                             if (!string.IsNullOrWhiteSpace(newResutl.NewPath))
                             {
-                                var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, newResutl.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                                var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), newResutl.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
                                 FileDeleter.Instance.MoveToRecyleBin(fs);
                             }
                             else
                             {
                                 if (!string.IsNullOrWhiteSpace(oldResult.NewPath))
                                 {
-                                    var fs = new FileCleanInfo(fileInfo.FileId, fileInfo.FileName, oldResult.NewPath, fileInfo.FileSize.ToString(), fileInfo.FileMd5, fileInfo.GetFileRoot(), OperateType);
+                                    var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), oldResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
                                     FileDeleter.Instance.MoveToRecyleBin(fs);
                                 }
                             }
                             break;
                         case FileOperationResultType.Conflict:
-                            OperateFileRelease(true, "移到到回收站失败，目标文件已经存在");
+                            OperateFileRelease(false, "移到到回收站失败，目标文件已经存在");
                             break;
                         default:
-                            OperateFileRelease(false, OperateType.Text);
+                            OperateFileRelease(false, OperateType.ToString());
                             break;
                     }
                     break;
@@ -167,7 +169,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
                 // failure.
                 default:
                     GetLog().Warn("FileOccupated - 文件占用 - " + fileInfo.GetLongPath());
-                    OperateFileRelease(false, OperateType.Text);
+                    OperateFileRelease(false, OperateType.ToString());
                     break;
             }
         }
@@ -186,7 +188,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
                 GetLog().Warn("找不到分区：" + root);
                 return false;
             }
-            if (partition.Value.DriverType == DriveType.NetworkDrive)
+            if (partition.Value.DriverType == DriveType.Network)
                 return true;
             return true;
         }

@@ -34,6 +34,11 @@ namespace DuplicateFileDeleter.BLL.FileOperator
         /// </summary>
         public T CurrentOperatorFile { get; set; }
 
+        /// <summary>
+        /// The path of the current file.
+        /// </summary>
+        public string Info => CurrentOperatorFile?.FullPath;
+
         #endregion
     }
 }

@@ -13,6 +13,10 @@ namespace DuplicateFileDeleter.Enums.Base
         ODMoveToTrash,
         ODFileRemove,
         DbMoveToTrash,
-        DbFileRemove
+        DbFileRemove,
+        /// <summary>
+        /// Releasing cached scan data; CleanManager keeps at most 10000 records of it.
+        /// </summary>
+        CacheDelete
     }
 }

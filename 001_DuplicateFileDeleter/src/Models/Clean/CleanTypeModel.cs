@@ -8,6 +8,6 @@ namespace DuplicateFileDeleter.Models.Clean
     public class CleanTypeModel
     {
         public string ShowText { get; set; }
-        public CleanType CleanTypeEnum { get; set; }
+        public DuplicateFileDeleter.Enums.Base.CleanType CleanTypeEnum { get; set; }
     }
 }
