@@ -6,7 +6,7 @@ namespace DuplicateFileDeleter.Properties
     /// <summary>
     /// User settings of the disk analysis, kept in the user's config file between runs.
     /// </summary>
-    public sealed class Settings : ApplicationSettingsBase
+    public sealed partial class Settings : ApplicationSettingsBase
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
