@@ -1506,7 +1506,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         }
 
         private FileMoveToRecycleBin<DiskFileSystemItem> RemoveRecycle { get; } = new FileMoveToRecycleBin<DiskFileSystemItem>();
-        private FileMoveDire<DiskFileSystemItem> RemoveDic { get; } = new FileMoveDire<DiskFileSystemItem>();
+        private FileMoveDire<DiskFileSystemItem> RemoveDic => new FileMoveDire<DiskFileSystemItem> { MoveToPath = Settings.Default.CleanMoveToPath };
         private FileDelete<DiskFileSystemItem> RemoveDelete { get; } = new FileDelete<DiskFileSystemItem>();
 
         /// <summary>
@@ -1545,15 +1545,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     switch (cleanType)
                     {
                         case CleanType.MoveToDirectory:
-                            RemoveDic.Clean(file);
+                            RemoveDic.ExcuteClean(file);
                             break;
 
                         case CleanType.MoveToRecycleBin:
-                            RemoveRecycle.Clean(file);
+                            RemoveRecycle.ExcuteClean(file);
                             break;
 
                         case CleanType.Delete:
-                            RemoveDelete.Clean(file);
+                            RemoveDelete.ExcuteClean(file);
                             break;
                     }
 
@@ -1632,15 +1632,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     {
                         //剪切
                         case CleanType.MoveToDirectory:
-                            RemoveDic.Clean(file);
+                            RemoveDic.ExcuteClean(file);
                             break;
                         //回收站
                         case CleanType.MoveToRecycleBin:
-                            RemoveRecycle.Clean(file);
+                            RemoveRecycle.ExcuteClean(file);
                             break;
                         //强制删除
                         case CleanType.Delete:
-                            RemoveDelete.Clean(file);
+                            RemoveDelete.ExcuteClean(file);
                             break;
                     }
 
@@ -1733,13 +1733,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                         if (DuplicateFileApi.Process.KillProcessUsingFiles(
                             Path.Combine(fileDir ?? string.Empty, @"Handle64.exe"), new[] { exeFile }))
                         {
-                            RemoveDic.Clean(CleanTask);
+                            RemoveDic.ExcuteClean(CleanTask);
                         }
                         else
                         {
                             if (DuplicateFileApi.Process.HoldFileToDelete(CleanTask.FullPath, out string newFileName))
                             {
-                                RemoveDic.Clean(CleanTask);
+                                RemoveDic.ExcuteClean(CleanTask);
                             }
                             else
                             {
@@ -1781,13 +1781,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 switch (cleanType)
                 {
                     case CleanType.MoveToDirectory:
-                        RemoveDic.Clean(CleanTask);
+                        RemoveDic.ExcuteClean(CleanTask);
                         break;
                     case CleanType.MoveToRecycleBin:
-                        RemoveRecycle.Clean(CleanTask);
+                        RemoveRecycle.ExcuteClean(CleanTask);
                         break;
                     case CleanType.Delete:
-                        RemoveDelete.Clean(CleanTask);
+                        RemoveDelete.ExcuteClean(CleanTask);
                         break;
                 }
 
@@ -1833,15 +1833,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             switch (CleanType)
             {
                 case CleanType.MoveToDirectory:
-                    // Comparing with true treats a false or null result from the cleaner as
-                    // Failed.
-                    return RemoveDic.Clean(fileInfo) == CleanResult.Success
-                        ? CleanResult.Success
-                        : CleanResult.Faild;
+                    // The item counts as cleaned once its file has left its place.
+                    RemoveDic.ExcuteClean(fileInfo);
+                    return !File.Exists(fileInfo.FullPath) ? CleanResult.Success : CleanResult.Faild;
                 case CleanType.MoveToRecycleBin:
-                    return RemoveRecycle.Clean(fileInfo) == CleanResult.Success ? CleanResult.Success : CleanResult.Faild;
+                    RemoveRecycle.ExcuteClean(fileInfo);
+                    return !File.Exists(fileInfo.FullPath) ? CleanResult.Success : CleanResult.Faild;
                 case CleanType.Delete:
-                    return RemoveDelete.Clean(fileInfo) == CleanResult.Success ? CleanResult.Success : CleanResult.Faild;
+                    RemoveDelete.ExcuteClean(fileInfo);
+                    return !File.Exists(fileInfo.FullPath) ? CleanResult.Success : CleanResult.Faild;
                 default:
                     return CleanResult.Faild;
             }
@@ -1864,15 +1864,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             switch (cleanType)
             {
                 case CleanType.MoveToDirectory:
-                    RemoveDic.Clean(fileInfo);
+                    RemoveDic.ExcuteClean(fileInfo);
                     break;
 
                 case CleanType.MoveToRecycleBin:
-                    RemoveRecycle.Clean(fileInfo);
+                    RemoveRecycle.ExcuteClean(fileInfo);
                     break;
 
                 case CleanType.Delete:
-                    RemoveDelete.Clean(fileInfo);
+                    RemoveDelete.ExcuteClean(fileInfo);
                     break;
             }
 
