@@ -1,9 +1,5 @@
-using DuplicateFileDeleter.Controls;
-using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using TS.UI.Controls;
-using System.Collections.Generic;
-using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -16,12 +12,20 @@ namespace DuplicateFileDeleter.Dialogs
 	public partial class FileTypeDialog : ModernWindow
 	{
 		/// <summary>
-		/// 选择文件类型的窗口
+		/// The category box's name for every extension (FileCategory.All).
 		/// </summary>
-		private Dictionary<FileCategory, string> _fileCategorys = new Dictionary<FileCategory, string>();
+		public const string ALL_SUFFIX = "*";
+
 		/// <summary>
-		/// Stays None when built through the parameterless constructor, which leaves the category
-		/// map empty.
+		/// What the dialog does with the files of a category.
+		/// </summary>
+		public enum FormMode
+		{
+			Delete,
+		}
+
+		/// <summary>
+		/// Stays None when built through the parameterless constructor.
 		/// </summary>
 		private readonly FileCategory _fileCategory = FileCategory.None;
 
@@ -31,24 +35,21 @@ namespace DuplicateFileDeleter.Dialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public FileTypeDialog(FileCategory fileCategory)
+		public FileTypeDialog(FileCategory fileCategory) : this()
 		{
 			_fileCategory = fileCategory;
-			// The Chinese interface leaves out ICloud and offers only OneDrive and GoogleDrive;
-			// every other language lists all three.
-			var ws = LanguageHelper.Language == LanguageEnum.zh_cn
-				? new List<FileCategory> { FileCategory.OneDrive, FileCategory.GoogleDrive }
-				: new List<FileCategory> { FileCategory.ICloud, FileCategory.OneDrive, FileCategory.GoogleDrive };
-			// None means offer every cloud category in the list; any other value limits the map to
-			// that one category.
-			_fileCategorys = EnumHelper.GetFileCategroys(_fileCategory == FileCategory.None
-				? ws.ToArray()
-				: new[] { _fileCategory });
 		}
 
 		/// <summary>
 		/// The category passed in at construction; it is None for the parameterless constructor.
 		/// </summary>
 		public FileCategory FileCategory => _fileCategory;
+
+		/// <summary>
+		/// The window the view model closes (this one).
+		/// </summary>
+		public FileTypeDialog MainWindow => this;
+
+		public bool CanClose { get; set; }
 	}
 }

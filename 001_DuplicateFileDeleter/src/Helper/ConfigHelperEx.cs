@@ -2,7 +2,7 @@ using System.Configuration;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using TS.MvvmLight;
+using DuplicateFileDeleter.Common.Bases;
 
 namespace DuplicateFileDeleter.Helper
 {
@@ -10,7 +10,7 @@ namespace DuplicateFileDeleter.Helper
 	/// Process-wide settings object that loads and saves configuration files. The private
 	/// constructor and static field give exactly one instance.
 	/// </summary>
-	public sealed class ConfigHelperEx : BindBase
+	public sealed class ConfigHelperEx : NotifyPropertyChanged
 	{
 		public const string AppName = "Peldabex Dupicate File Deleter";
 

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using DuplicateFileDeleter.Dialogs;
+using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Scan;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using TS.MvvmLight.Command;
 using System.Windows.Controls;
-using TS.ControlLibV2.Dialog;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -48,7 +50,7 @@ namespace DuplicateFileDeleter.ViewModels
                     }
                     // 保存结果
                     SQLiteConfigHelper.SetValue("ExcludePath", result);
-                    Klog.Write(NLog.LogLevel.Debug, "排除路径保存结果: {0}", result);
+                    _logger.Log(NLog.LogLevel.Debug, "排除路径保存结果: {0}", result);
 
                     // 排除路径
                     Scan.ExceptFolderName.Clear();
@@ -56,18 +58,16 @@ namespace DuplicateFileDeleter.ViewModels
                     // rather than holding a single empty entry.
                     if (!string.IsNullOrEmpty(result))
                     {
-                        // Because of the trailing ';', Split yields one extra empty element, so
-                        // ExceptFolderName always ends with an empty entry when the list is
-                        // non-empty.
-                        var excepts = result.Split(new char[] { ';' });
-                        Klog.Write(NLog.LogLevel.Debug, "排除路径分割数目: {0}", excepts.Length);
+                        // The trailing ';' would give an extra empty element; it is dropped.
+                        var excepts = result.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                        _logger.Log(NLog.LogLevel.Debug, "排除路径分割数目: {0}", excepts.Length);
                         foreach (var path in excepts)
                         {
                             Scan.ExceptFolderName.Add(path);
-                            Klog.Write(NLog.LogLevel.Debug, "排除路径分割具体: {0}", path);
+                            _logger.Log(NLog.LogLevel.Debug, "排除路径分割具体: {0}", path);
                         }
                     }
-                    Klog.Write(NLog.LogLevel.Debug, "排除路径保存全部: {0}", Scan.ExceptFolderName.Count);
+                    _logger.Log(NLog.LogLevel.Debug, "排除路径保存全部: {0}", Scan.ExceptFolderName.Count);
                 }, null);
             }
         }
@@ -84,8 +84,8 @@ namespace DuplicateFileDeleter.ViewModels
             {
                 return new DelegateCommand(obj =>
                 {
-                    OpenFolderDialogHelper dialog = new OpenFolderDialogHelper() { Multiselect = true };
-                    if (dialog.ShowDialog())
+                    CommonOpenFileDialog dialog = new CommonOpenFileDialog() { IsFolderPicker = true, Multiselect = true };
+                    if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
                     {
                         foreach (var filePath in dialog.FileNames)
                         {
@@ -112,12 +112,9 @@ namespace DuplicateFileDeleter.ViewModels
             {
                 return new DelegateCommand(obj =>
                 {
-                    MessageWindow dialog = new MessageWindow(MessageWindow.DialogType.YesNo);
-                    dialog.Owner = App.WindowMain;
-                    dialog.SetMessageContent("是否确定移除所选的排除项？");
-                    var result = dialog.ShowDialog();
+                    var result = YesNoDialog.ShowDialog("是否确定移除所选的排除项？", "Yes", "No");
                     // 用户确定操作
-                    if (result == true)
+                    if (result == YesNoDialogResult.OK)
                     {
                         // 找到选中移除项
                         var removePathes = new List<PathDataModel>();
@@ -178,6 +175,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 selectPath = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -188,6 +186,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 excludePath = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -198,6 +197,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 selectIndex = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -205,7 +205,7 @@ namespace DuplicateFileDeleter.ViewModels
         public bool IsSubtractEnabled
         {
             get { return isSubtractEnabled; }
-            set { isSubtractEnabled = value; }
+            set { isSubtractEnabled = value; RaisePropertyChanged(); }
         }
 
         #endregion

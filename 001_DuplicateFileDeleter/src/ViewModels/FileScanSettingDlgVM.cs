@@ -5,12 +5,16 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using DuplicateFileDeleter.BLL.Config;
+using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.PageToken;
+using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Scan;
-using TS.ControlLibV2.Dialog;
+using Microsoft.WindowsAPICodePack.Dialogs;
 using TS.MvvmLight.Command;
 using System.Windows.Controls;
+using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -74,14 +78,24 @@ namespace DuplicateFileDeleter.ViewModels
             {
                 return new DelegateCommand<object>(obj =>
                 {
-                    // Each checked category clears all five category flags through the backing
-                    // fields and switches to content mode, so after this at most the content radio
-                    // stays set.
-                    checkChoose(ref isCBOtherType);
-                    checkChoose(ref isCBVideoType);
-                    checkChoose(ref isCBAudioType);
-                    checkChoose(ref isCBPicture);
-                    checkChoose(ref isCBDocument);
+                    // Ticking All (parameter "All") clears the categories; a ticked category
+                    // switches to content mode and clears All.
+                    if ("All".Equals(obj))
+                    {
+                        if (IsCBAll)
+                        {
+                            IsRadioContent = IsCBOther = IsCBVideo = IsCBAudio = IsCBPicture = IsCBDocument = false;
+                        }
+                    }
+                    else
+                    {
+                        checkChoose(ref isCBOtherType);
+                        checkChoose(ref isCBVideoType);
+                        checkChoose(ref isCBAudioType);
+                        checkChoose(ref isCBPicture);
+                        checkChoose(ref isCBDocument);
+                    }
+                    SaveScanParameter();
                 });
             }
         }
@@ -103,7 +117,7 @@ namespace DuplicateFileDeleter.ViewModels
                     foreach (var path in excludePath)
                     {
                         // Same ';'-terminated format as the exclude dialog: "A;B;" for two
-                        // folders, so splitting adds a final empty entry.
+                        // folders; the split drops the final empty entry.
                         result += path.PathString + ";";
                     }
                     // 保存结果
@@ -111,9 +125,9 @@ namespace DuplicateFileDeleter.ViewModels
 
                     // 保存完成后需要修改Plugin中的Scan中值
                     Scan.ExceptFolderName.Clear();
-                    if (!result.IsNullOrEmpty())
+                    if (!string.IsNullOrEmpty(result))
                     {
-                        string[] excepts = result.Split(new char[] { ';' });
+                        string[] excepts = result.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (var path in excepts)
                         {
                             Scan.ExceptFolderName.Add(path);
@@ -135,8 +149,8 @@ namespace DuplicateFileDeleter.ViewModels
             {
                 return new DelegateCommand(obj =>
                 {
-                    OpenFolderDialogHelper dialog = new OpenFolderDialogHelper() { Multiselect = true };
-                    if (dialog.ShowDialog())
+                    CommonOpenFileDialog dialog = new CommonOpenFileDialog() { IsFolderPicker = true, Multiselect = true };
+                    if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
                     {
                         // The duplicate pre-check runs off the UI thread; only the collection
                         // changes are marshalled back through the dispatcher.
@@ -207,16 +221,9 @@ namespace DuplicateFileDeleter.ViewModels
                         SelectIndex = 0;
                     }
 
-                    // This runs before the confirmation, so the first item becomes selected even
-                    // if the user then answers No.
-                    IndexCalculation();
-
-                    MessageWindow dialog = new MessageWindow(MessageWindow.DialogType.YesNo);
-                    dialog.Owner = App.WindowMain;
-                    dialog.SetMessageContent("是否确定移除所选的排除项？");
-                    var result = dialog.ShowDialog();
+                    var result = YesNoDialog.ShowDialog("是否确定移除所选的排除项？", "Yes", "No");
                     // 用户确定操作
-                    if (result == true)
+                    if (result == YesNoDialogResult.OK)
                     {
                         // 找到选中移除项
                         var removePathes = new List<PathDataModel>();
@@ -252,8 +259,9 @@ namespace DuplicateFileDeleter.ViewModels
                 return new DelegateCommand<object>(obj =>
                 {
                     // 给基本属性赋值
-                    SelectType = TempDataHelper.PathChoicePageToken;
+                    SelectType = TempConfig.Instance.PathChoicePageToken;
                     ExcludePath = Scan.ExceptFolders;
+                    LoadScanParameter();
 
                     if (selectIndex >= 0)
                     {
@@ -330,7 +338,8 @@ namespace DuplicateFileDeleter.ViewModels
                 // Also written to TempDataHelper so the chosen path mode outlives this dialog
                 // instance.
                 _selectType = value;
-                TempDataHelper.PathChoicePageToken = value;
+                TempConfig.Instance.PathChoicePageToken = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -341,6 +350,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 isNullExcludePath = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -351,6 +361,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 selectPath = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -361,6 +372,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 excludePath = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -371,6 +383,7 @@ namespace DuplicateFileDeleter.ViewModels
             set
             {
                 selectIndex = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -378,7 +391,7 @@ namespace DuplicateFileDeleter.ViewModels
         public bool IsSubtractEnabled
         {
             get { return isSubtractEnabled; }
-            set { isSubtractEnabled = value; }
+            set { isSubtractEnabled = value; RaisePropertyChanged(); }
         }
 
         #region 文件类型相关属性
@@ -386,61 +399,61 @@ namespace DuplicateFileDeleter.ViewModels
         public bool IsCBHiddenFiles
         {
             get { return isCBHiddenFiles; }
-            set { isCBHiddenFiles = value; }
+            set { isCBHiddenFiles = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBZerobyte
         {
             get { return isCBZerobyte; }
-            set { isCBZerobyte = value; }
+            set { isCBZerobyte = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBSystemFile
         {
             get { return isCBSystemFile; }
-            set { isCBSystemFile = value; }
+            set { isCBSystemFile = value; RaisePropertyChanged(); }
         }
 
         public bool IsRadioContent
         {
             get { return isRadioContent; }
-            set { isRadioContent = value; }
+            set { isRadioContent = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBOther
         {
             get { return isCBOtherType; }
-            set { isCBOtherType = value; }
+            set { isCBOtherType = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBVideo
         {
             get { return isCBVideoType; }
-            set { isCBVideoType = value; }
+            set { isCBVideoType = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBAudio
         {
             get { return isCBAudioType; }
-            set { isCBAudioType = value; }
+            set { isCBAudioType = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBPicture
         {
             get { return isCBPicture; }
-            set { isCBPicture = value; }
+            set { isCBPicture = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBDocument
         {
             get { return isCBDocument; }
-            set { isCBDocument = value; }
+            set { isCBDocument = value; RaisePropertyChanged(); }
         }
 
         public bool IsCBAll
         {
             get { return isCBAllFileType; }
-            set { isCBAllFileType = value; }
+            set { isCBAllFileType = value; RaisePropertyChanged(); }
         }
 
         #endregion
@@ -449,7 +462,7 @@ namespace DuplicateFileDeleter.ViewModels
         public int SimlarThreshold
         {
             get { return threshold; }
-            set { threshold = value; }
+            set { threshold = value; ScanParameter.GetInstance().SimilarThreshold = value; RaisePropertyChanged(); }
         }
         #endregion
 
@@ -471,7 +484,7 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         private void ToolTipContentInit()
         {
-            _toolTipContent = LocalStringResources.FileType;
+            _toolTipContent = DuplicateFileDeleter.Resources.Strings.FileType;
         }
 
 
@@ -499,12 +512,46 @@ namespace DuplicateFileDeleter.ViewModels
             if (block)
             {
                 IsRadioContent = true;
-                isCBOtherType = false;
-                isCBVideoType = false;
-                isCBAudioType = false;
-                isCBPicture = false;
-                isCBDocument = false;
+                IsCBAll = false;
             }
+        }
+
+        /// <summary>
+        /// 选项显示扫描参数: ticked zero-byte skips empty files, ticked hidden/system takes them in.
+        /// </summary>
+        private void LoadScanParameter()
+        {
+            var parameter = ScanParameter.GetInstance();
+            var categories = (FileCategory)parameter.ExtensionCategory.Aggregate(0, (all, category) => all | category);
+            IsCBZerobyte = parameter.NotScanZeroByteFile;
+            IsCBHiddenFiles = !parameter.NotScanHiddenFile;
+            IsCBSystemFile = !parameter.NotScanSystemFile;
+            IsCBAll = categories == FileCategory.None || categories == FileCategory.All;
+            IsRadioContent = !IsCBAll;
+            IsCBDocument = IsRadioContent && categories.HasFlag(FileCategory.Document);
+            IsCBPicture = IsRadioContent && categories.HasFlag(FileCategory.Photo);
+            IsCBAudio = IsRadioContent && categories.HasFlag(FileCategory.Audio);
+            IsCBVideo = IsRadioContent && categories.HasFlag(FileCategory.Video);
+            IsCBOther = IsRadioContent && categories.HasFlag(FileCategory.Other);
+            SimlarThreshold = parameter.SimilarThreshold;
+        }
+
+        /// <summary>
+        /// 选项写入扫描参数, which the next scan reads; no ticked category scans all of them.
+        /// </summary>
+        private void SaveScanParameter()
+        {
+            var parameter = ScanParameter.GetInstance();
+            parameter.NotScanZeroByteFile = IsCBZerobyte;
+            parameter.NotScanHiddenFile = !IsCBHiddenFiles;
+            parameter.NotScanSystemFile = !IsCBSystemFile;
+            parameter.ExtensionCategory.Clear();
+            var ticked = new Dictionary<FileCategory, bool>
+            {
+                { FileCategory.Document, IsCBDocument }, { FileCategory.Photo, IsCBPicture }, { FileCategory.Audio, IsCBAudio },
+                { FileCategory.Video, IsCBVideo }, { FileCategory.Other, IsCBOther },
+            }.Where(box => box.Value && !IsCBAll).Select(box => (int)box.Key).ToList();
+            parameter.ExtensionCategory.AddRange(ticked.Count > 0 ? ticked : new List<int> { DuplicateFileCategory.Duplicate });
         }
 
         /// <summary>
@@ -557,13 +604,13 @@ namespace DuplicateFileDeleter.ViewModels
                     var shortcut = new Shell32.Shell();
                     // The shortcut is resolved through the Shell32 COM namespace of its parent
                     // folder; a file that is not a link is skipped.
-                    var item = shortcut.NameSpace(Path.GetDirectoryName(filePath)).Items().Item(Path.GetFileName(filePath));
+                    var item = shortcut.NameSpace(Path.GetDirectoryName(filePath)).ParseName(Path.GetFileName(filePath));
                     if (item == null || !item.IsLink)
                     {
                         continue;
                     }
 
-                    Shell32.ShellLinkObject link = item.GetLink;
+                    Shell32.ShellLinkObject link = (Shell32.ShellLinkObject)item.GetLink;
                     string linkPath = link.Path;
 
                     if (Directory.Exists(linkPath))

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using DuplicateFileDeleter.BLL.Filter;
 using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Helper;
 using TS.MvvmLight.Command;
 
 namespace DuplicateFileDeleter.ViewModels
@@ -81,7 +83,7 @@ namespace DuplicateFileDeleter.ViewModels
 
                                     // Cancelling returns before any lists change and leaves the
                                     // dialog open, since CanClose is not set.
-                                    if (UserMessage.Information(msg, TSCommonLog.Logger()) == false)
+                                    if (new TS.UI.Controls.ModernMessageDialog(this.dialog, "", msg).ShowDialog() == false)
                                     {
                                         return;
                                     }
@@ -159,16 +161,13 @@ namespace DuplicateFileDeleter.ViewModels
                                         videoSuffixList = imagesRelationship.getIncludeExcludeChildCategoryList(targetSuffixList);
                                     }
                                 }
-                                else if (this.currentCategory == FileCategory.Image)
+                                else if (this.currentCategory == FileCategory.Photo)
                                 {
                                     if (moviesRelationship.getIncludeExcludeChildCategoryList(suffixList).Count > 0)
                                     {
                                         alertApplyCategory = true;
 
-                                        // The image branch filters the already-derived
-                                        // imageSuffixList, not targetSuffixList, unlike the video
-                                        // branch.
-                                        imageSuffixList = moviesRelationship.getIncludeExcludeChildCategoryList(imageSuffixList);
+                                        imageSuffixList = moviesRelationship.getIncludeExcludeChildCategoryList(targetSuffixList);
                                     }
                                 }
 
@@ -181,9 +180,9 @@ namespace DuplicateFileDeleter.ViewModels
                                         alertRelationCategory = true;
                                     }
                                 }
-                                else if (this.currentCategory == FileCategory.Image)
+                                else if (this.currentCategory == FileCategory.Photo)
                                 {
-                                    if (imagesRelationship.getIncludeExcludeChildCategoryList(imageSuffixList).Count > 0)
+                                    if (imagesRelationship.getIncludeExcludeChildCategoryList(targetSuffixList).Count > 0)
                                     {
                                         alertRelationCategory = true;
                                     }
@@ -265,8 +264,8 @@ namespace DuplicateFileDeleter.ViewModels
 
                             // The config keeps the selected name and the raw text box string, not
                             // the parsed list.
-                            ConfigCommon.SetValue(AppConfig.FileType_SelectedCategory, selectedCategory);
-                            ConfigCommon.SetValue(AppConfig.FileType_SelectedSuffix, this.TBStrSuffix);
+                            SQLiteConfigHelper.SetValue("FileType_SelectedCategory", selectedCategory);
+                            SQLiteConfigHelper.SetValue("FileType_SelectedSuffix", this.TBStrSuffix);
 
                             SettingCacheMgr.GetInstance().FileType_FormMode = FileTypeDialog.FormMode.Delete;
                         }
@@ -312,7 +311,7 @@ namespace DuplicateFileDeleter.ViewModels
             {
                 this.tbStrSuffix = value;
 
-                OnPropertyChanged(nameof(TBStrSuffix));
+                RaisePropertyChanged(nameof(TBStrSuffix));
             }
         }
         #endregion
@@ -333,6 +332,42 @@ namespace DuplicateFileDeleter.ViewModels
         private string ListToSuffixString(List<string> list)
         {
             return string.Join(Const.FILE_SUFFIX_DELIMITER.ToString(), list);
+        }
+        #endregion
+
+        #region ダイアログ
+        /// <summary>
+        /// The dialog passes itself: its category box lists every FileCategory and starts on the
+        /// category the dialog was opened for.
+        /// </summary>
+        private void OnDialogLoaded(object obj)
+        {
+            this.dialog = (FileTypeDialog)obj;
+            this.dialog.CbCategory.ItemsSource = EnumHelper.ToEnumList<FileCategory>().ToList();
+            this.dialog.CbCategory.SelectionChanged += (sender, e) => this.SelectCategory((FileCategory)this.dialog.CbCategory.SelectedItem);
+            this.dialog.CbCategory.SelectedItem = this.dialog.FileCategory;
+        }
+
+        private void SelectCategory(FileCategory category)
+        {
+            this.currentCategory = category;
+            this.selectedCategoryName = category == FileCategory.All ? FileTypeDialog.ALL_SUFFIX : category.ToLabel();
+            this.ResetTextBox();
+        }
+
+        /// <summary>
+        /// The text box shows the category's saved extension list again.
+        /// </summary>
+        private void ResetTextBox()
+        {
+            this.TBStrSuffix = this.currentCategory == FileCategory.All
+                ? FileTypeDialog.ALL_SUFFIX
+                : ListToSuffixString(this.HomePage.GetFilterCondition_ByCategory(FileType.GetSearchTarget(this.currentCategory)).GetFilterData<FilterSuffix>().Suffix.List);
+        }
+
+        private void Alert(string message)
+        {
+            MessageBox.Show(message);
         }
         #endregion
 

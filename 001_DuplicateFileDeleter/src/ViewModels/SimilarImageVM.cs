@@ -84,8 +84,8 @@ namespace DuplicateFileDeleter.ViewModels
             if (ScanedType != Enums.SimlarImage.CurrentScanedType.None)
                 return;
             List<string> folders = (obj as IEnumerable<string>)?.ToList() ?? new List<string>(); // LEAD: with no parameter, the scan folders of the settings (Scan)
-            List<string> exceptFolders = null; // LEAD: the excluded folders of the settings (Scan.ExceptFolders paths)
-            double similarThreshold = 90; // LEAD: ScanParameter.GetInstance().SimilarThreshold once ScanParameter exists
+            List<string> exceptFolders = Models.Scan.Scan.ExceptFolders.Select(path => path.Path).ToList();
+            double similarThreshold = Models.Scan.ScanParameter.GetInstance().SimilarThreshold;
             ScanedType = Enums.SimlarImage.CurrentScanedType.Scanning;
             SimilarImageManager.ResetComplete();
             SimilarImageManager.ScanProessAction += OnScanProgress;

@@ -1,17 +1,21 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
+using DuplicateFileDeleter.Helper;
+using NLog;
 
 namespace DuplicateFileDeleter.BLL.Config
 {
     /// <summary>
-    /// Reads and writes one XML settings file, ConfigData, in the folder of the executing assembly.
+    /// Reads and writes each config type as XML in a file of its own, ConfigData/&lt;type name&gt;.xml
+    /// in the folder of the executing assembly.
     /// </summary>
     public class ConfigManager
     {
         private static readonly string DataPath;
         /// <summary>
-        /// The path is fixed once per process; every config type uses this same file.
+        /// The folder is fixed once per process; each config type has its file in it.
         /// </summary>
         static ConfigManager()
         {
@@ -34,8 +38,8 @@ namespace DuplicateFileDeleter.BLL.Config
         {
             try
             {
-                var content = File.ReadAllText(DataPath);
-                var obj = XmlHelper.Deserialize<T>(content);
+                var content = File.ReadAllText(GetDataFile<T>());
+                var obj = XmlSerializeHelper.Deserialize<T>(content);
                 if (obj != null)
                 {
                     return obj;
@@ -59,12 +63,26 @@ namespace DuplicateFileDeleter.BLL.Config
         {
             try
             {
-                File.WriteAllText(DataPath, XmlHelper.Serialize(obj));
+                Directory.CreateDirectory(DataPath);
+                File.WriteAllText(GetDataFile<T>(), XmlSerializeHelper.Serializer(obj));
             }
             catch (Exception e)
             {
-                LogManager.GetCurrentClassLogger().Warn(e.AllMessage());
+                LogManager.GetCurrentClassLogger().Warn(e.ToString());
             }
+        }
+
+        /// <summary>
+        /// Save on a worker thread.
+        /// </summary>
+        public Task SaveAsync<T>(T obj) where T : IConfig, new()
+        {
+            return Task.Run(() => Save(obj));
+        }
+
+        private static string GetDataFile<T>()
+        {
+            return Path.Combine(DataPath, typeof(T).Name + ".xml");
         }
     }
 }

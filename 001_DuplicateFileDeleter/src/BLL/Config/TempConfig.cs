@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using DuplicateFileDeleter.Common;
+using DuplicateFileDeleter.Enums.PageToken;
 using DuplicateFileDeleter.Models.GoogleDrive;
 
 namespace DuplicateFileDeleter.BLL.Config
@@ -32,6 +33,8 @@ namespace DuplicateFileDeleter.BLL.Config
         private string userEmail;
 
         private bool isMonitorView;
+
+        private PathChoicePageToken pathChoicePageToken;
 
         [XmlIgnore]
         public static TempConfig Instance
@@ -84,6 +87,15 @@ namespace DuplicateFileDeleter.BLL.Config
         {
             get { return isMonitorView; }
             set { isMonitorView = value; }
+        }
+
+        /// <summary>
+        /// The path mode the scan settings chose last.
+        /// </summary>
+        public PathChoicePageToken PathChoicePageToken
+        {
+            get { return pathChoicePageToken; }
+            set { pathChoicePageToken = value; }
         }
     }
 }

@@ -16,5 +16,9 @@ namespace DuplicateFileDeleter.Enums.PageToken
         DiskAnalyticsPage,
         DiskPathSelectPage,
         DiskScanPage,
+        /// <summary>
+        /// The scan settings' path mode that takes sub-folders in (what their reset restores).
+        /// </summary>
+        ContainSubfolders,
     }
 }

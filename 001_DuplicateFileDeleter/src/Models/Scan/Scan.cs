@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using DuplicateFileDeleter.Helper;
 using TS.ControlLibV2.Extends;
 
 namespace DuplicateFileDeleter.Models.Scan
@@ -15,5 +17,19 @@ namespace DuplicateFileDeleter.Models.Scan
         public static BindableCollection<PathDataModel> ExceptFolders { get; } = new BindableCollection<PathDataModel>();
 
         public static List<string> ExceptFolderName { get; } = new List<string>();
+
+        /// <summary>
+        /// Reads the excluded folders the dialogs saved (SQLite key ExcludePath, "A;B;") into both lists.
+        /// </summary>
+        public static void LoadExceptFolders()
+        {
+            ExceptFolders.Clear();
+            ExceptFolderName.Clear();
+            foreach (var path in (SQLiteConfigHelper.GetValue("ExcludePath") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                ExceptFolders.Add(new PathDataModel(path));
+                ExceptFolderName.Add(path);
+            }
+        }
     }
 }
