@@ -335,7 +335,7 @@ namespace DuplicateFileDeleter.ViewModels
             get { return _selectType; }
             set
             {
-                // Also written to TempDataHelper so the chosen path mode outlives this dialog
+                // Also written to TempConfig so the chosen path mode outlives this dialog
                 // instance.
                 _selectType = value;
                 TempConfig.Instance.PathChoicePageToken = value;
