@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.Windows;
+using DuplicateFileDeleter.BLL;
+using DuplicateFileDeleter.ViewModels;
 
 namespace DuplicateFileDeleter
 {
@@ -22,5 +24,14 @@ namespace DuplicateFileDeleter
         /// This program's process name.
         /// </summary>
         public static string ProcessName => Process.GetCurrentProcess().ProcessName;
+
+        /// <summary>
+        /// The background scan of the watched folders runs from the start when monitoring is on.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            BackStageManager.Instance.RestartScan(MonitorMessageVM.ShowBackStageResult);
+        }
     }
 }

@@ -7,6 +7,7 @@ namespace DuplicateFileDeleter.BLL
     using DuplicateFileDeleter.Common.Bases;
     using DuplicateFileDeleter.Models.Scan;
     using DuplicateFileDeleter.Properties;
+    using DuplicateFileDeleter.Resources;
     using NLog;
 
     /// <summary>
@@ -47,8 +48,9 @@ namespace DuplicateFileDeleter.BLL
 
         /// <summary>
         /// 普通扫描的文件夹分组
+        /// The groups the last background scan found; a new start reports only duplicates not among them.
         /// </summary>
-        public RootFileGroups RootFileGroups { get; }
+        public RootFileGroups RootFileGroups { get; } = new RootFileGroups();
 
         public static BackStageManager Instance
         {
@@ -72,7 +74,7 @@ namespace DuplicateFileDeleter.BLL
                 List<IFileGroupInfo> fileGroups = RootFileGroups.GetFileGroups();
                 // The scan is keyed by the background-manager instance name; StopScan and the
                 // resume methods use the same key to reach it.
-                ScannerMaster.Instance.StartScan(FixedInstanceName.Get(FixedType.BackgroundScanManager), fileGroups, null, null, delegate(Exception ex)
+                ScannerMaster.Instance.StartScan(FixedInstanceName.Get(FixedType.BackgroundScanManager), fileGroups, null, OnScanFinished, delegate(Exception ex)
                 {
                     _logger.Error(ex);
                 });
@@ -94,6 +96,33 @@ namespace DuplicateFileDeleter.BLL
             BackStageScanFinish = null;
             _logger.Info("BackgroundScanFinished_Manager_Stop");
             ScannerMaster.Instance.StopScan(FixedInstanceName.Get(FixedType.BackgroundScanManager));
+        }
+
+        /// <summary>
+        /// Stops the background scan and, when monitoring is on in the settings (read again), starts it
+        /// with the given finish handler: the program's start and the monitor settings' save call it.
+        /// </summary>
+        public void RestartScan(Action<bool, string> onFinish)
+        {
+            StopScan();
+            SettingDll.Default.Reload();
+            if (!SettingDll.Default.RealtimeBackstageScanning)
+            {
+                return;
+            }
+            BackStageScanFinish += onFinish;
+            StartScan();
+        }
+
+        /// <summary>
+        /// After each background scan: keeps its groups and raises BackStageScanFinish with whether
+        /// duplicates not reported before turned up and the result text.
+        /// </summary>
+        private void OnScanFinished(bool isNew, RootFileGroups fileGroups)
+        {
+            RootFileGroups.AllFileGroups = fileGroups.AllFileGroups;
+            RootFileGroups.Update();
+            BackStageScanFinish?.Invoke(isNew, string.Format(Strings.BackStageScanResult, fileGroups.AllGroupCount, fileGroups.AllFileCount));
         }
 
         /// <summary>

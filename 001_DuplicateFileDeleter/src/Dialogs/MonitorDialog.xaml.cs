@@ -1,9 +1,10 @@
+using DuplicateFileDeleter.Enums.Common;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using TS.Language.LanguageLogic;
 using TS.UI.Controls;
-using Integer = TS.Class.Integer;
 
 namespace DuplicateFileDeleter.Dialogs
 {

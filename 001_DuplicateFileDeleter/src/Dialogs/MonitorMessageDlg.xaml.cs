@@ -23,7 +23,7 @@ namespace DuplicateFileDeleter.Dialogs
 
             InitializeComponent();
 
-            this.Content = scanInfo;
+            this.ScanInfoText.Text = scanInfo;
         }
         private void Ok_Button_Click(object sender, RoutedEventArgs e)
         {

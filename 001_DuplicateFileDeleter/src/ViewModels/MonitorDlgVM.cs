@@ -15,6 +15,8 @@ using TS.MvvmLight;
 using System.Configuration;
 using System.Windows;
 using System.IO;
+using DuplicateFileDeleter.BLL;
+using TS.Utility;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -81,7 +83,7 @@ namespace DuplicateFileDeleter.ViewModels
 
                             GlobalWpfMgr.DispatcherExecuteNow(() =>
                             {
-                                msgRes = MessageBox.Show(Strings.IsAddThatPathMonitor4);
+                                msgRes = MessageBox.Show(Strings.IsAddThatPathMonitor4, Strings.AppTitle, MessageBoxButton.YesNoCancel);
                             });
 
                             if (msgRes == MessageBoxResult.Cancel)
@@ -123,16 +125,15 @@ namespace DuplicateFileDeleter.ViewModels
 
                             if (pos > -1)
                             {
-                                // Reads the character before the match, so a match at index 0
-                                // would throw IndexOutOfRange. This happens whenever the two paths
-                                // share the same start, which this branch already guarantees.
-                                if (dialog.FileName[pos - 1] == '\\')
+                                // Asks only when the watched path ends at a separator of the
+                                // chosen one, i.e. the chosen folder lies inside it.
+                                if (dialog.FileName[pos + item.Length] == '\\')
                                 {
                                     MessageBoxResult msgRes = MessageBoxResult.None;
 
                                     GlobalWpfMgr.DispatcherExecuteNow(() =>
                                     {
-                                        msgRes = MessageBox.Show(Strings.IsAddThatPathMonitor3);
+                                        msgRes = MessageBox.Show(Strings.IsAddThatPathMonitor3, Strings.AppTitle, MessageBoxButton.YesNoCancel);
                                     });
 
                                     // None is treated like Cancel, so a box that returns nothing
@@ -159,7 +160,7 @@ namespace DuplicateFileDeleter.ViewModels
 
                             GlobalWpfMgr.DispatcherExecuteNow(() =>
                             {
-                                msgRes = MessageBox.Show(Strings.IsAddThatPathMonitor2);
+                                msgRes = MessageBox.Show(Strings.IsAddThatPathMonitor2, Strings.AppTitle, MessageBoxButton.YesNoCancel);
                             });
 
                             if (msgRes == MessageBoxResult.Cancel || msgRes == MessageBoxResult.None)
@@ -209,6 +210,7 @@ namespace DuplicateFileDeleter.ViewModels
             }
 
             configFiles.Save();
+            BackStageManager.Instance.RestartScan(MonitorMessageVM.ShowBackStageResult);
             // Writes IsForeScan=FALSE after saving. The close handler may then write TRUE, so the
             // final registry value depends on the Closing order.
             GlobalUserInfo.Instance.IsScanHaveFocus = false;
@@ -374,11 +376,8 @@ namespace DuplicateFileDeleter.ViewModels
         {
             get
             {
-                // Registered under the same command key as ExecuteDlgUnLoaded. Whichever getter
-                // runs first decides which delegate both properties return, if GetCommand caches
-                // by key.
                 return this.GetCommand<DelegateCommand>(
-                    BENUM_COMMAND.ExecuteDlgUnLoaded,
+                    BENUM_COMMAND.ExecuteCancel,
                     o => new DelegateCommand(this.DoExcuteCancel)
                 );
             }
@@ -437,8 +436,6 @@ namespace DuplicateFileDeleter.ViewModels
                     this.BndEventToCtrl(EVENT_COMMAND.LOADED, true, contentCanvass.Uid);
                     this.BndEventToCtrl(EVENT_COMMAND.CLOSED, false, contentCanvass.Uid);
                 }
-
-                FolderTreeCache folder = new FolderTreeCache();
             }
             catch (Exception e)
             {

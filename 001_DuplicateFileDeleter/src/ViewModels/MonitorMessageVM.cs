@@ -1,7 +1,11 @@
 using DuplicateFileDeleter.Dialogs;
+using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileDeleter.Properties;
+using System;
 using System.Windows;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
+using TS.MvvmLight.Views;
 
 namespace DuplicateFileDeleter.ViewModels
 {
@@ -46,6 +50,18 @@ namespace DuplicateFileDeleter.ViewModels
             }
 
             monitorMessageDlg = tmpDlg;
+            monitorMessageDlg.MonitorMsgDlgClosed += OnMonitorMsgDlgClosed;
+        }
+
+        /// <summary>
+        /// OK opens the scan page on the watched folders; Cancel or another way of closing leaves it.
+        /// </summary>
+        private void OnMonitorMsgDlgClosed(object sender, BackStageDlgResult result)
+        {
+            if (result == BackStageDlgResult.OK)
+            {
+                Navigate.NavigateTo(PageToken.ScanPath, SettingDll.Default.MonitorPath);
+            }
         }
 
         #endregion
@@ -65,6 +81,20 @@ namespace DuplicateFileDeleter.ViewModels
         public MonitorMessageVM()
         {
 
+        }
+
+        /// <summary>
+        /// The background scan's finish handler: when duplicates not reported before turned up, this
+        /// dialog shows the result (on the UI thread).
+        /// </summary>
+        public static void ShowBackStageResult(bool isNew, string scanInfo)
+        {
+            if (!isNew)
+            {
+                return;
+            }
+            Application.Current?.Dispatcher.BeginInvoke(new Action(() =>
+                NavigationService<PageToken>.GetInstance().NavigateTo(PageToken.MonitorMsgDlg, scanInfo)));
         }
     }
 }
