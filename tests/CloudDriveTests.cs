@@ -18,17 +18,18 @@ using Xunit;
 namespace DuplicateFileDeleter.Tests
 {
     /// <summary>
-    /// 002's OneDrive and Dropbox clients against the stand-in server serving a temp folder. The
-    /// server listens on the port tests/App.config names for every cloud host; the browser step of
-    /// sign-in is done by requesting the address the program opens.
+    /// The stand-in server serving a temp folder as the drive of every cloud service. The server
+    /// listens on the port tests/App.config names for every cloud host (so the classes that use it
+    /// share one collection and run one at a time); the browser step of sign-in is done by
+    /// requesting the address the program opens.
     /// </summary>
-    public class CloudDriveTests : IDisposable
+    public abstract class CloudServerTests : IDisposable
     {
-        private static readonly string[] HostKeys = { "OneDriveGraphUrl", "OneDriveLoginUrl", "DropboxAuthUrl", "DropboxApiUrl", "DropboxContentUrl" };
-        private readonly string _drive = Path.Combine(Path.GetTempPath(), "CloudDriveTests_" + Guid.NewGuid().ToString("N"));
-        private readonly DriveServer _server;
+        private static readonly string[] HostKeys = { "OneDriveGraphUrl", "OneDriveLoginUrl", "DropboxAuthUrl", "DropboxApiUrl", "DropboxContentUrl", "GoogleAuthUrl", "GoogleTokenUrl", "GoogleDriveApiUrl" };
+        protected readonly string _drive = Path.Combine(Path.GetTempPath(), "CloudDriveTests_" + Guid.NewGuid().ToString("N"));
+        protected readonly DriveServer _server;
 
-        public CloudDriveTests()
+        protected CloudServerTests()
         {
             // Fails before any 002 class reads a host when a setting does not point at the stand-in.
             string baseUrl = ConfigurationManager.AppSettings[HostKeys[0]];
@@ -55,6 +56,20 @@ namespace DuplicateFileDeleter.Tests
             }
         }
 
+        protected void Write(string rel, string text)
+        {
+            string path = Path.Combine(_drive, rel);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+    }
+
+    /// <summary>
+    /// 002's OneDrive and Dropbox clients against the stand-in server.
+    /// </summary>
+    [Collection("Cloud drive server")]
+    public class CloudDriveTests : CloudServerTests
+    {
         [Fact]
         public void SignInGetsTokenAndAccountThroughTheRedirect()
         {
@@ -193,13 +208,6 @@ namespace DuplicateFileDeleter.Tests
                 Assert.Null(DropboxDriveWrapper.Instance.GetThumbImgPath("/p.png"));
                 Assert.False(OneDriveWrapper.Instance.IsDriveAuth());
             }
-        }
-
-        private void Write(string rel, string text)
-        {
-            string path = Path.Combine(_drive, rel);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
         }
 
         private static void SignIn()

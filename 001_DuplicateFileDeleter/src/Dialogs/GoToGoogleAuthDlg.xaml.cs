@@ -4,9 +4,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using TS.Language.LanguageLogic;
 using TS.UI.Controls;
 using static DuplicateFileApi.GoogleAuthChecker;
-using static TSEmbeddedPurchase.Form1;
 
 namespace DuplicateFileDeleter.Dialogs
 {
@@ -15,7 +15,7 @@ namespace DuplicateFileDeleter.Dialogs
     /// </summary>
     public partial class GoToGoogleAuthDlg : ModernWindow
     {
-        public GoogleAuthResult ButtonResult { get; private set; } = GoogleAuthResult.None;
+        public GoogleAuthResult ButtonResult { get; private set; } = GoogleAuthResult.NoAuth;
 
         public GoToGoogleAuthDlg()
         {
@@ -27,7 +27,7 @@ namespace DuplicateFileDeleter.Dialogs
         }
 
         /// <summary>
-        /// Blocks until the window closes and returns the recorded result, which stays None if the
+        /// Blocks until the window closes and returns the recorded result, which stays NoAuth if the
         /// window is closed without either handler setting it.
         /// </summary>
         public static GoogleAuthResult ShowGoogleAuthDlg()
@@ -69,7 +69,7 @@ namespace DuplicateFileDeleter.Dialogs
             cancellationTokenSource.Cancel();
 
             // Success is recorded whichever task completed first, including when the timer wins.
-            ButtonResult = GoogleAuthResult.Success;
+            ButtonResult = GoogleAuthResult.AuthSuccess;
 
             ModernMessageDialog messageDialog = new ModernMessageDialog(
                 this,
@@ -90,7 +90,7 @@ namespace DuplicateFileDeleter.Dialogs
         }
 
         /// <summary>
-        /// Marks the result as Cancel before closing so the caller can tell it from None.
+        /// Marks the result as Cancel before closing so the caller can tell it from NoAuth.
         /// </summary>
         private void Cancel_Click(object sender, RoutedEventArgs e)
         {

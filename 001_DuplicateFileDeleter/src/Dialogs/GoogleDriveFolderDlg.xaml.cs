@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 using TS.UI.Controls;
-using static TSEmbeddedPurchase.Form1;
 
 namespace DuplicateFileDeleter.Dialogs
 {

@@ -82,10 +82,10 @@ namespace DuplicateFileDeleter.Helper
         {
             foreach (var f in folder)
             {
-                // Only folders whose IsChecked is true are added; both null and false are skipped.
+                // Only the folders whose check box is ticked (IsSelected) are added.
                 if (f is GoogleDriveFolder googleDriveFolder)
                 {
-                    if (googleDriveFolder.IsChecked == true)
+                    if (googleDriveFolder.IsSelected)
                     {
                         selectList.Add(googleDriveFolder);
                     }

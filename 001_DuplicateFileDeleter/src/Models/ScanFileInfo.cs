@@ -386,6 +386,28 @@ namespace DuplicateFileDeleter.Models
             ModifyTime = file.LastWriteTime;
         }
         #endregion
+        #region public ScanFileInfo(GoogleDriveFile gdFile)
+        /// <summary>
+        /// 掃描或收集檔案的部分都是在這裡初始化。
+        /// </summary>
+        /// <param name="gdFile"></param>
+        public ScanFileInfo(TS.GoogleDrive.Model.GoogleDriveFile gdFile)
+        {
+            FileId = gdFile.Id;
+            FullPath = gdFile.FullPath;
+            ParentId = gdFile.ParentId;
+            FileName = gdFile.Name;
+            Size = (ulong)gdFile.SizeLong;
+            SizeStr = gdFile.Size;
+            FileCategory = gdFile.FileExtension.GetFileCategory();
+            FileStatus = FileStatus.Recommend;
+            FileExtension = gdFile.FileExtension;
+            FileDirLock = gdFile.DirLock;
+            FileAttributes = gdFile.FileAttributes;
+            ModifyTime = gdFile.ModifyTime_DT;
+            WebViewLink = gdFile.WebViewLink;
+        }
+        #endregion
         #region public ScanFileInfo(DriveFileInfo driveFile)
         /// <summary>
         /// 掃描或收集檔案的部分都是在這裡初始化。

@@ -123,6 +123,10 @@ namespace DuplicateFileDeleter.ViewModels
                 case ScanType scanType:
                     ScanType = scanType;
                     break;
+                case Service.RunningState cloud:
+                    ScanType = cloud.ScanType;
+                    folders.AddRange(cloud.Folders);
+                    break;
                 case FolderSelectModel select:
                     folders.AddRange(select.Folders);
                     if (select.PathType == LocalPathSelectType.Media)

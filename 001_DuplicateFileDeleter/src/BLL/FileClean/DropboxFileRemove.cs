@@ -1,6 +1,7 @@
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
+using CYSAREX.HttpDrive.DropBox;
 
 namespace DuplicateFileDeleter.BLL.FileClean
 {
@@ -17,15 +18,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                // Returns the enum's default value, the same as the other cleaners in this group.
-                return new CleanType();
+                return CleanType.DbFileRemove;
             }
         }
         public override OperateType OperateType
         {
             get
             {
-                return new OperateType();
+                return OperateType.DbFileRemove;
             }
         }
 
@@ -68,12 +68,18 @@ namespace DuplicateFileDeleter.BLL.FileClean
       
         protected override void OperateFile(T scanFile)
         {
-            
+            // The Dropbox client refuses a permanent delete (only business accounts have one), so
+            // the file stays and is reported as not removed.
+            var removed = DropboxDriveWrapper.Instance.RemoveFile(scanFile.FileId, scanFile.FullPath, false);
+            UpdateFileStatus(scanFile, removed ? FileStatus.Deleted : FileStatus.UnknowCleanFalidReson);
         }
         
         private void UpdateFileStatus(T fileInfo, FileStatus status)
         {
-           
+            fileInfo.FileStatus = status;
+            if (status == FileStatus.Deleted)
+                _succeedCount++;
+            OperateFileRelease(status == FileStatus.Deleted, OperateType.ToString());
         }
         #endregion
     }

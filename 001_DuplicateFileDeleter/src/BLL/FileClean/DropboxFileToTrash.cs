@@ -1,6 +1,7 @@
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
+using CYSAREX.HttpDrive.DropBox;
 
 namespace DuplicateFileDeleter.BLL.FileClean
 {
@@ -16,16 +17,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                // new CleanType() is the enum's default (zero) value, and a fresh one is returned
-                // on each read.
-                return new CleanType();
+                return CleanType.DbMoveToTrash;
             }
         }
         public override OperateType OperateType
         {
             get
             {
-                return new OperateType();
+                return OperateType.DbMoveToTrash;
             }
         }
 
@@ -67,12 +66,16 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         protected override void OperateFile(T scanFile)
         {
-           
+            var trashed = DropboxDriveWrapper.Instance.RemoveFile(scanFile.FileId, scanFile.FullPath, true);
+            UpdateFileStatus(scanFile, trashed ? FileStatus.MovedToRecycleBin : FileStatus.UnknowCleanFalidReson);
         }
 
         private void UpdateFileStatus(T fileInfo, FileStatus status)
         {
-            
+            fileInfo.FileStatus = status;
+            if (status == FileStatus.MovedToRecycleBin)
+                _succeedCount++;
+            OperateFileRelease(status == FileStatus.MovedToRecycleBin, OperateType.ToString());
         }
         #endregion
     }

@@ -2,6 +2,7 @@ using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileApi;
 
 namespace DuplicateFileDeleter.BLL.FileClean
 {
@@ -17,8 +18,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                // A new default CleanType value is returned on each read.
-                return new CleanType();
+                return CleanType.GDFileRemove;
             }
         }
 
@@ -26,7 +26,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                return new OperateType();
+                return OperateType.GDFileRemove;
             }
         }
 
@@ -69,12 +69,16 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         protected override void OperateFile(T scanFile)
         {
-           
+            var removed = GoogleAuthChecker.Client.DeleteFile(scanFile.FileId);
+            UpdateFileStatus(scanFile, removed ? FileStatus.Deleted : FileStatus.UnknowCleanFalidReson);
         }
 
         private void UpdateFileStatus(T fileInfo,FileStatus status)
         {
-           
+            fileInfo.FileStatus = status;
+            if (status == FileStatus.Deleted)
+                _succeedCount++;
+            OperateFileRelease(status == FileStatus.Deleted, OperateType.ToString());
         }
         #endregion
     }

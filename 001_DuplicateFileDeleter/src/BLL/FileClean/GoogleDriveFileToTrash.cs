@@ -2,6 +2,7 @@ using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileApi;
 
 namespace DuplicateFileDeleter.BLL.FileClean
 {
@@ -16,15 +17,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                // The enum's default value is returned on each read.
-                return new CleanType();
+                return CleanType.GDMoveToTrash;
             }
         }
         public override OperateType OperateType
         {
             get
             {
-                return new OperateType();
+                return OperateType.GDMoveToTrash;
             }
         }
 
@@ -64,12 +64,16 @@ namespace DuplicateFileDeleter.BLL.FileClean
         #region 受保护方法
         protected override void OperateFile(T scanFile)
         {
-            
+            var trashed = GoogleAuthChecker.Client.TrashFile(scanFile.FileId);
+            UpdateFileStatus(scanFile, trashed ? FileStatus.MovedToRecycleBin : FileStatus.UnknowCleanFalidReson);
         }
 
         private void UpdateFileStatus(T scanFile, FileStatus status)
         {
-           
+            scanFile.FileStatus = status;
+            if (status == FileStatus.MovedToRecycleBin)
+                _succeedCount++;
+            OperateFileRelease(status == FileStatus.MovedToRecycleBin, OperateType.ToString());
         }
         #endregion
     }

@@ -2,6 +2,7 @@ using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Enums.Base;
+using CYSAREX.HttpDrive;
 
 namespace DuplicateFileDeleter.BLL.FileClean
 {
@@ -17,15 +18,14 @@ namespace DuplicateFileDeleter.BLL.FileClean
         {
             get
             {
-                // A fresh default CleanType value is returned each time.
-                return new CleanType();
+                return CleanType.ODFileRemove;
             }
         }
         public override OperateType OperateType
         {
             get
             {
-                return new OperateType();
+                return OperateType.ODFileRemove;
             }
         }
 
@@ -67,12 +67,16 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         protected override void OperateFile(T scanFile)
         {
-            
+            var removed = OneDriveWrapper.Instance.RemoveFile(scanFile.FileId, System.IO.Path.GetFileName(scanFile.FullPath), true);
+            UpdateFileStatus(scanFile, removed ? FileStatus.Deleted : FileStatus.UnknowCleanFalidReson);
         }
 
         private void UpdateFileStatus(T fileInfo, FileStatus status)
         {
-            
+            fileInfo.FileStatus = status;
+            if (status == FileStatus.Deleted)
+                _succeedCount++;
+            OperateFileRelease(status == FileStatus.Deleted, OperateType.ToString());
         }
         #endregion
     }

@@ -5,6 +5,7 @@ using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Base;
 using DuplicateFileDeleter.Common.DiskPartition;
 using System.Security.Principal;
+using CYSAREX.HttpDrive;
 
 namespace DuplicateFileDeleter.BLL.FileClean
 {
@@ -15,11 +16,11 @@ namespace DuplicateFileDeleter.BLL.FileClean
     {
         #region 属性
 
-        public override CleanType CleanType { get; }
+        public override CleanType CleanType { get; } = CleanType.ODMoveToTrash;
         /// <summary>
         /// 操作类型
         /// </summary>
-        public override OperateType OperateType { get; } = OperateType.OneDriveToTrash;
+        public override OperateType OperateType { get; } = OperateType.ODMoveToTrash;
 
         public override long MaxCleanerCount { get; set; }
 
@@ -35,33 +36,34 @@ namespace DuplicateFileDeleter.BLL.FileClean
         /// </summary>
         protected override void OperateFile(T scanFile)
         {
+            var trashed = OneDriveWrapper.Instance.RemoveFile(scanFile.FileId, System.IO.Path.GetFileName(scanFile.FullPath), false);
+            RecordResult(scanFile, trashed ? FileStatus.MovedToRecycleBin : FileStatus.UnknowCleanFalidReson);
         }
 
         #endregion
 
         #region 私有方法
         /// <summary>
-        /// OnlyExist is reported as success with a not-exist message, and the file is passed to
-        /// FileNotExist.
+        /// FileNotExist is reported as success with a not-exist message, and the file keeps that
+        /// status.
         /// </summary>
         private void RecordResult(T fileInfo, FileStatus status)
         {
-            if (status == FileStatus.Success)
+            if (status == FileStatus.MovedToRecycleBin)
             {
-                // On success a log entry is added to the file's LogManagers before the release is
-                // reported.
-                fileInfo.LogManagers.Add(new FileOperateLog() { Log = $"成功放入回收站", Status = LogStatus.Sucess });
-                OperateFileRelease(true, OperateType.Text);
+                // On success the file's status records it before the release is reported.
+                fileInfo.FileStatus = status;
+                OperateFileRelease(true, OperateType.ToString());
             }
-            else if (status == FileStatus.OnlyExist)
+            else if (status == FileStatus.FileNotExist)
             {
                 OperateFileRelease(true, "文件不存在");
-                FileNotExist(fileInfo);
+                fileInfo.FileStatus = status;
 
             }
             else
             {
-                OperateFileRelease(false, OperateType.Text);
+                OperateFileRelease(false, OperateType.ToString());
             }
         }
         #endregion

@@ -192,7 +192,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
             });
         }
 
-        private void AddCategoryCounts(List<IScanFileInfo> files)
+        protected void AddCategoryCounts(List<IScanFileInfo> files)
         {
             lock (_lockObj)
             {
@@ -207,6 +207,15 @@ namespace DuplicateFileDeleter.BLL.FileScan
                     info.AllSize += file.Size;
                 }
             }
+        }
+
+        /// <summary>
+        /// A cloud file's code: the content hash its drive gives, else (a file the drive gives none
+        /// for) its size and name.
+        /// </summary>
+        protected static IFeatureCode DriveCode(string hash, ulong size, string name)
+        {
+            return new FeatureCode { Code = string.IsNullOrEmpty(hash) ? size + "|" + name : hash, CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType.GoogleDriver };
         }
 
         /// <summary>

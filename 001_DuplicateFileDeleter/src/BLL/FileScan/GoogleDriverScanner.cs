@@ -3,6 +3,12 @@ using DuplicateFileDeleter.Models.Scan;
 using NLog;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
+using DuplicateFileApi;
+using DuplicateFileDeleter.Models;
+using TS.GoogleDrive.Model;
+using OperateType = DuplicateFileDeleter.Enums.DuplicateFile.OperateType;
+using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {
@@ -13,21 +19,21 @@ namespace DuplicateFileDeleter.BLL.FileScan
     {
         #region 字段
         /// <summary>
-        /// 文件操作对象字典
+        /// 文件操作对象字典: by the file's code (Google's md5Checksum)
         /// </summary>
-        protected ConcurrentDictionary<string, IScanFileInfo> _dictMD5Infos;
+        protected ConcurrentDictionary<string, IScanFileInfo> _dictMD5Infos = new ConcurrentDictionary<string, IScanFileInfo>();
         #endregion
         #region 属性
 
         /// <summary>
         /// 文件操作类型
         /// </summary>
-        public override OperateType OperateType { get; } = OperateType.Cloude;
+        public override OperateType OperateType { get; } = OperateType.GoogleDriver;
 
         /// <summary>
         /// 扫描方式
         /// </summary>
-        public override ScanType ScanType { get; } = ScanType.GoogleCloud;
+        public override ScanType ScanType { get; } = ScanType.GoogleDriver;
 
         #endregion
 
@@ -44,10 +50,42 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <summary>
         /// 遍历目标目录下的所有目录
         /// </summary>
-        /// <param name="dirs"></param>
+        /// <param name="dirs">ids of the drive's folders ("root": the whole drive)</param>
         protected override void ScanFolders(List<string> dirs)
         {
+            var client = GoogleAuthChecker.Client;
+            // Every folder of the drive, for the sub-folders and the paths; a lost sign-in, a
+            // refused token or no connection ends the scan with the folders reported.
+            var folders = client.GetFolders();
+            if (folders == null)
+            {
+                dirs.ForEach(ToUpdateErrorPath);
+                return;
+            }
+            var byId = folders.GroupBy(folder => folder.Id).ToDictionary(same => same.Key, same => same.First());
+            // A folder whose parent is no listed folder sits at the top ("root").
+            var children = folders.ToLookup(folder => folder.ParentId != null && byId.ContainsKey(folder.ParentId) ? folder.ParentId : "root");
+            var pending = new Stack<string>(dirs);
+            var seen = new HashSet<string>();
+            while (pending.Count > 0 && !NeedStop)
+            {
+                var id = pending.Pop();
+                if (!seen.Add(id))
+                    continue;
+                foreach (var child in children[id])
+                    pending.Push(child.Id);
+                var path = PathOf(id, byId);
+                if (!client.GetChildren(id, page => AddScanFile(page.Where(file => !file.IsFolder).Select(file => { file.FullPath = path + "/" + file.Name; return file; }).ToList())))
+                    ToUpdateErrorPath(path);
+            }
+        }
 
+        /// <summary>
+        /// A folder's path from the top of the drive ("My Drive/a/b").
+        /// </summary>
+        private static string PathOf(string id, Dictionary<string, GoogleDriveFile> byId)
+        {
+            return byId.TryGetValue(id, out var folder) ? PathOf(folder.ParentId ?? "root", byId) + "/" + folder.Name : "My Drive";
         }
 
 
@@ -57,6 +95,9 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="scaFiles"></param>
         private void AddScanFile(List<GoogleDriveFile> scaFiles)
         {
+            var files = scaFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5Checksum, (ulong)file.SizeLong, file.Name) }).ToList();
+            AddCategoryCounts(files);
+            AddOperateFiles(files);
         }
 
         /// <summary>
@@ -65,6 +106,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="scanFile"></param>
         protected override void OperateFile(IScanFileInfo scanFile)
         {
+            // Files of a code seen before go on to the groups.
+            ToUpdateRepeatedFile(_dictMD5Infos, scanFile.FeatureCode.Code, scanFile);
         }
 
 
@@ -73,6 +116,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         public override void Dispose()
         {
+            base.Dispose();
+            _dictMD5Infos.Clear();
         }
         #endregion
     }

@@ -4,7 +4,12 @@ using DuplicateFileDeleter.Models.Scan;
 using NLog;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
+using CYSAREX.Common.Type;
+using CYSAREX.HttpDrive;
 using CYSAREX.HttpDrive.Type;
+using OperateType = DuplicateFileDeleter.Enums.DuplicateFile.OperateType;
+using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
 
 namespace DuplicateFileDeleter.BLL.FileScan
 {
@@ -15,21 +20,21 @@ namespace DuplicateFileDeleter.BLL.FileScan
     {
         #region 字段
         /// <summary>
-        /// 文件操作对象字典
+        /// 文件操作对象字典: by the file's code (OneDrive's quickXorHash)
         /// </summary>
-        protected ConcurrentDictionary<string, IScanFileInfo> _dictMD5Infos;
+        protected ConcurrentDictionary<string, IScanFileInfo> _dictMD5Infos = new ConcurrentDictionary<string, IScanFileInfo>();
         #endregion
         #region 属性
 
         /// <summary>
         /// 文件操作类型
         /// </summary>
-        public override OperateType OperateType { get; } = OperateType.Cloude;
+        public override OperateType OperateType { get; } = OperateType.OneDrive;
 
         /// <summary>
         /// 扫描方式
         /// </summary>
-        public override ScanType ScanType { get; } = ScanType.OneDriverCloud;
+        public override ScanType ScanType { get; } = ScanType.OneDrive;
 
         #endregion
 
@@ -46,10 +51,27 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <summary>
         /// 遍历目标目录下的所有目录
         /// </summary>
-        /// <param name="dirs"></param>
+        /// <param name="dirs">ids of the drive's folders ("root": the whole drive)</param>
         protected override void ScanFolders(List<string> dirs)
         {
-
+            var drive = OneDriveWrapper.Instance;
+            // The top folders are asked for first: a lost sign-in, a refused token or no connection
+            // ends the scan with the folders reported.
+            drive.GetDriveDireList("root", out CloudStateType state);
+            if (state != CloudStateType.CloudLoginSuccess)
+            {
+                dirs.ForEach(ToUpdateErrorPath);
+                return;
+            }
+            drive.AnalysisDriveFileInfoEventAction += AddScanFile;
+            try
+            {
+                drive.StartScan(dirs.Select(id => new DriveDireInfo(id, id, true, "")).ToList());
+            }
+            finally
+            {
+                drive.AnalysisDriveFileInfoEventAction -= AddScanFile;
+            }
         }
 
 
@@ -59,6 +81,14 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="scaFiles"></param>
         private void AddScanFile(List<DriveFileInfo> scaFiles)
         {
+            if (NeedStop)
+            {
+                OneDriveWrapper.Instance.StopScan();
+                return;
+            }
+            var files = scaFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5, file.Size, file.Name) }).ToList();
+            AddCategoryCounts(files);
+            AddOperateFiles(files);
         }
 
         /// <summary>
@@ -67,6 +97,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="scanFile"></param>
         protected override void OperateFile(IScanFileInfo scanFile)
         {
+            // Files of a code seen before go on to the groups.
+            ToUpdateRepeatedFile(_dictMD5Infos, scanFile.FeatureCode.Code, scanFile);
         }
 
 
@@ -75,6 +107,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// </summary>
         public override void Dispose()
         {
+            base.Dispose();
+            _dictMD5Infos.Clear();
         }
         #endregion
 

@@ -12,5 +12,9 @@ namespace DuplicateFileDeleter.Enums.Base
         AuthSuccess,
         UserChange,
         NoNet,
+        /// <summary>
+        /// The user closed the authorisation dialog without authorising.
+        /// </summary>
+        Cancel,
     }
 }

@@ -1,12 +1,12 @@
 using System.Collections.ObjectModel;
-using TS.MvvmLight;
+using DuplicateFileDeleter.Common.Bases;
 
 namespace DuplicateFileDeleter.Models.GoogleDrive
 {
     /// <summary>
     /// 谷歌云盘的目录
     /// </summary>
-    public class GoogleDriveFolder : BindBase
+    public class GoogleDriveFolder : NotifyPropertyChanged
     {
         /// <summary>
         /// A folder node in the cloud-drive tree. Setters raise no change notification, so a bound

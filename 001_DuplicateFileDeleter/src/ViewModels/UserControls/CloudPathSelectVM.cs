@@ -4,6 +4,10 @@ using DuplicateFileDeleter.Enums.Base;
 using NLog;
 using TS.MvvmLight.Command;
 using System.Windows;
+using System.Threading.Tasks;
+using CYSAREX.Common.Helper;
+using DuplicateFileDeleter.Dialogs;
+using DuplicateFileDeleter.Service;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {
@@ -58,37 +62,25 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         //继续
         private void Exec_ContinueBtnCommand()
         {
-            // The chosen drive type is recorded even when no backup path exists, though the state
-            // is only sent on when a path is found.
             var runningState= new RunningState();
-
-            var backUpPath = WebInfoService.GetBackupPath();
 
             runningState.WebDiskType = this.WebSelectTypeWay;
 
-            // With an empty backup path nothing starts and no page change is sent, so the Continue
-            // button has no visible effect.
-            if (!string.IsNullOrEmpty(backUpPath))
             {
                 switch (this.WebSelectTypeWay)
                 {
                     case WebSelectType.GoogleDrive:
                         {
-                            // Only Google Drive and Yandex start a manager; OneDrive and other
-                            // values still move to the scan pages without starting any sync.
-                            var client = new DuplicateFileApi.Client.GoogleDriveClient(WebInfoService.GetUserDir());
-
-                            GoogleDriveManager.Instance.Start(client, backUpPath);
+                            // Google Drive's sign-in starts in the authorisation dialog; the folder
+                            // dialog waits for it and offers the drive's folders to tick.
+                            if (GoToGoogleAuthDlg.ShowGoogleAuthDlg() != GoogleAuthResult.AuthSuccess)
+                                return;
+                            var folderDlg = Navigate.NavigateTo(PageToken.GDFolderDlg) as GDFolderDlgVM;
+                            if (folderDlg?.SelectedFolderIds == null)
+                                return;
+                            runningState.Folders = folderDlg.SelectedFolderIds;
                             break;
                         }
-
-                    case WebSelectType.YanDexDrive:
-                            {
-                                var client = new DuplicateFileApi.Client.YanDexClient();
-
-                                YandexDriveManager.Instance.Start(client, backUpPath);
-                                break;
-                            }
                     case WebSelectType.OneDrive:
                         break;
 
@@ -97,8 +89,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 }
 
                 //开始扫描
-                // The scan page gets the running state as its parameter.
-                Navigate.NavigateTo(PageToken.ScanPath, runningState);
+                // Signs in off the UI thread (the browser step may take minutes); once signed in,
+                // the scan page gets the running state as its parameter.
+                Task.Run(() => runningState.SignIn()).ContinueWith(signIn =>
+                {
+                    if (signIn.Result)
+                        Invoke(() => Navigate.NavigateTo(PageToken.ScanPath, runningState));
+                });
             }
         }
 
@@ -113,7 +110,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// </summary>
         private void Exec_GoogleDriveTipsCommand()
         {
-            CommonService.GoToURL("https://support.google.com/drive/answer/6375081");
+            WebSiteHelper.OpenWebSite("https://support.google.com/drive/answer/6375081");
         }
         /// <summary>
         /// 改变选择方式
