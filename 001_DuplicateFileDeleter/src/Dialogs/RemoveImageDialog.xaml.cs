@@ -55,7 +55,7 @@ namespace DuplicateFileDeleter.Dialogs
                     {
                         if (!closeArgs.Cancel)
                         {
-                            Application.Current.MainWindow.Activate();
+                            App.MainDialog.Activate();
                         }
 
                     }

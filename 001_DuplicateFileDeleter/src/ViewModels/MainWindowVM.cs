@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -60,6 +61,9 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         private bool Show(PageToken token, object viewModel, object parameter)
         {
+            // Reading the locator's getter records the view model shown, so its Last… property reports it.
+            object locator = Application.Current?.TryFindResource("Locator");
+            locator?.GetType().GetProperties().FirstOrDefault(p => p.PropertyType == viewModel.GetType() && !p.Name.StartsWith("La"))?.GetValue(locator);
             PageVMBase page = viewModel as PageVMBase;
             if (Dialogs.TryGetValue(token, out string dialogName))
             {
