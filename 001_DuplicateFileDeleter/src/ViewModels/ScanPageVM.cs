@@ -287,7 +287,22 @@ namespace DuplicateFileDeleter.ViewModels
             var manager = CleanManager<IScanFileInfo>.Instance;
             manager.UpdateInfo += OnCleanUpdate;
             manager.CleanFinished += OnCleanFinished;
-            manager.Clean(CleanType, files, MoveToPath);
+            manager.Clean(DriveCleanType(), files, MoveToPath);
+        }
+
+        /// <summary>
+        /// A cloud drive's files go to that drive's trash, or are removed there for good.
+        /// </summary>
+        private CleanType DriveCleanType()
+        {
+            bool trash = CleanType != CleanType.Delete;
+            switch (ScanType)
+            {
+                case ScanType.OneDrive: return trash ? CleanType.ODMoveToTrash : CleanType.ODFileRemove;
+                case ScanType.Dropbox: return trash ? CleanType.DbMoveToTrash : CleanType.DbFileRemove;
+                case ScanType.GoogleDriver: return trash ? CleanType.GDMoveToTrash : CleanType.GDFileRemove;
+                default: return CleanType;
+            }
         }
 
         /// <summary>

@@ -16,13 +16,19 @@ namespace DuplicateFileDeleter.BLL.Factory
         private static readonly Dictionary<CleanType, FileCleaner<T>> cleaners = new Dictionary<CleanType, FileCleaner<T>>();
 
         /// <summary>
-        /// The local cleaners: delete, recycle bin, move to a folder.
+        /// The local cleaners (delete, recycle bin, move to a folder) and each cloud drive's trash and remove.
         /// </summary>
         static FileCleanerFactory()
         {
             Register<FileDelete<T>>(CleanType.Delete);
             Register<FileMoveToRecycleBin<T>>(CleanType.MoveToRecycleBin);
             Register<FileMoveDire<T>>(CleanType.MoveToDirectory);
+            Register<GoogleDriveFileToTrash<T>>(CleanType.GDMoveToTrash);
+            Register<GoogleDriveFileRemove<T>>(CleanType.GDFileRemove);
+            Register<OneDriveFileToTrash<T>>(CleanType.ODMoveToTrash);
+            Register<OneDriveFileRemove<T>>(CleanType.ODFileRemove);
+            Register<DropboxFileToTrash<T>>(CleanType.DbMoveToTrash);
+            Register<DropboxFileRemove<T>>(CleanType.DbFileRemove);
         }
 
         /// <summary>
