@@ -5,6 +5,7 @@ using DuplicateFileDeleter.Enums.PageToken;
 using TS.MvvmLight.Command;
 using DuplicateFileDeleter.Enums;
 using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileDeleter.Models.UserControls;
 
 namespace DuplicateFileDeleter.ViewModels.UserControls
 {
@@ -12,9 +13,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
     {
         public DelegateCommand StartBtnCommand { get; private set; }
 
+        /// <summary>
+        /// The folders to search for similar photos.
+        /// </summary>
+        public FolderSelectModel FolderSelect { get; } = new FolderSelectModel(LocalPathSelectType.Media);
+
         private void StartBtnCommandHandler()
         {
-            Navigate.NavigateTo(PageToken.SimilarImagePage);
+            Navigate.NavigateTo(PageToken.SimilarImagePage, FolderSelect.Folders);
         }
         public SimilarSelectVM()
         {
