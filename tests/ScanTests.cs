@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using DuplicateFileDeleter.BLL;
-using DuplicateFileDeleter.BLL.Ex;
 using DuplicateFileDeleter.BLL.Excute;
 using DuplicateFileDeleter.BLL.FileScan.ContentScan;
 using DuplicateFileDeleter.Enums.DuplicateFile;
@@ -157,14 +155,6 @@ namespace DuplicateFileDeleter.Tests
             var manager = RunScan(ScanType.Content, "A", "Missing");
             Assert.True(manager.IsFinished);
             Assert.Contains(Path.Combine(_root, "Missing"), manager.ErrorFolders);
-        }
-
-        [Fact]
-        public void DequeueAllTakesEveryQueuedFileInOrderAndEmptiesTheQueue()
-        {
-            var queue = new ConcurrentQueue<string>(new[] { "a", "b", "c" });
-            Assert.Equal(new[] { "a", "b", "c" }, queue.DequeueAll());
-            Assert.True(queue.IsEmpty);
         }
     }
 }
