@@ -41,7 +41,7 @@ namespace DuplicateFileDeleter.Tests
             return new ScanFileInfo(path) { IsSelected = true };
         }
 
-        private static CleanManager<IScanFileInfo> Clean(CleanType cleanType, List<IScanFileInfo> files, string moveToPath, List<CleanUpdateInfo> updates)
+        internal static CleanManager<IScanFileInfo> Clean(CleanType cleanType, List<IScanFileInfo> files, string moveToPath, List<CleanUpdateInfo> updates)
         {
             var manager = CleanManager<IScanFileInfo>.Instance;
             using (var finished = new ManualResetEventSlim())

@@ -68,6 +68,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
       
         protected override void OperateFile(T scanFile)
         {
+            ProcessingFile = scanFile;
             // The Dropbox client refuses a permanent delete (only business accounts have one), so
             // the file stays and is reported as not removed.
             var removed = DropboxDriveWrapper.Instance.RemoveFile(scanFile.FileId, scanFile.FullPath, false);

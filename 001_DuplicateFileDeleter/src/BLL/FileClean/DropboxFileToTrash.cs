@@ -66,6 +66,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         protected override void OperateFile(T scanFile)
         {
+            ProcessingFile = scanFile;
             var trashed = DropboxDriveWrapper.Instance.RemoveFile(scanFile.FileId, scanFile.FullPath, true);
             UpdateFileStatus(scanFile, trashed ? FileStatus.MovedToRecycleBin : FileStatus.UnknowCleanFalidReson);
         }

@@ -69,6 +69,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         protected override void OperateFile(T scanFile)
         {
+            ProcessingFile = scanFile;
             var removed = GoogleAuthChecker.Client.DeleteFile(scanFile.FileId);
             UpdateFileStatus(scanFile, removed ? FileStatus.Deleted : FileStatus.UnknowCleanFalidReson);
         }

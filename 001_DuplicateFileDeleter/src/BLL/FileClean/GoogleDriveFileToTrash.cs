@@ -64,6 +64,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
         #region 受保护方法
         protected override void OperateFile(T scanFile)
         {
+            ProcessingFile = scanFile;
             var trashed = GoogleAuthChecker.Client.TrashFile(scanFile.FileId);
             UpdateFileStatus(scanFile, trashed ? FileStatus.MovedToRecycleBin : FileStatus.UnknowCleanFalidReson);
         }

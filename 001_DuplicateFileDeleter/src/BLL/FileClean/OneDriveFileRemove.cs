@@ -67,6 +67,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
 
         protected override void OperateFile(T scanFile)
         {
+            ProcessingFile = scanFile;
             var removed = OneDriveWrapper.Instance.RemoveFile(scanFile.FileId, System.IO.Path.GetFileName(scanFile.FullPath), true);
             UpdateFileStatus(scanFile, removed ? FileStatus.Deleted : FileStatus.UnknowCleanFalidReson);
         }

@@ -36,6 +36,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
         /// </summary>
         protected override void OperateFile(T scanFile)
         {
+            ProcessingFile = scanFile;
             var trashed = OneDriveWrapper.Instance.RemoveFile(scanFile.FileId, System.IO.Path.GetFileName(scanFile.FullPath), false);
             RecordResult(scanFile, trashed ? FileStatus.MovedToRecycleBin : FileStatus.UnknowCleanFalidReson);
         }
