@@ -53,6 +53,8 @@ namespace DuplicateFileDeleter.ViewModels
             CategorySelectCommand = new DelegateCommand<object>(OnCategorySelect);
             RemoveCommand = new DelegateCommand(OnRemove);
             SelectMoveToPathCommand = new DelegateCommand(OnSelectMoveToPath);
+            OpenFileCommand = new DelegateCommand<object>(file => Navigate.NavigateTo(PageToken.OpenSelectFile, file), file => file != null);
+            PreviewCommand = new DelegateCommand<object>(file => Helper.PreviewHelper.TryPreviewFile((file as IScanFileInfo)?.FullPath, DiskPreviewMode.None));
         }
 
         #region ICommand
@@ -81,6 +83,16 @@ namespace DuplicateFileDeleter.ViewModels
         /// Picks the folder MoveToDirectory moves the files into.
         /// </summary>
         public DelegateCommand SelectMoveToPathCommand { get; }
+
+        /// <summary>
+        /// Opens the details of the scanned file (parameter) in the file dialog.
+        /// </summary>
+        public DelegateCommand<object> OpenFileCommand { get; }
+
+        /// <summary>
+        /// Previews the scanned file (parameter) when it is on this computer.
+        /// </summary>
+        public DelegateCommand<object> PreviewCommand { get; }
         #endregion
 
         /// <summary>

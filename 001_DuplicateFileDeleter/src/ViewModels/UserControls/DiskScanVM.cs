@@ -740,6 +740,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             get;
         } = new DelegateCommand<object>();
 
+        /// <summary>
+        /// The user asked to preview the selected file the way the parameter (a DiskPreviewMode) names.
+        /// </summary>
+        public DelegateCommand<DiskPreviewMode> ExecutePreviewFileCommand { get; } = new DelegateCommand<DiskPreviewMode>();
+
         #endregion
 
         #region Command
@@ -869,6 +874,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             //快速预览快捷键更改
             ExecuteShortcutPreviewChanged.Subscribe(OnShortcutPreviewChanged);
+            ExecutePreviewFileCommand.Subscribe(OnPreviewFile);
 
             //回退扫描的Commad
             ExecuteCallBackCommand.Subscribe(OnCallBackClick);
@@ -2304,6 +2310,18 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             {
                 LogHitHelper.Instance.Info("磁盘清理：" + Lang.FastViewPageCommandTypeChangeChangeChanged);
                 // ignored
+            }
+        }
+
+        /// <summary>
+        /// With quick preview on, the selected file previews when the user asked for it the way
+        /// DiskPreviewHotKey names (double click, right click or V).
+        /// </summary>
+        private void OnPreviewFile(DiskPreviewMode mode)
+        {
+            if (Settings.Default.DiskIsPreviewOpen && SelectedFile != null && Settings.Default.DiskPreviewHotKey == mode.ToString())
+            {
+                PreviewHelper.TryPreviewFile(SelectedFile.FullPath, mode);
             }
         }
 
