@@ -54,9 +54,8 @@ namespace DuplicateFileDeleter.ViewModels
         }
 
         /// <summary>
-        /// Links each PageToken to a factory that builds a new view model. These factories are
-        /// separate from the SimpleIoc lookups in the getters below, so an object made here is not
-        /// the one the getters return or record.
+        /// Links each PageToken to a factory that builds a new view model. The navigation service
+        /// puts each object made here in the container, so the getters below return and record it.
         /// </summary>
         private static void RegisterPages()
         {
@@ -288,8 +287,7 @@ namespace DuplicateFileDeleter.ViewModels
         {
             get
             {
-                // Only a read of ScanPage sets LastScanPage. An instance built by the ScanPath
-                // navigation factory is never recorded here.
+                // Only a read of ScanPage sets LastScanPage.
                 _scanPage = SimpleIoc.Default.GetInstance<ScanPageVM>();
                 return _scanPage;
             }
@@ -460,8 +458,7 @@ namespace DuplicateFileDeleter.ViewModels
         {
             get
             {
-                // Reading this property updates LaseDiskScanVm. An instance built by the
-                // DiskScanPath navigation factory is not recorded here.
+                // Reading this property updates LaseDiskScanVm.
                 _diskScan = SimpleIoc.Default.GetInstance<DiskScanVM>();
                 return _diskScan;
             }
