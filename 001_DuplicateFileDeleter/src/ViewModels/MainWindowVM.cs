@@ -89,7 +89,10 @@ namespace DuplicateFileDeleter.ViewModels
                 if (page != null)
                 {
                     page.View = view;
-                    view.Loaded += (s, e) => page.ExecutePageLoaded.Execute(parameter);
+                    // The page loads with its parameter once; coming back to it (GoBack) keeps its state.
+                    RoutedEventHandler loaded = null;
+                    loaded = (s, e) => { view.Loaded -= loaded; page.ExecutePageLoaded.Execute(parameter); };
+                    view.Loaded += loaded;
                 }
             }
             this.Main.PreviousPageToken = this.Main.CurrentPageToken;
