@@ -74,6 +74,8 @@ namespace DuplicateFileDeleter.ViewModels
             }
             Folders = BuildTree(folders);
             DlgState = GDDlgEnum.Normal;
+            // OK may be pressed now, without waiting for the user's next input.
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
         }
 
         private void OnOk()

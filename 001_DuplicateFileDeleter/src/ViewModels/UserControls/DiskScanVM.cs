@@ -821,6 +821,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             {
                 CleanType = (CleanType)Settings.Default.DiskCleanType;
             }
+            // The clean-type box shows the mode in use (its items are in CleanType's order).
+            CleanTypeUnit = (int)CleanType;
 
             //选择类型
             DiskSelectType = Settings.Default.DiskSelectType == (int)DiskTypeStatus.All
