@@ -1697,7 +1697,12 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             ActionClearShowProgress(file, !isIntoDir);
         }
 
-        private DiskFileSystemItem CleanTask { get; set; }
+        private readonly System.Threading.AsyncLocal<DiskFileSystemItem> _cleanTask = new System.Threading.AsyncLocal<DiskFileSystemItem>();
+
+        /// <summary>
+        /// The item a clean works on; each clean started keeps its own across its awaits.
+        /// </summary>
+        private DiskFileSystemItem CleanTask { get => _cleanTask.Value; set => _cleanTask.Value = value; }
 
         /// <summary>
         /// 开始清理文件
