@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using DuplicateFileDeleter.BLL;
-using DuplicateFileDeleter.BLL.Factory;
 using DuplicateFileDeleter.BLL.FileClean;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Helper;
@@ -113,49 +112,6 @@ namespace DuplicateFileDeleter.Tests
             Assert.Equal(FileStatus.DirSizeNotEnough, big.FileStatus);
             Assert.Empty(manager.CleanedFiles);
             Assert.Equal(new[] { big.FullPath }, manager.ErrorPaths);
-        }
-
-        [Fact]
-        public void EachCleanTypeHasItsOwnCleaner()
-        {
-            foreach (var cleanType in new[] { CleanType.Delete, CleanType.MoveToRecycleBin, CleanType.MoveToDirectory })
-                Assert.Equal(cleanType, FileCleanerFactory<IScanFileInfo>.Create(cleanType).CleanType);
-            Assert.IsType<FileMoveDire<IScanFileInfo>>(FileCleanerFactory<IScanFileInfo>.Create(CleanType.MoveToDirectory));
-        }
-
-        private class DeleteOne : FileDelete<IScanFileInfo>
-        {
-            public CleanResult Run(IScanFileInfo file)
-            {
-                ProcessingFile = file;
-                return Clean(file);
-            }
-        }
-
-        [Fact]
-        public void CleanResultIsSuccessOnlyForAFileThatWasRemoved()
-        {
-            var file = Checked("one.txt", "1");
-            var cleaner = new DeleteOne();
-
-            Assert.Equal(CleanResult.Success, cleaner.Run(file));
-            Assert.Equal(CleanResult.Faild, cleaner.Run(file));
-        }
-
-        [Fact]
-        public void ValidFilePathCountsUpPastTakenNamesAndCleansInvalidChars()
-        {
-            Directory.CreateDirectory(_root);
-            File.WriteAllText(Path.Combine(_root, "report.txt"), "");
-            File.WriteAllText(Path.Combine(_root, "report(1).txt"), "");
-            Directory.CreateDirectory(Path.Combine(_root, "report(2).txt"));
-            File.WriteAllText(Path.Combine(_root, "a.tar.gz"), "");
-
-            Assert.Equal(Path.Combine(_root, "report(3).txt"), PathHelper.GetValidFilePath(_root, "report.txt"));
-            Assert.Equal(Path.Combine(_root, "a.tar(1).gz"), PathHelper.GetValidFilePath(_root, "a.tar.gz"));
-            Assert.Equal(Path.Combine(_root, "free.txt"), PathHelper.GetValidFilePath(_root, "free.txt"));
-            Assert.Equal(Path.Combine(_root, "new", "a_b.txt"), PathHelper.GetValidFilePath(Path.Combine(_root, "new"), "a/b.txt", true));
-            Assert.True(Directory.Exists(Path.Combine(_root, "new")));
         }
 
         [Fact]

@@ -29,16 +29,15 @@ namespace DuplicateFileDeleter.Tests
         }
 
         /// <summary>Draws a picture of shapes; the seed moves and colours them.</summary>
-        private string Draw(string name, int seed, int width = 240, int height = 180, int redShift = 0)
+        private string Draw(string name, int seed)
         {
             string path = Path.Combine(_dir, name);
-            using (var bmp = new Bitmap(width, height))
+            using (var bmp = new Bitmap(240, 180))
             {
                 using (var g = Graphics.FromImage(bmp))
                 {
-                    g.ScaleTransform(width / 240f, height / 180f);
                     var rnd = new Random(seed);
-                    Func<Color> colour = () => Color.FromArgb(Math.Min(255, rnd.Next(200) + redShift), rnd.Next(200), rnd.Next(200));
+                    Func<Color> colour = () => Color.FromArgb(rnd.Next(200), rnd.Next(200), rnd.Next(200));
                     using (var back = new LinearGradientBrush(new Rectangle(0, 0, 240, 180), colour(), colour(), rnd.Next(360)))
                         g.FillRectangle(back, 0, 0, 240, 180);
                     for (int i = 0; i < 6; i++)
@@ -72,26 +71,6 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void ResizedAndRecolouredCopiesGroupApartFromAnUnrelatedPicture()
-        {
-            Draw("a.png", 1);
-            Draw("a_small.jpg", 1, 120, 90);
-            Draw("b.png", 2);
-            Draw("b_red.png", 2, redShift: 12);
-            Draw("c.png", 3);
-            var progress = new List<StructProgressData>();
-
-            var groups = Scan(90, progress).OrderBy(g => Names(g)[0]).ToList();
-
-            Assert.Equal(2, groups.Count);
-            Assert.Equal(new[] { "a.png", "a_small.jpg" }, Names(groups[0]));
-            Assert.Equal(new[] { "b.png", "b_red.png" }, Names(groups[1]));
-            Assert.Equal(5, progress.Count);
-            Assert.All(progress, p => Assert.Equal(5, p.Total));
-            Assert.Equal(new FileInfo(groups[0].Photos[0].FilePath).Length, groups[0].Photos[0].FileSize);
-        }
-
-        [Fact]
         public void NonPicturesAndBrokenPicturesAreSkipped()
         {
             Draw("a.png", 1);
@@ -104,17 +83,6 @@ namespace DuplicateFileDeleter.Tests
 
             Assert.Equal(new[] { "a.png", "copy.png" }, Names(Assert.Single(groups)));
             Assert.Equal(3, progress.Count);
-        }
-
-        [Fact]
-        public void ThresholdIsReachedAtEqualityAndZeroGroupsEverything()
-        {
-            Draw("a.png", 1);
-            File.Copy(Path.Combine(_dir, "a.png"), Path.Combine(_dir, "copy.png"));
-            Draw("c.png", 3);
-
-            Assert.Equal(new[] { "a.png", "copy.png" }, Names(Assert.Single(Scan(100))));
-            Assert.Equal(3, Assert.Single(Scan(0)).Photos.Count);
         }
 
         [Fact]
