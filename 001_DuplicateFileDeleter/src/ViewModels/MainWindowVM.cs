@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.Base;
+using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Models.Windows;
 using TS.MvvmLight.Command;
 
@@ -18,18 +18,18 @@ namespace DuplicateFileDeleter.ViewModels
     public class MainWindowVM : VMBase
     {
         /// <summary>
-        /// The dialog windows, by token: their class names in DuplicateFileDeleter.Dialogs.
+        /// The dialog windows, by token: each made from the navigation parameter.
         /// </summary>
-        private static readonly Dictionary<PageToken, string> Dialogs = new Dictionary<PageToken, string>
+        private static readonly Dictionary<PageToken, Func<object, Window>> Dialogs = new Dictionary<PageToken, Func<object, Window>>
         {
-            { PageToken.ExcludePathDlg, "ExcludePathDialog" },
-            { PageToken.ErrorPathDlg, "ErrorPathDialog" },
-            { PageToken.FileTypeDlg, "FileTypeDialog" },
-            { PageToken.GDFolderDlg, "GoogleDriveFolderDlg" },
-            { PageToken.MonitorDlg, "MonitorDialog" },
-            { PageToken.MonitorMsgDlg, "MonitorMessageDlg" },
-            { PageToken.FileScanSettingDlg, "FileScanSettingDialog" },
-            { PageToken.OpenSelectFile, "OpenSelectFileDialog" },
+            { PageToken.ExcludePathDlg, p => new ExcludePathDialog() },
+            { PageToken.ErrorPathDlg, p => new ErrorPathDialog() },
+            { PageToken.FileTypeDlg, p => p is FileCategory category ? new FileTypeDialog(category) : new FileTypeDialog() },
+            { PageToken.GDFolderDlg, p => new GoogleDriveFolderDlg() },
+            { PageToken.MonitorDlg, p => new MonitorDialog() },
+            { PageToken.MonitorMsgDlg, p => new MonitorMessageDlg(p as string) },
+            { PageToken.FileScanSettingDlg, p => new FileScanSettingDialog() },
+            { PageToken.OpenSelectFile, p => new OpenSelectFileDialog() },
         };
 
         /// <summary>
@@ -61,14 +61,10 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         private bool Show(PageToken token, object viewModel, object parameter)
         {
-            // Reading the locator's getter records the view model shown, so its Last… property reports it.
-            object locator = Application.Current?.TryFindResource("Locator");
-            locator?.GetType().GetProperties().FirstOrDefault(p => p.PropertyType == viewModel.GetType() && !p.Name.StartsWith("La"))?.GetValue(locator);
             PageVMBase page = viewModel as PageVMBase;
-            if (Dialogs.TryGetValue(token, out string dialogName))
+            if (Dialogs.TryGetValue(token, out Func<object, Window> createDialog))
             {
-                Window dialog = CreateDialog(dialogName, parameter);
-                if (dialog == null) return false;
+                Window dialog = createDialog(parameter);
                 dialog.DataContext = viewModel;
                 if (viewModel is OpenSelectFileDlgVM fileDialog) fileDialog.ShowScanFileInfo = parameter as Models.ScanFileInfo;
                 if (page != null)
@@ -99,18 +95,6 @@ namespace DuplicateFileDeleter.ViewModels
             this.Main.CurrentPageToken = token;
             this.Main.Content = view;
             return true;
-        }
-
-        /// <summary>
-        /// Makes the named dialog window, handing it the parameter when a constructor takes it;
-        /// null while the window's class is not in the build.
-        /// </summary>
-        private static Window CreateDialog(string name, object parameter)
-        {
-            Type type = typeof(MainWindowVM).Assembly.GetType("DuplicateFileDeleter.Dialogs." + name);
-            if (type == null) return null;
-            ConstructorInfo withParameter = parameter == null ? null : type.GetConstructor(new[] { parameter.GetType() });
-            return (Window)(withParameter != null ? withParameter.Invoke(new[] { parameter }) : Activator.CreateInstance(type));
         }
     }
 }
