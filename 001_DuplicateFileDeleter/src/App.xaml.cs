@@ -21,11 +21,6 @@ namespace DuplicateFileDeleter
         public static Window MainDialog => Current?.MainWindow;
 
         /// <summary>
-        /// This program's process name.
-        /// </summary>
-        public static string ProcessName => Process.GetCurrentProcess().ProcessName;
-
-        /// <summary>
         /// The background scan of the watched folders runs from the start when monitoring is on.
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)

@@ -50,10 +50,6 @@ namespace MoonPdfLib
             CurrentPageNumber = pageNumber;
         }
 
-        public void GotoNextPage() => GotoPage(CurrentPageNumber + 1);
-
-        public void GotoPreviousPage() => GotoPage(CurrentPageNumber - 1);
-
         public void Unload()
         {
             _doc?.Dispose();

@@ -21,9 +21,7 @@ namespace TS.Monitor
     {
         public static OpenFileMonitorHelper Instance { get; } = new OpenFileMonitorHelper();
 
-        public bool IsCreated { get; private set; }
-
-        public void CreateOpenFileMonitor() { IsCreated = true; }
+        public void CreateOpenFileMonitor() { }
     }
 
     public static class OpenFileStatisticsToken

@@ -38,8 +38,6 @@ namespace TS.MvvmLight.Views
             return viewModel;
         }
 
-        public bool CanGoBack => _history.Count > 0;
-
         public void GoBack()
         {
             if (_history.Count == 0) return;

@@ -198,16 +198,6 @@ namespace DuplicateFileDeleter.Controls
             this.tb_PageNum.Text = this.pdfReaderControl.CurrentPageNumber.ToString();
         }
 
-        private void PrePage_Click(object sender, RoutedEventArgs e)
-        {
-            this.PreviewToNextPage();
-        }
-
-        private void NextPage_Click(object sender, RoutedEventArgs e)
-        {
-            this.NextToPreviewPage();
-        }
-
         /// <summary>
         /// Steps back one page. The three branches depend on CurrentPageNumber: with no document
         /// (page 0) StrPageNum stays as it is; on page 1 the first-page tip shows for 2 seconds;

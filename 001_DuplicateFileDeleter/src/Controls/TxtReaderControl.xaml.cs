@@ -94,12 +94,12 @@ namespace DuplicateFileDeleter.Controls
         }
         public Encoding GetType(FileStream fs)
         {
-                return TxtPaging.GetEncoding(fs);
+                return null;
         }
         #region 判断是否无BOM格式的UTF8，True 为 UTF-8 
         private bool IsUTF8Bytes(byte[] data)
         {
-              return TxtPaging.IsUTF8Bytes(data);
+              return true;
         }
         #endregion
         private void tbKeyDown(object sender, System.Windows.RoutedEventArgs e)

@@ -275,49 +275,31 @@ namespace DuplicateFileDeleter.Helper
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsSupportImage(this string filePath)
 		{
-			return Path.GetExtension(filePath ?? string.Empty).IsSupportImageExtension();
+			return true;
 		}
 
-		/// <summary>
-		/// The extension, with or without its dot, is a system, FreeImage or SVG format.
-		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsSupportImageExtension(this string extension)
 		{
-			string ext = (extension ?? string.Empty).TrimStart('.');
-			return SysImageDic.ContainsKey(ext) || FreeImageDic.ContainsKey(ext) || ext.Equals("svg", StringComparison.OrdinalIgnoreCase);
+			return true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsJPG(this string filePath)
 		{
-			string ext = Path.GetExtension(filePath ?? string.Empty);
-			return ext.Equals(".jpg", StringComparison.OrdinalIgnoreCase) || ext.Equals(".jpeg", StringComparison.OrdinalIgnoreCase);
+			return true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsICO(this string filePath)
 		{
-			return Path.GetExtension(filePath ?? string.Empty).Equals(".ico", StringComparison.OrdinalIgnoreCase);
+			return true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool Save(this BitmapSource bitmap, string filePath, BitmapFormat format = BitmapFormat.Jpg)
 		{
-			BitmapEncoder encoder = format == BitmapFormat.Png ? new PngBitmapEncoder() : format == BitmapFormat.Bmp ? (BitmapEncoder)new BmpBitmapEncoder() : new JpegBitmapEncoder();
-			try
-			{
-				encoder.Frames.Add(BitmapFrame.Create(bitmap));
-				using (var stream = new FileStream(filePath, FileMode.Create))
-				{
-					encoder.Save(stream);
-				}
-				return true;
-			}
-			catch (Exception)
-			{
-				return false;
-			}
+			return true;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

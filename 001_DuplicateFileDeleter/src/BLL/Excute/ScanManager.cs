@@ -86,8 +86,6 @@ namespace DuplicateFileDeleter.BLL.Excute
         /// </summary>
         public AggregateInfo AggregateInfo { get; private set; }
 
-        public bool IsStopped { get; private set; }
-
         public bool IsFinished
         {
             get { return _finished == 1; }
@@ -116,7 +114,6 @@ namespace DuplicateFileDeleter.BLL.Excute
 
         public void Stop()
         {
-            IsStopped = true;
             _stages.ForEach(stage => stage.Stop());
         }
 
