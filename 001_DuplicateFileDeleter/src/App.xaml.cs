@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Windows;
 using DuplicateFileDeleter.BLL;
 using DuplicateFileDeleter.ViewModels;
