@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using DuplicateFileDeleter.BLL.FileClean;
 using DuplicateFileDeleter.Controls;
 using DuplicateFileDeleter.Helper.DiskHelper;
 using DuplicateFileDeleter.Models.DiskModels;
@@ -94,32 +95,70 @@ namespace DuplicateFileDeleter.Tests
             Assert.Empty(builder.GetLiveHierarchy().Children);
         }
 
-        [Fact]
-        public void CleanedFilesLeaveTheTreeAndTheListWithSizesUpdated()
+        /// <summary>
+        /// The disk page's clean: checked items as CallBackDiskFile takes them (a checked folder
+        /// stands for what it holds), each handed to the page's cleaner for the mode, and what left
+        /// the disk leaves the tree and the big-file list (RemoveSizeOrDeleteItemLock).
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CheckedFoldersAndFilesAreCleanedAndWhatStaysKeepsItsSize(bool moveToFolder)
         {
+            Directory.CreateDirectory(Path.Combine(_dir, "old"));
+            File.WriteAllBytes(Path.Combine(_dir, "old", "d.bin"), new byte[20]);
+            Directory.CreateDirectory(Path.Combine(_dir, "big"));
+            File.WriteAllBytes(Path.Combine(_dir, "big", "e.bin"), new byte[40]);
             var builder = new DiskFileSystemBuilder();
             builder.AddOrUpdateDirectory(_dir);
             var list = new DiskFileListBuilder();
             var scanned = builder.GetLiveHierarchy().Children.Single();
             list.Build(new[] { scanned });
-            var sub = Child(scanned, "sub");
-            var deleted = Child(Child(sub, "deep"), "c.bin");
-            var moved = Child(sub, "b.bin");
+            var moveTo = Path.Combine(_dir, "moved");
+            Directory.CreateDirectory(Path.Combine(moveTo, "empty"));
+            FileCleaner<DiskFileSystemItem> cleaner = moveToFolder
+                ? new FileMoveDire<DiskFileSystemItem> { MoveToPath = moveTo }
+                : (FileCleaner<DiskFileSystemItem>)new FileDelete<DiskFileSystemItem>();
 
-            // delete one, move the other out of the scanned folder, as the cleaners do
-            File.Delete(deleted.FullPath);
-            File.Move(moved.FullPath, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-            foreach (var item in new[] { deleted, moved })
+            foreach (var name in new[] { "old", "empty", "a.bin", "sub", "big" })
+                Child(scanned, name).SetFlag(true);
+            var sub = Child(scanned, "sub");
+            var kept = Child(Child(sub, "deep"), "c.bin");
+            kept.SetFlag(false);
+            var big = Child(scanned, "big");
+            if (moveToFolder)
+                big.Size = ulong.MaxValue / 2; // the move-to folder has no room for it
+            var files = scanned.GetFilesFromLoopFolder().Where(a => a.IsFlag ?? false).ToList();
+            files = files.Where(a => !a.ParentsReverse.Any(b => files.Contains(b))).ToList();
+            foreach (var item in files)
             {
-                list.RemoveSizeCount(new List<DiskFileSystemItem> { item });
-                builder.RemoveItem(item);
+                cleaner.ExcuteClean(item);
+                if (!File.Exists(item.FullPath) && !Directory.Exists(item.FullPath))
+                {
+                    list.RemoveSizeCount(item.IsDirectory ? item.GetFilesFromLoopFolder() : new List<DiskFileSystemItem> { item });
+                    builder.RemoveItem(item);
+                }
             }
             builder.GetLiveHierarchy();
 
-            Assert.Equal(100UL, scanned.Size);
-            Assert.Equal(1, scanned.TotalFileCount);
-            Assert.Equal(0UL, sub.Size);
-            Assert.Equal(new[] { "a.bin" }, list.AllFiles.Select(f => f.Name));
+            Assert.Equal(new[] { "a.bin", "b.bin", "big", "empty", "old" }, files.Select(f => f.Name).OrderBy(n => n));
+            Assert.False(new[] { "old", "empty", "a.bin", Path.Combine("sub", "b.bin") }.Any(n => File.Exists(Path.Combine(_dir, n)) || Directory.Exists(Path.Combine(_dir, n))));
+            Assert.True(File.Exists(kept.FullPath));
+            Assert.Equal(new[] { "sub" }.Concat(moveToFolder ? new[] { "big" } : new string[0]), scanned.Children.Select(c => c.Name));
+            Assert.Equal(50UL, sub.Size);
+            if (moveToFolder)
+            {
+                Assert.Equal(40UL, big.Size);
+                Assert.Equal(new[] { "c.bin", "e.bin" }, list.AllFiles.Select(f => f.Name).OrderBy(n => n));
+                Assert.Equal(20, new FileInfo(Path.Combine(moveTo, "old", "d.bin")).Length);
+                Assert.True(Directory.Exists(Path.Combine(moveTo, "empty(1)")));
+                Assert.Equal(new[] { 100L, 300L }, new[] { "a.bin", "b.bin" }.Select(n => new FileInfo(Path.Combine(moveTo, n)).Length));
+            }
+            else
+            {
+                Assert.Equal(new[] { "c.bin" }, list.AllFiles.Select(f => f.Name));
+                Assert.Equal(new[] { "empty" }, Directory.GetFileSystemEntries(moveTo).Select(Path.GetFileName));
+            }
         }
 
         [Fact]

@@ -26,18 +26,23 @@ namespace DuplicateFileDeleter.BLL.FileClean
         public static FileDeleter Instance { get; } = new FileDeleter();
 
         /// <summary>
-        /// Deletes the file for good (FileDelete's CleanType.Delete is the one that comes here). Hold
-        /// when it is gone already or cannot be deleted (in use, access denied). isReged false asks
-        /// for a record of the removal (the cleaners all pass false); no record is kept here.
+        /// Deletes the file, or the folder with all it holds, for good (FileDelete's CleanType.Delete
+        /// is the one that comes here). Hold when it is gone already or cannot be deleted (in use,
+        /// access denied). isReged false asks for a record of the removal (the cleaners all pass
+        /// false); no record is kept here.
         /// </summary>
         public FileOperationHelper.OperationResult Clean<T>(T fileInfo, CleanType cleanType, bool isReged) where T : class, IFileInfoBase
         {
             var result = new FileOperationHelper.OperationResult { Result = FileOperationResultType.Hold };
-            if (!File.Exists(fileInfo.FullPath))
+            var isFolder = Directory.Exists(fileInfo.FullPath);
+            if (!isFolder && !File.Exists(fileInfo.FullPath))
                 return result;
             try
             {
-                File.Delete(fileInfo.FullPath);
+                if (isFolder)
+                    Directory.Delete(fileInfo.FullPath, true);
+                else
+                    File.Delete(fileInfo.FullPath);
                 result.Result = FileOperationResultType.Sucess;
             }
             catch (IOException)
@@ -111,11 +116,12 @@ namespace DuplicateFileDeleter.BLL.FileClean
         }
 
         /// <summary>
-        /// The file's full path, as the shell takes it.
+        /// The file's full path, as the shell takes it (a folder without the trailing separator the
+        /// disk scan gives it).
         /// </summary>
         public static string GetLongPath(this IFileInfoBase fileInfo)
         {
-            return Path.GetFullPath(fileInfo.FullPath);
+            return Path.GetFullPath(fileInfo.FullPath).TrimEnd(Path.DirectorySeparatorChar);
         }
     }
 }

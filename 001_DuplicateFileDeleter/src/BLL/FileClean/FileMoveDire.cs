@@ -70,13 +70,15 @@ namespace DuplicateFileDeleter.BLL.FileClean
         #region 受保护方法
 
         /// <summary>
-        /// Moves the file into MoveToPath under a name no file there has yet ("name(1).ext", ...);
-        /// a file that is gone, in use, or finds no room there is reported as failed.
+        /// Moves the file, or the folder with all it holds, into MoveToPath under a name nothing
+        /// there has yet ("name(1).ext", "folder(1)", ...); one that is gone, in use, or finds no
+        /// room there is reported as failed.
         /// </summary>
         protected override void OperateFile(T scanFile)
         {
             ProcessingFile = scanFile;
-            if (!File.Exists(scanFile.FullPath))
+            var isFolder = Directory.Exists(scanFile.FullPath);
+            if (!isFolder && !File.Exists(scanFile.FullPath))
             {
                 ChangeToInvalid(scanFile);
                 return;
@@ -89,7 +91,11 @@ namespace DuplicateFileDeleter.BLL.FileClean
             }
             try
             {
-                File.Move(scanFile.FullPath, PathHelper.GetValidFilePath(MoveToPath, Path.GetFileName(scanFile.FullPath), true));
+                var name = Path.GetFileName(scanFile.FullPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
+                if (isFolder)
+                    Microsoft.VisualBasic.FileIO.FileSystem.MoveDirectory(scanFile.FullPath, PathHelper.GetValidFolderPath(MoveToPath, name, true));
+                else
+                    File.Move(scanFile.FullPath, PathHelper.GetValidFilePath(MoveToPath, name, true));
                 ChangeToComplete(scanFile);
             }
             catch (IOException)

@@ -93,6 +93,24 @@ namespace DuplicateFileDeleter.Models.DiskModels
         }
 
         /// <summary>
+        /// Checks or unchecks this item with everything below it; a checked folder above it that
+        /// now holds an unchecked file is unchecked, so cleaning takes only what is checked.
+        /// </summary>
+        public void SetFlag(bool? flag)
+        {
+            IsFlag = flag;
+            foreach (var item in GetFilesFromLoopFolder())
+            {
+                item.IsFlag = flag;
+            }
+            foreach (var parent in ParentsReverse.Where(a => (a.IsFlag ?? false) &&
+                         a.GetFilesFromLoopFolder().Any(b => !b.IsDirectory && !(b.IsFlag ?? false))))
+            {
+                parent.IsFlag = false;
+            }
+        }
+
+        /// <summary>
         /// Sets the size and file count of this folder and of every folder below it from the files
         /// they hold.
         /// </summary>

@@ -1524,10 +1524,6 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <param name="count"></param>
         public async Task RemoveDirectoryOption(DiskFileSystemItem file, int count)
         {
-            // The clean mode is captured before the background work, so changing the combo box
-            // mid-operation does not change how this item is removed.
-            var cleanType = CleanType;
-
             await Task.Run(async delegate
             {
                 SaveTreeMapItem(file);
@@ -1547,31 +1543,18 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                         }
                     }
 
-                    //清除文件在FileBuilder.AllFiles集合中的个数
-                    FileBuilder.RemoveSizeCount(files);
-
-                    switch (cleanType)
-                    {
-                        case CleanType.MoveToDirectory:
-                            RemoveDic.ExcuteClean(file);
-                            break;
-
-                        case CleanType.MoveToRecycleBin:
-                            RemoveRecycle.ExcuteClean(file);
-                            break;
-
-                        case CleanType.Delete:
-                            RemoveDelete.ExcuteClean(file);
-                            break;
-                    }
+                    RemoveDelete.ExcuteClean(file);
 
                     //统计文件s大小
-                    RemoveNum = count + RemoveNum;
-                    // Example: a folder with SubMemorySize 300 after 1,000 already removed makes
-                    // RemoveSize 1,300; RemoveNum grows by count, not by the folder's file total.
-                    RemoveSize = (ulong)file.Size + RemoveSize;
-                    RemoveSizeStr =
-                        string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
+                    if (IsRemoved(file))
+                    {
+                        RemoveNum = count + RemoveNum;
+                        // Example: a folder with SubMemorySize 300 after 1,000 already removed makes
+                        // RemoveSize 1,300; RemoveNum grows by count, not by the folder's file total.
+                        RemoveSize = (ulong)file.Size + RemoveSize;
+                        RemoveSizeStr =
+                            string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
+                    }
 
                     InCallBackDiskFile(file);
                 }
@@ -1594,11 +1577,12 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 RemoveSizeOrDeleteItemLock(file);
             });
 
-            // The folder passed in leaves the list.
+            // The folder passed in leaves the list once it is gone.
             await UIDispatcher.EnvokeOnUIThreadAsync(delegate
             {
                 //清理需要修改选中文件的值
-                OpMapDiskFiles?.Remove(file);
+                if (IsRemoved(file))
+                    OpMapDiskFiles?.Remove(file);
             });
 
             ActionClearShowProgress(file, true);
@@ -1614,9 +1598,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         public async Task RemoveFileOption(DiskFileSystemItem file, int count,
             bool isIntoDir = false)
         {
-            var cleanType = CleanType;
-
-            var task = Task.Run(async delegate
+            await Task.Run(async delegate
             {
                 SaveTreeMapItem(file);
                 try
@@ -1632,31 +1614,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                         }
                     }
 
-                    //从FileBuilder.AllFiles中清除文件
-                    FileBuilder.RemoveSizeCount(new List<DiskFileSystemItem>() { file });
-
                     //清理文件
-                    switch (cleanType)
-                    {
-                        //剪切
-                        case CleanType.MoveToDirectory:
-                            RemoveDic.ExcuteClean(file);
-                            break;
-                        //回收站
-                        case CleanType.MoveToRecycleBin:
-                            RemoveRecycle.ExcuteClean(file);
-                            break;
-                        //强制删除
-                        case CleanType.Delete:
-                            RemoveDelete.ExcuteClean(file);
-                            break;
-                    }
+                    RemoveDelete.ExcuteClean(file);
 
                     //统计文件s大小
-                    RemoveNum = count + RemoveNum;
-                    RemoveSize = (ulong)file.Size + RemoveSize;
-                    RemoveSizeStr =
-                        string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
+                    if (IsRemoved(file))
+                    {
+                        RemoveNum = count + RemoveNum;
+                        RemoveSize = (ulong)file.Size + RemoveSize;
+                        RemoveSizeStr =
+                            string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
+                    }
 
                     InCallBackDiskFile(file);
                 }
@@ -1684,7 +1652,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 // file; if none exists, the previous selection is kept.
                 SelectedFile = OpMapDiskFiles.FirstOrDefault(a => a.Id == file.Id) ?? SelectedFile;
                 //执行右键删除
-                if (SelectedFile == null)
+                if (SelectedFile == null || !IsRemoved(file))
                 {
                     return;
                 }
@@ -1716,7 +1684,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
                 var cleanType = CleanType;
                 booleanUseLockedByMonitor.TransitionState.BooleanValue = true;
-                var t = booleanUseLockedByMonitor.GetFileLockProcessTokenAsync(CleanTask.GetFilesFromLoopFolder());
+                var t = booleanUseLockedByMonitor.GetFileLockProcessTokenAsync(CleanTask.GetFilesFromLoopFolder().Append(CleanTask));
                 bool? isUseLockedByMonitor = false;
                 // The lock check races the cancellation token. Its result is used only if it
                 // finished first; otherwise the file is treated as not locked.
@@ -1735,8 +1703,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 {
                     // For a locked file in move-to mode with lock handling on, the owning
                     // processes are killed via Handle64.exe next to the executable. If that fails,
-                    // a hold-and-rename is tried, and only if both fail is the item dropped from
-                    // the list with an error.
+                    // a hold-and-rename is tried, and only if both fail is an error shown; the
+                    // item stays listed.
                     if (Settings.Default.IsUseLockException &&
                         cleanType == CleanType.MoveToDirectory)
                     {
@@ -1759,12 +1727,6 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                                 Procedure.Show(Lang.CantTouchThisProgramBecauseItIsInUse,
                                     Lang.IntelligentlyCleanTheFile, MessageBoxButton.OK, MessageBoxImage.Error);
 
-                                //执行解锁失败，刷新界面
-                                await UIDispatcher.EnvokeOnUIThreadAsync(delegate
-                                {
-                                    OpMapDiskFiles.Remove(CleanTask);
-                                });
-
                                 return;
                             }
                         }
@@ -1772,17 +1734,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     else
                     {
                         // In other modes the user must confirm; OK forces a fast delete, and
-                        // Cancel drops the item without touching the file.
+                        // Cancel leaves the item, still listed, as it is.
                         if (MessageBoxResult.OK != Procedure.Show(CleanTask.FullPath + Environment.NewLine +
                             Lang.SelectedFileIsCurrentlyInUseAndCannotBeDeletedDoYouWantToForceDeleteTheOperation,
                             Lang.IntelligentlyCleanTheFile, MessageBoxButton.OKCancel, MessageBoxImage.Information))
                         {
-                            //执行解锁失败，刷新界面
-                            await UIDispatcher.EnvokeOnUIThreadAsync(delegate
-                            {
-                                OpMapDiskFiles.Remove(CleanTask);
-                            });
-
                             return;
                         }
 
@@ -1828,7 +1784,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             await UIDispatcher.EnvokeOnUIThreadAsync(delegate
             {
                 //清理需要修改选中文件的值
-                OpMapDiskFiles.Remove(CleanTask);
+                if (IsRemoved(CleanTask))
+                    OpMapDiskFiles.Remove(CleanTask);
             });
 
             //清除进度条
@@ -2843,7 +2800,6 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private bool haveFinished;
         private BlockingCollection<DiskFileSystemItem> SystemreItemChanneling = new BlockingCollection<DiskFileSystemItem>();
         private readonly FileLockMonitor booleanUseLockedByMonitor = new FileLockMonitor();
-        private readonly List<DiskFileSystemItem> _cleaningItems = new List<DiskFileSystemItem>();
 
         /// <summary>Root of the folder scan; SetTotalSize works out its sizes.</summary>
         private DiskFileSystemItem DefinedFileSystemItem { get; set; }
@@ -3097,6 +3053,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             ScanView_Back_Visibility = folder == null ? Visibility.Collapsed : Visibility.Visible;
             UIGridMain_Visibility = Visibility.Visible;
             UIGridTreeMap_Visibility = Visibility.Visible;
+            UIFileOpCount_Visibility = Visibility.Visible;
+            DiskDeleteAllCommand_Visibility = Visibility.Visible;
             UpdateOptionSize();
             DiskDeleteAllCommandState();
         }
@@ -3113,7 +3071,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
         /// <summary>
         /// After an item was checked or unchecked: a folder passes its state to everything in it,
-        /// then the "N files, size" sum and the clean button follow.
+        /// a checked folder above it holding an unchecked file is unchecked, then the
+        /// "N files, size" sum and the clean button follow.
         /// </summary>
         private void SetSelectionState(IEnumerable<DiskFileSystemItem> files)
         {
@@ -3121,12 +3080,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             {
                 return;
             }
-            if (Util.LastSelectItem is DiskFileSystemItem changed && changed.IsDirectory && files.Contains(changed))
+            if (Util.LastSelectItem is DiskFileSystemItem changed && files.Contains(changed))
             {
-                foreach (var item in changed.GetFilesFromLoopFolder())
-                {
-                    item.IsFlag = changed.IsFlag;
-                }
+                changed.SetFlag(changed.IsFlag);
             }
             if (OpMapDiskFiles == null)
             {
@@ -3201,7 +3157,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
         }
 
-        /// <summary>Removes one item at once, without the open-file check.</summary>
+        /// <summary>Deletes one item permanently at once, without the open-file check.</summary>
         private async void ActionDelete(DiskFileSystemItem file)
         {
             if (file.IsDirectory)
@@ -3234,21 +3190,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             file?.SetTotalSize();
         }
 
-        /// <summary>Marks an item as being cleaned.</summary>
+        /// <summary>Nothing is kept of an item about to be cleaned.</summary>
         private void SaveTreeMapItem(DiskFileSystemItem file)
         {
-            lock (_diskDataLock)
-            {
-                _cleaningItems.Add(file);
-            }
         }
 
-        /// <summary>An item was cleaned: it leaves the treemap and the list.</summary>
+        /// <summary>An item cleaned away leaves the treemap and the list; one still there stays.</summary>
         private void InCallBackDiskFile(DiskFileSystemItem file)
         {
-            lock (_diskDataLock)
+            if (!IsRemoved(file))
             {
-                _cleaningItems.Remove(file);
+                return;
             }
             UIDispatcher.EnvokeOnUIThreadAsync(delegate
             {
@@ -3263,7 +3215,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// </summary>
         private void RemoveSizeOrDeleteItemLock(DiskFileSystemItem file)
         {
-            if (file == null || File.Exists(file.FullPath) || Directory.Exists(file.FullPath))
+            if (file == null || !IsRemoved(file))
             {
                 return;
             }
@@ -3274,6 +3226,12 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 SystemBuilder.GetLiveHierarchy();
             }
             Util.SizeUpdata(this);
+        }
+
+        /// <summary>True once the item is no longer where the scan found it (deleted or moved away).</summary>
+        private static bool IsRemoved(DiskFileSystemItem file)
+        {
+            return !File.Exists(file.FullPath) && !Directory.Exists(file.FullPath);
         }
 
         /// <summary>Progress after an item was cleaned; the level shown is drawn anew when asked.</summary>
