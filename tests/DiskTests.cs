@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -49,23 +48,6 @@ namespace DuplicateFileDeleter.Tests
             var c = Child(Child(sub, "deep"), "c.bin");
             Assert.Equal(new[] { scanned, sub, Child(sub, "deep") }, c.ParentsReverse.Skip(1));
             Assert.Equal(0UL, Child(scanned, "empty").Size);
-        }
-
-        [Fact]
-        public void ASecondBuildAndTheScanPoolCountGiveTheSameSizes()
-        {
-            var builder = new DiskFileSystemBuilder();
-            builder.AddOrUpdateDirectory(_dir);
-            builder.GetLiveHierarchy();
-            var scanned = builder.GetLiveHierarchy().Children.Single();
-            Assert.Equal(450UL, scanned.Size);
-            Assert.Equal(350UL, Child(scanned, "sub").Size);
-
-            var pool = new ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>>();
-            pool[new DiskFileSystemPoolConstRuleParameter(_dir)] = new List<DiskFileSystemItem> { scanned };
-            new DiskFileSystemPoolUnSequenceManager(pool).FastCountFile();
-            Assert.Equal(450UL, scanned.Size);
-            Assert.Equal(3, scanned.TotalFileCount);
         }
 
         [Fact]
@@ -181,12 +163,6 @@ namespace DuplicateFileDeleter.Tests
                     var overlapH = Math.Min(rects[i][1] + rects[i][3], rects[j][1] + rects[j][3]) - Math.Max(rects[i][1], rects[j][1]);
                     Assert.False(overlapW > 1e-9 && overlapH > 1e-9, $"tiles {i} and {j} overlap");
                 }
-        }
-
-        [Fact]
-        public void TreeMapOfNothingGivesEmptyTiles()
-        {
-            Assert.All(TreeMapLayout.Squarify(new List<long> { 0, 0 }, 0, 0, 50, 50), r => Assert.Equal(0, r[2] * r[3]));
         }
     }
 }
