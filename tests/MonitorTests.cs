@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using DuplicateFileDeleter.BLL;
+using DuplicateFileDeleter.Helper;
+using DuplicateFileDeleter.Models.Scan;
 using DuplicateFileDeleter.Properties;
 using DuplicateFileDeleter.Resources;
 using Xunit;
@@ -19,9 +21,15 @@ namespace DuplicateFileDeleter.Tests
         private readonly string _root = Path.Combine(Path.GetTempPath(), "MonitorTests_" + Guid.NewGuid().ToString("N"));
         private readonly BlockingCollection<Tuple<bool, string>> _results = new BlockingCollection<Tuple<bool, string>>();
 
+        private readonly string _oldDataBase = SQLiteConfigHelper.DataBasePath;
+
         public void Dispose()
         {
             BackStageManager.Instance.StopScan();
+            SQLiteConfigHelper.DataBasePath = _oldDataBase;
+            Scan.ExceptFolders.Clear();
+            Scan.ExceptFolderName.Clear();
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             if (Directory.Exists(_root))
                 Directory.Delete(_root, true);
         }
@@ -99,10 +107,15 @@ namespace DuplicateFileDeleter.Tests
         {
             Write("A/a.txt", "twice");
             Write("A/sub/a.txt", "twice");
+            Write("A/Excluded/a.txt", "twice");
             string watched = Path.Combine(_root, "A") + "/r/n" + Path.Combine(_root, "Other");
+            SQLiteConfigHelper.DataBasePath = Path.Combine(_root, "Config.db");
+            SQLiteConfigHelper.SetValue("ExcludePath", Path.Combine(_root, "A", "Excluded") + ";");
             try
             {
                 SaveSettings(watched, "3", "FALSE");
+                // As at the program's start: the excluded folders are read, then the first round starts.
+                Scan.LoadExceptFolders();
                 BackStageManager.Instance.RestartScan(OnFinish);
                 Assert.Equal(new[] { Path.Combine(_root, "A"), Path.Combine(_root, "Other") }, SettingDll.Default.MonitorPath);
                 Assert.Equal(TimeSpan.FromMinutes(3), SettingDll.Default.MonitorInterval);

@@ -9,6 +9,7 @@ using DuplicateFileDeleter.BLL.Filter;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Scan;
+using DuplicateFileDeleter.Properties;
 using Xunit;
 using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
 using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
@@ -41,6 +42,8 @@ namespace DuplicateFileDeleter.Tests
             ScanParameter.GetInstance().ExtensionCategory.Clear();
             ScanParameter.GetInstance().ExtensionCategory.Add(DuplicateFileCategory.Duplicate);
             new FilterSuffix(FileCategory.Document).ResetSetting();
+            new FilterSuffix(FileCategory.Other).ResetSetting();
+            Settings.Default.Reset();
             Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             if (Directory.Exists(_root))
                 Directory.Delete(_root, true);
@@ -81,7 +84,7 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void ExtensionsSavedForACategoryAndTheChosenCategorySteerTheNextScan()
+        public void ExtensionsSavedForACategoryAreReadBackAfterARestartAndSteerTheNextScan()
         {
             Write("A/report.txt", "text");
             Write("B/report copy.txt", "text");
@@ -91,29 +94,36 @@ namespace DuplicateFileDeleter.Tests
             parameter.ExtensionCategory.Clear();
             parameter.ExtensionCategory.Add((int)FileCategory.Document);
 
-            // What the file-type dialog saves for Documents ("dat | .Txt" from its text box).
-            new DuplicateFileMgr(FileCategory.Document).GetDUCondition<FilterSuffix>().Suffix.List = "dat| .DAT".Split('|').ToList();
+            // What the file-type dialog saves for Documents ("dat| .DAT" from its text box).
+            new DuplicateFileMgr(FileCategory.Document).Condition.GetFilterData<FilterSuffix>().Suffix.List = "dat| .DAT".Split('|').ToList();
+            FileCategoryEx.Save(FileCategory.Document);
+            // A restart: the shipped list again, then what the start reads back.
+            new FilterSuffix(FileCategory.Document).ResetSetting();
+            FileCategoryEx.Load();
 
             Assert.Equal(new[] { "dat" }, FileCategoryEx.DictExts[FileCategory.Document]);
             Assert.Equal(new[] { "data copy.DAT", "data.dat" }, Assert.Single(RunScan()));
         }
 
         [Fact]
-        public void ResetRestoresTheDefaultExtensionListAndWhatACategoryShares()
+        public void SavingACategoryKeepsTheOtherListsAndRefusesOnlyAClashTheUserMade()
         {
-            var documents = new DuplicateFileMgr(FileCategory.Document);
-            var filter = documents.GetDUCondition<FilterSuffix>();
-            filter.Suffix.List = new List<string> { "mp4", "dat" };
+            var other = new DuplicateFileMgr(FileCategory.Other).Condition.GetFilterData<FilterSuffix>();
+            other.Suffix.List = new List<string> { "dat2" };
 
-            Assert.Equal("mp4", filter.IsContaintAny(new List<string> { "MP4", "avi" }));
-            Assert.Equal(new[] { "mp4" }, documents.RelationshipAPI.getIncludeExcludeChildCategoryList(filter.Suffix.List));
-            Assert.Equal(new[] { "dat" }, filter.SuffixExceptOverlap(FileCategoryEx.DictExts[FileCategory.Video]).Suffix.List);
+            // A save resets the duplicate-check settings of video, image and other.
+            foreach (var category in new[] { FileCategory.Video, FileCategory.Photo, FileCategory.Other })
+                new DuplicateFileMgr(category).GetDUCondition<FilterSuffix>().ResetSetting();
 
-            filter.ResetSetting();
-
-            Assert.Equal(FileCategoryEx.DefDictExts[FileCategory.Document], FileCategoryEx.DictExts[FileCategory.Document]);
-            Assert.Equal(FileCategory.Document, "docx".GetFileCategory());
-            Assert.False(new DuplicateFileMgr(FileCategory.None).Condition.IsUse);
+            Assert.Equal(new[] { "dat2" }, FileCategoryEx.DictExts[FileCategory.Other]);
+            // The save's clash check: Pictures unchanged clashes with no list (though Video and Audio
+            // ship some of its extensions too); Documents with what the user put in Other or Pictures does.
+            var pictures = FileCategoryEx.DictExts[FileCategory.Photo];
+            Assert.All(new[] { FileCategory.Video, FileCategory.Audio, FileCategory.Document, FileCategory.Other },
+                category => Assert.Equal("", new DuplicateFileMgr(category).Condition.GetFilterData<FilterSuffix>().IsContaintAny(pictures, FileCategory.Photo)));
+            var documents = new List<string> { "pdf", ".DAT2", "jpg" };
+            Assert.Equal("dat2", other.IsContaintAny(documents, FileCategory.Document));
+            Assert.Equal("jpg", new FilterSuffix(FileCategory.Photo).IsContaintAny(documents, FileCategory.Document));
         }
 
         [Fact]
@@ -130,8 +140,19 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void ConfigTypesKeepFilesOfTheirOwn()
+        public void ConfigTypesKeepFilesOfTheirOwnAndTheDiskPageSettingsAreKept()
         {
+            Settings.Default.CleanMoveToPath = @"C:\Moved";
+            Settings.Default.DiskIgnoreDir.Add(@"C:\Ignored");
+            Settings.Default.DiskCleanType = 2;
+            // Saved at exit, read by the next run.
+            Settings.Default.Save();
+            Settings.Default.Reload();
+
+            Assert.Equal(@"C:\Moved", Settings.Default.CleanMoveToPath);
+            Assert.Equal(new[] { @"C:\Ignored" }, Settings.Default.DiskIgnoreDir.Cast<string>());
+            Assert.Equal(2, Settings.Default.DiskCleanType);
+
             ConfigManager.Instance.SaveAsync(new TempConfig { UserEmail = "user@example.org" }).Wait();
             ConfigManager.Instance.SaveAsync(new MonitorConfig { MonitorTime = 17, MonitorFolder = new List<string> { @"C:\Watched" } }).Wait();
 

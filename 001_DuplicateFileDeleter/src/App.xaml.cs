@@ -1,6 +1,9 @@
 using System.Diagnostics;
 using System.Windows;
 using DuplicateFileDeleter.BLL;
+using DuplicateFileDeleter.Helper;
+using DuplicateFileDeleter.Models.Scan;
+using DuplicateFileDeleter.Properties;
 using DuplicateFileDeleter.ViewModels;
 
 namespace DuplicateFileDeleter
@@ -26,12 +29,24 @@ namespace DuplicateFileDeleter
         public static string ProcessName => Process.GetCurrentProcess().ProcessName;
 
         /// <summary>
-        /// The background scan of the watched folders runs from the start when monitoring is on.
+        /// The background scan of the watched folders runs from the start when monitoring is on; the
+        /// excluded folders and file types saved before are read back first.
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            QKException.Act(Scan.LoadExceptFolders);
+            QKException.Act(FileCategoryEx.Load);
             BackStageManager.Instance.RestartScan(MonitorMessageVM.ShowBackStageResult);
+        }
+
+        /// <summary>
+        /// The disk page's settings are kept for the next run.
+        /// </summary>
+        protected override void OnExit(ExitEventArgs e)
+        {
+            Settings.Default.Save();
+            base.OnExit(e);
         }
     }
 }

@@ -1,4 +1,7 @@
+using DuplicateFileDeleter.BLL.Filter;
 using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Helper;
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -31,17 +34,35 @@ namespace DuplicateFileDeleter.BLL
 
         #region Load
 
+        /// <summary>
+        /// Reads back the lists Save kept (Config.db, key FileType_&lt;category&gt;, "ext|ext").
+        /// </summary>
         public static void Load()
         {
+            foreach (FileCategory fileCategory in Enum.GetValues(typeof(FileCategory)))
+            {
+                var exts = SQLiteConfigHelper.GetValue(Key(fileCategory));
+                if (exts != null)
+                    DictExts[fileCategory] = exts.Split(new[] { Const.FILE_SUFFIX_DELIMITER }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            }
         }
 
         #endregion
 
         #region Save
 
+        /// <summary>
+        /// Keeps the category's list (All: every list) for Load.
+        /// </summary>
         public static void Save(FileCategory fileCategory = FileCategory.All)
         {
+            foreach (var pair in DictExts.Where(pair => fileCategory == FileCategory.All || pair.Key == fileCategory))
+            {
+                SQLiteConfigHelper.SetValue(Key(pair.Key), string.Join(Const.FILE_SUFFIX_DELIMITER.ToString(), pair.Value));
+            }
         }
+
+        private static string Key(FileCategory fileCategory) => "FileType_" + fileCategory;
 
         #endregion
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using DuplicateFileDeleter.BLL;
 using DuplicateFileDeleter.BLL.Filter;
 using DuplicateFileDeleter.Dialogs;
 using DuplicateFileDeleter.Enums.DuplicateFile;
@@ -236,16 +237,13 @@ namespace DuplicateFileDeleter.ViewModels
                         //設定保存
                         if (this.currentCategory != FileCategory.None)
                         {
-                            //カテゴリごとの設定へ保存
-                            this.HomePage.GetFilterCondition_ByCategory(FileType.GetSearchTarget(this.currentCategory)).GetFilterData<FilterSuffix>().Suffix.List = targetSuffixList;
-
                             //すでに存在する場合はエラー
                             var sameSuffix = (from p in EnumHelper.ToEnumList<FileCategory>()
                                 where p != this.currentCategory
 
                                 let cond = this.HomePage.GetFilterCondition_ByCategory(FileType.GetSearchTarget(p))
                                 where cond.IsUse == true
-                                let exist = cond.GetFilterData<FilterSuffix>().IsContaintAny(targetSuffixList)
+                                let exist = cond.GetFilterData<FilterSuffix>().IsContaintAny(targetSuffixList, this.currentCategory)
 
                                 select new { ExistSuffix = exist, Category = p }).ToList();
 
@@ -257,10 +255,14 @@ namespace DuplicateFileDeleter.ViewModels
                                 this.Alert(
                                     $"ファイル形式「{first.ExistSuffix}」は、{first.Category.ToLabel()}」でも設定されています。" + Environment.NewLine +
                                     $"どちらかのカテゴリの形式から削除してください。");
-                                // Returning here leaves the dialog open and skips writing the
-                                // config values.
+                                // Returning here leaves the dialog open, the lists as they were
+                                // and skips writing the config values.
                                 return;
                             }
+
+                            //カテゴリごとの設定へ保存
+                            this.HomePage.GetFilterCondition_ByCategory(FileType.GetSearchTarget(this.currentCategory)).GetFilterData<FilterSuffix>().Suffix.List = targetSuffixList;
+                            FileCategoryEx.Save(this.currentCategory);
 
                             // The config keeps the selected name and the raw text box string, not
                             // the parsed list.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DuplicateFileDeleter.BLL.Filter;
-using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Scan;
 using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
 
@@ -8,7 +7,7 @@ namespace DuplicateFileDeleter.ViewModels
 {
     /// <summary>
     /// The start page's search settings the file-type dialog edits: one search target per file
-    /// category, each with its extension filter; and the excluded folders read back at start.
+    /// category, each with its extension filter.
     /// </summary>
     public partial class HomePageVM
     {
@@ -44,14 +43,6 @@ namespace DuplicateFileDeleter.ViewModels
         };
 
         private static HomePageVM _instance;
-
-        /// <summary>
-        /// The program starts on this page: the excluded folders saved before are read back then.
-        /// </summary>
-        static HomePageVM()
-        {
-            QKException.Act(Scan.LoadExceptFolders);
-        }
 
         public static HomePageVM Instance => _instance ?? (_instance = new HomePageVM());
 

@@ -180,11 +180,12 @@ namespace DuplicateFileDeleter.BLL.FileScan
         }
 
         /// <summary>
-        /// A folder in Scan.ExceptFolderName or below one.
+        /// A folder in Scan.ExceptFolderName or below one; read from a copy, as the dialogs refill the
+        /// list on the UI thread while a walk runs.
         /// </summary>
         private static bool IsExceptFolder(string path)
         {
-            return Scan.ExceptFolderName.Where(except => !string.IsNullOrEmpty(except)).Any(except =>
+            return Scan.ExceptFolderName.ToArray().Where(except => !string.IsNullOrEmpty(except)).Any(except =>
             {
                 var folder = except.TrimEnd('\\', '/');
                 return path.Equals(folder, StringComparison.OrdinalIgnoreCase)

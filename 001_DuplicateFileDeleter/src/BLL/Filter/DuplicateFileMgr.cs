@@ -15,13 +15,21 @@ namespace DuplicateFileDeleter.BLL.Filter
             RelationshipAPI = new CategoryRelationship(fileCategory);
         }
 
+        /// <summary>
+        /// The category's extension list (what GetFilterCondition_ByCategory gives).
+        /// </summary>
         public DuplicateCondition Condition { get; }
 
         public CategoryRelationship RelationshipAPI { get; }
 
+        /// <summary>
+        /// The duplicate-check setting: a filter of its own, apart from the category's list.
+        /// </summary>
+        private readonly DuplicateCondition _duCondition = new DuplicateCondition(new FilterSuffix());
+
         public T GetDUCondition<T>() where T : FilterSuffix
         {
-            return Condition.GetFilterData<T>();
+            return _duCondition.GetFilterData<T>();
         }
 
         /// <summary>

@@ -24,8 +24,11 @@ namespace DuplicateFileDeleter.BLL.Filter
         {
         }
 
+        private readonly FileCategory _fileCategory;
+
         public FilterSuffix(FileCategory fileCategory)
         {
+            _fileCategory = fileCategory;
             Suffix = new SuffixList(fileCategory);
         }
 
@@ -55,11 +58,15 @@ namespace DuplicateFileDeleter.BLL.Filter
         }
 
         /// <summary>
-        /// The extensions of the list that this one holds too, joined by ","; empty when none.
+        /// The extensions of the list (the category's) that this one holds too, joined by ","; empty
+        /// when none. Those the shipped lists of both categories hold (Pictures and Video: 3gp...) are
+        /// no clash the user made.
         /// </summary>
-        public string IsContaintAny(List<string> suffixList)
+        public string IsContaintAny(List<string> suffixList, FileCategory category)
         {
-            return string.Join(",", Suffix.List.Intersect(suffixList.Select(Normalize)));
+            var shipped = FileCategoryEx.DefDictExts.TryGetValue(_fileCategory, out var ours) && FileCategoryEx.DefDictExts.TryGetValue(category, out var theirs)
+                ? ours.Intersect(theirs) : Enumerable.Empty<string>();
+            return string.Join(",", Suffix.List.Intersect(suffixList.Select(Normalize)).Except(shipped));
         }
 
         /// <summary>
