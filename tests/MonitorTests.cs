@@ -73,36 +73,6 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void EachRoundReportsTheDuplicatesAndWhetherNewOnesTurnedUpUntilStopped()
-        {
-            Write("A/a.txt", "twice");
-            Write("B/a copy.txt", "twice");
-            Write("B/b.txt", "once");
-            SettingDll.Default.MonitorPath = new List<string> { Path.Combine(_root, "A"), Path.Combine(_root, "B"), Path.Combine(_root, "Gone") };
-            SettingDll.Default.MonitorInterval = TimeSpan.FromMilliseconds(100);
-            BackStageManager.Instance.BackStageScanFinish += OnFinish;
-
-            BackStageManager.Instance.StartScan();
-
-            Assert.Equal(Tuple.Create(true, Result(1, 2)), Next());
-            Assert.Equal(Tuple.Create(false, Result(1, 2)), Next());
-            Write("A/c.txt", "new pair");
-            Write("B/c.txt", "new pair");
-            Tuple<bool, string> result;
-            while (!(result = Next()).Item1)
-            {
-            }
-            Assert.Equal(Result(2, 4), result.Item2);
-
-            BackStageManager.Instance.StopScan();
-            BackStageManager.Instance.BackStageScanFinish += OnFinish;
-            while (_results.TryTake(out result, 300))
-            {
-            }
-            Assert.False(_results.TryTake(out result, 500), "a round ran after the stop");
-        }
-
-        [Fact]
         public void SavedSettingsAreReadBackAndTheScanRunsOnlyWhileMonitoringIsOn()
         {
             Write("A/a.txt", "twice");

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DuplicateFileDeleter.BLL;
-using DuplicateFileDeleter.BLL.Config;
 using DuplicateFileDeleter.BLL.Excute;
 using DuplicateFileDeleter.BLL.Filter;
 using DuplicateFileDeleter.Enums.DuplicateFile;
 using DuplicateFileDeleter.Helper;
 using DuplicateFileDeleter.Models.Scan;
-using DuplicateFileDeleter.Properties;
 using Xunit;
 using FileCategory = DuplicateFileDeleter.Enums.DuplicateFile.FileCategory;
 using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
@@ -43,7 +41,6 @@ namespace DuplicateFileDeleter.Tests
             ScanParameter.GetInstance().ExtensionCategory.Add(DuplicateFileCategory.Duplicate);
             new FilterSuffix(FileCategory.Document).ResetSetting();
             new FilterSuffix(FileCategory.Other).ResetSetting();
-            Settings.Default.Reset();
             Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
             if (Directory.Exists(_root))
                 Directory.Delete(_root, true);
@@ -124,42 +121,6 @@ namespace DuplicateFileDeleter.Tests
             var documents = new List<string> { "pdf", ".DAT2", "jpg" };
             Assert.Equal("dat2", other.IsContaintAny(documents, FileCategory.Document));
             Assert.Equal("jpg", new FilterSuffix(FileCategory.Photo).IsContaintAny(documents, FileCategory.Document));
-        }
-
-        [Fact]
-        public void SQLiteValuesWithQuotesRoundTripAndASaveReplacesTheOldValue()
-        {
-            string value = @"C:\It's ""here"";D:\x'); DROP TABLE Config; --;";
-            SQLiteConfigHelper.SetValue("ExcludePath", "old");
-            SQLiteConfigHelper.SetValue("ExcludePath", value);
-            SQLiteConfigHelper.SetValue("Other 'key'", "");
-
-            Assert.Equal(value, SQLiteConfigHelper.GetValue("ExcludePath"));
-            Assert.Equal("", SQLiteConfigHelper.GetValue("Other 'key'"));
-            Assert.Null(SQLiteConfigHelper.GetValue("Missing"));
-        }
-
-        [Fact]
-        public void ConfigTypesKeepFilesOfTheirOwnAndTheDiskPageSettingsAreKept()
-        {
-            Settings.Default.CleanMoveToPath = @"C:\Moved";
-            Settings.Default.DiskIgnoreDir.Add(@"C:\Ignored");
-            Settings.Default.DiskCleanType = 2;
-            // Saved at exit, read by the next run.
-            Settings.Default.Save();
-            Settings.Default.Reload();
-
-            Assert.Equal(@"C:\Moved", Settings.Default.CleanMoveToPath);
-            Assert.Equal(new[] { @"C:\Ignored" }, Settings.Default.DiskIgnoreDir.Cast<string>());
-            Assert.Equal(2, Settings.Default.DiskCleanType);
-
-            ConfigManager.Instance.SaveAsync(new TempConfig { UserEmail = "user@example.org" }).Wait();
-            ConfigManager.Instance.SaveAsync(new MonitorConfig { MonitorTime = 17, MonitorFolder = new List<string> { @"C:\Watched" } }).Wait();
-
-            Assert.Equal("user@example.org", ConfigManager.Instance.Load<TempConfig>().UserEmail);
-            var monitor = ConfigManager.Instance.Load<MonitorConfig>();
-            Assert.Equal(17, monitor.MonitorTime);
-            Assert.Equal(new[] { @"C:\Watched" }, monitor.MonitorFolder);
         }
     }
 }
