@@ -140,7 +140,7 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void AStopEndsAStageAndAMissingFolderIsReported()
+        public void AStopEndsAStageAndOnlyAMissingFolderIsReported()
         {
             // Without a stop this stage waits for files for ever (no EndAddOperateFiles).
             var stage = new LowContentScanner();
@@ -152,9 +152,10 @@ namespace DuplicateFileDeleter.Tests
             Assert.True(finished);
 
             Write("A/a.txt", "one file");
-            var manager = RunScan(ScanType.Content, "A", "Missing");
+            Directory.CreateDirectory(Path.Combine(_root, "Empty"));
+            var manager = RunScan(ScanType.Content, "A", "Missing", "Empty");
             Assert.True(manager.IsFinished);
-            Assert.Contains(Path.Combine(_root, "Missing"), manager.ErrorFolders);
+            Assert.Equal(new[] { Path.Combine(_root, "Missing") }, manager.ErrorFolders);
         }
     }
 }

@@ -3,7 +3,8 @@ using System.Windows;
 namespace DuplicateFileDeleter.Dialogs
 {
     /// <summary>
-    /// Lists the files a removal could not handle; its view model is ErrorPathDlgVM.
+    /// Lists the folders a search could not read or the files a removal could not handle; its view
+    /// model is ErrorPathDlgVM.
     /// </summary>
     public partial class ErrorPathDialog : Window
     {

@@ -4,8 +4,8 @@ using System.Linq;
 namespace DuplicateFileDeleter.ViewModels
 {
     /// <summary>
-    /// The dialog listing the files a removal could not handle (PageToken.ErrorPathDlg); the
-    /// navigation parameter is the list of their paths.
+    /// The dialog listing the folders a search could not read or the files a removal could not
+    /// handle (PageToken.ErrorPathDlg); the navigation parameter is the list of their paths.
     /// </summary>
     public class ErrorPathDlgVM : PageVMBase
     {

@@ -54,7 +54,6 @@ namespace DuplicateFileDeleter.ViewModels
             RemoveCommand = new DelegateCommand(OnRemove);
             SelectMoveToPathCommand = new DelegateCommand(OnSelectMoveToPath);
             OpenFileCommand = new DelegateCommand<object>(file => Navigate.NavigateTo(PageToken.OpenSelectFile, file), file => file != null);
-            PreviewCommand = new DelegateCommand<object>(file => Helper.PreviewHelper.TryPreviewFile((file as IScanFileInfo)?.FullPath, DiskPreviewMode.None));
         }
 
         #region ICommand
@@ -85,25 +84,26 @@ namespace DuplicateFileDeleter.ViewModels
         public DelegateCommand SelectMoveToPathCommand { get; }
 
         /// <summary>
-        /// Opens the details of the scanned file (parameter) in the file dialog.
+        /// Opens the preview and the details of the scanned file (parameter) in the file dialog.
         /// </summary>
         public DelegateCommand<object> OpenFileCommand { get; }
-
-        /// <summary>
-        /// Previews the scanned file (parameter) when it is on this computer.
-        /// </summary>
-        public DelegateCommand<object> PreviewCommand { get; }
         #endregion
 
         /// <summary>
-        /// The ways the page offers to remove the checked files.
+        /// The ways the page offers to remove the checked files; a cloud scan offers only what the
+        /// drive's cleaners do (its trash, or removal for good), no move to a folder.
         /// </summary>
-        public List<CleanTypeModel> CleanTypes { get; } = new List<CleanTypeModel>
+        public List<CleanTypeModel> CleanTypes { get; private set; } = new List<CleanTypeModel>
         {
             new CleanTypeModel { CleanTypeEnum = CleanType.MoveToRecycleBin, ShowText = Strings.CleanTypeMoveToRecycleBin },
             new CleanTypeModel { CleanTypeEnum = CleanType.Delete, ShowText = Strings.CleanTypeDelete },
             new CleanTypeModel { CleanTypeEnum = CleanType.MoveToDirectory, ShowText = Strings.CleanTypeMoveToDirectory },
         };
+
+        /// <summary>
+        /// The folder to move the files into is asked for only where moving is offered.
+        /// </summary>
+        public bool CanMoveToDirectory => CleanTypes.Any(type => type.CleanTypeEnum == CleanType.MoveToDirectory);
 
         public CleanType CleanType
         {
@@ -136,7 +136,7 @@ namespace DuplicateFileDeleter.ViewModels
         }
 
         /// <summary>
-        /// Content (the default) or FileName.
+        /// Content (the default), or the cloud drive's scan.
         /// </summary>
         public ScanType ScanType { get; set; } = ScanType.Content;
 
@@ -168,7 +168,8 @@ namespace DuplicateFileDeleter.ViewModels
         }
 
         /// <summary>
-        /// Folders and files the search could not read (a folder that does not exist among them).
+        /// Folders and files the search could not read (a folder that does not exist among them);
+        /// ErrorPathDlg lists them when the search ends.
         /// </summary>
         public List<string> ErrorFolders
         {
@@ -177,9 +178,8 @@ namespace DuplicateFileDeleter.ViewModels
         }
 
         /// <summary>
-        /// Starts the search once. The parameter: the folders (a path, paths or PathDataModels; none:
-        /// the folders of Scan.ScanFolders), a FileCategory to limit it to (media: Photo | Video |
-        /// Audio), or a ScanType.
+        /// Starts the search once. The parameter: the folders (paths), the folder page's choice
+        /// (media: Photo | Video | Audio only) or the cloud drive's state.
         /// </summary>
         protected override void OnPageLoaded(object obj)
         {
@@ -190,24 +190,15 @@ namespace DuplicateFileDeleter.ViewModels
             var categories = FileCategory.All;
             switch (obj)
             {
-                case string folder:
-                    folders.Add(folder);
-                    break;
                 case IEnumerable<string> paths:
                     folders.AddRange(paths);
-                    break;
-                case IEnumerable<PathDataModel> paths:
-                    folders.AddRange(paths.Select(path => path.Path));
-                    break;
-                case FileCategory category:
-                    categories = category;
-                    break;
-                case ScanType scanType:
-                    ScanType = scanType;
                     break;
                 case Service.RunningState cloud:
                     ScanType = cloud.ScanType;
                     folders.AddRange(cloud.Folders);
+                    CleanTypes = CleanTypes.Where(type => type.CleanTypeEnum != CleanType.MoveToDirectory).ToList();
+                    RaisePropertyChanged(nameof(CleanTypes));
+                    RaisePropertyChanged(nameof(CanMoveToDirectory));
                     break;
                 case FolderSelectModel select:
                     folders.AddRange(select.Folders);
@@ -215,8 +206,6 @@ namespace DuplicateFileDeleter.ViewModels
                         categories = FileCategory.Photo | FileCategory.Video | FileCategory.Audio;
                     break;
             }
-            if (folders.Count == 0)
-                folders.AddRange(Scan.ScanFolders.Select(path => path.Path));
 
             _scanManager = new ScanManager(ScanType, folders, categories);
             _scanManager.UpdateInfo += info => Invoke(() => ScanInfo = info);
@@ -234,6 +223,8 @@ namespace DuplicateFileDeleter.ViewModels
                 RootFileGroups = _scanManager.RootFileGroups;
                 AggregateInfo = _scanManager.AggregateInfo;
                 IsScanning = false;
+                if (errorFolders.Count > 0)
+                    Navigate.NavigateTo(PageToken.ErrorPathDlg, errorFolders);
             });
         }
 
@@ -361,8 +352,8 @@ namespace DuplicateFileDeleter.ViewModels
         }
 
         /// <summary>
-        /// Takes the removed files out of their groups and drops the groups left with fewer than two
-        /// files.
+        /// Takes the removed files out of their groups, drops the groups left with fewer than two
+        /// files and sums up what is left per category (the rows keep their checks).
         /// </summary>
         private void RemoveCleanedFiles(List<IScanFileInfo> removed)
         {
@@ -374,6 +365,10 @@ namespace DuplicateFileDeleter.ViewModels
             }
             RootFileGroups.AllFileGroups = new ConcurrentBag<FileGroupInfo>(RootFileGroups.AllFileGroups.Where(g => g.Files.Count > 1));
             RootFileGroups.UpdateExpand();
+            var hidden = AggregateInfo.CategoryInfos.Where(category => !category.IsSelected).Select(category => category.FileCategory).ToList();
+            AggregateInfo = _scanManager.GetAggregateInfo();
+            foreach (var category in AggregateInfo.CategoryInfos)
+                category.IsSelected = !hidden.Contains(category.FileCategory);
         }
     }
 }

@@ -207,9 +207,10 @@ namespace DuplicateFileDeleter.BLL.Excute
         }
 
         /// <summary>
-        /// The row of all duplicates first, then one per category, in the default order.
+        /// The row of all duplicates first, then one per category, in the default order; of the
+        /// groups as they are now (the scan page sums up anew after a removal).
         /// </summary>
-        private AggregateInfo GetAggregateInfo()
+        public AggregateInfo GetAggregateInfo()
         {
             var aggregateInfo = new AggregateInfo();
             var files = RootFileGroups.AllFileGroups.SelectMany(group => group.Files).ToList();
