@@ -51,30 +51,46 @@ namespace DuplicateFileDeleter.Helper
         }
 
         /// <summary>
-        /// Shows the file in the preview window, in the control of the kind
-        /// <see cref="BLL.PreviewSupport.PreviewSupport"/> picks from its extension. Call on the UI thread.
+        /// The control that previews the file, of the kind <see cref="BLL.PreviewSupport.PreviewSupport"/>
+        /// picks from its extension (a picture at its own size, fitted to the space it has); null for
+        /// a file with no preview kind or a picture that does not decode. Call on the UI thread.
         /// </summary>
-        public static void Preivew(string filePath)
+        public static System.Windows.UIElement GetPreviewControl(string filePath)
         {
-            System.Windows.UIElement content;
             switch (BLL.PreviewSupport.PreviewSupport.GetSupportPerviewType(Path.GetExtension(filePath)))
             {
                 case SupportPreviewType.ImageSupport:
-                    content = new ImageViewControl { ImagePath = filePath };
-                    break;
+                    try
+                    {
+                        return new System.Windows.Controls.Image { Source = filePath.GetBitmapSourceFromImageWithSvg(filePath.GetImageSize()), StretchDirection = System.Windows.Controls.StretchDirection.DownOnly };
+                    }
+                    catch (Exception)
+                    {
+                        return null;
+                    }
                 case SupportPreviewType.VideoSupport:
                 case SupportPreviewType.AudioSupport:
-                    content = new MediaControl { MediaPath = filePath };
-                    break;
+                    return new MediaControl { MediaPath = filePath };
                 case SupportPreviewType.PDFSupport:
-                    content = new PDFReaderControl { FilePath = filePath };
-                    break;
+                    return new PDFReaderControl { FilePath = filePath };
                 case SupportPreviewType.TxtSupport:
-                    content = new TxtReaderControl { FilePath = filePath };
-                    break;
+                    return new TxtReaderControl { FilePath = filePath };
                 default:
-                    OpenSystemDefaultOpenWith(filePath);
-                    return;
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Shows the file in the preview window, in the control <see cref="GetPreviewControl"/> makes;
+        /// a file it makes none for goes to <see cref="OpenSystemDefaultOpenWith"/>. Call on the UI thread.
+        /// </summary>
+        public static void Preivew(string filePath)
+        {
+            System.Windows.UIElement content = GetPreviewControl(filePath);
+            if (content == null)
+            {
+                OpenSystemDefaultOpenWith(filePath);
+                return;
             }
             if (previewWindow == null)
             {
