@@ -50,6 +50,9 @@ namespace DuplicateFileDeleter.Tests
             Write("sub/y.txt", "same content");
             // The same size, other content: no duplicate.
             Write("z.txt", "same_content");
+            // The same name and size, other content; on Google Drive Docs, which have no md5Checksum.
+            Write("doc.gdoc", "doc one");
+            Write("sub/doc.gdoc", "doc two");
             RunningState state = new RunningState { WebDiskType = drive };
             Assert.True(state.SignIn());
 

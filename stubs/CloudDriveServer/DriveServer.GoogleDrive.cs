@@ -10,6 +10,7 @@ namespace CloudDriveServer
     public partial class DriveServer
     {
         private const string GoogleFolderType = "application/vnd.google-apps.folder";
+        private const string GoogleDocType = "application/vnd.google-apps.document";
 
         /// <summary>
         /// GET /drive/v3/about (user); GET /drive/v3/files (q of "'ID' in parents", "trashed = ..",
@@ -122,9 +123,13 @@ namespace CloudDriveServer
             return Response.Json(200, page);
         }
 
+        /// <summary>
+        /// A .gdoc file (as Google's desktop client keeps a Google Doc) is served as a Google Doc,
+        /// which the API gives no md5Checksum for.
+        /// </summary>
         private string GoogleMimeType(string rel)
         {
-            return IsFolder(rel) ? GoogleFolderType : System.Web.MimeMapping.GetMimeMapping(rel);
+            return IsFolder(rel) ? GoogleFolderType : rel.EndsWith(".gdoc", System.StringComparison.OrdinalIgnoreCase) ? GoogleDocType : System.Web.MimeMapping.GetMimeMapping(rel);
         }
 
         private JObject GoogleFile(string rel)
@@ -147,7 +152,10 @@ namespace CloudDriveServer
             if (!IsFolder(rel))
             {
                 file["size"] = new FileInfo(FullOf(rel)).Length.ToString();
-                file["md5Checksum"] = DriveHashes.Md5(FullOf(rel));
+                if ((string)file["mimeType"] != GoogleDocType)
+                {
+                    file["md5Checksum"] = DriveHashes.Md5(FullOf(rel));
+                }
                 file["fileExtension"] = Path.GetExtension(rel).TrimStart('.');
                 if (ImageSize(rel) != null)
                 {

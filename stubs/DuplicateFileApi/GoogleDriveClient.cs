@@ -148,6 +148,11 @@ namespace DuplicateFileApi.Client
             {
                 request.ContentType = "application/json";
             }
+            else if (method == "DELETE")
+            {
+                // Without a length Mono at times fails writing the headers of a DELETE.
+                request.ContentLength = 0;
+            }
             return Read(request, json);
         }
 

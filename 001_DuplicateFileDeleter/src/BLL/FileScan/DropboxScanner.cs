@@ -61,7 +61,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
                 DropboxDriveWrapper.Instance.StopScan();
                 return;
             }
-            var files = driveFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5, file.Size, file.Name) }).ToList();
+            var files = driveFiles.Where(file => !string.IsNullOrEmpty(file.Md5)).Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5) }).ToList();
             AddCategoryCounts(files);
             AddOperateFiles(files);
         }

@@ -210,12 +210,12 @@ namespace DuplicateFileDeleter.BLL.FileScan
         }
 
         /// <summary>
-        /// A cloud file's code: the content hash its drive gives, else (a file the drive gives none
-        /// for) its size and name.
+        /// A cloud file's code: the content hash its drive gives. A file the drive gives none for
+        /// (a Google Doc, a shortcut) is left out of the scan, as the OneDrive client does.
         /// </summary>
-        protected static IFeatureCode DriveCode(string hash, ulong size, string name)
+        protected static IFeatureCode DriveCode(string hash)
         {
-            return new FeatureCode { Code = string.IsNullOrEmpty(hash) ? size + "|" + name : hash, CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType.GoogleDriver };
+            return new FeatureCode { Code = hash, CodeType = DuplicateFileDeleter.Enums.DuplicateFile.CodeType.GoogleDriver };
         }
 
         /// <summary>

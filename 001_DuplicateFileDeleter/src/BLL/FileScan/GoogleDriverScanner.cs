@@ -95,7 +95,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <param name="scaFiles"></param>
         private void AddScanFile(List<GoogleDriveFile> scaFiles)
         {
-            var files = scaFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5Checksum, (ulong)file.SizeLong, file.Name) }).ToList();
+            var files = scaFiles.Where(file => !string.IsNullOrEmpty(file.Md5Checksum)).Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5Checksum) }).ToList();
             AddCategoryCounts(files);
             AddOperateFiles(files);
         }

@@ -86,7 +86,7 @@ namespace DuplicateFileDeleter.BLL.FileScan
                 OneDriveWrapper.Instance.StopScan();
                 return;
             }
-            var files = scaFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5, file.Size, file.Name) }).ToList();
+            var files = scaFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5) }).ToList();
             AddCategoryCounts(files);
             AddOperateFiles(files);
         }
