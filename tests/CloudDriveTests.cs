@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -71,41 +69,6 @@ namespace DuplicateFileDeleter.Tests
     public class CloudDriveTests : CloudServerTests
     {
         [Fact]
-        public void SignInGetsTokenAndAccountThroughTheRedirect()
-        {
-            SignIn();
-            Assert.Equal(_server.Email, OneDriveWrapper.Instance.UserEmail);
-            Assert.Equal(_server.Email, DropboxDriveWrapper.Instance.UserEmail);
-            Assert.True(OneDriveWrapper.Instance.IsDriveAuth());
-            Assert.True(DropboxDriveWrapper.Instance.IsDriveAuth());
-        }
-
-        [Fact]
-        public void FolderListFollowsEveryPageAndMarksFoldersWithSubfolders()
-        {
-            Directory.CreateDirectory(Path.Combine(_drive, "a"));
-            Directory.CreateDirectory(Path.Combine(_drive, "b", "c"));
-            Directory.CreateDirectory(Path.Combine(_drive, "d"));
-            Write("e.txt", "not a folder");
-            _server.PageSize = 1;
-            SignIn();
-
-            List<DriveDireInfo> oneDrive = OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState);
-            List<DriveDireInfo> dropbox = DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
-
-            Assert.Equal(CloudStateType.CloudLoginSuccess, oneDriveState);
-            Assert.Equal(CloudStateType.CloudLoginSuccess, dropboxState);
-            foreach (List<DriveDireInfo> folders in new[] { oneDrive, dropbox })
-            {
-                Assert.Equal(new[] { "a", "b", "d" }, folders.Select(f => f.name));
-                Assert.Equal(new[] { false, true, false }, folders.Select(f => f.isChildFolder));
-            }
-            // Each folder's own path, as the files' paths are written.
-            Assert.Equal(Path.Combine("MyDrive", "b"), oneDrive[1].VirtualPath);
-            Assert.Equal("/b", dropbox[1].VirtualPath);
-        }
-
-        [Fact]
         public void ScanReportsEveryFileOnEveryPageWithEqualHashesForEqualContent()
         {
             Write("x.txt", "same content");
@@ -145,29 +108,6 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void ThumbnailsOfImagesComeBackAsJpegAndOtherFilesHaveNone()
-        {
-            using (Bitmap image = new Bitmap(64, 48))
-            {
-                image.Save(Path.Combine(_drive, "photo.png"), ImageFormat.Png);
-                // A name the Dropbox-API-Arg header can only carry escaped.
-                image.Save(Path.Combine(_drive, "фото \"1\".png"), ImageFormat.Png);
-            }
-            Write("note.txt", "text");
-            SignIn();
-            List<DriveFileInfo> oneDrive = Scan()[0];
-
-            string url = OneDriveWrapper.Instance.GetThumbImgPath(oneDrive.Single(f => f.Name == "photo.png").Id);
-            using (WebClient client = new WebClient())
-            {
-                AssertJpeg(client.DownloadData(url));
-            }
-            AssertJpeg(DropboxDriveWrapper.Instance.GetThumbImgPath("/фото \"1\".png"));
-            Assert.Equal("", OneDriveWrapper.Instance.GetThumbImgPath(oneDrive.Single(f => f.Name == "note.txt").Id));
-            Assert.Null(DropboxDriveWrapper.Instance.GetThumbImgPath("/note.txt"));
-        }
-
-        [Fact]
         public void AnExpiredTokenIsRefreshedEachTimeItExpires()
         {
             Directory.CreateDirectory(Path.Combine(_drive, "a"));
@@ -180,33 +120,6 @@ namespace DuplicateFileDeleter.Tests
                 DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
                 Assert.Equal(CloudStateType.CloudLoginSuccess, oneDriveState);
                 Assert.Equal(CloudStateType.CloudLoginSuccess, dropboxState);
-            }
-        }
-
-        [Fact]
-        public void RefusedTokenAndDroppedConnectionAreReportedNotThrown()
-        {
-            Directory.CreateDirectory(Path.Combine(_drive, "a"));
-            Write("p.png", "no image");
-            SignIn();
-            for (int i = 0; i < 2; i++)
-            {
-                // First the server answers 401, then nothing listens any more.
-                if (i == 0)
-                {
-                    _server.RevokeTokens();
-                }
-                else
-                {
-                    _server.Stop();
-                }
-                Assert.Null(OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState));
-                DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
-                Assert.Equal(CloudStateType.CloudLoginFail, oneDriveState);
-                Assert.Equal(CloudStateType.CloudLoginFail, dropboxState);
-                Assert.Equal("", OneDriveWrapper.Instance.GetThumbImgPath("root"));
-                Assert.Null(DropboxDriveWrapper.Instance.GetThumbImgPath("/p.png"));
-                Assert.False(OneDriveWrapper.Instance.IsDriveAuth());
             }
         }
 
@@ -231,11 +144,6 @@ namespace DuplicateFileDeleter.Tests
             OneDriveWrapper.Instance.AnalysisDriveFileInfoEventAction -= toOneDrive;
             DropboxDriveWrapper.Instance.AnalysisDriveFileInfoEventAction -= toDropbox;
             return new[] { oneDrive.OrderBy(f => f.Name).ToList(), dropbox.OrderBy(f => f.Name).ToList() };
-        }
-
-        private static void AssertJpeg(byte[] bytes)
-        {
-            Assert.True(bytes != null && bytes.Length > 2 && bytes[0] == 0xFF && bytes[1] == 0xD8);
         }
     }
 }

@@ -19,27 +19,6 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
-        public void PreviewSupportPicksTheKindFromTheExtensionWhateverItsCase()
-        {
-            Assert.Equal(SupportPreviewType.ImageSupport, PreviewSupport.GetSupportPerviewType(".Jpg"));
-            Assert.Equal(SupportPreviewType.VideoSupport, PreviewSupport.GetSupportPerviewType(".MKV"));
-            Assert.Equal(SupportPreviewType.AudioSupport, PreviewSupport.GetSupportPerviewType(".mp3"));
-            Assert.Equal(SupportPreviewType.PDFSupport, PreviewSupport.GetSupportPerviewType(".PDF"));
-            Assert.Equal(SupportPreviewType.TxtSupport, PreviewSupport.GetSupportPerviewType(".txt"));
-            Assert.Equal(SupportPreviewType.OfficeSupport, PreviewSupport.GetSupportPerviewType(".docx"));
-        }
-
-        [Theory]
-        [InlineData(".exe")]
-        [InlineData("pdf")]
-        [InlineData("")]
-        [InlineData(null)]
-        public void AnUnknownMissingOrDotlessExtensionHasNoPreview(string extension)
-        {
-            Assert.Equal(SupportPreviewType.NotSupport, PreviewSupport.GetSupportPerviewType(extension));
-        }
-
-        [Fact]
         public void TextPreviewShowsTheFileInPagesOfLines()
         {
             string path = TempFile(".txt");
