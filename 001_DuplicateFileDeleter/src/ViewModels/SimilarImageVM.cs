@@ -86,8 +86,6 @@ namespace DuplicateFileDeleter.ViewModels
             if (ScanedType != Enums.SimlarImage.CurrentScanedType.None)
                 return;
             List<string> folders = (obj as IEnumerable<string>)?.ToList() ?? new List<string>();
-            if (folders.Count == 0)
-                folders.AddRange(Models.Scan.Scan.ScanFolders.Select(path => path.Path));
             List<string> exceptFolders = Models.Scan.Scan.ExceptFolders.Select(path => path.Path).ToList();
             double similarThreshold = Models.Scan.ScanParameter.GetInstance().SimilarThreshold;
             ScanedType = Enums.SimlarImage.CurrentScanedType.Scanning;

@@ -6,14 +6,11 @@ using TS.ControlLibV2.Extends;
 namespace DuplicateFileDeleter.Models.Scan
 {
     /// <summary>
-    /// The folder lists the scan reads: the folders to scan when the scan page gets none, the excluded
-    /// folders as the dialogs list them (ExceptFolders) and as they were last saved (ExceptFolderName,
-    /// the list the scan skips).
+    /// The folder lists the scan reads: the excluded folders as the dialogs list them (ExceptFolders)
+    /// and as they were last saved (ExceptFolderName, the list the scan skips).
     /// </summary>
     public static class Scan
     {
-        public static BindableCollection<PathDataModel> ScanFolders { get; } = new BindableCollection<PathDataModel>();
-
         public static BindableCollection<PathDataModel> ExceptFolders { get; } = new BindableCollection<PathDataModel>();
 
         public static List<string> ExceptFolderName { get; } = new List<string>();
