@@ -24,11 +24,8 @@ namespace DuplicateFileDeleter.BLL.Filter
         {
         }
 
-        private readonly FileCategory _fileCategory;
-
         public FilterSuffix(FileCategory fileCategory)
         {
-            _fileCategory = fileCategory;
             Suffix = new SuffixList(fileCategory);
         }
 
@@ -64,7 +61,7 @@ namespace DuplicateFileDeleter.BLL.Filter
         /// </summary>
         public string IsContaintAny(List<string> suffixList, FileCategory category)
         {
-            var shipped = FileCategoryEx.DefDictExts.TryGetValue(_fileCategory, out var ours) && FileCategoryEx.DefDictExts.TryGetValue(category, out var theirs)
+            var shipped = FileCategoryEx.DefDictExts.TryGetValue(Suffix.FileCategory, out var ours) && FileCategoryEx.DefDictExts.TryGetValue(category, out var theirs)
                 ? ours.Intersect(theirs) : Enumerable.Empty<string>();
             return string.Join(",", Suffix.List.Intersect(suffixList.Select(Normalize)).Except(shipped));
         }
@@ -90,40 +87,41 @@ namespace DuplicateFileDeleter.BLL.Filter
         /// </summary>
         public class SuffixList
         {
-            private readonly FileCategory _fileCategory;
             private List<string> _list = new List<string>();
 
             public SuffixList(FileCategory fileCategory)
             {
-                _fileCategory = fileCategory;
+                FileCategory = fileCategory;
             }
+
+            internal FileCategory FileCategory { get; }
 
             public List<string> List
             {
                 get
                 {
-                    if (_fileCategory == FileCategory.None)
+                    if (FileCategory == FileCategory.None)
                         return _list;
-                    return FileCategoryEx.DictExts.TryGetValue(_fileCategory, out var list) ? list : new List<string>();
+                    return FileCategoryEx.DictExts.TryGetValue(FileCategory, out var list) ? list : new List<string>();
                 }
                 set
                 {
                     var list = value.Select(Normalize).Where(suffix => suffix.Length > 0).Distinct().ToList();
-                    if (_fileCategory == FileCategory.None)
+                    if (FileCategory == FileCategory.None)
                         _list = list;
                     else
-                        FileCategoryEx.DictExts[_fileCategory] = list;
+                        FileCategoryEx.DictExts[FileCategory] = list;
                 }
             }
 
             internal void Reset()
             {
-                if (_fileCategory == FileCategory.None)
+                if (FileCategory == FileCategory.None)
                     _list = new List<string>();
-                else if (FileCategoryEx.DefDictExts.TryGetValue(_fileCategory, out var defaults))
-                    FileCategoryEx.DictExts[_fileCategory] = new List<string>(defaults);
+                else if (FileCategoryEx.DefDictExts.TryGetValue(FileCategory, out var defaults))
+                    FileCategoryEx.DictExts[FileCategory] = new List<string>(defaults);
                 else
-                    FileCategoryEx.DictExts.Remove(_fileCategory);
+                    FileCategoryEx.DictExts.Remove(FileCategory);
             }
         }
     }
