@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using DuplicateFileDeleter.BLL;
+using DuplicateFileDeleter.BLL.Factory;
 using DuplicateFileDeleter.BLL.FileClean;
 using DuplicateFileDeleter.Enums.Base;
 using DuplicateFileDeleter.Helper;
@@ -77,6 +78,22 @@ namespace DuplicateFileDeleter.Tests
             Assert.Equal(FileStatus.Delete, vanished.FileStatus);
             Assert.Contains(updates, info => info.ScanHandleType == ScanHandleType.Clean && info.CurrentPercent == 100f);
             Assert.Equal(ScanHandleType.Finish, updates.Last().ScanHandleType);
+        }
+
+        [Fact]
+        public void StartingTheManagerAgainReportsTheNextRemovalOnce()
+        {
+            var manager = Clean(CleanType.Delete, new List<IScanFileInfo> { Checked("a/one.txt", "1") }, null, new List<CleanUpdateInfo>());
+            manager.Start();
+            int finishes = 0;
+            Action<string> count = statistic => Interlocked.Increment(ref finishes);
+            manager.CleanFinished += count;
+
+            Clean(CleanType.Delete, new List<IScanFileInfo> { Checked("a/two.txt", "2") }, null, new List<CleanUpdateInfo>());
+            FileCleanerFactory<IScanFileInfo>.Create(CleanType.Delete).Wait();
+            manager.CleanFinished -= count;
+
+            Assert.Equal(1, finishes);
         }
 
         [Fact]

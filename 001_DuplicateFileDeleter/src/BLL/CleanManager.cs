@@ -100,8 +100,10 @@ namespace DuplicateFileDeleter.BLL
 
             // CleanFileInfos must be set before Start, or Clear throws.
             CleanFileInfos.Clear();
-            // These handlers are added on every Start; calling Start again without Dispose adds
-            // them again and they fire more than once.
+            // Removed first, so that a second Start does not add them twice.
+            _cleaner.FinishCleanFile -= CleanFile;
+            _cleaner.FinishOperation -= SendFinishInformation;
+            _cleaner.UpdateCurrentInfo -= SendOperatorInformation;
             _cleaner.FinishCleanFile += CleanFile;
             _cleaner.FinishOperation += SendFinishInformation;
             _cleaner.UpdateCurrentInfo += SendOperatorInformation;
