@@ -71,9 +71,9 @@ namespace DuplicateFileDeleter.ViewModels
 
                 foreach (var item in MonitorPath)
                 {
-                    // StartsWith here is case-sensitive and culture-based, so "C:\A" matches
-                    // "C:\AB" as well as "C:\A\B". The check is textual, not by path segment.
-                    if (item.StartsWith(dialog.FileName))
+                    // Compared up to a separator, so "C:\A" matches "C:\A" and "C:\A\B" but not
+                    // "C:\AB".
+                    if ((item + "\\").StartsWith(dialog.FileName.TrimEnd('\\') + "\\"))
                     {
                         // The chosen folder is a prefix of an existing entry, i.e. the new folder
                         // contains a watched folder.
