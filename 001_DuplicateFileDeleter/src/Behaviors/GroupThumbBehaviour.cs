@@ -20,9 +20,8 @@ namespace DuplicateFileDeleter.Behaviors
         #region Fields
 
         /// <summary>
-        /// Starts unsignalled, so the first WaitOne in a mouse-enter thread blocks until some other
-        /// code calls Set; each dispatcher callback sets it again, so overlays are shown one at a
-        /// time.
+        /// Starts signalled, so the first mouse-enter thread passes WaitOne at once; each dispatcher
+        /// callback sets it again, so overlays are shown one at a time.
         /// </summary>
         private static readonly AutoResetEvent _showGate;
         /// <summary>
@@ -47,7 +46,7 @@ namespace DuplicateFileDeleter.Behaviors
         /// </summary>
         static GroupThumbBehaviour()
         {
-            _showGate = new AutoResetEvent(false);
+            _showGate = new AutoResetEvent(true);
             // Resource lookups use "as", so a missing or differently typed resource leaves a null
             // icon in the dictionary rather than throwing.
             _defaultIcons = new Dictionary<IndexTypes.DataType, ImageSource>
@@ -137,12 +136,14 @@ namespace DuplicateFileDeleter.Behaviors
         private void AssociatedObjectOnMouseEnter(object sender, RoutedEventArgs e)
         {
             // Runs on a fresh thread because WaitOne and the optional ten-second sleep would
-            // otherwise freeze the UI thread.
+            // otherwise freeze the UI thread. The behaviour's AssociatedObject may only be read on
+            // the UI thread, so the control is taken here.
+            var thumb = AssociatedObject;
             new Thread(() =>
             {
                 // While busy, PNG thumbs wait ten seconds before queuing for the gate; other
                 // thumbs go straight to WaitOne.
-                if (_isBusy && AssociatedObject.IsPng)
+                if (_isBusy && thumb.IsPng)
                 {
                     try
                     {
@@ -155,9 +156,9 @@ namespace DuplicateFileDeleter.Behaviors
                 _showGate.WaitOne();
                 // Visibility may only be changed on the control's own dispatcher, so the
                 // background thread hands the work over and releases the gate from there.
-                AssociatedObject.Dispatcher.InvokeAsync(() =>
+                thumb.Dispatcher.InvokeAsync(() =>
                 {
-                    AssociatedObject.Grid_All.Visibility = Visibility.Visible;
+                    thumb.Grid_All.Visibility = Visibility.Visible;
                     _showGate.Set();
                 });
             }).Start();

@@ -123,24 +123,23 @@ namespace DuplicateFileDeleter.Behaviors
 
         protected override void OnAttached()
         {
-            AssociatedObject.MouseWheel += OnMouseWheel;
+            AssociatedObject.PreviewMouseWheel += OnMouseWheel;
         }
 
         protected override void OnDetaching()
         {
-            AssociatedObject.MouseWheel -= OnMouseWheel;
+            AssociatedObject.PreviewMouseWheel -= OnMouseWheel;
         }
 
         private void OnMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            // An inner control that already handled the wheel keeps its scroll; this one then
-            // marks every event handled so outer viewers never see it.
+            // Runs in the preview, before the viewer's own wheel handler marks the event handled;
+            // an outer viewer that already turned its page keeps the wheel.
             if (e.Handled)
             {
                 return;
             }
 
-            e.Handled = true;
             switch (_orientation)
             {
                 case 0:
@@ -194,7 +193,8 @@ namespace DuplicateFileDeleter.Behaviors
                         {
                             // Pins the view to the edge just passed, top for an upward wheel and
                             // bottom for a downward one, so the next notch can turn the page
-                            // again.
+                            // again; handled, so the viewer does not scroll the new page too.
+                            e.Handled = true;
                             AssociatedObject.ScrollToVerticalOffset(e.Delta > 0 ? 0 : AssociatedObject.ScrollableHeight);
                         }
                     }
@@ -242,6 +242,7 @@ namespace DuplicateFileDeleter.Behaviors
 
                         if (b)
                         {
+                            e.Handled = true;
                             AssociatedObject.ScrollToHorizontalOffset(e.Delta > 0 ? 0 : AssociatedObject.ScrollableWidth);
                         }
                     }

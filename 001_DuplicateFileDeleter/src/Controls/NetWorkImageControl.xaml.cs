@@ -80,7 +80,7 @@ namespace DuplicateFileDeleter.Controls {
                     // OnLoad reads the whole stream during EndInit, so the image stays valid after
                     // the using block disposes the stream.
                     image.CacheOption = BitmapCacheOption.OnLoad;
-                    image.CreateOptions = BitmapCreateOptions.IgnoreImageCache | BitmapCreateOptions.DelayCreation;
+                    image.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
                     image.EndInit();
                     this.ImageContorl.Source = image;
 

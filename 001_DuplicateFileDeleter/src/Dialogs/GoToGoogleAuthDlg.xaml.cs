@@ -63,12 +63,18 @@ namespace DuplicateFileDeleter.Dialogs
 
 
 
-            await Task.WhenAny(t1,DuplicateFileApi.GoogleAuthChecker.CheckAccessTokenAsync());
+            Task<bool> check = DuplicateFileApi.GoogleAuthChecker.CheckAccessTokenAsync();
+            await Task.WhenAny(t1,check);
 
             // Cancels only the timer's token; the access-token check is left to finish on its own.
             cancellationTokenSource.Cancel();
 
-            // Success is recorded whichever task completed first, including when the timer wins.
+            // Success only when the check finished within the three seconds and authorized;
+            // otherwise the result stays as it is and the dialog stays open for another click.
+            if (check.Status != TaskStatus.RanToCompletion || !check.Result)
+            {
+                return;
+            }
             ButtonResult = GoogleAuthResult.AuthSuccess;
 
             ModernMessageDialog messageDialog = new ModernMessageDialog(

@@ -12,7 +12,7 @@ namespace DuplicateFileDeleter.Helper
 
     public partial class DragDropAttribute
     {
-        private static readonly DependencyPropertyKey IdPropertyKey = DependencyProperty.RegisterAttachedReadOnly("", typeof(string), typeof(DependencyObject), new PropertyMetadata((object)null));
+        private static readonly DependencyPropertyKey IdPropertyKey = DependencyProperty.RegisterAttachedReadOnly("Id", typeof(string), typeof(DependencyObject), new PropertyMetadata((object)null));
         public static DependencyProperty IdProperty = IdPropertyKey.DependencyProperty;
         /// <summary>
         /// Setting IsOpen to true attaches the drag handlers and setting it to false detaches them;
@@ -139,7 +139,8 @@ namespace DuplicateFileDeleter.Helper
             // 返回文件或文件夹的路径数组
             var filters = GetFilter(sender as DependencyObject)?.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
-            if (filters != null)
+            // An unset (empty) filter lets every file through.
+            if (filters != null && filters.Length > 0)
             {
                 try
                 {

@@ -48,10 +48,18 @@ namespace DuplicateFileDeleter.Helper
         /// </summary>
         public static void ReRegisterWindowDropTarget(Window window)
         {
-            // Before the window loads its handle may still be zero; registration waits for Loaded,
-            // and each call adds another handler.
+            // A loaded window is registered again at once. Before the window loads its handle may
+            // still be zero; registration then waits for Loaded, and each such call adds another
+            // handler.
             RevokeDropTarget(new WindowInteropHelper(window).Handle);
-            window.Loaded += (s, e) => RegisterDropTarget(new WindowInteropHelper(window).Handle);
+            if (window.IsLoaded)
+            {
+                RegisterDropTarget(new WindowInteropHelper(window).Handle);
+            }
+            else
+            {
+                window.Loaded += (s, e) => RegisterDropTarget(new WindowInteropHelper(window).Handle);
+            }
         }
 
         /// <summary>
