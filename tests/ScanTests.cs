@@ -7,6 +7,8 @@ using DuplicateFileDeleter.BLL;
 using DuplicateFileDeleter.BLL.Excute;
 using DuplicateFileDeleter.BLL.FileScan.ContentScan;
 using DuplicateFileDeleter.Enums.DuplicateFile;
+using DuplicateFileDeleter.Helper;
+using DuplicateFileDeleter.Models.GoogleDrive;
 using DuplicateFileDeleter.Models.Scan;
 using Xunit;
 using ScanType = DuplicateFileDeleter.Enums.DuplicateFile.ScanType;
@@ -96,6 +98,29 @@ namespace DuplicateFileDeleter.Tests
 
             var group = Assert.Single(RunScan(ScanType.Content, "A", "B").RootFileGroups.AllFileGroups);
             Assert.Equal(new[] { first, second }.OrderBy(path => path), Paths(group));
+        }
+
+        [Fact]
+        public void FilesShorterThanTheBlockPlanAreHashedAndGrouped()
+        {
+            // The low code plans 4 blocks of 1 byte here: the last two start at or past the end.
+            string first = Write("A/tiny.txt", "ab");
+            string second = Write("B/tiny copy.txt", "ab");
+            Write("B/other.txt", "ac");
+
+            var group = Assert.Single(RunScan(ScanType.Content, "A", "B").RootFileGroups.AllFileGroups);
+            Assert.Equal(new[] { first, second }.OrderBy(path => path), Paths(group));
+        }
+
+        [Fact]
+        public void TheFolderTidyDropsOnlyFoldersInsideAnotherWhateverTheirOrder()
+        {
+            string data = Path.Combine(_root, "Data"), data2 = Path.Combine(_root, "Data2"), sub = Path.Combine(data, "Sub");
+
+            Assert.Equal(new[] { data, data2 }, PathTidyHelper.FilterPath(new List<string> { sub, data2, data }));
+            Assert.Equal(new[] { data, data2 }, PathTidyHelper.GetRecycleBin(new List<string> { sub, data2, data }));
+            var folders = new[] { sub, data, data2 }.Select(name => new GoogleDriveFolder { Name = name }).ToList();
+            Assert.Equal(new[] { data, data2 }, PathTidyHelper.FilterGooglePath(folders).Select(folder => folder.Name));
         }
 
         [Fact]

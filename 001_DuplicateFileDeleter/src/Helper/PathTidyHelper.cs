@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using DuplicateFileDeleter.Models.GoogleDrive;
 
@@ -27,10 +28,10 @@ namespace DuplicateFileDeleter.Helper
 
             foreach (var path in scanPath)
             {
-                // A path is dropped when it starts with a kept path; the test is by text, so
-                // "C:\Data2" is dropped after "C:\Data", and the compare follows the current
+                // A path is dropped when it is a kept path or lies inside one, so "C:\Data\Sub" is
+                // dropped after "C:\Data" but "C:\Data2" is kept; the compare follows the current
                 // culture.
-                if (listResult.Any(s => path.StartsWith(s))) continue;
+                if (listResult.Any(s => IsSameOrInside(path, s, StringComparison.CurrentCulture))) continue;
 
                 //不被已添加的路径包含，则添加
                 listResult.Add(path);
@@ -49,12 +50,11 @@ namespace DuplicateFileDeleter.Helper
 
             //扫描下载顶级文件夹
             var oneLevelDir = new List<string>();
-            // Unlike FilterPath, the names are not sorted first, so a child listed before its
-            // parent is kept as well.
-            foreach (var v in listResult)
+            // As in FilterPath, shorter names come first so a parent is kept before its children.
+            foreach (var v in listResult.OrderBy(s => s.Length))
             {
                 // Names are compared ordinally, so case and culture do not affect the match.
-                if (oneLevelDir.Any(s => v.StartsWith(s, StringComparison.Ordinal))) continue;
+                if (oneLevelDir.Any(s => IsSameOrInside(v, s, StringComparison.Ordinal))) continue;
 
                 oneLevelDir.Add(v);
             }
@@ -99,16 +99,26 @@ namespace DuplicateFileDeleter.Helper
         public static List<string> GetRecycleBin(List<string> scanFolder)
         {
             var path = new List<string>();
-            // With no sorting, a path is only dropped when a path that starts it came earlier in
-            // the list.
-            foreach (var v in scanFolder)
+            // Shorter paths come first, so a path is dropped when it is or lies inside another.
+            foreach (var v in scanFolder.OrderBy(s => s.Length))
             {
-                if (path.Any(s => v.StartsWith(s))) continue;
+                if (path.Any(s => IsSameOrInside(v, s, StringComparison.CurrentCulture))) continue;
 
                 path.Add(v);
             }
 
             return path;
+        }
+
+        /// <summary>
+        ///     Whether path is folder itself or lies inside it (the match ends at a separator).
+        /// </summary>
+        private static bool IsSameOrInside(string path, string folder, StringComparison comparison)
+        {
+            // A root such as "C:\" loses its end separator so the test below finds one at the cut.
+            folder = folder.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            return path.StartsWith(folder, comparison) && (path.Length == folder.Length
+                || path[folder.Length] == Path.DirectorySeparatorChar || path[folder.Length] == Path.AltDirectorySeparatorChar);
         }
 
         #endregion
