@@ -130,5 +130,27 @@ namespace DuplicateFileDeleter.Tests
                 TSUI.Services.Config.Instance.ScanConfig.AutoRemove = false;
             }
         }
+
+        [Fact]
+        public void SimilarRemovalIsSkippedOnlyWhenTheMoveFolderLacksRoom()
+        {
+            TSUI.Services.Config.Instance.ScanConfig.AutoRemove = true;
+            try
+            {
+                Assert.False(PathHelper.CheckIsNeedRemove(true, 0, 1, 100, true, 100));
+                Assert.True(PathHelper.CheckIsNeedRemove(true, 0, 1, 100, true, 99));
+            }
+            finally
+            {
+                TSUI.Services.Config.Instance.ScanConfig.AutoRemove = false;
+            }
+        }
+
+        [Fact]
+        public void TheFullSuffixKeepsEveryPartAfterTheName()
+        {
+            Assert.Equal(".tar.gz", PathHelper.GetFullExt("backup.tar.gz"));
+            Assert.Equal("", PathHelper.GetFullExt("gz"));
+        }
     }
 }

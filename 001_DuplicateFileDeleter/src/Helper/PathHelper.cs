@@ -204,14 +204,13 @@ namespace DuplicateFileDeleter.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFullExt(string ext)
         {
-            // Each dot-separated part after the first is rebuilt in reverse order, e.g. "a.b.c"
-            // gives ".c.b" and "gz" with no dot gives "".
+            // Every dot-separated part after the first is kept in order, e.g. "a.tar.gz" gives
+            // ".tar.gz" and "gz" with no dot gives "".
             var exts = ext.Split('.');
             var fullExt = "";
 
-            for (var i = exts.Count() - 1; i >= 0; i--)
-                if (i != exts.Count() - 1)
-                    fullExt += "." + exts[i];
+            for (var i = 1; i < exts.Count(); i++)
+                fullExt += "." + exts[i];
 
             return fullExt;
         }
@@ -355,12 +354,12 @@ namespace DuplicateFileDeleter.Helper
             //如果选择类似重复文件，则需要判断当前的文件占用空间是否已经超过了最大的移动文件夹空间限制
             if (isSimilarRemove)
             {
-                // The space flag is set when the move folder size is less than the total repeat
-                // size, and true is then returned either way.
+                // The file is skipped, and the space flag set, only when the move folder size is less
+                // than the total repeat size.
                 SetNotEnoughSpace(moveToDirSize < repeatFileSize);
                 Scaner.NotEnoughSpaceSize = moveToDirSize;
 
-                return true;
+                return moveToDirSize < repeatFileSize;
             }
 
             // False is only reached when no earlier rule applies.
