@@ -81,6 +81,16 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
+        public void TheAddressListIsSavedBesideTheSettingsAndTheAppSettingsAreRead()
+        {
+            FileCollectConfig.WriteConfig("someone@example.com");
+
+            var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<CollectConfig>(File.ReadAllText(Path.Combine(_root, "CollectConfig.json")));
+            Assert.Equal(new[] { "someone@example.com", "" }, saved.email);
+            Assert.Equal("127.0.0.1:8080", AppConfigHelper.Instance.DownloadServiceUrl);
+        }
+
+        [Fact]
         public void ExtensionsSavedForACategoryAreReadBackAfterARestartAndSteerTheNextScan()
         {
             Write("A/report.txt", "text");

@@ -73,6 +73,7 @@ namespace DuplicateFileDeleter.Helper
         private AppConfigHelper()
         {
             _configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            _downloadServiceUrl = GetAppSettingValue("DownloadServiceUrl", string.Empty);
         }
 
         /// <summary>

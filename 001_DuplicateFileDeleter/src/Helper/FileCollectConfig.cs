@@ -14,7 +14,10 @@ namespace DuplicateFileDeleter.Helper
     {
         private static ILogger logger = LogManager.GetCurrentClassLogger();
 
-        private static string configPath;
+        /// <summary>
+        /// CollectConfig.json beside the settings file (SQLiteConfigHelper.DataBasePath).
+        /// </summary>
+        private static string configPath => Path.Combine(Path.GetDirectoryName(SQLiteConfigHelper.DataBasePath), "CollectConfig.json");
 
         public static void DownloadService()
         {
@@ -58,7 +61,8 @@ namespace DuplicateFileDeleter.Helper
             // Skips writing when the file held JSON that deserialized to null or to an empty list.
             if (collect != null && collect.email.Count > 0)
             {
-                // Overwrites the whole file; configPath must be set before this runs.
+                // Overwrites the whole file, creating its folder when none is there yet.
+                Directory.CreateDirectory(Path.GetDirectoryName(configPath));
                 using (StreamWriter streamWriter = new StreamWriter(configPath))
                 {
                     string json = JsonConvert.SerializeObject(collect);
