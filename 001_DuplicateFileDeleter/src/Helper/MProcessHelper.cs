@@ -188,11 +188,11 @@ namespace DuplicateFileDeleter.Helper
                 if (winShowModel == -1)
                     GetWindowState(process, out winShowModel);
 
-                // A window already in the normal state is reported as not handled, so callers move
-                // on to the next process.
+                // A window already in the normal state needs no search by title: it is only brought
+                // to the front, and reported as handled when that works.
                 if(winShowModel == SW_SHOWNORMAL)
                 {
-                    return false;
+                    return HideWindow(process);
                 }
 
                 #endregion
@@ -359,15 +359,15 @@ namespace DuplicateFileDeleter.Helper
         /// <returns>成功标识</returns>
         public static bool ActiveWindow(IntPtr hwnd)
         {
-            // SC_RESTORE through WM_SYSCOMMAND restores a minimized or maximized window to its
-            // normal size.
+            // SC_RESTORE through WM_SYSCOMMAND restores a minimized window to its former size; a
+            // maximized one is left maximized.
             const int WM_SYSCOMMAND = 0x112;
             const int SC_RESTORE = 0xF120;
-            if (IsWindowVisible(hwnd))
+            if (IsIconic(hwnd))
             {
                 Log.Debug("on ActiveWindow, window is minimized");
 
-                // Sent only when the window is visible, as reported by IsWindowVisible.
+                // Sent only when the window is minimized, as reported by IsIconic.
                 // SendMessage blocks until the target thread processes the message.
                 SendMessage(hwnd, WM_SYSCOMMAND, (IntPtr)SC_RESTORE, IntPtr.Zero);
             }
@@ -427,6 +427,9 @@ namespace DuplicateFileDeleter.Helper
         
         [DllImport("User32.dll", EntryPoint = "IsWindowVisible")]
         private static extern bool IsWindowVisible(IntPtr hWnd);
+
+        [DllImport("User32.dll", EntryPoint = "IsIconic")]
+        private static extern bool IsIconic(IntPtr hWnd);
 
         //定义边框
         private struct RECT

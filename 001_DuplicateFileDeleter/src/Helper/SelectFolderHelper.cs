@@ -23,15 +23,16 @@ namespace DuplicateFileDeleter.Helper
             dlg.InitialDirectory = AppDomain.CurrentDomain.BaseDirectory;
             dlg.IsFolderPicker = true;
             dlg.Multiselect = !isScanPath;
-            // Any result other than Cancel takes the first chosen name, so with Multiselect on,
-            // every extra folder is dropped.
-            if (dlg.ShowDialog() != CommonFileDialogResult.Cancel)
+            // An Ok takes the first chosen name, so with Multiselect on, every extra folder is
+            // dropped.
+            var result = dlg.ShowDialog();
+            if (result == CommonFileDialogResult.Ok)
             {
                 return dlg.FileNames.First();
             }
-            // Cancelling the modern picker does not end the selection; it falls through to the
-            // classic dialog.
-            return SelectFolderWithOpenFileDlg(titleText);
+            // Cancelling ends the selection (an empty path, as the classic dialog gives); only a
+            // picker that gave no result falls through to the classic dialog.
+            return result == CommonFileDialogResult.Cancel ? "" : SelectFolderWithOpenFileDlg(titleText);
         }
 
         public static string SelectFolderWithOpenFileDlg(string titleText)

@@ -132,6 +132,7 @@ namespace DuplicateFileDeleter.Helper
 
             Icon = 0x100,
             DisplayName = 0x200,
+            SysIconIndex = 0x4000,
             Selected = 0x10000
         }
 
@@ -237,9 +238,10 @@ namespace DuplicateFileDeleter.Helper
             {
                 LOGHELPER1.Mail("GetFileIcon - 1");
 
-                // 528 is 0x210, the Icon and DisplayName bits; the call sites OR in Selected on
-                // top of it.
-                uint flag = 528U;
+                // 784 is 0x310: the Icon, DisplayName and UseFileAttributes (0x10) bits, so the icon
+                // comes from the attributes passed and the name's type; the call sites OR in
+                // Selected on top of it.
+                uint flag = 784U;
 
                 LOGHELPER1.Mail("GetFileIcon - 2");
 
@@ -320,9 +322,9 @@ namespace DuplicateFileDeleter.Helper
                     LOGHELPER1.Mail("GetFileIcon - 11");
 
                     // Second lookup, without Selected and with no attributes; its only purpose is
-                    // to read the system image list index.
+                    // to read the system image list index, so it asks for no icon handle.
                     SHGetFileInfo(fileName, 0u, ref shfi_,
-                        (uint)Marshal.SizeOf(shfi_), (uint)(SHGFI.DisplayName | SHGFI.Icon));
+                        (uint)Marshal.SizeOf(shfi_), (uint)(SHGFI.DisplayName | SHGFI.SysIconIndex));
 
                     LOGHELPER1.Mail("GetFileIcon - 12");
 
