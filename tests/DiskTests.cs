@@ -51,6 +51,20 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
+        public void AFolderAddedAgainIsReadAfreshNotTwice()
+        {
+            var builder = new DiskFileSystemBuilder();
+            builder.AddOrUpdateDirectory(_dir);
+            File.Delete(Path.Combine(_dir, "a.bin"));
+            Assert.True(builder.AddOrUpdateDirectory(_dir));
+            var scanned = builder.GetLiveHierarchy().Children.Single();
+
+            Assert.Equal(350UL, scanned.Size);
+            Assert.Equal(new[] { "sub", "empty" }, scanned.Children.Select(c => c.Name));
+            Assert.Equal(new[] { "b.bin", "c.bin" }, builder.GetFiles().Select(f => f.Name).OrderBy(n => n));
+        }
+
+        [Fact]
         public void BigFileListHoldsEveryFileBiggestFirst()
         {
             var builder = new DiskFileSystemBuilder();

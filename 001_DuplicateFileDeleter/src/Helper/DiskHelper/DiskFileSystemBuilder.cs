@@ -284,6 +284,20 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                 };
             }
 
+            // A folder added before is read afresh: what its earlier scan found leaves the tree
+            // and the flat index first.
+            var earlier = _root.Children?.FirstOrDefault(c => string.Equals(c.FullPath, dirInfo.FullName, StringComparison.OrdinalIgnoreCase));
+            if (earlier != null)
+            {
+                var earlierItems = new HashSet<DiskFileSystemItem>(earlier.GetFilesFromLoopFolder());
+                lock (_fileListLock)
+                {
+                    _filesList.RemoveAll(earlierItems.Contains);
+                    _filesSet.ExceptWith(earlierItems.Select(a => a.FullPath));
+                }
+                _root.Children.Remove(earlier);
+            }
+
             if (dirInfo.FullName.Length > 256)
             {
                 _logger.Warn($"too long path ({dirInfo.FullName.Length} characters):{dirInfo.FullName}");
