@@ -121,7 +121,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var path = item.Path;
             // The size is computed on a worker thread, and the result is written back after the
             // await. Only the last entry in the list is refreshed.
-            item.Size = await Task.Run(() => GetDirectorySize(path));
+            try
+            {
+                item.Size = await Task.Run(() => GetDirectorySize(path));
+            }
+            catch (UnauthorizedAccessException e)
+            {
+                MessageBox.Show(e.Message);
+            }
         }
 
         #region File
@@ -246,9 +253,16 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             // This runs synchronously on the calling thread, so a large tree delays the UI until
             // the walk ends.
-            a.Size = GetDirectorySize(a.Path);
+            try
+            {
+                a.Size = GetDirectorySize(a.Path);
 
-            a.FileCount = CountFiles(a.Path);
+                a.FileCount = CountFiles(a.Path);
+            }
+            catch (UnauthorizedAccessException e)
+            {
+                MessageBox.Show(e.Message);
+            }
         }
 
         int CountFiles(string a)
