@@ -1704,23 +1704,20 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     // For a locked file in move-to mode with lock handling on, the owning
                     // processes are killed via Handle64.exe next to the executable. If that fails,
                     // a hold-and-rename is tried, and only if both fail is an error shown; the
-                    // item stays listed.
+                    // item stays listed. Once freed, the switch below moves it.
                     if (Settings.Default.IsUseLockException &&
                         cleanType == CleanType.MoveToDirectory)
                     {
                         var runtimeAssembly = Assembly.GetExecutingAssembly().Location;
                         var fileDir = Path.GetDirectoryName(runtimeAssembly);
                         var exeFile = CleanTask.FullPath;
-                        if (DuplicateFileApi.Process.KillProcessUsingFiles(
+                        if (!DuplicateFileApi.Process.KillProcessUsingFiles(
                             Path.Combine(fileDir ?? string.Empty, @"Handle64.exe"), new[] { exeFile }))
-                        {
-                            RemoveDic.ExcuteClean(CleanTask);
-                        }
-                        else
                         {
                             if (DuplicateFileApi.Process.HoldFileToDelete(CleanTask.FullPath, out string newFileName))
                             {
-                                RemoveDic.ExcuteClean(CleanTask);
+                                // The held file takes its own name back, so it is moved under it.
+                                File.Move(newFileName, CleanTask.FullPath);
                             }
                             else
                             {
@@ -1965,23 +1962,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             var listFiles = CurrentView.Cast<DiskFileSystemItem>();
             var hasList = listFiles.Where(a => !a.IsDirectory && (a.IsFlag ?? false)).ToList();
-            var noList = listFiles.Except(hasList).ToList();
             foreach (var o in hasList)
             {
                 o.IsFlag = false;
             }
 
-            //取消上次
-            foreach (var o in noList)
-            {
-                if (string.IsNullOrWhiteSpace(o.FullPath))
-                {
-                    continue;
-                }
-
-                //执行打开文件
-                StartExplorer(file);
-            }
+            //执行打开文件
+            StartExplorer(file);
         }
 
         /// <summary>
@@ -2010,15 +1997,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 {
                     o.Parent.IsFlag = false;
                 }
-
-                if (string.IsNullOrWhiteSpace(o.FullPath))
-                {
-                    continue;
-                }
-
-                //执行打开文件
-                StartExplorer(file);
             }
+
+            //执行打开文件
+            StartExplorer(file);
         }
 
         /// <summary>
@@ -2226,16 +2208,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     }
 
                     break;
-                // Turning preview off calls ChangeStatistics, not ChangeFastViewChanged.
                 case false:
                     //反射快速预览
                     try
                     {
                         var cobFastViewEvent =
-                            type.InvokeMember("ChangeStatistics",
+                            type.InvokeMember("ChangeFastViewChanged",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
-                                new object[] { vm, vm.TheInformationStatisticsIsEnabled });
+                                new object[] { vm, vm.TheFastViewIsEnabled });
                     }
                     catch (Exception e)
                     {
@@ -2603,14 +2584,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             var lstDir = ani.Children.Where(a => a.IsDirectory && Date(a.Name) <= now)
                                 .ToList();
                             // A product with a single dated folder is left alone; otherwise every
-                            // folder dated up to now is checked.
+                            // folder dated up to now but the newest is checked.
                             if (lstDir.Count == 1)
                             {
                                 continue;
                             }
 
                             //非最后个目录全部移除
-                            foreach (var dir in lstDir)
+                            foreach (var dir in lstDir.OrderBy(a => Date(a.Name)).Take(lstDir.Count - 1))
                             {
                                 dir.IsFlag = true;
                             }
