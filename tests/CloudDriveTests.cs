@@ -123,6 +123,36 @@ namespace DuplicateFileDeleter.Tests
             }
         }
 
+        [Fact]
+        public void NoAnswerAtSignInRefreshListingScanOrRemovalIsReportedAsAFailure()
+        {
+            int port = new Uri(_server.BaseUrl).Port;
+            Action<string> browse = WebSiteHelper.Browser;
+            // The server stops after the browser step, so the token request gets no answer.
+            WebSiteHelper.Browser = url => { browse(url); _server.Stop(); };
+            Assert.False(OneDriveWrapper.Instance.LoginOneDrive());
+            _server.Start(port);
+            Assert.False(DropboxDriveWrapper.Instance.LoginDropBox());
+            WebSiteHelper.Browser = browse;
+            // Then with a live token, and with an expired one whose refresh gets no answer.
+            for (int i = 0; i < 2; i++)
+            {
+                _server.ExpiresIn = i == 0 ? 3600 : 1;
+                _server.Start(port);
+                SignIn();
+                _server.Stop();
+                Thread.Sleep(i * 2100);
+                OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState);
+                DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
+                Assert.Equal(CloudStateType.CloudLoginFail, oneDriveState);
+                Assert.Equal(CloudStateType.CloudLoginFail, dropboxState);
+                Assert.All(Scan(), Assert.Empty);
+                Assert.False(OneDriveWrapper.Instance.RemoveFile("x", "x.txt", false));
+                Assert.False(OneDriveWrapper.Instance.RemoveFile("x", "x.txt", true));
+                Assert.False(DropboxDriveWrapper.Instance.RemoveFile("id:x", "/x.txt", true));
+            }
+        }
+
         private static void SignIn()
         {
             Assert.True(OneDriveWrapper.Instance.LoginOneDrive());

@@ -736,17 +736,26 @@ namespace CYSAREX.HttpDrive
                 System.Net.Http.HttpResponseMessage response;
                 // A permanent delete uses a POST with an empty body to permanentDelete. Otherwise
                 // a DELETE on the item moves it to the recycle bin.
-                if (isFoveverDel)
+                try
                 {
-                    var content = new System.Net.Http.StringContent(string.Empty);
-                    url = HttpClientHelper.CombineUrl(_cloudUrlHost, $"/v1.0/me/drive/items/{fileID}/permanentDelete");
-                    // .Result blocks the calling thread until the request finishes.
-                    response = httpClient.PostAsync(url, content).Result;
+                    if (isFoveverDel)
+                    {
+                        var content = new System.Net.Http.StringContent(string.Empty);
+                        url = HttpClientHelper.CombineUrl(_cloudUrlHost, $"/v1.0/me/drive/items/{fileID}/permanentDelete");
+                        // .Result blocks the calling thread until the request finishes.
+                        response = httpClient.PostAsync(url, content).Result;
+                    }
+                    else
+                    {
+                        url = HttpClientHelper.CombineUrl(_cloudUrlHost, $"/v1.0/me/drive/items/{fileID}");
+                        response = httpClient.DeleteAsync(url).Result;
+                    }
                 }
-                else
+                catch (AggregateException ex)
                 {
-                    url = HttpClientHelper.CombineUrl(_cloudUrlHost, $"/v1.0/me/drive/items/{fileID}");
-                    response = httpClient.DeleteAsync(url).Result;
+                    // No answer (no network, refused, timed out): nothing was deleted.
+                    Console.WriteLine("Error: " + ex.InnerException?.Message);
+                    return false;
                 }
 
                 // 4) 判断结果: OneDrive 删除成功会返回 204 No Content

@@ -427,9 +427,10 @@ namespace CYSAREX.HttpDrive.DropBox
                         }
                         if (dropboxInfoType.has_more)
                         {
-                            // Each further page recurses and overwrites cloudStateType, but this
-                            // frame sets it to success again after the try.
+                            // Each further page recurses and sets cloudStateType, which stands,
+                            // so a failed later page is not reported as success.
                             _driveDireInfos.AddRange(GetFolderInfo(dropboxInfoType.cursor, out cloudStateType, true));
+                            return _driveDireInfos;
                         }
                     }
                 }
@@ -459,8 +460,7 @@ namespace CYSAREX.HttpDrive.DropBox
                 // This is the only path that returns null instead of a list.
                 return null;
             }
-            // A second assignment is needed because out parameters must be set on every path,
-            // including after the catch.
+            // Reached only when the last page of the listing was read.
             cloudStateType = CloudStateType.CloudLoginSuccess;
             return _driveDireInfos;
 
