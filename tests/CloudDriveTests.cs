@@ -4,6 +4,8 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using CloudDriveServer;
 using CYSAREX.Common.Helper;
@@ -128,29 +130,74 @@ namespace DuplicateFileDeleter.Tests
         {
             int port = new Uri(_server.BaseUrl).Port;
             Action<string> browse = WebSiteHelper.Browser;
-            // The server stops after the browser step, so the token request gets no answer.
-            WebSiteHelper.Browser = url => { browse(url); _server.Stop(); };
-            Assert.False(OneDriveWrapper.Instance.LoginOneDrive());
-            _server.Start(port);
-            Assert.False(DropboxDriveWrapper.Instance.LoginDropBox());
-            WebSiteHelper.Browser = browse;
-            // Then with a live token, and with an expired one whose refresh gets no answer.
-            for (int i = 0; i < 2; i++)
+            TcpListener dropper = null;
+            try
             {
-                _server.ExpiresIn = i == 0 ? 3600 : 1;
+                // After the browser step every request is read and its connection closed unanswered.
+                WebSiteHelper.Browser = url => { browse(url); dropper = DropEveryRequest(port); };
+                Assert.False(OneDriveWrapper.Instance.LoginOneDrive());
+                dropper.Stop();
                 _server.Start(port);
-                SignIn();
-                _server.Stop();
-                Thread.Sleep(i * 2100);
-                OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState);
-                DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
-                Assert.Equal(CloudStateType.CloudLoginFail, oneDriveState);
-                Assert.Equal(CloudStateType.CloudLoginFail, dropboxState);
-                Assert.All(Scan(), Assert.Empty);
-                Assert.False(OneDriveWrapper.Instance.RemoveFile("x", "x.txt", false));
-                Assert.False(OneDriveWrapper.Instance.RemoveFile("x", "x.txt", true));
-                Assert.False(DropboxDriveWrapper.Instance.RemoveFile("id:x", "/x.txt", true));
+                Assert.False(DropboxDriveWrapper.Instance.LoginDropBox());
+                dropper.Stop();
+                WebSiteHelper.Browser = browse;
+                // Then with a live token, and with an expired one whose refresh gets no answer.
+                for (int i = 0; i < 2; i++)
+                {
+                    _server.ExpiresIn = i == 0 ? 3600 : 1;
+                    _server.Start(port);
+                    SignIn();
+                    dropper = DropEveryRequest(port);
+                    Thread.Sleep(i * 2100);
+                    OneDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType oneDriveState);
+                    DropboxDriveWrapper.Instance.GetDriveDireList("root", out CloudStateType dropboxState);
+                    Assert.Equal(CloudStateType.CloudLoginFail, oneDriveState);
+                    Assert.Equal(CloudStateType.CloudLoginFail, dropboxState);
+                    Assert.All(Scan(), Assert.Empty);
+                    Assert.False(OneDriveWrapper.Instance.RemoveFile("x", "x.txt", false));
+                    Assert.False(OneDriveWrapper.Instance.RemoveFile("x", "x.txt", true));
+                    Assert.False(DropboxDriveWrapper.Instance.RemoveFile("id:x", "/x.txt", true));
+                    dropper.Stop();
+                }
             }
+            finally
+            {
+                WebSiteHelper.Browser = browse;
+                dropper?.Stop();
+            }
+        }
+
+        /// <summary>Stops the server and, on its port, reads each request and closes the connection without an answer.</summary>
+        private TcpListener DropEveryRequest(int port)
+        {
+            _server.Stop();
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (TcpClient client = listener.AcceptTcpClient())
+                        using (StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII))
+                        {
+                            int length = 0;
+                            for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+                            {
+                                length = line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase) ? int.Parse(line.Substring(15)) : length;
+                            }
+                            reader.ReadBlock(new char[length], 0, length);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // stopped
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
         }
 
         private static void SignIn()
