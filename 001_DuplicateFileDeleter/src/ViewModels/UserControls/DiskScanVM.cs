@@ -1962,13 +1962,24 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             var listFiles = CurrentView.Cast<DiskFileSystemItem>();
             var hasList = listFiles.Where(a => !a.IsDirectory && (a.IsFlag ?? false)).ToList();
+            var noList = listFiles.Except(hasList).ToList();
             foreach (var o in hasList)
             {
                 o.IsFlag = false;
             }
 
-            //执行打开文件
-            StartExplorer(file);
+            //取消上次
+            foreach (var o in noList)
+            {
+                if (string.IsNullOrWhiteSpace(o.FullPath))
+                {
+                    continue;
+                }
+
+                //执行打开文件
+                StartExplorer(file);
+                break;
+            }
         }
 
         /// <summary>
