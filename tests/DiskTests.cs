@@ -144,6 +144,43 @@ namespace DuplicateFileDeleter.Tests
         }
 
         [Fact]
+        public void StoragesReadBackFromTheirCompactFormInARow()
+        {
+            var storages = new[]
+            {
+                new StorageInfo { Offset = 0, Start = 0, Size = 0 },
+                new StorageInfo { Offset = 10000, Start = 4094, Size = 1048576 },
+                new StorageInfo { Offset = 80000000000, Start = 123456789, Size = 4095UL * 16777216 },
+                null
+            };
+            var data = new List<byte> { 7 };
+            foreach (var storage in storages)
+                data.AddRange(StorageInfo.Compress(storage));
+
+            var position = 1;
+            foreach (var storage in storages)
+            {
+                var read = StorageInfo.UnCompress(data.ToArray(), position);
+                position += read.Item1;
+                Assert.Equal(new[] { storage?.Offset, storage?.Start, storage?.Size }, new[] { read.Item2?.Offset, read.Item2?.Start, read.Item2?.Size });
+            }
+            Assert.Equal(data.Count, position);
+        }
+
+        [Fact]
+        public void DiskContractsSerializeAndReadBack()
+        {
+            var wrapper = ProtoBuf.Serializer.DeepClone(new DiskWrapper { Disks = { new Disk { Name = "disk0", IsExternal = true } }, Volumes = { new DiskPartition { Name = "C", DiskIndex = 1 } } });
+            Assert.Equal(new object[] { "disk0", true, "C", 1 }, new object[] { wrapper.Disks.Single().Name, wrapper.Disks[0].IsExternal, wrapper.Volumes.Single().Name, wrapper.Volumes[0].DiskIndex });
+
+            var param = ProtoBuf.Serializer.DeepClone(new ScanParam { DiskIndex = 2, DiskInfo = new Disk { Index = 2 }, ScanSearch = new ScanSearchParam { FileMinSize = 10 } });
+            Assert.Equal(new[] { 2, 2, 10 }, new[] { param.DiskIndex, param.DiskInfo.Index, (int)param.ScanSearch.FileMinSize });
+
+            var files = ProtoBuf.Serializer.DeepClone(new DiskDataWrapper { Uuid = "u", File_list = new List<DiskFile> { new DiskFile { FullPath = "C:\\a.bin", Size = 5 } } });
+            Assert.Equal(new object[] { "u", "C:\\a.bin", 5UL }, new object[] { files.Uuid, files.File_list.Single().FullPath, files.File_list[0].Size });
+        }
+
+        [Fact]
         public void TreeMapTilesFillTheAreaInProportionToSizeWithoutOverlap()
         {
             var sizes = new List<long> { 600, 250, 100, 40, 10, 0 };

@@ -170,41 +170,43 @@ namespace DuplicateFileDeleter.Models.DiskModels {
         }
 
         /// <summary>
-        /// Output is two header bytes, then the size, start and offset quotient bytes in reverse
-        /// order, then a trailing byte 138. A null storage becomes the single byte 0.
+        /// Output is three header bytes (offset, start, size), then the size, start and offset
+        /// bytes in reverse order, then a trailing byte 138. A null storage becomes the single byte 0.
         /// </summary>
         public static byte[] Compress (StorageInfo storage) {
             if (storage == null) {
                 return Enumerable.Repeat<byte>(0, 1).ToArray();
             } else {
-                byte header, sizeHeader, offsetLow, startLow, offsetLength, startLength;
+                byte header, startHeader, sizeHeader, offsetHigh, startHigh, offsetLength, startLength;
                 byte[] offsetBytes, startBytes;
                 Tuple<byte, byte, byte[]> offsetParts = SplitValue(storage.Offset);
                 Tuple<byte, byte, byte[]> startParts = SplitValue(storage.Start);
                 Tuple<byte, byte, byte[]> sizeParts = SplitValue(storage.Size);
-                offsetLow = offsetParts.Item1;
+                offsetHigh = offsetParts.Item1;
                 offsetLength = offsetParts.Item2;
                 offsetBytes = offsetParts.Item3;
-                startLow = startParts.Item1;
+                startHigh = startParts.Item1;
                 startLength = startParts.Item2;
                 startBytes = startParts.Item3;
-                // Packs the offset and start low parts into the first header byte. The quotient
-                // lengths are OR-ed into bits 4 to 6 when the result list is built.
-                header = (byte)(offsetLow >> 2 | (startLow >> 4 << 2));
+                // Each header byte holds the top bits of one remainder in bits 0 to 3. The byte
+                // counts are OR-ed into bits 4 to 6 when the result list is built.
+                header = offsetHigh;
+                startHeader = startHigh;
                 sizeHeader = sizeParts.Item1;
                 byte[] sizeBytes = sizeParts.Item3;
                 // Concatenation order matters because the payload is reversed before it is
                 // written.
                 byte[] payload = sizeBytes.Concat(startBytes).Concat(offsetBytes).ToArray();
                 int lastIndex = payload.Count() - 1;
-                System.Diagnostics.Debug.Assert(offsetLow <= 3, "a too big: " + offsetLow);
-                System.Diagnostics.Debug.Assert(startLow <= 3, "b too big: " + startLow);
-                System.Diagnostics.Debug.Assert(offsetBytes.Count() <= 2, "c too big: " + offsetBytes.Count());
-                System.Diagnostics.Debug.Assert(startBytes.Count() <= 3, "d too big: " + startBytes.Count());
+                System.Diagnostics.Debug.Assert(offsetHigh <= 0b1111, "a too big: " + offsetHigh);
+                System.Diagnostics.Debug.Assert(startHigh <= 0b1111, "b too big: " + startHigh);
+                System.Diagnostics.Debug.Assert(offsetBytes.Count() <= 5, "c too big: " + offsetBytes.Count());
+                System.Diagnostics.Debug.Assert(startBytes.Count() <= 5, "d too big: " + startBytes.Count());
                 System.Diagnostics.Debug.Assert(lastIndex <= 0b11111, "l too big: " + lastIndex);
                 var result = new List<byte>() {
                     (header |= (byte)((offsetLength & 0b111) << 4)),
-                    (sizeHeader |= (byte)((startLength & 0b111) << 4))
+                    (startHeader |= (byte)((startLength & 0b111) << 4)),
+                    (sizeHeader |= (byte)((sizeParts.Item2 & 0b111) << 4))
                 };
                 result.AddRange(payload.AsEnumerable().Reverse());
                 result.Add(Convert.ToByte(138));
@@ -221,42 +223,48 @@ namespace DuplicateFileDeleter.Models.DiskModels {
             if (data == null) {
                 return Tuple.Create(Convert.ToByte(1), (StorageInfo)null);
             } else {
-                byte first, second;
+                byte first, second, third;
                 first = data[offset];
-                second = data[offset + 1];
                 // A zero first byte is what Compress writes for a null storage.
                 if (data[offset] == 0) {
                     return Tuple.Create(Convert.ToByte(1), (StorageInfo)null);
                 } else {
                     if (first != 138) {
-                        byte offsetWidth, startWidth, offsetCount, startCount, offsetRead, startRead, marker;
-                        byte[] offsetBytes, startBytes;
-                        // Bits 2 and 3 of each header byte select the read width. Bits 4 and up
-                        // give how many bytes follow.
-                        offsetWidth = Convert.ToByte((Convert.ToUInt16(first) & 0b1100) >> 2);
-                        startWidth = Convert.ToByte((Convert.ToUInt16(second) & 0b1100) >> 2);
+                        second = data[offset + 1];
+                        third = data[offset + 2];
+                        byte offsetHigh, startHigh, sizeHigh, offsetCount, startCount, sizeCount, offsetRead, startRead, sizeRead, marker;
+                        byte[] offsetBytes, startBytes, sizeBytes;
+                        // Bits 0 to 3 of each header byte are the top bits of the remainder. Bits 4
+                        // and up give how many bytes follow.
+                        offsetHigh = Convert.ToByte(Convert.ToUInt16(first) & 0b1111);
+                        startHigh = Convert.ToByte(Convert.ToUInt16(second) & 0b1111);
+                        sizeHigh = Convert.ToByte(Convert.ToUInt16(third) & 0b1111);
                         offsetCount = Convert.ToByte((Convert.ToUInt16(first) & 0b1111110000) >> 4);
                         startCount = Convert.ToByte((Convert.ToUInt16(second) & 0b1111110000) >> 4);
-                        // These reads skip from the start of the array, not from offset.
-                        offsetBytes = data.Skip(2).Take(offsetCount).ToArray();
-                        startBytes = data.Skip(2 + offsetBytes.Count()).Take(startCount).ToArray();
+                        sizeCount = Convert.ToByte((Convert.ToUInt16(third) & 0b1111110000) >> 4);
+                        // Each value's bytes were written reversed, so they are turned back here.
+                        offsetBytes = data.Skip(offset + 3).Take(offsetCount).Reverse().ToArray();
+                        startBytes = data.Skip(offset + 3 + offsetBytes.Count()).Take(startCount).Reverse().ToArray();
+                        sizeBytes = data.Skip(offset + 3 + offsetBytes.Count() + startBytes.Count()).Take(sizeCount).Reverse().ToArray();
                         offsetRead = (byte)offsetBytes.Count();
                         startRead = (byte)startBytes.Count();
+                        sizeRead = (byte)sizeBytes.Count();
                         // First throws if the array ends before this position.
-                        marker = (byte)data.Skip(2 + offsetBytes.Count() + startBytes.Count()).Take(1).First();
+                        marker = (byte)data.Skip(offset + 3 + offsetRead + startRead + sizeRead).Take(1).First();
                         ulong offsetValue, startValue, sizeValue;
-                        offsetValue = ReadValue(offsetWidth, offsetBytes, 0);
-                        startValue = ReadValue(startWidth, startBytes, 0);
-                        sizeValue = ReadValue(first >> 4, data, offset + 1);
-                        System.Diagnostics.Debug.Assert(first == marker, $"a != i, {first} != {marker}, error data: {Newtonsoft.Json.JsonConvert.SerializeObject(data)}");
+                        // The first byte is the low byte of the remainder, the rest the quotient.
+                        offsetValue = (offsetRead > 1 ? ReadValue(offsetRead - 2, offsetBytes, 1) * 4095 : 0) + (ulong)(offsetHigh << 8 | offsetBytes[0]);
+                        startValue = (startRead > 1 ? ReadValue(startRead - 2, startBytes, 1) * 4095 : 0) + (ulong)(startHigh << 8 | startBytes[0]);
+                        sizeValue = (sizeRead > 1 ? ReadValue(sizeRead - 2, sizeBytes, 1) * 4095 : 0) + (ulong)(sizeHigh << 8 | sizeBytes[0]);
+                        System.Diagnostics.Debug.Assert(marker == 138, $"i != 138: {marker}, error data: {Newtonsoft.Json.JsonConvert.SerializeObject(data)}");
                         StorageInfo storage = new StorageInfo() {
                             Offset = offsetValue,
                             Start = startValue,
                             Size = sizeValue
                         };
-                        // Consumed count is 2 header bytes, plus the offset and start bytes, plus
-                        // 1 trailing byte.
-                        return Tuple.Create(Convert.ToByte(2 + offsetRead + startRead + 1), storage);
+                        // Consumed count is 3 header bytes, plus the offset, start and size bytes,
+                        // plus 1 trailing byte.
+                        return Tuple.Create(Convert.ToByte(3 + offsetRead + startRead + sizeRead + 1), storage);
                     } else {
                         return Tuple.Create(Convert.ToByte(1), (StorageInfo)null);
                     }
@@ -265,31 +273,32 @@ namespace DuplicateFileDeleter.Models.DiskModels {
         }
 
         /// <summary>
-        /// Splits a value into a quotient by 4095 and the low byte of the remainder. For 10000 the
-        /// quotient is 2 and the remainder 1810, so this returns low 18 (1810 &amp; 0xFF), length 1
-        /// and bytes {2}.
+        /// Splits a value into a quotient by 4095 and a remainder. Returns the top bits of the
+        /// remainder, the byte count and the bytes: the low byte of the remainder, then the
+        /// quotient. For 10000 the quotient is 2 and the remainder 1810 (7 * 256 + 18), so this
+        /// returns 7, length 2 and bytes {18, 2}. A quotient of 2^32 or more throws.
         /// </summary>
         private static Tuple<byte, byte, byte[]> SplitValue (ulong value) {
             byte length;
             ulong quotient = value / (ulong)4095;
             if (quotient == 0) {
-                length = 0;
-                // Length 0 means the quotient is zero, so the value fits in the remainder alone
-                // and no quotient bytes are emitted.
-                return Tuple.Create(GetByte((uint)(value % 4095), 0), length, new byte[0]);
-            } else if (quotient / (ushort)256 == 0) {
                 length = 1;
-                return Tuple.Create(GetByte((uint)(value % 4095), 0), length, new[] { Convert.ToByte(quotient) });
-            } else if (quotient / (uint)65536 == 0) {
+                // Length 1 means the quotient is zero, so the value fits in the remainder alone
+                // and no quotient bytes are emitted.
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0) });
+            } else if (quotient / (ushort)256 == 0) {
                 length = 2;
-                // Quotient bytes are stored least significant first.
-                return Tuple.Create(GetByte((uint)(value % 4095), 0), length, new[] { Convert.ToByte(quotient % 256), Convert.ToByte(quotient / (ulong)256) });
-            } else if (quotient / (ulong)16777216 == 0) {
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient) });
+            } else if (quotient / (uint)65536 == 0) {
                 length = 3;
-                return Tuple.Create(GetByte((uint)(value % 4095), 0), length, new[] { Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / (ulong)256), Convert.ToByte(quotient / (ulong)65536) });
-            } else {
+                // Quotient bytes are stored least significant first.
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient / (ulong)256) });
+            } else if (quotient / (ulong)16777216 == 0) {
                 length = 4;
-                return Tuple.Create(GetByte((uint)(value % 4095), 0), length, new[] { Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / (ulong)256), Convert.ToByte(quotient / (double)16777216) });
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / (ulong)256), Convert.ToByte(quotient / (ulong)65536) });
+            } else {
+                length = 5;
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / (ulong)256), Convert.ToByte(quotient % 16777216 / (ulong)65536), Convert.ToByte(quotient / (ulong)16777216) });
             }
         }
 
