@@ -84,9 +84,9 @@ namespace DuplicateFileDeleter.Helper.DiskHelper{
 		/// </summary>
 		/// <returns></returns>
 		public static bool CheckPathStatus(string path) =>ProStatics.SetUpDatas.UnauthorizedPath.All(paerwer =>!path.StartsWith(paerwer, StringComparison.Ordinal)) &&
-		                                                  ProStatics.SetUpDatas.IsHideUnauthorizedPath
+		                                                  (ProStatics.SetUpDatas.IsHideUnauthorizedPath
 			                                                  ? !FileHelper.CheckHiddenAttribute(path)
-			                                                  : true;
+			                                                  : true);
 
 		private static List<string> LoadExternalStorageDevices(){
 			// The query walks each USB disk to its partitions and then to its drive-letter
