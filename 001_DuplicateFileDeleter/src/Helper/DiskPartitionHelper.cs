@@ -28,9 +28,9 @@ namespace DuplicateFileDeleter.Helper
             // We are only interested in the drive type so that we can filter out non-normal drives
             // http://www.pinvoke.net/default.aspx/kernel32/GetDriveType.html
             DriveInfo driveInfo = new DriveInfo(driveLetter);
-            // TotalSize throws when the drive is not ready, such as an empty optical drive, before
-            // any WMI query runs.
-            long totalSize = driveInfo.TotalSize;
+            // TotalSize throws when the drive is not ready, such as an empty optical drive, so it
+            // is read only for a ready drive.
+            long totalSize = driveInfo.IsReady ? driveInfo.TotalSize : 0;
 
             uint serial;
 
@@ -82,9 +82,8 @@ namespace DuplicateFileDeleter.Helper
                 GetVolumeInformation(driveInfo.RootDirectory.ToString(), null, 0, out serial, out var maximumComponentLength, out _, null, 0);
             }
 
-            // The input letter is returned unchanged; the type and volume data gathered above are
-            // not part of the result.
-            return driveLetter;
+            // The volume data gathered above is not part of the result.
+            return diskType.ToString();
         }
 
         public static DiskInfo GetDiskInfo(string driveLetter)
@@ -99,7 +98,7 @@ namespace DuplicateFileDeleter.Helper
             // We are only interested in the drive type so that we can filter out non-normal drives
             // http://www.pinvoke.net/default.aspx/kernel32/GetDriveType.html
             DriveInfo driveInfo = new DriveInfo(driveLetter);
-            long totalSize = driveInfo.TotalSize;
+            long totalSize = driveInfo.IsReady ? driveInfo.TotalSize : 0;
 
             // 使用DriveLetter指定特定的驱动器
             ManagementObject logicalDisk = new ManagementObject(
@@ -143,13 +142,12 @@ namespace DuplicateFileDeleter.Helper
             }
             catch (Exception e)
             {
-                diskType = DiskType.Unknown;
+                diskInfo.DriveType = DiskType.Unknown;
                 Console.WriteLine("驱动器{0}不存在", driveLetter);
             }
 
-            // Null when any property read or the DriveType parse fails, so callers can receive
-            // null entries.
-            return null;
+            // When a property read or the DriveType parse fails, the drive is listed as Unknown.
+            return diskInfo;
         }
         
         public static List<DiskInfo> GetDiskInfos()
@@ -182,7 +180,7 @@ namespace DuplicateFileDeleter.Helper
                     t == DriveType.CDRom || t == DriveType.Ram)
                 {
                     // d.Name is like "C:\", so GetDiskInfo leaves it as is; a failed lookup adds
-                    // null to the list.
+                    // the drive as Unknown.
                     driverInfos.Add(GetDiskInfo(d.Name));
                 }
             }
@@ -342,9 +340,9 @@ namespace DuplicateFileDeleter.Helper
         {
             var wmiLogicalDisks = GetWmiClassInfos("win32_diskdrivetodiskpartition", new List<String>() { "Antecedent", "Dependent" });
             Dictionary<int, List<int>> retMap = new Dictionary<int, List<int>>();
-            // The pattern matches a single digit, so disk or partition indexes of 10 and above are
-            // read as their first digit only.
-            Regex digitRegex = new Regex("\\d");
+            // The pattern matches the last number in the text, the disk index at the end of
+            // Antecedent ("...PHYSICALDRIVE12") and the partition index after "Partition #".
+            Regex digitRegex = new Regex("\\d+", RegexOptions.RightToLeft);
 
             foreach (var logicalDisk in wmiLogicalDisks)
             {
@@ -369,18 +367,17 @@ namespace DuplicateFileDeleter.Helper
             return retMap;
         }
 
-        private static Dictionary<string, Point> getDriveSizes()
+        private static Dictionary<string, PointF> getDriveSizes()
         {
-            Dictionary<string, Point> sizeDict = new Dictionary<string, Point>();
+            Dictionary<string, PointF> sizeDict = new Dictionary<string, PointF>();
             var wmiLogicalDisks = GetWmiClassInfos("win32_logicaldisk", new List<string>() { "DeviceID", "Size", "FreeSpace" });
             foreach (var logicalDisk in wmiLogicalDisks)
             {
                 string driveLetter = logicalDisk["DeviceID"];
-                Point p = new Point();
-                // int.Parse throws for sizes above about 2 GB and for the empty string of a drive
-                // with no media.
-                p.X = int.Parse(logicalDisk["Size"]);
-                p.Y = int.Parse(logicalDisk["FreeSpace"]);
+                PointF p = new PointF();
+                // A drive with no media reports empty sizes, which are kept as zero.
+                p.X = long.TryParse(logicalDisk["Size"], out var size) ? size : 0;
+                p.Y = long.TryParse(logicalDisk["FreeSpace"], out var freeSpace) ? freeSpace : 0;
                 sizeDict.Add(driveLetter, p);
             }
 
