@@ -103,9 +103,9 @@ namespace DuplicateFileDeleter.Common.DiskPartition
                 _name = driveInfo.Name;
                 _driveType = driveInfo.DriveType;
                 bool isReady = false;
-                // IsReady can block on slow or disconnected drives; it runs on a worker thread,
-                // but with no timeout passed here the wait is unbounded.
-                Excute(() => driveInfo.IsReady, ready => isReady = ready);
+                // IsReady can block on slow or disconnected drives; it runs on a worker thread, and
+                // a drive that has not answered within three seconds counts as not ready.
+                Excute(() => driveInfo.IsReady, ready => isReady = ready, 3000);
                 _isReady = isReady;
                 // Format, space and label are read only for ready drives; otherwise they stay null
                 // or zero.

@@ -143,9 +143,8 @@ namespace DuplicateFileDeleter.Models.DiskModels
                 Name = "所有硬盘";
                 return;
             }
-            // A name ending in this suffix is treated as a drive root, so DriveInfo is only built
-            // for roots.
-            if (Name.EndsWith("盘"))
+            // Only a drive root (a path that is its own root) gets the drive's label and flags.
+            if (DiskFile.FullPath != null && string.Equals(Path.GetPathRoot(DiskFile.FullPath), DiskFile.FullPath, StringComparison.OrdinalIgnoreCase))
             {
                 //Root Dir
                 DriveInfo drive = new System.IO.DriveInfo(DiskFile.FullPath);
