@@ -187,8 +187,9 @@ namespace DuplicateFileDeleter.Tests
             var wrapper = ProtoBuf.Serializer.DeepClone(new DiskWrapper { Disks = { new Disk { Name = "disk0", IsExternal = true } }, Volumes = { new DiskPartition { Name = "C", DiskIndex = 1 } } });
             Assert.Equal(new object[] { "disk0", true, "C", 1 }, new object[] { wrapper.Disks.Single().Name, wrapper.Disks[0].IsExternal, wrapper.Volumes.Single().Name, wrapper.Volumes[0].DiskIndex });
 
-            var param = ProtoBuf.Serializer.DeepClone(new ScanParam { DiskIndex = 2, DiskInfo = new Disk { Index = 2 }, ScanSearch = new ScanSearchParam { FileMinSize = 10 } });
+            var param = ProtoBuf.Serializer.DeepClone(new ScanParam { DiskIndex = 2, DiskInfo = new Disk { Index = 2, TotalSize = 1UL << 40 }, ScanSearch = new ScanSearchParam { FileMinSize = 10 } });
             Assert.Equal(new[] { 2, 2, 10 }, new[] { param.DiskIndex, param.DiskInfo.Index, (int)param.ScanSearch.FileMinSize });
+            Assert.Equal(1UL << 40, param.DiskInfo.TotalSize);
 
             var files = ProtoBuf.Serializer.DeepClone(new DiskDataWrapper { Uuid = "u", File_list = new List<DiskFile> { new DiskFile { FullPath = "C:\\a.bin", Size = 5 } } });
             Assert.Equal(new object[] { "u", "C:\\a.bin", 5UL }, new object[] { files.Uuid, files.File_list.Single().FullPath, files.File_list[0].Size });

@@ -69,7 +69,7 @@ namespace DuplicateFileDeleter.Models.DiskModels
         }
 
         [DataMember(Name = "total_size")]
-        [ProtoMember(4, DataFormat = DataFormat.ZigZag)]
+        [ProtoMember(4)]
         public ulong TotalSize
         {
             get { return totalSize; }
