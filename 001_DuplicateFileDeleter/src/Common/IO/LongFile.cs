@@ -151,6 +151,9 @@ namespace DuplicateFileDeleter.Common.IO
         [DebuggerStepThrough]
         public static void ThrowWin32Exception()
         {
+            int code = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
+            if (code != 0)
+                throw new System.ComponentModel.Win32Exception(code);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
