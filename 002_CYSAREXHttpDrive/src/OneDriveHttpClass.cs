@@ -144,9 +144,9 @@ namespace CYSAREX.HttpDrive
                 {
                     var resp = (HttpWebResponse)errorResponse;
                     Console.WriteLine($"Error code: {resp.StatusCode}");
-                    using (var data2 = errorResponse.GetResponseStream())
+                    using (var errorStream = errorResponse.GetResponseStream())
                     {
-                        using (var reader = new StreamReader(data2))
+                        using (var reader = new StreamReader(errorStream))
                         {
                             Console.WriteLine(reader.ReadToEnd());
                         }
@@ -208,11 +208,11 @@ namespace CYSAREX.HttpDrive
                 {
                     using (StreamReader reader = new StreamReader(response.GetResponseStream()))
                     {
-                        OneDriveTokenJsonDataType JsonObj = ConvertHelper.DeserializeObject<OneDriveTokenJsonDataType>(reader.ReadToEnd());
-                        _tokenInfo = JsonObj;
+                        OneDriveTokenJsonDataType tokenInfo = ConvertHelper.DeserializeObject<OneDriveTokenJsonDataType>(reader.ReadToEnd());
+                        _tokenInfo = tokenInfo;
                         // The new deadline is counted from the moment of this check, again using
                         // 80% of expires_in.
-                        _tokenValidity = now + Convert.ToInt64(JsonObj.expires_in * 0.8);
+                        _tokenValidity = now + Convert.ToInt64(tokenInfo.expires_in * 0.8);
                         return true;
                     }
                 }
@@ -224,9 +224,9 @@ namespace CYSAREX.HttpDrive
                 {
                     var resp = (HttpWebResponse)errorResponse;
                     Console.WriteLine($"Error code: {resp.StatusCode}");
-                    using (var data2 = errorResponse.GetResponseStream())
+                    using (var errorStream = errorResponse.GetResponseStream())
                     {
-                        using (var reader = new StreamReader(data2))
+                        using (var reader = new StreamReader(errorStream))
                         {
                             Console.WriteLine(reader.ReadToEnd());
                         }
@@ -269,9 +269,7 @@ namespace CYSAREX.HttpDrive
                     {
                         using (StreamReader reader = new StreamReader(response.GetResponseStream()))
                         {
-                            var json = reader.ReadToEnd();
-                            OneDriveUserInfoType JsonObj = ConvertHelper.DeserializeObject<OneDriveUserInfoType>(json);
-                            return JsonObj;
+                            return ConvertHelper.DeserializeObject<OneDriveUserInfoType>(reader.ReadToEnd());
                         }
                     }
                     else
@@ -514,11 +512,11 @@ namespace CYSAREX.HttpDrive
                             // far is reported before returning.
                             if (IsStopScan)
                             {
-                                OneDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                                OneDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                                 return;
                             }
                         }
-                        OneDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                        OneDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                         if (dataInfos.nextLink != null)
                         {
                             // The next page is only requested after this page has been handed to
@@ -540,7 +538,7 @@ namespace CYSAREX.HttpDrive
                         using (var reader = new StreamReader(data))
                         {
                             Console.WriteLine(reader.ReadToEnd());
-                            OneDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                            OneDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                             return;
                         }
                     }
@@ -600,11 +598,11 @@ namespace CYSAREX.HttpDrive
                             }
                             if (IsStopScan)
                             {
-                                OneDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                                OneDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                                 return;
                             }
                         }
-                        OneDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                        OneDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                         if (dataInfos.nextLink != null)
                         {
                             GetNextLinkFiles(dataInfos.nextLink);
@@ -624,7 +622,7 @@ namespace CYSAREX.HttpDrive
                         using (var reader = new StreamReader(data))
                         {
                             Console.WriteLine(reader.ReadToEnd());
-                            OneDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                            OneDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                             return;
                         }
                     }
@@ -718,10 +716,10 @@ namespace CYSAREX.HttpDrive
         /// <summary>
         /// 删除文件
         /// </summary>
-        /// <param name="isFoveverDel"></param>
+        /// <param name="isForeverDel"></param>
         /// <param name="fileID"></param>
         /// <returns></returns>
-        public static bool DeleteFile(bool isFoveverDel, string fileID)
+        public static bool DeleteFile(bool isForeverDel, string fileID)
         {
             if (!RefreshToken())
             {
@@ -738,7 +736,7 @@ namespace CYSAREX.HttpDrive
                 // a DELETE on the item moves it to the recycle bin.
                 try
                 {
-                    if (isFoveverDel)
+                    if (isForeverDel)
                     {
                         var content = new System.Net.Http.StringContent(string.Empty);
                         url = HttpClientHelper.CombineUrl(_cloudUrlHost, $"/v1.0/me/drive/items/{fileID}/permanentDelete");

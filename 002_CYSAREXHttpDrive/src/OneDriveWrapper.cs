@@ -9,7 +9,7 @@ namespace CYSAREX.HttpDrive
     public class OneDriveWrapper
     {
         private static OneDriveWrapper _instance = null;
-        private static object obj = new object();
+        private static object _instanceLock = new object();
         /// <summary>
         /// 返回会话实例
         /// </summary>
@@ -21,7 +21,7 @@ namespace CYSAREX.HttpDrive
                 // for it at the same time.
                 if (_instance == null)
                 {
-                    lock (obj)
+                    lock (_instanceLock)
                     {
                         if (_instance == null)
                             _instance = new OneDriveWrapper();
@@ -140,7 +140,6 @@ namespace CYSAREX.HttpDrive
             {
                 ScanDriveStatesEventAction?.Invoke(1);
             });
-            return;
         }
 
         public bool IsStop;
@@ -176,7 +175,7 @@ namespace CYSAREX.HttpDrive
             return OneDriveHttpClass.DeleteFile(isForever, id);
         }
         #region internal function
-        internal void OnAlalysisFileInfoAction(List<DriveFileInfo> infos)
+        internal void OnAnalysisFileInfoAction(List<DriveFileInfo> infos)
         {
             // Empty pages raise no event.
             if (infos == null || infos.Count == 0)
@@ -194,11 +193,11 @@ namespace CYSAREX.HttpDrive
         /// Exceptions thrown by event handlers are written to the console and swallowed, so a
         /// failing handler does not stop the scan.
         /// </summary>
-        private static void TryInvoke(Action p)
+        private static void TryInvoke(Action action)
         {
             try
             {
-                p.Invoke();
+                action.Invoke();
             }
             catch (Exception e)
             {

@@ -13,7 +13,7 @@ namespace CYSAREX.HttpDrive.DropBox
     public class DropboxDriveWrapper
     {
         private static DropboxDriveWrapper _instance = null;
-        private static object obj = new object();
+        private static object _instanceLock = new object();
         private DropboxDriveWrapper()
         {
            
@@ -27,7 +27,7 @@ namespace CYSAREX.HttpDrive.DropBox
                 // test stops two threads that both saw null from each making an instance.
                 if (_instance == null)
                 {
-                    lock (obj)
+                    lock (_instanceLock)
                     {
                         if (_instance == null)
                         {
@@ -143,7 +143,7 @@ namespace CYSAREX.HttpDrive.DropBox
         /// <summary>
         /// Null or empty batches are dropped, so listeners only ever receive at least one file.
         /// </summary>
-        internal void OnAlalysisFileInfoAction(List<DriveFileInfo> infos)
+        internal void OnAnalysisFileInfoAction(List<DriveFileInfo> infos)
         {
             if (infos == null || infos.Count == 0)
                 return;
@@ -155,12 +155,12 @@ namespace CYSAREX.HttpDrive.DropBox
         /// <summary>
         /// A listener exception is written to the console and swallowed, so it cannot end the scan.
         /// </summary>
-        private static void TryInvoke(Action p)
+        private static void TryInvoke(Action action)
         {
            
                 try
                 {
-                    p.Invoke();
+                    action.Invoke();
                 }
                 catch (Exception e)
                 {

@@ -169,9 +169,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                     }
                 }
                 return false;
@@ -198,7 +196,7 @@ namespace CYSAREX.HttpDrive.DropBox
                 return false;
             }
             //重新获取
-            String param = "client_id=" + _clientId + "&grant_type=refresh_token" + "&refresh_token=" + _tokenInfo.refresh_token+ "&client_secret=" + _clientSecret;
+            string param = "client_id=" + _clientId + "&grant_type=refresh_token" + "&refresh_token=" + _tokenInfo.refresh_token+ "&client_secret=" + _clientSecret;
             string url = HttpClientHelper.CombineUrl(_tokenUrlHost, _tokenUrlPath); 
             byte[] bs = Encoding.UTF8.GetBytes(param);
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
@@ -224,8 +222,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (StreamReader reader = new StreamReader(wr.GetResponseStream()))
                     {
                         //授权结果
-                        var result = reader.ReadToEnd();
-                        DropboxTokenType tokenInfo = ConvertHelper.DeserializeObject<DropboxTokenType>(result);
+                        DropboxTokenType tokenInfo = ConvertHelper.DeserializeObject<DropboxTokenType>(reader.ReadToEnd());
                         // The refresh answer carries no refresh_token; the one held stays in use.
                         tokenInfo.refresh_token = tokenInfo.refresh_token ?? _tokenInfo.refresh_token;
                         _tokenInfo = tokenInfo;
@@ -246,9 +243,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                     }
                 }
                 return false;
@@ -302,9 +297,7 @@ namespace CYSAREX.HttpDrive.DropBox
 
                         using (StreamReader reader = new StreamReader(wr.GetResponseStream()))
                         {
-                            var result = reader.ReadToEnd();
-                            DropboxUserInfoType info = ConvertHelper.DeserializeObject<DropboxUserInfoType>(result);
-                            return info;
+                            return ConvertHelper.DeserializeObject<DropboxUserInfoType>(reader.ReadToEnd());
                         }
                     }
                     else
@@ -361,11 +354,11 @@ namespace CYSAREX.HttpDrive.DropBox
         {
             // Returned as is on early failures, so callers get an empty list, not null, except
             // after a non-web error.
-            List<DriveDireInfo> _driveDireInfos = new List<DriveDireInfo>();
+            List<DriveDireInfo> driveDireInfos = new List<DriveDireInfo>();
             if (!RefreshToken())
             {
                 cloudStateType = CloudStateType.CloudLoginFail;
-                return _driveDireInfos;
+                return driveDireInfos;
             }
 
             string param = "";
@@ -375,17 +368,17 @@ namespace CYSAREX.HttpDrive.DropBox
             // path.
             if (isNextLink)
             {
-                var _param = new { cursor = folderPath };
+                var paramObject = new { cursor = folderPath };
                 url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/list_folder/continue");
-                param = JsonConvert.SerializeObject(_param);
+                param = JsonConvert.SerializeObject(paramObject);
             }
             else
             {
                 // The root folder is the empty string. recursive=false lists direct children only,
                 // up to 1000 entries per page.
-                var _param = new { path = folderPath, recursive = false, include_media_info = false, include_deleted = false, include_has_explicit_shared_members = false, include_mounted_folders = true, include_non_downloadable_files = true, limit = 1000 };
+                var paramObject = new { path = folderPath, recursive = false, include_media_info = false, include_deleted = false, include_has_explicit_shared_members = false, include_mounted_folders = true, include_non_downloadable_files = true, limit = 1000 };
                 url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/list_folder");
-                param = JsonConvert.SerializeObject(_param);
+                param = JsonConvert.SerializeObject(paramObject);
             }
             byte[] bs = Encoding.UTF8.GetBytes(param);
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
@@ -403,7 +396,7 @@ namespace CYSAREX.HttpDrive.DropBox
             catch
             {
                 cloudStateType = CloudStateType.CloudLoginFail;
-                return _driveDireInfos;
+                return driveDireInfos;
             }
 
             try
@@ -422,15 +415,15 @@ namespace CYSAREX.HttpDrive.DropBox
                             {
                                 //文件列表的第三个参数存为 有无文件夹
                                 bool hasChildrenFolder = HasChildrenFolder(entry.path_display);
-                                _driveDireInfos.Add(new DriveDireInfo(entry.name, entry.id, hasChildrenFolder, entry.path_display));
+                                driveDireInfos.Add(new DriveDireInfo(entry.name, entry.id, hasChildrenFolder, entry.path_display));
                             }
                         }
                         if (dropboxInfoType.has_more)
                         {
                             // Each further page recurses and sets cloudStateType, which stands,
                             // so a failed later page is not reported as success.
-                            _driveDireInfos.AddRange(GetFolderInfo(dropboxInfoType.cursor, out cloudStateType, true));
-                            return _driveDireInfos;
+                            driveDireInfos.AddRange(GetFolderInfo(dropboxInfoType.cursor, out cloudStateType, true));
+                            return driveDireInfos;
                         }
                     }
                 }
@@ -445,14 +438,12 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                     }
                 }
                 // A web error ends with CloudLoginFail and the partial list.
                 cloudStateType = CloudStateType.CloudLoginFail;
-                return _driveDireInfos;
+                return driveDireInfos;
             }
             catch (Exception)
             {
@@ -462,7 +453,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             // Reached only when the last page of the listing was read.
             cloudStateType = CloudStateType.CloudLoginSuccess;
-            return _driveDireInfos;
+            return driveDireInfos;
 
         }
 
@@ -484,17 +475,17 @@ namespace CYSAREX.HttpDrive.DropBox
 
             if (isNextLink)
             {
-                var _param = new { cursor = folderPath };
+                var paramObject = new { cursor = folderPath };
                 url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/list_folder/continue");
-                param = JsonConvert.SerializeObject(_param);
+                param = JsonConvert.SerializeObject(paramObject);
             }
             else
             {
                 // limit=100 because one folder entry is enough to answer. Pages are still followed
                 // when the first one has only files.
-                var _param = new { path = folderPath, recursive = false, include_media_info = false, include_deleted = false, include_has_explicit_shared_members = false, include_mounted_folders = true, include_non_downloadable_files = true, limit = 100 };
+                var paramObject = new { path = folderPath, recursive = false, include_media_info = false, include_deleted = false, include_has_explicit_shared_members = false, include_mounted_folders = true, include_non_downloadable_files = true, limit = 100 };
                 url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/list_folder");
-                param = JsonConvert.SerializeObject(_param);
+                param = JsonConvert.SerializeObject(paramObject);
             }
 
             byte[] bs = Encoding.UTF8.GetBytes(param);
@@ -521,8 +512,7 @@ namespace CYSAREX.HttpDrive.DropBox
                 {
                     using (StreamReader reader = new StreamReader(wr.GetResponseStream()))
                     {
-                        string strResult = reader.ReadToEnd();
-                        JObject jsonObj = JObject.Parse(strResult);
+                        JObject jsonObj = JObject.Parse(reader.ReadToEnd());
                         var entries = jsonObj["entries"];
                         //检测是否包含文件夹类型
                         foreach (var entry in entries)
@@ -554,9 +544,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                     }
                 }
                 return false;
@@ -579,16 +567,16 @@ namespace CYSAREX.HttpDrive.DropBox
 
             if (isNextLink)
             {
-                var _param = new { cursor = folderPath };
+                var paramObject = new { cursor = folderPath };
                 url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/list_folder/continue");
-                param = JsonConvert.SerializeObject(_param);
+                param = JsonConvert.SerializeObject(paramObject);
             }
             else
             {
                 // recursive=true, so one cursor walks every descendant file of folderPath.
-                var _param = new { path = folderPath, recursive = true, include_media_info = false, include_deleted = false, include_has_explicit_shared_members = false, include_mounted_folders = true, include_non_downloadable_files = true, limit = 50 };
+                var paramObject = new { path = folderPath, recursive = true, include_media_info = false, include_deleted = false, include_has_explicit_shared_members = false, include_mounted_folders = true, include_non_downloadable_files = true, limit = 50 };
                 url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/list_folder");
-                param = JsonConvert.SerializeObject(_param);
+                param = JsonConvert.SerializeObject(paramObject);
             }
             byte[] bs = Encoding.UTF8.GetBytes(param);
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
@@ -622,20 +610,20 @@ namespace CYSAREX.HttpDrive.DropBox
                             {
                                 if (entry.tag == "file")
                                 {
-                                    DateTime _tempTime;
+                                    DateTime lastModified;
                                     // client_modified is an ISO 8601 UTC string. RoundtripKind
                                     // keeps it as DateTimeKind.Utc; if parsing fails, the local
                                     // time now is used instead.
-                                    if (!DateTime.TryParse(entry.client_modified, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out _tempTime))
+                                    if (!DateTime.TryParse(entry.client_modified, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out lastModified))
                                     {
-                                        _tempTime = DateTime.Now;
+                                        lastModified = DateTime.Now;
                                     }
                                     // GetDirectoryPath takes the parent path, e.g. "/a/b/c.jpg"
                                     // becomes "/a/b".
                                     driveFileInfos.Add(new DriveFileInfo(
                                         entry.name,
                                         entry.size,
-                                        _tempTime,
+                                        lastModified,
                                         "",
                                         entry.id,
                                         entry.content_hash,
@@ -652,7 +640,7 @@ namespace CYSAREX.HttpDrive.DropBox
                         }
                         // Each page is pushed before the next is fetched, so the consumer sees
                         // results in batches and deep listings don't build up in memory.
-                        DropboxDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                        DropboxDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                         if (dropboxInfoType.has_more)
                         {
                             // One recursion per page; very large trees mean deep call stacks.
@@ -671,12 +659,10 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                         // On a web error the files gathered so far (usually none) are still
                         // pushed, so the consumer gets a final callback.
-                        DropboxDriveWrapper.Instance.OnAlalysisFileInfoAction(driveFileInfos);
+                        DropboxDriveWrapper.Instance.OnAnalysisFileInfoAction(driveFileInfos);
                         return;
                     }
                 }
@@ -688,17 +674,17 @@ namespace CYSAREX.HttpDrive.DropBox
         /// </summary>
         /// <param name="filePath"></param>
         /// <returns></returns>
-        public static bool IsDeleteFile(string filePath, bool isDeleteFovever)
+        public static bool IsDeleteFile(string filePath, bool isDeleteForever)
         {
-            // Returns true only for an HTTP 200 from delete_v2. isDeleteFovever=true always
+            // Returns true only for an HTTP 200 from delete_v2. isDeleteForever=true always
             // returns false without a request.
-            bool resul = false;
+            bool result = false;
             if (!RefreshToken())
             {
-                return resul;
+                return result;
             }
             //不永久删除文件
-            if (isDeleteFovever == true)
+            if (isDeleteForever)
             {
                 // delete_v2 moves the item to the server's deleted files, so it can be restored;
                 // permanent deletion is refused here.
@@ -706,8 +692,8 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             string url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/files/delete_v2");
             string param = "";
-            var _param = new { path = filePath };
-            param = JsonConvert.SerializeObject(_param);
+            var paramObject = new { path = filePath };
+            param = JsonConvert.SerializeObject(paramObject);
             byte[] bc = Encoding.UTF8.GetBytes(param);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = "POST";
@@ -725,7 +711,7 @@ namespace CYSAREX.HttpDrive.DropBox
                 }
                 catch
                 {
-                    return resul;
+                    return result;
                 }
             }
             try
@@ -736,7 +722,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     {
                         if (wr.StatusCode == HttpStatusCode.OK)
                         {
-                            resul = true;
+                            result = true;
                         }
                         else
                         {
@@ -765,7 +751,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     Console.WriteLine("WebException: " + exception.Message);
                 }
             }
-            return resul;
+            return result;
         }
         #endregion
 
@@ -788,18 +774,18 @@ namespace CYSAREX.HttpDrive.DropBox
         /// <returns></returns>
         public static string GetFileOpenUri(string filePath)
         {
-            string resul = string.Empty;
+            string result = string.Empty;
             if (!RefreshToken())
             {
-                return resul;
+                return result;
             }
             string param = "";
             string url = "";
             // Dropbox answers this call with an error when a shared link already exists for the
             // path, so a second call for the same file returns empty.
-            var _param = new { path = filePath, settings = new { requested_visibility = "public" } };
+            var paramObject = new { path = filePath, settings = new { requested_visibility = "public" } };
             url = HttpClientHelper.CombineUrl(_tokenUrlHost, "/2/sharing/create_shared_link_with_settings");
-            param = JsonConvert.SerializeObject(_param);
+            param = JsonConvert.SerializeObject(paramObject);
             byte[] bs = Encoding.UTF8.GetBytes(param);
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
             req.Method = "POST";
@@ -815,7 +801,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch
             {
-                return resul;
+                return result;
             }
 
             try
@@ -824,9 +810,8 @@ namespace CYSAREX.HttpDrive.DropBox
                 {
                     using (StreamReader reader = new StreamReader(wr.GetResponseStream()))
                     {
-                        string strResult = reader.ReadToEnd();
-                        JObject jsonObj = JObject.Parse(strResult);
-                        resul = jsonObj["url"].ToString();
+                        JObject jsonObj = JObject.Parse(reader.ReadToEnd());
+                        result = jsonObj["url"].ToString();
                     }
                 }
             }
@@ -840,13 +825,11 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                     }
                 }
             }
-            return resul;
+            return result;
         }
 
         /// <summary>
@@ -854,11 +837,11 @@ namespace CYSAREX.HttpDrive.DropBox
         /// </summary>
         public static byte[] GetFileThumbUri(string filePath)
         {
-            byte[] resul = null;
+            byte[] result = null;
             //必须检测token是否在有效期
             if (!RefreshToken())
             {
-                return resul;
+                return result;
             }
             string param = "";
             string url = "";
@@ -886,7 +869,7 @@ namespace CYSAREX.HttpDrive.DropBox
             }
             catch
             {
-                return resul;
+                return result;
             }
 
             try
@@ -899,8 +882,7 @@ namespace CYSAREX.HttpDrive.DropBox
                     {
                         // The whole image is buffered in memory before it is returned.
                         wr.GetResponseStream().CopyTo(memoryStream);
-                        resul = memoryStream.ToArray();
-                        return resul;
+                        return memoryStream.ToArray();
                     }
                 }
             }
@@ -914,13 +896,11 @@ namespace CYSAREX.HttpDrive.DropBox
                     using (Stream data = response.GetResponseStream())
                     using (var reader = new StreamReader(data))
                     {
-                        // text is the response body
-                        string text = reader.ReadToEnd();
-                        Console.WriteLine(text);
+                        Console.WriteLine(reader.ReadToEnd());
                     }
                 }
             }
-            return resul;
+            return result;
         }
     }
 }
