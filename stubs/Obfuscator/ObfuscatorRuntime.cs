@@ -1,4 +1,4 @@
-// Stand-in for the obfuscator's runtime class that the first commit calls (init, hidden strings, name hash).
+// Stand-in for the obfuscator's runtime class that the program calls (init, hidden strings, name hash).
 // Its init does nothing and it decodes nothing: no hidden string is recovered, so the assembly resolver finds
 // no embedded assembly and ordinary loading goes on.
 namespace Egm3KM2w2wMs7ONRSgj
