@@ -127,9 +127,9 @@ namespace CYSAREX.HttpDrive.DropBox
             return DropboxHttpClient.GetFileOpenUri(filePath);
         }
 
-        public byte[] GetThumbImgPath(string filePath)
+        public byte[] GetThumbImg(string filePath)
         {
-           return DropboxHttpClient.GetFileThumbUri(filePath);
+           return DropboxHttpClient.GetFileThumb(filePath);
         }
 
         public bool RemoveFile(string id, string filePath, bool isMoveToTrash)

@@ -835,7 +835,7 @@ namespace CYSAREX.HttpDrive.DropBox
         /// <summary>
         /// Returns the JPEG thumbnail bytes, or null on failure.
         /// </summary>
-        public static byte[] GetFileThumbUri(string filePath)
+        public static byte[] GetFileThumb(string filePath)
         {
             byte[] result = null;
             //必须检测token是否在有效期
