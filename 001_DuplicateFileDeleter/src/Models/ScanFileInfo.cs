@@ -21,7 +21,7 @@ namespace DuplicateFileDeleter.Models
     public class ScanFileInfo : SelectItemBindBase, IScanFileInfo, IFileInfo, IFileInfoBase, IComparable, IComparer, TS.ControlLibV2.Interfaces.IGroupSubItem
     {
         #region 收集文件類型的 Lang Code
-        private static readonly ConcurrentDictionary<FileStatus, ConcurrentDictionary<string, string>> _fileCodeDicDicDic = new ConcurrentDictionary<FileStatus, ConcurrentDictionary<string, string>>();
+        private static readonly ConcurrentDictionary<FileStatus, ConcurrentDictionary<string, string>> _fileCodesByStatus = new ConcurrentDictionary<FileStatus, ConcurrentDictionary<string, string>>();
         private static ConcurrentDictionary<string, string> _fileCodeDic = new ConcurrentDictionary<string, string>();
         #endregion
         #region public int Id
@@ -460,11 +460,11 @@ namespace DuplicateFileDeleter.Models
             // Check-then-add on a concurrent dictionary can race. TryAdd keeps it harmless,
             // because a losing thread's empty dictionary is discarded and the indexer below reads
             // the one that won.
-            if (!_fileCodeDicDicDic.ContainsKey(FileStatus))
-                _fileCodeDicDicDic.TryAdd(FileStatus, new ConcurrentDictionary<string, string>());
+            if (!_fileCodesByStatus.ContainsKey(FileStatus))
+                _fileCodesByStatus.TryAdd(FileStatus, new ConcurrentDictionary<string, string>());
             // TryAdd keeps the first code recorded for a path under a status, so regenerating with
             // a different code type does not overwrite it.
-            _fileCodeDicDicDic[FileStatus].TryAdd(FullPath, FeatureCode.Code);
+            _fileCodesByStatus[FileStatus].TryAdd(FullPath, FeatureCode.Code);
         }
         #endregion
         #region public void WarningInfoChange(string newLanguageName)

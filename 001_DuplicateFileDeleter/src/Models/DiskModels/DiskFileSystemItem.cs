@@ -103,8 +103,8 @@ namespace DuplicateFileDeleter.Models.DiskModels
             {
                 item.IsFlag = flag;
             }
-            foreach (var parent in ParentsReverse.Where(a => (a.IsFlag ?? false) &&
-                         a.GetFilesFromLoopFolder().Any(b => !b.IsDirectory && !(b.IsFlag ?? false))))
+            foreach (var parent in ParentsReverse.Where(folder => (folder.IsFlag ?? false) &&
+                         folder.GetFilesFromLoopFolder().Any(file => !file.IsDirectory && !(file.IsFlag ?? false))))
             {
                 parent.IsFlag = false;
             }

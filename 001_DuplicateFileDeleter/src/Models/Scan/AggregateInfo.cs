@@ -70,39 +70,39 @@ namespace DuplicateFileDeleter.Models.Scan
         protected int Compare(CategoryInfo x, CategoryInfo y)
         {
             // The indexer throws if a category is missing from priorityDict.
-            var x_p = priorityDict[x.FileCategory];
-            var y_p = priorityDict[y.FileCategory];
+            var xPriority = priorityDict[x.FileCategory];
+            var yPriority = priorityDict[y.FileCategory];
 
-            int r = 0;
+            int result = 0;
             // The sort mode is read from the first item only. An empty list is never compared, so
             // First does not run on it.
             switch (CategoryInfos.First().CategorySortType)
             {
                 case CategorySortType.Default:
-                    r = x_p.CompareTo(y_p);
+                    result = xPriority.CompareTo(yPriority);
                     break;
                 case CategorySortType.Size_Ascending:
-                    r = x.FileSize.CompareTo(y.FileSize);
-                    if (r == 0)
+                    result = x.FileSize.CompareTo(y.FileSize);
+                    if (result == 0)
                     {
-                        r = x_p.CompareTo(y_p);
+                        result = xPriority.CompareTo(yPriority);
                     }
                     break;
                 case CategorySortType.Size_Descending:
-                    r = x.FileSize.CompareTo(y.FileSize);
-                    if (r == 0)
+                    result = x.FileSize.CompareTo(y.FileSize);
+                    if (result == 0)
                     {
-                        r = x_p.CompareTo(y_p);
+                        result = xPriority.CompareTo(yPriority);
                     }
                     // Negating after the tie-break also reverses priority. Two 10 MB items with
                     // priorities 2 and 3 come out as 3 before 2.
-                    r = -r;
+                    result = -result;
                     break;
                 default:
                     break;
             }
 
-            return r;
+            return result;
         }
 
         private void ChangeOtherCategoryCheckedBy(CategoryInfo categoryInfo)
