@@ -250,7 +250,7 @@ namespace DuplicateFileDeleter.Models.DiskModels {
                         startRead = (byte)startBytes.Count();
                         sizeRead = (byte)sizeBytes.Count();
                         // First throws if the array ends before this position.
-                        marker = (byte)data.Skip(offset + 3 + offsetRead + startRead + sizeRead).Take(1).First();
+                        marker = data.Skip(offset + 3 + offsetRead + startRead + sizeRead).Take(1).First();
                         ulong offsetValue, startValue, sizeValue;
                         // The first byte is the low byte of the remainder, the rest the quotient.
                         offsetValue = (offsetRead > 1 ? ReadValue(offsetRead - 2, offsetBytes, 1) * 4095 : 0) + (ulong)(offsetHigh << 8 | offsetBytes[0]);
@@ -280,25 +280,25 @@ namespace DuplicateFileDeleter.Models.DiskModels {
         /// </summary>
         private static Tuple<byte, byte, byte[]> SplitValue (ulong value) {
             byte length;
-            ulong quotient = value / (ulong)4095;
+            ulong quotient = value / 4095;
             if (quotient == 0) {
                 length = 1;
                 // Length 1 means the quotient is zero, so the value fits in the remainder alone
                 // and no quotient bytes are emitted.
                 return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0) });
-            } else if (quotient / (ushort)256 == 0) {
+            } else if (quotient / 256 == 0) {
                 length = 2;
                 return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient) });
-            } else if (quotient / (uint)65536 == 0) {
+            } else if (quotient / 65536 == 0) {
                 length = 3;
                 // Quotient bytes are stored least significant first.
-                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient / (ulong)256) });
-            } else if (quotient / (ulong)16777216 == 0) {
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient / 256) });
+            } else if (quotient / 16777216 == 0) {
                 length = 4;
-                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / (ulong)256), Convert.ToByte(quotient / (ulong)65536) });
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / 256), Convert.ToByte(quotient / 65536) });
             } else {
                 length = 5;
-                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / (ulong)256), Convert.ToByte(quotient % 16777216 / (ulong)65536), Convert.ToByte(quotient / (ulong)16777216) });
+                return Tuple.Create(GetByte((uint)(value % 4095), 1), length, new[] { GetByte((uint)(value % 4095), 0), Convert.ToByte(quotient % 256), Convert.ToByte(quotient % 65536 / 256), Convert.ToByte(quotient % 16777216 / 65536), Convert.ToByte(quotient / 16777216) });
             }
         }
 
@@ -322,10 +322,8 @@ namespace DuplicateFileDeleter.Models.DiskModels {
                 return Convert.ToUInt32(bytes[index]) | (Convert.ToUInt32(bytes[index + 1]) << 8);
             case 2:
                 return Convert.ToUInt32(bytes[index]) | (Convert.ToUInt32(bytes[index + 1]) << 8) | (Convert.ToUInt32(bytes[index + 2]) << 16);
-            case 3: {
-                ulong value = Convert.ToUInt32(bytes[index]) | (Convert.ToUInt32(bytes[index + 1]) << 8) | (Convert.ToUInt32(bytes[index + 2]) << 16) | (Convert.ToUInt32(bytes[index + 3]) << 24);
-                return value;
-            }
+            case 3:
+                return Convert.ToUInt32(bytes[index]) | (Convert.ToUInt32(bytes[index + 1]) << 8) | (Convert.ToUInt32(bytes[index + 2]) << 16) | (Convert.ToUInt32(bytes[index + 3]) << 24);
             default:
                 throw new ArgumentException("second should be in range: [0,3], " + width);
             }
