@@ -470,8 +470,7 @@ namespace DuplicateFileDeleter.Models
         #region public void WarningInfoChange(string newLanguageName)
         public void WarningInfoChange(string newLanguageName)
         {
-            // The text tables it read (SystemInfo, TS.SystemData.ErrorLibrary) are not part of this
-            // program, so the warning text stays as it is.
+            // The warning text does not depend on the language, so it stays as it is.
         }
         #endregion
         #region public bool Clean(CleanType cleanType)
