@@ -25,9 +25,9 @@ namespace DuplicateFileDeleter.Behaviors
         /// Non-FrameworkElement targets are ignored. Setting true twice fires no second change, so
         /// the handler is added at most once per element.
         /// </summary>
-        private static void OnDisabledChanged(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnDisabledChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            FrameworkElement element = a as FrameworkElement;
+            FrameworkElement element = d as FrameworkElement;
             if (element == null)
             {
                 return;
@@ -46,7 +46,7 @@ namespace DuplicateFileDeleter.Behaviors
         /// Marking the request handled stops it bubbling to the parent ScrollViewer, so focusing or
         /// selecting the item does not auto-scroll the list.
         /// </summary>
-        private static void OnRequestBringIntoView(object a, RequestBringIntoViewEventArgs e)
+        private static void OnRequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)
         {
             e.Handled = true;
         }
@@ -65,9 +65,9 @@ namespace DuplicateFileDeleter.Behaviors
         /// Hooks Loaded only, so setting true after the element has already loaded scrolls nothing
         /// until it loads again.
         /// </summary>
-        private static void OnEnableChanged(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void OnEnableChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            FrameworkElement element = a as FrameworkElement;
+            FrameworkElement element = d as FrameworkElement;
             if (element == null)
             {
                 return;
@@ -86,9 +86,9 @@ namespace DuplicateFileDeleter.Behaviors
         /// Runs on each Loaded, which may fire again when a virtualized item is reattached,
         /// scrolling it into view each time.
         /// </summary>
-        private static void OnElementLoaded(object a, RoutedEventArgs e)
+        private static void OnElementLoaded(object sender, RoutedEventArgs e)
         {
-            FrameworkElement element = a as FrameworkElement;
+            FrameworkElement element = sender as FrameworkElement;
             if (element != null)
             {
                 element.BringIntoView();

@@ -42,12 +42,12 @@ namespace DuplicateFileDeleter.Behaviors
         /// This is the mouse-down handler for the DisableDoubleClick option. Preview events tunnel,
         /// so it runs before the control's own handlers for the same press.
         /// </summary>
-        private static void OnDisableDoubleClickPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs ee)
+        private static void OnDisableDoubleClickPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The second press of a double click never reaches the control.
-            if (ee.ClickCount > 1)
+            if (e.ClickCount > 1)
             {
-                ee.Handled = true;
+                e.Handled = true;
             }
         }
 
@@ -87,16 +87,16 @@ namespace DuplicateFileDeleter.Behaviors
         /// This is the preview mouse-down handler for the EnableDoubleClick option. It runs in the
         /// tunnelling phase, before the control's own click handling.
         /// </summary>
-        private static void OnEnableDoubleClickPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs ee)
+        private static void OnEnableDoubleClickPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // A double click runs the attached Command with the attached CommandParameter.
-            var element = (DependencyObject)s;
+            var element = (DependencyObject)sender;
             var command = GetCommand(element);
             var parameter = GetCommandParameter(element);
-            if (ee.ClickCount == 2 && command != null && command.CanExecute(parameter))
+            if (e.ClickCount == 2 && command != null && command.CanExecute(parameter))
             {
                 command.Execute(parameter);
-                ee.Handled = true;
+                e.Handled = true;
             }
         }
 
@@ -182,12 +182,12 @@ namespace DuplicateFileDeleter.Behaviors
         /// This is the preview mouse-down handler for the toggle variant. It runs before a
         /// ToggleButton's own handling of the same press.
         /// </summary>
-        private static void OnDisableToggleDoubleClickPreviewMouseLeftButtonDown(object s, MouseButtonEventArgs ee)
+        private static void OnDisableToggleDoubleClickPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // A ToggleButton would otherwise flip twice on a double click.
-            if (ee.ClickCount > 1)
+            if (e.ClickCount > 1)
             {
-                ee.Handled = true;
+                e.Handled = true;
             }
         }
 

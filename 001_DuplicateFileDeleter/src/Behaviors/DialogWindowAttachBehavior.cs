@@ -31,21 +31,21 @@ namespace DuplicateFileDeleter.Behaviors
         {
             if (d is Window window && (bool)e.NewValue)
             {
-                window.CommandBindings.Add(new CommandBinding(SystemCommands.MinimizeWindowCommand, OnSystemGackCommandBinding));
-                window.CommandBindings.Add(new CommandBinding(SystemCommands.CloseWindowCommand, OnSystemGackCommandBinding));
+                window.CommandBindings.Add(new CommandBinding(SystemCommands.MinimizeWindowCommand, OnSystemCommandExecuted));
+                window.CommandBindings.Add(new CommandBinding(SystemCommands.CloseWindowCommand, OnSystemCommandExecuted));
             }
         }
 
         /// <summary>
         /// This is the handler for the system command binding on the attached element.
         /// </summary>
-        private static void OnSystemGackCommandBinding(object s, ExecutedRoutedEventArgs ee)
+        private static void OnSystemCommandExecuted(object sender, ExecutedRoutedEventArgs e)
         {
-            if (!(s is Window window))
+            if (!(sender is Window window))
             {
                 return;
             }
-            if (ee.Command == SystemCommands.MinimizeWindowCommand)
+            if (e.Command == SystemCommands.MinimizeWindowCommand)
             {
                 SystemCommands.MinimizeWindow(window);
             }

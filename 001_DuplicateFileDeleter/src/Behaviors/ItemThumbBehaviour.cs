@@ -107,12 +107,12 @@ namespace DuplicateFileDeleter.Behaviors
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnUnloaded(object a, RoutedEventArgs e)
+        void OnUnloaded(object sender, RoutedEventArgs e)
         {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnLoaded(object a, RoutedEventArgs e)
+        void OnLoaded(object sender, RoutedEventArgs e)
         {
             // do nothing
         }

@@ -42,18 +42,18 @@ namespace DuplicateFileDeleter.Behaviors
                     return;
                 }
 
-                var _temp = _pageUp;
-                EventHandler _temp2;
+                var current = _pageUp;
+                EventHandler expected;
                 do
                 {
-                    _temp2 = _temp;
+                    expected = current;
                     // Lock-free update: the combined delegate is stored only if the field still
                     // holds the value read; on a race the loop retries with the newer value.
-                    _temp = System.Threading.Interlocked.CompareExchange(ref _pageUp,
-                        (EventHandler) null == _temp2
+                    current = System.Threading.Interlocked.CompareExchange(ref _pageUp,
+                        null == expected
                             ? value
-                            : (EventHandler) Delegate.Combine(_temp2, value), _temp);
-                } while (!ReferenceEquals(_temp, _temp2));
+                            : (EventHandler) Delegate.Combine(expected, value), current);
+                } while (!ReferenceEquals(current, expected));
             }
             remove
             {
@@ -62,18 +62,18 @@ namespace DuplicateFileDeleter.Behaviors
                     return;
                 }
 
-                var _temp = _pageUp;
-                EventHandler _temp2;
+                var current = _pageUp;
+                EventHandler expected;
                 do
                 {
-                    _temp2 = _temp;
+                    expected = current;
                     // Same compare-and-swap retry as add; removing a handler that is not
                     // subscribed leaves the list unchanged.
-                    _temp = System.Threading.Interlocked.CompareExchange(ref _pageUp,
-                        (EventHandler) null != _temp2
-                            ? (EventHandler) Delegate.Remove(_temp2, value)
-                            : null, _temp);
-                } while (!ReferenceEquals(_temp, _temp2));
+                    current = System.Threading.Interlocked.CompareExchange(ref _pageUp,
+                        null != expected
+                            ? (EventHandler) Delegate.Remove(expected, value)
+                            : null, current);
+                } while (!ReferenceEquals(current, expected));
             }
         }
 
@@ -86,16 +86,16 @@ namespace DuplicateFileDeleter.Behaviors
                     return;
                 }
 
-                var _temp = _pageDown;
-                EventHandler _temp2;
+                var current = _pageDown;
+                EventHandler expected;
                 do
                 {
-                    _temp2 = _temp;
-                    _temp = System.Threading.Interlocked.CompareExchange(ref _pageDown,
-                        (EventHandler) null == _temp2
+                    expected = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref _pageDown,
+                        null == expected
                             ? value
-                            : (EventHandler) Delegate.Combine(_temp2, value), _temp);
-                } while (!ReferenceEquals(_temp, _temp2));
+                            : (EventHandler) Delegate.Combine(expected, value), current);
+                } while (!ReferenceEquals(current, expected));
             }
             remove
             {
@@ -104,16 +104,16 @@ namespace DuplicateFileDeleter.Behaviors
                     return;
                 }
 
-                var _temp = _pageDown;
-                EventHandler _temp2;
+                var current = _pageDown;
+                EventHandler expected;
                 do
                 {
-                    _temp2 = _temp;
-                    _temp = System.Threading.Interlocked.CompareExchange(ref _pageDown,
-                        (EventHandler) null != _temp2
-                            ? (EventHandler) Delegate.Remove(_temp2, value)
-                            : null, _temp);
-                } while (!ReferenceEquals(_temp, _temp2));
+                    expected = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref _pageDown,
+                        null != expected
+                            ? (EventHandler) Delegate.Remove(expected, value)
+                            : null, current);
+                } while (!ReferenceEquals(current, expected));
             }
         }
 
@@ -147,7 +147,7 @@ namespace DuplicateFileDeleter.Behaviors
                     // With nothing to scroll (ScrollableHeight 0) no page event is raised.
                     if (!(AssociatedObject.ScrollableHeight <= 0))
                     {
-                        var b = false;
+                        var pageTurned = false;
                         _lastWheelTime = DateTime.Now;
                         // _lastScrollTime is never set, so it stays DateTime.MinValue and this
                         // difference is always nonzero; the cast truncates to whole milliseconds.
@@ -167,7 +167,7 @@ namespace DuplicateFileDeleter.Behaviors
                                         // notch up (+120) and one down (-120) it is 0 again.
                                         _pendingDown = _wheelDelta == 0;
                                         _pendingUp = !_pendingDown;
-                                        b = true;
+                                        pageTurned = true;
                                     }
                                 }
                             }
@@ -182,14 +182,14 @@ namespace DuplicateFileDeleter.Behaviors
                                             _pageUp(sender, EventArgs.Empty);
                                             _pendingDown = _wheelDelta <= 0;
                                             _pendingUp = !_pendingDown;
-                                            b = true;
+                                            pageTurned = true;
                                         }
                                     }
                                 }
                             }
                         }
 
-                        if (b)
+                        if (pageTurned)
                         {
                             // Pins the view to the edge just passed, top for an upward wheel and
                             // bottom for a downward one, so the next notch can turn the page
@@ -204,7 +204,7 @@ namespace DuplicateFileDeleter.Behaviors
                 {
                     if (!(AssociatedObject.ScrollableWidth <= 0))
                     {
-                        var b = false;
+                        var pageTurned = false;
                         _lastWheelTime = DateTime.Now;
                         if (0 != (int) (_lastScrollTime - _lastWheelTime).TotalMilliseconds)
                         {
@@ -218,7 +218,7 @@ namespace DuplicateFileDeleter.Behaviors
                                         _pageDown(sender, EventArgs.Empty);
                                         _pendingDown = _wheelDelta == 0;
                                         _pendingUp = !_pendingDown;
-                                        b = true;
+                                        pageTurned = true;
                                     }
                                 }
                             }
@@ -233,14 +233,14 @@ namespace DuplicateFileDeleter.Behaviors
                                             _pageUp(sender, EventArgs.Empty);
                                             _pendingDown = _wheelDelta <= 0;
                                             _pendingUp = !_pendingDown;
-                                            b = true;
+                                            pageTurned = true;
                                         }
                                     }
                                 }
                             }
                         }
 
-                        if (b)
+                        if (pageTurned)
                         {
                             e.Handled = true;
                             AssociatedObject.ScrollToHorizontalOffset(e.Delta > 0 ? 0 : AssociatedObject.ScrollableWidth);

@@ -103,13 +103,13 @@ namespace DuplicateFileDeleter.Behaviors
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnUnloaded(object a, RoutedEventArgs e)
+        void OnUnloaded(object sender, RoutedEventArgs e)
         {
             // do nothing
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnLoaded(object a, RoutedEventArgs e)
+        void OnLoaded(object sender, RoutedEventArgs e)
         {
             // do nothing
         }

@@ -13,7 +13,7 @@ namespace DuplicateFileDeleter.Behaviors
         protected override void OnAttached()
         {
             base.OnAttached();
-            this.AssociatedObject.ToolTipOpening += (a, e) =>
+            this.AssociatedObject.ToolTipOpening += (sender, e) =>
             {
    
             };

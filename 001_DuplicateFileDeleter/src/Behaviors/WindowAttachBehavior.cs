@@ -10,7 +10,7 @@ namespace DuplicateFileDeleter.Behaviors
         /// Attached to a Window in XAML so templated caption buttons and the system menu can issue
         /// SystemCommands without code-behind.
         /// </summary>
-        public static readonly DependencyProperty IsBindingToSystemCommandsProperty = DependencyProperty.RegisterAttached("IsBindingToSystemCommands", typeof(bool), typeof(WindowAttachBehavior), new FrameworkPropertyMetadata((bool)false, FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(OnIsBindingToSystemCommandsPropertyChanged)));
+        public static readonly DependencyProperty IsBindingToSystemCommandsProperty = DependencyProperty.RegisterAttached("IsBindingToSystemCommands", typeof(bool), typeof(WindowAttachBehavior), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender, new PropertyChangedCallback(OnIsBindingToSystemCommandsPropertyChanged)));
         public static bool GetIsBindingToSystemCommands(DependencyObject obj)
         {
             return (bool)obj.GetValue(IsBindingToSystemCommandsProperty);
