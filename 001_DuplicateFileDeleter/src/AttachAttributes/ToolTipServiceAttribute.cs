@@ -9,9 +9,9 @@ namespace DuplicateFileDeleter.AttachAttributes
         /// change callback passes the value on to ToolTipService.ShowOnDisabled.
         /// </summary>
         public static readonly DependencyProperty EnableToolTipOnDisabledProperty = DependencyProperty.RegisterAttached("EnableToolTipOnDisabled", typeof(bool), typeof(ToolTipServiceAttribute),
-            new PropertyMetadata(false, (s, e) =>
+            new PropertyMetadata(false, (d, e) =>
             {
-                System.Windows.Controls.ToolTipService.SetShowOnDisabled(s, (bool)e.NewValue);
+                System.Windows.Controls.ToolTipService.SetShowOnDisabled(d, (bool)e.NewValue);
             }));
 
         public static bool GetEnableToolTipOnDisabled(DependencyObject obj)

@@ -8,10 +8,10 @@ namespace DuplicateFileDeleter.AttachAttributes
     {
         private static bool isInit;
         public static readonly DependencyProperty SetViewProperty = DependencyProperty.RegisterAttached("SetView", typeof(object), typeof(ViewModelBaseAttribute), new PropertyMetadata(null,
-            (s, e) => {
+            (d, e) => {
 
-                Window obj = s as Window;
-                if (obj == null)
+                Window window = d as Window;
+                if (window == null)
                 {
                     return ;
                 }
@@ -26,14 +26,14 @@ namespace DuplicateFileDeleter.AttachAttributes
 
                 // The view model becomes the window's DataContext, so bindings in the window
                 // resolve against it.
-                obj.DataContext = viewModelBase;
-                obj.Unloaded += (ss, ee) =>
+                window.DataContext = viewModelBase;
+                window.Unloaded += (sender, args) =>
                 {
  
                 };
                 // Each assignment of a new view model adds another Closing handler, and handlers
                 // from earlier assignments stay attached, so old view models are also notified.
-                obj.Closing += (ss, ee) =>
+                window.Closing += (sender, args) =>
                 {
                    
                     // Called before the window closes; it does not see or set the cancel flag.
@@ -72,7 +72,7 @@ namespace DuplicateFileDeleter.AttachAttributes
 
         public static Object GetSetView(DependencyObject dp)
         {
-            return (Object)dp.GetValue(SetViewProperty);
+            return dp.GetValue(SetViewProperty);
         }
     }
 }
