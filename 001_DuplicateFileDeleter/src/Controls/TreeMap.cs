@@ -61,7 +61,7 @@ public class TreeMap : Control
     public static readonly DependencyProperty SelectedFileProperty = DependencyProperty.Register("SelectedFile",
         typeof(DiskFileSystemItem), typeof(TreeMap),
         new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-            textChangedHandler));
+            SelectedFilePropertyChanged));
 
     // 选项按钮点击时触发的命令
     public static readonly DependencyProperty FileOptionCommandProperty = DependencyProperty.Register(
@@ -225,13 +225,13 @@ public class TreeMap : Control
     }
 
     // 当ItemsSource集合发生变化时的回调方法
-    private void OnCollectionChanged(object s, NotifyCollectionChangedEventArgs e)
+    private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
         EnqueueRedraw();
     }
 
     // 当SelectedFile属性发生变化时的回调方法
-    private static void textChangedHandler(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    private static void SelectedFilePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
         // The selected tile is drawn lighter, so a new selection repaints the map.
         ((TreeMap)d).EnqueueRedraw();
@@ -274,8 +274,8 @@ public class TreeMap : Control
     // 处理单个Border元素
     private void releaseBorder(Border border)
     {
-        border.MouseEnter -= showButton;
-        border.MouseLeave -= hideButton;
+        border.MouseEnter -= Border_MouseEnter;
+        border.MouseLeave -= Border_MouseLeave;
         border.MouseLeftButtonDown -= Border_MouseLeftButtonDown;
         border.MouseLeftButtonUp -= Border_MouseLeftButtonUp;
         border.ContextMenu = null;
@@ -331,24 +331,24 @@ public class TreeMap : Control
     }
 
     // 渲染单个文件项
-    private Border renderSingleBorder(int level, Rect divRect, DiskFileSystemItem i)
+    private Border renderSingleBorder(int level, Rect divRect, DiskFileSystemItem item)
     {
         var border = new Border
         {
             Width = Math.Max(0, divRect.Width),
             Height = Math.Max(0, divRect.Height),
-            Background = new SolidColorBrush(getColor((long)i.Size, i == SelectedFile)),
+            Background = new SolidColorBrush(getColor((long)item.Size, item == SelectedFile)),
             BorderBrush = Brushes.White,
             BorderThickness = new Thickness(level == 0 ? 1 : 0.5),
-            ToolTip = $"{i.FullPath}{Environment.NewLine}{valueToString((long)i.Size)}",
-            Tag = i,
+            ToolTip = $"{item.FullPath}{Environment.NewLine}{valueToString((long)item.Size)}",
+            Tag = item,
         };
         // Only tiles big enough to read get a caption.
         if (divRect.Width > 40 && divRect.Height > 30)
         {
             border.Child = new TextBlock
             {
-                Text = $"{i.Name}{Environment.NewLine}{valueToString((long)i.Size)}",
+                Text = $"{item.Name}{Environment.NewLine}{valueToString((long)item.Size)}",
                 Foreground = Brushes.White,
                 TextTrimming = TextTrimming.CharacterEllipsis,
                 Margin = new Thickness(4),
@@ -357,28 +357,28 @@ public class TreeMap : Control
         }
         Canvas.SetLeft(border, divRect.X);
         Canvas.SetTop(border, divRect.Y);
-        bindClickCommand(border, i);
-        bindButtonAction(border, i);
+        bindClickCommand(border, item);
+        bindButtonAction(border, item);
         return border;
     }
 
     // 绑定文件项的点击命令
-    private void bindClickCommand(Border c, DiskFileSystemItem data)
+    private void bindClickCommand(Border border, DiskFileSystemItem data)
     {
-        c.MouseLeftButtonDown += Border_MouseLeftButtonDown;
-        c.MouseLeftButtonUp += Border_MouseLeftButtonUp;
+        border.MouseLeftButtonDown += Border_MouseLeftButtonDown;
+        border.MouseLeftButtonUp += Border_MouseLeftButtonUp;
     }
 
     // 绑定右键菜单响应
-    private void bindRightClickResponse(Border c, DiskFileSystemItem data, ICommand command, string btnType,
+    private void bindRightClickResponse(Border border, DiskFileSystemItem data, ICommand command, string btnType,
         Visibility? visibility = null)
     {
         if (command == null)
         {
             return;
         }
-        c.ContextMenu ??= new ContextMenu();
-        c.ContextMenu.Items.Add(new MenuItem
+        border.ContextMenu ??= new ContextMenu();
+        border.ContextMenu.Items.Add(new MenuItem
         {
             Header = btnType,
             Command = command,
@@ -388,37 +388,37 @@ public class TreeMap : Control
     }
 
     // 绑定按钮事件
-    private void bindButtonAction(Border c, DiskFileSystemItem data)
+    private void bindButtonAction(Border border, DiskFileSystemItem data)
     {
-        c.MouseEnter += showButton;
-        c.MouseLeave += hideButton;
-        bindRightClickResponse(c, data, FileOptionCommand, "Option");
-        bindRightClickResponse(c, data, FileIgnoreCommand, "Ignore");
-        bindRightClickResponse(c, data, FileOpenCommand, "Open", data.IsDirectory || System.IO.File.Exists(data.FullPath) ? Visibility.Visible : Visibility.Collapsed);
+        border.MouseEnter += Border_MouseEnter;
+        border.MouseLeave += Border_MouseLeave;
+        bindRightClickResponse(border, data, FileOptionCommand, "Option");
+        bindRightClickResponse(border, data, FileIgnoreCommand, "Ignore");
+        bindRightClickResponse(border, data, FileOpenCommand, "Open", data.IsDirectory || System.IO.File.Exists(data.FullPath) ? Visibility.Visible : Visibility.Collapsed);
     }
 
     // 鼠标进入文件項
-    private void showButton(object a, MouseEventArgs e)
+    private void Border_MouseEnter(object sender, MouseEventArgs e)
     {
-        if (a is Border border)
+        if (sender is Border border)
         {
             border.Opacity = 0.8;
         }
     }
 
     // 鼠标离开
-    private void hideButton(object a, MouseEventArgs e)
+    private void Border_MouseLeave(object sender, MouseEventArgs e)
     {
-        if (a is Border border)
+        if (sender is Border border)
         {
             border.Opacity = 1;
         }
     }
 
     // 鼠标按下
-    private void Border_MouseLeftButtonDown(object a, MouseButtonEventArgs e)
+    private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
     {
-        if (a is Border border)
+        if (sender is Border border)
         {
             _pressedBorder = border;
             e.Handled = true;
@@ -426,10 +426,10 @@ public class TreeMap : Control
     }
 
     // 鼠标抬起
-    private void Border_MouseLeftButtonUp(object a, MouseButtonEventArgs e)
+    private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
         // A click is a press and a release on the same tile.
-        if (!(a is Border border) || border != _pressedBorder || !(border.Tag is DiskFileSystemItem data))
+        if (!(sender is Border border) || border != _pressedBorder || !(border.Tag is DiskFileSystemItem data))
         {
             _pressedBorder = null;
             return;
@@ -453,7 +453,7 @@ public class TreeMap : Control
     }
 
     // 获取指定值的颜色
-    private Color getColor(long value, bool isWin = false, byte increase = 255)
+    private Color getColor(long value, bool isSelected = false, byte alpha = 255)
     {
         // Hue runs from green (1 KB and less) to red (100 GB and more) on a log scale; the
         // selected tile is drawn lighter.
@@ -461,13 +461,13 @@ public class TreeMap : Control
         var red = (byte)(60 + 170 * t);
         var green = (byte)(170 - 110 * t);
         var blue = (byte)60;
-        if (isWin)
+        if (isSelected)
         {
             red = (byte)Math.Min(255, red + 50);
             green = (byte)Math.Min(255, green + 50);
             blue = (byte)Math.Min(255, blue + 50);
         }
-        return Color.FromArgb(increase, red, green, blue);
+        return Color.FromArgb(alpha, red, green, blue);
     }
 
     // 将指定值转换为文本
