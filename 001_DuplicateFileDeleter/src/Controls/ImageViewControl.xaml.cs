@@ -48,7 +48,7 @@ namespace DuplicateFileDeleter.Controls {
                     System.Windows.Threading.Dispatcher dispatcher = this.ImageContorl.Dispatcher;
                     // Runs on a background thread. Every change to the controls it makes is
                     // marshalled back through a dispatcher.
-                    ThreadStart pShow = () => {
+                    ThreadStart showPreview = () => {
                         try {
                             // Decodes at a 70 by 80 size for the preview, not at the file's full
                             // resolution.
@@ -116,7 +116,7 @@ namespace DuplicateFileDeleter.Controls {
                     };
 
                     // Starts the worker. The method returns before the image is ready.
-                    TS.UI.AsyncOperation.Run(pShow);
+                    TS.UI.AsyncOperation.Run(showPreview);
                 });
             }
         }
@@ -157,8 +157,7 @@ namespace DuplicateFileDeleter.Controls {
         /// </summary>
         private ImageType GetImageType() {
             string ext = Path.GetExtension(this.ImagePath);
-            ImageType result = ext.GetImageType();
-            return result;
+            return ext.GetImageType();
         }
 
         private void PreView_Click(object sender, System.Windows.RoutedEventArgs e) {

@@ -35,7 +35,7 @@ namespace DuplicateFileDeleter.Controls
             // constructor has no matching unsubscribe, so the controller keeps a reference to
             // every MediaControl created.
             RegController.s_Instance.m_registerStatusShowEvent += new RegController.RegisterStatusShowEventHandler(this.OnRegisterStatusShow);
-            progressTimer.Tick += (s, a) => UpdateProgress();
+            progressTimer.Tick += (sender, e) => UpdateProgress();
             
         }
 

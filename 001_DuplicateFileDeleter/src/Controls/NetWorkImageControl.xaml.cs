@@ -31,11 +31,11 @@ namespace DuplicateFileDeleter.Controls {
             set { SetValue(UrlPathProperty, value); }
         }
         //File Category
-        public static readonly DependencyProperty FileCategoryProperty = DependencyProperty.Register("ShowFileCategory", typeof(FileCategory), typeof(NetWorkImageControl), new PropertyMetadata(FileCategory.None));
+        public static readonly DependencyProperty ShowFileCategoryProperty = DependencyProperty.Register("ShowFileCategory", typeof(FileCategory), typeof(NetWorkImageControl), new PropertyMetadata(FileCategory.None));
 
         public FileCategory ShowFileCategory {
-            get { return (FileCategory)GetValue(FileCategoryProperty); }
-            set { SetValue(FileCategoryProperty, value); }
+            get { return (FileCategory)GetValue(ShowFileCategoryProperty); }
+            set { SetValue(ShowFileCategoryProperty, value); }
         }
         //Load from Service IcoOption
         public static readonly DependencyProperty IsGetByteProperty = DependencyProperty.Register("IsGetByte", typeof(bool), typeof(NetWorkImageControl), new PropertyMetadata(false));
@@ -207,9 +207,7 @@ namespace DuplicateFileDeleter.Controls {
                             ms.Write(buffer, 0, bytesRead);
                         }
 
-                        var bytes = ms.ToArray();
-
-                        return bytes;
+                        return ms.ToArray();
                     }
                 } catch {
                     return null;

@@ -140,18 +140,18 @@ namespace DuplicateFileDeleter.Controls
         {
         }
 
-        private void DisplayPage(int n)
+        private void DisplayPage(int pageNumber)
         {
-            this.pdfReaderControl.GotoPage(n);
+            this.pdfReaderControl.GotoPage(pageNumber);
             this.tb_PageNum.Text = this.pdfReaderControl.CurrentPageNumber.ToString();
         }
 
-        private void ShowTipWithTextAndTime(double n, string toolTipText)
+        private void ShowTipWithTextAndTime(double seconds, string toolTipText)
         {
             this._timer?.Dispose();
             this.tb_ToolTip.Text = toolTipText;
             this.bd_Tips.Visibility = Visibility.Visible;
-            this._timer = new Timer(n * 1000) { AutoReset = false };
+            this._timer = new Timer(seconds * 1000) { AutoReset = false };
             this._timer.Elapsed += this.TimerOnElapsed;
             this._timer.Start();
         }
@@ -170,15 +170,15 @@ namespace DuplicateFileDeleter.Controls
         {
             if (e.Key == Key.Enter)
             {
-                this.HandleNextPage();
+                this.HandlePageNum();
             }
             else if (e.Key == Key.Up || e.Key == Key.PageUp)
             {
-                this.PreviewToNextPage();
+                this.GoToPreviousPage();
             }
             else if (e.Key == Key.Down || e.Key == Key.PageDown)
             {
-                this.NextToPreviewPage();
+                this.GoToNextPage();
             }
         }
 
@@ -203,13 +203,13 @@ namespace DuplicateFileDeleter.Controls
         /// (page 0) StrPageNum stays as it is; on page 1 the first-page tip shows for 2 seconds;
         /// on page 3 StrPageNum is set to "2".
         /// </summary>
-        private void PreviewToNextPage()
+        private void GoToPreviousPage()
         {
-            // Zero means no document is open; this branch calls HandleNextPage without changing
+            // Zero means no document is open; this branch calls HandlePageNum without changing
             // StrPageNum.
             if (this.pdfReaderControl.CurrentPageNumber == 0)
             {
-                this.HandleNextPage();
+                this.HandlePageNum();
             }
             else if (this.pdfReaderControl.CurrentPageNumber - 1 <= 0)
             {
@@ -217,14 +217,14 @@ namespace DuplicateFileDeleter.Controls
             }
             else
             {
-                // The page text is set before HandleNextPage is called, so any code there that
+                // The page text is set before HandlePageNum is called, so any code there that
                 // reads StrPageNum sees the new value.
                 this.StrPageNum = (this.pdfReaderControl.CurrentPageNumber - 1).ToString();
-                this.HandleNextPage();
+                this.HandlePageNum();
             }
         }
 
-        private void NextToPreviewPage()
+        private void GoToNextPage()
         {
             if (this.pdfReaderControl.CurrentPageNumber + 1 > this.pdfReaderControl.TotalPages)
             {
@@ -233,7 +233,7 @@ namespace DuplicateFileDeleter.Controls
             else
             {
                 this.StrPageNum = (this.pdfReaderControl.CurrentPageNumber + 1).ToString();
-                this.HandleNextPage();
+                this.HandlePageNum();
             }
         }
 
@@ -241,12 +241,12 @@ namespace DuplicateFileDeleter.Controls
         /// Shows the page StrPageNum names; text that is no page number of the document leaves the
         /// current page shown.
         /// </summary>
-        private void HandleNextPage()
+        private void HandlePageNum()
         {
-            int n;
-            if (int.TryParse(this.StrPageNum, out n) && n >= 1 && n <= this.pdfReaderControl.TotalPages)
+            int pageNumber;
+            if (int.TryParse(this.StrPageNum, out pageNumber) && pageNumber >= 1 && pageNumber <= this.pdfReaderControl.TotalPages)
             {
-                this.DisplayPage(n);
+                this.DisplayPage(pageNumber);
             }
             else
             {

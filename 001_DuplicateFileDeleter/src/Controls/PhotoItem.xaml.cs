@@ -29,7 +29,7 @@ namespace DuplicateFileDeleter.Controls
         {
             // Content is what the inner image shows, because imgPre binds its Source to Content on
             // this view.
-            ContentProperty = DependencyProperty.Register("Content", typeof(ImageSource), typeof(PhotoItem), new PropertyMetadata(null, (a, e) =>
+            ContentProperty = DependencyProperty.Register("Content", typeof(ImageSource), typeof(PhotoItem), new PropertyMetadata(null, (d, e) =>
             {
             }));
 
@@ -38,11 +38,11 @@ namespace DuplicateFileDeleter.Controls
             IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(PhotoItem), new PropertyMetadata(false));
             // Changing ImagePath is what fills Content. Setting the path to null clears the
             // picture.
-            ImagePathProperty = DependencyProperty.Register("ImagePath", typeof(string), typeof(PhotoItem), new PropertyMetadata(string.Empty, (a, e) =>
+            ImagePathProperty = DependencyProperty.Register("ImagePath", typeof(string), typeof(PhotoItem), new PropertyMetadata(string.Empty, (d, e) =>
             {
                 // The callback is only registered for PhotoItem, so the cast is expected to
                 // succeed.
-                PhotoItem photoItem = a as PhotoItem;
+                PhotoItem photoItem = d as PhotoItem;
                 if (e.NewValue != null)
                 {
                     string strPath = e.NewValue.ToString();
