@@ -32,24 +32,24 @@ namespace DuplicateFileDeleter.Dialogs
         /// </summary>
         public static GoogleAuthResult ShowGoogleAuthDlg()
         {
-            GoToGoogleAuthDlg gwoogleAuthDlg = new GoToGoogleAuthDlg();
+            GoToGoogleAuthDlg googleAuthDlg = new GoToGoogleAuthDlg();
 
             // Handlers are detached on Unloaded so the window's buttons stop referencing the
             // instance after it closes.
-            gwoogleAuthDlg.Unloaded += GwoogleAuthDlg_Unloaded;
-            gwoogleAuthDlg.ShowDialog();
+            googleAuthDlg.Unloaded += GoogleAuthDlg_Unloaded;
+            googleAuthDlg.ShowDialog();
 
-            return gwoogleAuthDlg.ButtonResult;
+            return googleAuthDlg.ButtonResult;
 
         }
 
-        private static void GwoogleAuthDlg_Unloaded(object sender, RoutedEventArgs e)
+        private static void GoogleAuthDlg_Unloaded(object sender, RoutedEventArgs e)
         {
-            var ele = sender as GoToGoogleAuthDlg;
+            var dialog = sender as GoToGoogleAuthDlg;
 
-            ele.cancel.Click -= ele.Cancel_Click;
+            dialog.cancel.Click -= dialog.Cancel_Click;
 
-            ele.icon.MouseDown -= ele.Icon_MouseDown;
+            dialog.icon.MouseDown -= dialog.Icon_MouseDown;
 
         }
 
@@ -59,12 +59,12 @@ namespace DuplicateFileDeleter.Dialogs
             CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
             // Three-second timer raced against the token check below, so the wait never exceeds
             // about three seconds.
-            Task t1 = System.Threading.Tasks.Task.Run(()=> { Thread.Sleep(3000); }, cancellationTokenSource.Token);
+            Task timeout = System.Threading.Tasks.Task.Run(()=> { Thread.Sleep(3000); }, cancellationTokenSource.Token);
 
 
 
             Task<bool> check = DuplicateFileApi.GoogleAuthChecker.CheckAccessTokenAsync();
-            await Task.WhenAny(t1,check);
+            await Task.WhenAny(timeout,check);
 
             // Cancels only the timer's token; the access-token check is left to finish on its own.
             cancellationTokenSource.Cancel();

@@ -28,10 +28,10 @@ namespace DuplicateFileDeleter.Dialogs
 
             // The integer is cast straight to RemoveUnit; values outside the enum are not
             // rejected.
-            var start = (RemoveUnit)cleanTypeUnit;
+            var unit = (RemoveUnit)cleanTypeUnit;
 
             //特殊文件清理
-            if (RemoveUnit.SimilarPhoto_RemoveSelect == start || RemoveUnit.SimilarPhoto_KeepSelect == start)
+            if (RemoveUnit.SimilarPhoto_RemoveSelect == unit || RemoveUnit.SimilarPhoto_KeepSelect == unit)
             {
                 removeImageDialog.TipBorder.Visibility = Visibility.Collapsed;
             }
@@ -49,9 +49,9 @@ namespace DuplicateFileDeleter.Dialogs
 
                 // The handler reads closeArgs while closing, before RemoveImageStart sets it, so
                 // Cancel is still false and the main window is always activated here.
-                this.Closing += (closesender, closee) =>
+                this.Closing += (closingSender, closingArgs) =>
                 {
-                    if (closesender is Window win)
+                    if (closingSender is Window win)
                     {
                         if (!closeArgs.Cancel)
                         {

@@ -22,13 +22,13 @@ namespace DuplicateFileDeleter.Dialogs
         /// 展示弹窗方法
         /// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void ShowDialog(string saveSpace, string documentsCount, string CostTime)
+		public static void ShowDialog(string saveSpace, string documentsCount, string costTime)
         {
 			ScanCompleteDialog dialog = new ScanCompleteDialog
 			{
 				tbSaveSpace = { Text = saveSpace },
 				tbDocumentsCount = { Text = documentsCount },
-				tbCostTime = { Text = CostTime },
+				tbCostTime = { Text = costTime },
 				Owner = Application.Current.MainWindow
 			};
 			dialog.ShowDialog();

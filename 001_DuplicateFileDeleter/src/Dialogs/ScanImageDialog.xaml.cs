@@ -27,7 +27,7 @@ namespace DuplicateFileDeleter.Dialogs
         /// One shared preview instance for the whole app, kept static so ShowImage and CloseWin
         /// reach the same window.
         /// </summary>
-        private static ScanImageDialog _previweWin = null;
+        private static ScanImageDialog _previewWin = null;
         public ScanImageDialog()
         {
             InitializeComponent();
@@ -44,7 +44,7 @@ namespace DuplicateFileDeleter.Dialogs
 		protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
-            _previweWin = null;
+            _previewWin = null;
         }
 
         /// <summary>
@@ -53,16 +53,16 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ShowImage(string fileName, Point location)
         {
-			if (_previweWin == null)
+			if (_previewWin == null)
 			{
-				_previweWin = new ScanImageDialog();
+				_previewWin = new ScanImageDialog();
 			}
-			_previweWin.img.Source = LoadPicture(fileName);
-			_previweWin.Width = _previewWinSize.Width;
-			_previweWin.Height = _previewWinSize.Height;
-			_previweWin.Left = location.X;
-			_previweWin.Top = location.Y;
-			_previweWin.Show();
+			_previewWin.img.Source = LoadPicture(fileName);
+			_previewWin.Width = _previewWinSize.Width;
+			_previewWin.Height = _previewWinSize.Height;
+			_previewWin.Left = location.X;
+			_previewWin.Top = location.Y;
+			_previewWin.Show();
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace DuplicateFileDeleter.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void CloseWin()
         {
-            _previweWin?.Close();
+            _previewWin?.Close();
         }
     }
 }
