@@ -24,7 +24,7 @@ namespace DuplicateFileDeleter.Behaviors
     {
         /// <summary>
         /// Starts unsignalled. When the queue is non-empty the worker waits at most 1000 ms here,
-        /// so nothing in the shown code has to Set it.
+        /// so no code has to Set it.
         /// </summary>
         private static readonly AutoResetEvent QueueSignal = new AutoResetEvent( initialState: false );
         /// <summary>
