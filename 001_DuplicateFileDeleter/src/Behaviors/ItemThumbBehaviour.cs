@@ -24,7 +24,7 @@ namespace DuplicateFileDeleter.Behaviors
     {
         /// <summary>
         /// Starts unsignalled. When the queue is non-empty the worker waits at most 1000 ms here,
-        /// so nothing in the shown code has to Set it.
+        /// so no code has to Set it.
         /// </summary>
         private static readonly AutoResetEvent QueueSignal = new AutoResetEvent( initialState: false );
         /// <summary>
@@ -107,12 +107,12 @@ namespace DuplicateFileDeleter.Behaviors
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnUnloaded(object a, RoutedEventArgs e)
+        void OnUnloaded(object sender, RoutedEventArgs e)
         {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        void OnLoaded(object a, RoutedEventArgs e)
+        void OnLoaded(object sender, RoutedEventArgs e)
         {
             // do nothing
         }
