@@ -114,7 +114,7 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
             // 125.
             uint size = Convert.ToUInt32(Math.Ceiling(length * (lengthPercent / 100.0) / blockCount));
 
-            var result = Enumerable.Range(0, Convert.ToInt32(blockCount)).Select(start =>
+            return Enumerable.Range(0, Convert.ToInt32(blockCount)).Select(start =>
             {
                 var info = new BlockInfo();
                 // Blocks are contiguous from offset 0: with size 125, starts are 0, 125, 250, 375.
@@ -128,8 +128,6 @@ namespace DuplicateFileDeleter.BLL.CodeGenerat
 
                 return info;
             });
-
-            return result;
         }
     }
 }

@@ -11,17 +11,16 @@ namespace DuplicateFileDeleter.BLL.Factory
     /// </summary>
     public abstract class ExcuterFactory<T> where T : class
     {
-        protected static void Init(Dictionary<Type, T> _codeGeneraters)
+        protected static void Init(Dictionary<Type, T> registry)
         {
             // Clearing first keeps a repeated Init from hitting duplicate keys in Add.
-            _codeGeneraters.Clear();
+            registry.Clear();
 
             var excuters = GetExcuterTypes().Where(c => { return c.IsClass && c.IsAbstract == false && c.IsSubclassOf(typeof(T)); }).ToList();
 
             excuters.ForEach(type =>
             {
-                var obj = CreateObject(type);
-                _codeGeneraters.Add(type, obj as T);
+                registry.Add(type, CreateObject(type) as T);
             });
         }
 
@@ -51,8 +50,7 @@ namespace DuplicateFileDeleter.BLL.Factory
         {
             // Resolved by full name in this assembly; CreateInstance needs a public parameterless
             // constructor.
-            var excuter = Assembly.GetExecutingAssembly().CreateInstance(objType.FullName);
-            return excuter;
+            return Assembly.GetExecutingAssembly().CreateInstance(objType.FullName);
         }
     }
 }

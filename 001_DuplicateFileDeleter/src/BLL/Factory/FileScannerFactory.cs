@@ -35,8 +35,7 @@ namespace DuplicateFileDeleter.BLL.Factory
         public static FileScanner Create(ScanType scanType)
         {
             var type = GetExcuterTypes().Where(c => { return c.IsClass && c.IsAbstract == false && c.IsSubclassOf(typeof(FileScanner)); }).SingleOrDefault(o => (CreateObject(o) as FileScanner).ScanType == scanType);
-            var result = CreateObject(type) as FileScanner;
-            return result;
+            return CreateObject(type) as FileScanner;
         }
     }
 }
