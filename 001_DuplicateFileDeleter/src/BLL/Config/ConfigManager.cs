@@ -39,19 +39,19 @@ namespace DuplicateFileDeleter.BLL.Config
             try
             {
                 var content = File.ReadAllText(GetDataFile<T>());
-                var obj = XmlSerializeHelper.Deserialize<T>(content);
-                if (obj != null)
+                var config = XmlSerializeHelper.Deserialize<T>(content);
+                if (config != null)
                 {
-                    return obj;
+                    return config;
                 }
                 throw new ArgumentNullException();
             }
             catch (Exception)
             {
                 /// 加载失败时保存
-                var obj = new T();
-                Save<T>(obj);
-                return obj;
+                var config = new T();
+                Save<T>(config);
+                return config;
             }
         }
 
@@ -59,12 +59,12 @@ namespace DuplicateFileDeleter.BLL.Config
         /// Write failures are only logged as warnings and not raised, so callers cannot tell a save
         /// failed.
         /// </summary>
-        public void Save<T>(T obj) where T : IConfig, new()
+        public void Save<T>(T config) where T : IConfig, new()
         {
             try
             {
                 Directory.CreateDirectory(DataPath);
-                File.WriteAllText(GetDataFile<T>(), XmlSerializeHelper.Serializer(obj));
+                File.WriteAllText(GetDataFile<T>(), XmlSerializeHelper.Serializer(config));
             }
             catch (Exception e)
             {
@@ -75,9 +75,9 @@ namespace DuplicateFileDeleter.BLL.Config
         /// <summary>
         /// Save on a worker thread.
         /// </summary>
-        public Task SaveAsync<T>(T obj) where T : IConfig, new()
+        public Task SaveAsync<T>(T config) where T : IConfig, new()
         {
-            return Task.Run(() => Save(obj));
+            return Task.Run(() => Save(config));
         }
 
         private static string GetDataFile<T>()

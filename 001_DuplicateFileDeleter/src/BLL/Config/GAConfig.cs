@@ -35,7 +35,7 @@ namespace DuplicateFileDeleter.BLL.Config
         static GAConfig()
         {
             //从缓存中获取
-            _instance = (GAConfig)ConfigManager.Instance.Load<GAConfig>() 
+            _instance = ConfigManager.Instance.Load<GAConfig>() 
                 ?? new GAConfig();
         }
 
