@@ -324,8 +324,8 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <summary>
         /// 任务完成
         /// </summary>
-        /// <param name="obj"></param>
-        private void OperatorTask_Completed(Task obj)
+        /// <param name="task"></param>
+        private void OperatorTask_Completed(Task task)
         {
             // Also after a failed walk: the worker then ends with the files it has.
             FileOperator_FilesOperated();

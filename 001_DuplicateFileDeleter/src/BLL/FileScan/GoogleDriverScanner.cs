@@ -92,10 +92,10 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <summary>
         /// 添加文件写入文件对象
         /// </summary>
-        /// <param name="scaFiles"></param>
-        private void AddScanFile(List<GoogleDriveFile> scaFiles)
+        /// <param name="driveFiles"></param>
+        private void AddScanFile(List<GoogleDriveFile> driveFiles)
         {
-            var files = scaFiles.Where(file => !string.IsNullOrEmpty(file.Md5Checksum)).Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5Checksum) }).ToList();
+            var files = driveFiles.Where(file => !string.IsNullOrEmpty(file.Md5Checksum)).Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5Checksum) }).ToList();
             AddCategoryCounts(files);
             AddOperateFiles(files);
         }

@@ -78,15 +78,15 @@ namespace DuplicateFileDeleter.BLL.FileScan
         /// <summary>
         /// 添加文件写入文件对象
         /// </summary>
-        /// <param name="scaFiles"></param>
-        private void AddScanFile(List<DriveFileInfo> scaFiles)
+        /// <param name="driveFiles"></param>
+        private void AddScanFile(List<DriveFileInfo> driveFiles)
         {
             if (NeedStop)
             {
                 OneDriveWrapper.Instance.StopScan();
                 return;
             }
-            var files = scaFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5) }).ToList();
+            var files = driveFiles.Select(file => (IScanFileInfo)new ScanFileInfo(file) { FeatureCode = DriveCode(file.Md5) }).ToList();
             AddCategoryCounts(files);
             AddOperateFiles(files);
         }
