@@ -120,12 +120,12 @@ namespace DuplicateFileDeleter.BLL
                 double totalSeconds = _scanStopwatch.Elapsed.TotalSeconds;
                 // Splits elapsed seconds into hours, minutes and seconds, e.g. 3725.4 s gives 1, 2
                 // and 5.4, shown as "01:02:05.4".
-                int num = (int)(totalSeconds / 3600.0);
-                int num2 = (int)(totalSeconds % 3600.0 / 60.0);
-                float num3 = (float)(totalSeconds % 60.0);
+                int hours = (int)(totalSeconds / 3600.0);
+                int minutes = (int)(totalSeconds % 3600.0 / 60.0);
+                float seconds = (float)(totalSeconds % 60.0);
                 _lastCleanUpdateInfo.CurrentPath = _cleaner.ProcessingPath;
                 _lastCleanUpdateInfo.ScanHandleType = ScanHandleType.Clean;
-                _lastCleanUpdateInfo.HaveScannedComputedHour = num.ToString("00") + ":" + num2.ToString("00") + ":" + num3.ToString("00.0");
+                _lastCleanUpdateInfo.HaveScannedComputedHour = hours.ToString("00") + ":" + minutes.ToString("00") + ":" + seconds.ToString("00.0");
                 _lastCleanUpdateInfo.CurrentPercent = CurrentPercent;
                 _updateInfo?.Invoke(_lastCleanUpdateInfo);
             }
@@ -157,7 +157,7 @@ namespace DuplicateFileDeleter.BLL
                 _updateTimer = null;
             }
             // Every handler Start added is removed here.
-            _cleaner.FinishCleanFile -= new Action<OperateType, List<string>, IFileInfoBase>(CleanFile);
+            _cleaner.FinishCleanFile -= CleanFile;
             _cleaner.FinishOperation -= SendFinishInformation;
             _cleaner.UpdateCurrentInfo -= SendOperatorInformation;
         }
@@ -170,27 +170,26 @@ namespace DuplicateFileDeleter.BLL
         /// <param name="model"></param>
         private void CleanFile(OperateType operateType, List<string> filePaths, IFileInfoBase model)
         {
-            CleanType cleanType = CleanType;
             // For cache deletion the list is capped at 10000 entries and later files are not
             // recorded.
-            if ((cleanType == CleanType.CacheDelete ? true : false) && CleanFileInfos.Count >= 10000)
+            if (CleanType == CleanType.CacheDelete && CleanFileInfos.Count >= 10000)
             {
                 return;
             }
-            T val = model as T;
-            if (val == null)
+            T file = model as T;
+            if (file == null)
             {
                 return;
             }
 
             // Replaces the existing entry for any of the given paths, so the same file is not
             // counted twice.
-            int num = CleanFileInfos.FindIndex((T a) => filePaths.Contains(a.FullPath));
-            if (num != -1)
+            int index = CleanFileInfos.FindIndex((T cleaned) => filePaths.Contains(cleaned.FullPath));
+            if (index != -1)
             {
-                CleanFileInfos.RemoveAt(num);
+                CleanFileInfos.RemoveAt(index);
             }
-            CleanFileInfos.Add(val);
+            CleanFileInfos.Add(file);
         }
 
         /// <summary>
