@@ -55,8 +55,8 @@ namespace DuplicateFileDeleter.BLL.FileClean
             {
                 /// 本地时
                 IsReged = false;
-                var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), fileInfo.FullPath, fileInfo.Size.ToString(), null, root, OperateType);
-                switch (FileDeleter.Instance.MoveToRecyleBin(fs).Result)
+                var cleanInfo = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), fileInfo.FullPath, fileInfo.Size.ToString(), null, root, OperateType);
+                switch (FileDeleter.Instance.MoveToRecyleBin(cleanInfo).Result)
                 {
                     case FileOperationResultType.Sucess:
                         OperateFileRelease(true, OperateType.ToString());
@@ -80,8 +80,8 @@ namespace DuplicateFileDeleter.BLL.FileClean
             /// 如果回收站空间不足则需要返回
             if (!CheckRecycleBinSizeEnough(partition.Key, fileInfo))
             {
-                var penddingFile = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), fileInfo.FullPath, fileInfo.Size.ToString(), null, root, OperateType);
-                switch (FileDeleter.Instance.MoveToRecyleBin(penddingFile).Result)
+                var pendingFile = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), fileInfo.FullPath, fileInfo.Size.ToString(), null, root, OperateType);
+                switch (FileDeleter.Instance.MoveToRecyleBin(pendingFile).Result)
                 {
                     case FileOperationResultType.Sucess:
                         OperateFileRelease(true, OperateType.ToString());
@@ -112,8 +112,8 @@ namespace DuplicateFileDeleter.BLL.FileClean
                     OperateFileRelease(true, OperateType.ToString());
                     if (!string.IsNullOrWhiteSpace(result.NewPath))
                     {
-                        var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), result.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
-                        FileDeleter.Instance.MoveToRecyleBin(fs);
+                        var cleanInfo = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), result.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
+                        FileDeleter.Instance.MoveToRecyleBin(cleanInfo);
                     }
                     break;
                 // A conflict is reported as a failure with a message that the target already exists.
@@ -130,30 +130,30 @@ namespace DuplicateFileDeleter.BLL.FileClean
                     var oldResult = result;
                     if (!string.IsNullOrWhiteSpace(oldResult.NewPath))
                     {
-                        var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), oldResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
-                        FileDeleter.Instance.MoveToRecyleBin(fs); ;
+                        var cleanInfo = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), oldResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
+                        FileDeleter.Instance.MoveToRecyleBin(cleanInfo);
                     }
                     /// 调用删除
                     var partition = FileDeleter.Partitions.FirstOrDefault(i => i.Key.ToLower() == fileInfo.GetFileRoot());
                     var fileOperation = new FileOperationHelper();
-                    var newResutl = fileOperation.MoveToRecyleBin(partition.Key, fileInfo.GetLongPath(), partition.Value.DriverType, config.CleanFileSuffix);
-                    switch (newResutl.Result)
+                    var newResult = fileOperation.MoveToRecyleBin(partition.Key, fileInfo.GetLongPath(), partition.Value.DriverType, config.CleanFileSuffix);
+                    switch (newResult.Result)
                     {
                         case FileOperationResultType.Sucess:
                             OperateFileRelease(true, OperateType.ToString());
                             // If the retry gives no new path, the path from the first attempt is
                             // recorded instead.
-                            if (!string.IsNullOrWhiteSpace(newResutl.NewPath))
+                            if (!string.IsNullOrWhiteSpace(newResult.NewPath))
                             {
-                                var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), newResutl.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
-                                FileDeleter.Instance.MoveToRecyleBin(fs);
+                                var cleanInfo = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), newResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
+                                FileDeleter.Instance.MoveToRecyleBin(cleanInfo);
                             }
                             else
                             {
                                 if (!string.IsNullOrWhiteSpace(oldResult.NewPath))
                                 {
-                                    var fs = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), oldResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
-                                    FileDeleter.Instance.MoveToRecyleBin(fs);
+                                    var cleanInfo = new FileCleanInfo(fileInfo.FileId, Path.GetFileName(fileInfo.FullPath), oldResult.NewPath, fileInfo.Size.ToString(), null, fileInfo.GetFileRoot(), OperateType);
+                                    FileDeleter.Instance.MoveToRecyleBin(cleanInfo);
                                 }
                             }
                             break;
