@@ -297,11 +297,11 @@ namespace DuplicateFileDeleter.BLL.Excute
         }
 
         /// <summary>
-        /// Reports the progress at most every _updateInterval ms, unless power is set.
+        /// Reports the progress at most every _updateInterval ms, unless force is set.
         /// </summary>
-        private void OnUpdateCurrentInfo(T currentFile, bool power = false)
+        private void OnUpdateCurrentInfo(T currentFile, bool force = false)
         {
-            if (!power && _updateStopwatch.ElapsedMilliseconds < _updateInterval)
+            if (!force && _updateStopwatch.ElapsedMilliseconds < _updateInterval)
                 return;
             _updateStopwatch.Restart();
             UpdateCurrentInfo?.Invoke(OperateType, new OperatorUpdateInfo<T>
@@ -315,12 +315,12 @@ namespace DuplicateFileDeleter.BLL.Excute
         }
 
         /// <summary>
-        /// When power is true, the update can be forced regardless of the interval and count
+        /// When force is true, the update can be forced regardless of the interval and count
         /// limits.
         /// </summary>
-        protected void OnUpdateNextOperateFiles(bool power = false)
+        protected void OnUpdateNextOperateFiles(bool force = false)
         {
-            if (!power && _checkStopwatch.ElapsedMilliseconds < _updateInterval && _cacheOperatedFiles.Count < _updateCount)
+            if (!force && _checkStopwatch.ElapsedMilliseconds < _updateInterval && _cacheOperatedFiles.Count < _updateCount)
                 return;
             _checkStopwatch.Restart();
             var files = _cacheOperatedFiles.TakeAll();
