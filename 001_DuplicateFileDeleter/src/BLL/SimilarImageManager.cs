@@ -13,7 +13,7 @@ namespace DuplicateFileDeleter.BLL
 	/// </summary>
 	public static class SimilarImageManager
 	{
-		private static DuplicateFileWrapper DuplicateFileWrapper;
+		private static DuplicateFileWrapper _wrapper;
 
 		private static bool mIsScaning;
 
@@ -84,8 +84,8 @@ namespace DuplicateFileDeleter.BLL
 			lock (mlock)
 			{
 				// A scan still running is stopped; its late events no longer reach the handlers.
-				DuplicateFileWrapper?.Stop();
-				DuplicateFileWrapper = wrapper;
+				_wrapper?.Stop();
+				_wrapper = wrapper;
 				mIsScaning = true;
 				mScanedGroups = new List<PhotoGroup>();
 				SortBySizeDic = new ConcurrentDictionary<string, int>();
@@ -99,7 +99,7 @@ namespace DuplicateFileDeleter.BLL
 				Action complete;
 				lock (mlock)
 				{
-					if (wrapper != DuplicateFileWrapper)
+					if (wrapper != _wrapper)
 						return;
 					int rank = 0;
 					foreach (PhotoGroup group in mScanedGroups.OrderByDescending(g => g.Photos.Sum(p => p.FileSize)))
@@ -116,7 +116,7 @@ namespace DuplicateFileDeleter.BLL
 
 		private static void OnScanProgress(object sender, StructProgressData progress, int index)
 		{
-			if (sender == DuplicateFileWrapper)
+			if (sender == _wrapper)
 			{
 				_scanProessAction?.Invoke(progress);
 			}
@@ -136,7 +136,7 @@ namespace DuplicateFileDeleter.BLL
 			};
 			lock (mlock)
 			{
-				if (sender != DuplicateFileWrapper)
+				if (sender != _wrapper)
 					return;
 				mScanedGroups.Add(group);
 			}
@@ -147,7 +147,7 @@ namespace DuplicateFileDeleter.BLL
 		{
 			lock (mlock)
 			{
-				DuplicateFileWrapper?.Stop();
+				_wrapper?.Stop();
 			}
 		}
 
@@ -159,8 +159,8 @@ namespace DuplicateFileDeleter.BLL
 		{
 			lock (mlock)
 			{
-				DuplicateFileWrapper?.Stop();
-				DuplicateFileWrapper = null;
+				_wrapper?.Stop();
+				_wrapper = null;
 				mIsScaning = false;
 				mScanedGroups = null;
 				SortBySizeDic = null;
@@ -180,7 +180,7 @@ namespace DuplicateFileDeleter.BLL
 			mlock = new object();
 			SortBySizeDic = null;
 			SortByQuantityDic = null;
-			DuplicateFileWrapper = null;
+			_wrapper = null;
 			mIsScaning = false;
 			_scanCompleteAction = null;
 			_scanProessAction = null;
