@@ -15,18 +15,18 @@ namespace DuplicateFileDeleter.Helper
         static readonly FlashBackCollect flashBackCollect;
         static FlashBackCollectHelper()
         {
-            flashBackCollect = new FlashBackCollect(310, new FlashBackLog(), 41426, new FlashGAManager(), Fatal12, Fatal13);
+            flashBackCollect = new FlashBackCollect(310, new FlashBackLog(), 41426, new FlashGAManager(), OnUnhandledException, OnUnobservedTaskException);
         }
         #endregion
         /// <summary>
         /// Both fatal callbacks are empty, so the collector's handlers run with no further action
         /// here.
         /// </summary>
-        static void Fatal12(Exception a)
+        static void OnUnhandledException(Exception exception)
         {
         }
 
-        static void Fatal13(Exception a)
+        static void OnUnobservedTaskException(Exception exception)
         {
         }
 

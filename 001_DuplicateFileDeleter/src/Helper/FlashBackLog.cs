@@ -11,29 +11,29 @@ namespace DuplicateFileDeleter.Helper
         /// </summary>
         static readonly ILogger logger = LogManager.GetCurrentClassLogger();
 
-        public void Error(string a, Exception e)
+        public void Error(string message, Exception e)
         {
-            logger.Error(e, a);
+            logger.Error(e, message);
         }
 
-        public void Fatal(string a, Exception e)
+        public void Fatal(string message, Exception e)
         {
-            logger.Fatal(e, a);
+            logger.Fatal(e, message);
         }
 
-        public void Fatal(string a)
+        public void Fatal(string message)
         {
-            logger.Fatal(a);
+            logger.Fatal(message);
         }
 
-        public void Info(string a)
+        public void Info(string message)
         {
-            logger.Info(a);
+            logger.Info(message);
         }
 
-        public void Warn(string a, Exception e)
+        public void Warn(string message, Exception e)
         {
-            logger.Warn(e, a);
+            logger.Warn(e, message);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace DuplicateFileDeleter.Helper
     /// </summary>
     public class FlashGAManager : IGAManager
     {
-        public void AsynSendGAReport(string ca, string a, string l)
+        public void AsynSendGAReport(string category, string action, string label)
         {
         }
     }
