@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using LOGHELPER1 = TS.Common.Helpers.LogHelper;
+using LogHelper = TS.Common.Helpers.LogHelper;
 using System.Runtime.ExceptionServices;
 
 namespace DuplicateFileDeleter.Helper
@@ -148,18 +148,18 @@ namespace DuplicateFileDeleter.Helper
         {
             try
             {
-                LOGHELPER1.Mail("GetImageSource - enter");
+                LogHelper.Mail("GetImageSource - enter");
 
                 // Int32Rect.Empty copies the whole icon; FromEmptyOptions keeps its native size.
                 var bitmapSource = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
 
-                LOGHELPER1.Mail("GetImageSource - 1");
+                LogHelper.Mail("GetImageSource - 1");
 
                 return bitmapSource;
             }
             catch (Exception ex)
             {
-                LOGHELPER1.Mail("GetImageSource failed", ex);
+                LogHelper.Mail("GetImageSource failed", ex);
             }
 
             // Null is returned on any failure, including a null icon argument, so callers must
@@ -173,19 +173,19 @@ namespace DuplicateFileDeleter.Helper
         {
             try
             {
-                LOGHELPER1.Mail("GetFileImageSource - enter " + fileName);
+                LogHelper.Mail("GetFileImageSource - enter " + fileName);
 
                 // GetFileIcon returns a stock icon rather than null, so a null result here comes
                 // only from the conversion step.
                 var bitmapSource = GetImageSource(GetFileIcon(fileName, isSmallIcon));
 
-                LOGHELPER1.Mail("GetFileImageSource - 1");
+                LogHelper.Mail("GetFileImageSource - 1");
 
                 return bitmapSource;
             }
             catch (Exception ex)
             {
-                LOGHELPER1.Mail("GetFileImageSource failed " + fileName, ex);
+                LogHelper.Mail("GetFileImageSource failed " + fileName, ex);
             }
 
             return null;
@@ -196,19 +196,19 @@ namespace DuplicateFileDeleter.Helper
         {
             try
             {
-                LOGHELPER1.Mail("GetLargeImageSource - enter " + fileName);
+                LogHelper.Mail("GetLargeImageSource - enter " + fileName);
 
                 // Same as GetFileImageSource with isSmallIcon false, and since GetFileIcon
                 // rescales to 256x256 either way, the images match on the success path.
                 var bitmapSource = GetImageSource(GetFileIcon(fileName, false));
 
-                LOGHELPER1.Mail("GetLargeImageSource - 1");
+                LogHelper.Mail("GetLargeImageSource - 1");
 
                 return bitmapSource;
             }
             catch (Exception ex)
             {
-                LOGHELPER1.Mail("GetLargeImageSource failed " + fileName, ex);
+                LogHelper.Mail("GetLargeImageSource failed " + fileName, ex);
             }
 
             return null;
@@ -219,7 +219,7 @@ namespace DuplicateFileDeleter.Helper
         {
             // The initial value is overwritten, because the out parameter is always assigned
             // before GetFileIcon returns.
-            long fileIndex = -2L;
+            long fileIndex = ErrorFileIndex;
             return GetFileIcon(fileName, isSmallIcon, out fileIndex);
         }
 
@@ -236,120 +236,119 @@ namespace DuplicateFileDeleter.Helper
         {
             try
             {
-                LOGHELPER1.Mail("GetFileIcon - 1");
+                LogHelper.Mail("GetFileIcon - 1");
 
                 // 784 is 0x310: the Icon, DisplayName and UseFileAttributes (0x10) bits, so the icon
                 // comes from the attributes passed and the name's type; the call sites OR in
                 // Selected on top of it.
                 uint flag = 784U;
 
-                LOGHELPER1.Mail("GetFileIcon - 2");
+                LogHelper.Mail("GetFileIcon - 2");
 
                 SHFILEINFO psfi = default(SHFILEINFO);
-                var idl = IntPtr.Zero;
-                // For a missing file, idl stays zero, so execution drops into the ".txt" fallback
+                var iconHandle = IntPtr.Zero;
+                // For a missing file, iconHandle stays zero, so execution drops into the ".txt" fallback
                 // below.
                 if (File.Exists(fileName))
                 {
                     // Asks for the icon as drawn in its selected state. The return value is not
                     // checked; success is judged by whether hIcon is non-zero.
-                    var ret1 = (int)SHGetFileInfo(fileName, FileAttribute.Normal, ref psfi, (uint)Marshal.SizeOf(psfi), (SHGFI)flag | SHGFI.Selected);
+                    var infoResult = (int)SHGetFileInfo(fileName, FileAttribute.Normal, ref psfi, (uint)Marshal.SizeOf(psfi), (SHGFI)flag | SHGFI.Selected);
 
-                    LOGHELPER1.Mail("GetFileIcon - 3");
+                    LogHelper.Mail("GetFileIcon - 3");
 
-                    idl = psfi.hIcon;
+                    iconHandle = psfi.hIcon;
 
-                    LOGHELPER1.Mail("GetFileIcon - 4");
+                    LogHelper.Mail("GetFileIcon - 4");
                 }
 
-                LOGHELPER1.Mail("GetFileIcon - 5 " + fileName);
+                LogHelper.Mail("GetFileIcon - 5 " + fileName);
 
                 Icon icon = null;
                 // A zero handle means no icon was produced, either because the file is missing or
                 // because the shell returned nothing.
-                if (idl != IntPtr.Zero)
+                if (iconHandle != IntPtr.Zero)
                 {
-                    LOGHELPER1.Mail("GetFileIcon - With SHGFI_SELECTED ");
+                    LogHelper.Mail("GetFileIcon - With SHGFI_SELECTED ");
                     // Clone makes the managed Icon independent of the native handle, so
                     // DestroyIcon can release the handle on the next line.
-                    icon = (Icon)Icon.FromHandle(idl).Clone();
+                    icon = (Icon)Icon.FromHandle(iconHandle).Clone();
 
-                    var ret2 = DestroyIcon(idl);
-                    LOGHELPER1.Mail("GetFileIcon - 6");
+                    var destroyResult = DestroyIcon(iconHandle);
+                    LogHelper.Mail("GetFileIcon - 6");
 
                     // DestroyIcon returns non-zero on success. Any value other than 1 throws, and
                     // the outer catch then returns a stock icon.
-                    if (ret2 != 1)
+                    if (destroyResult != 1)
                     {
                         throw new Win32Exception();
                     }
                 }
                 else
                 {
-                    LOGHELPER1.Mail("GetFileIcon - Without SHGFI_SELECTED ");
+                    LogHelper.Mail("GetFileIcon - Without SHGFI_SELECTED ");
 
                     //如果文件不存在, 或者无关联文件，则：
-                    SHFILEINFO psfi2 = default(SHFILEINFO);
+                    SHFILEINFO fallbackInfo = default(SHFILEINFO);
                     // Falls back to the icon registered for ".txt", so files that are missing or
                     // unassociated still get a generic document icon.
-                    SHGetFileInfo(".txt", FileAttribute.Normal, ref psfi2, (uint)Marshal.SizeOf(psfi2), (SHGFI)flag | SHGFI.Selected);
+                    SHGetFileInfo(".txt", FileAttribute.Normal, ref fallbackInfo, (uint)Marshal.SizeOf(fallbackInfo), (SHGFI)flag | SHGFI.Selected);
 
-                    LOGHELPER1.Mail("GetFileIcon - 7");
+                    LogHelper.Mail("GetFileIcon - 7");
 
                     // If this lookup also fails, hIcon is zero and FromHandle throws; the outer
                     // catch handles it.
-                    icon = (Icon)Icon.FromHandle(psfi2.hIcon).Clone();
+                    icon = (Icon)Icon.FromHandle(fallbackInfo.hIcon).Clone();
 
-                    LOGHELPER1.Mail("GetFileIcon - 8, Destroyicon");
+                    LogHelper.Mail("GetFileIcon - 8, Destroyicon");
 
-                    var ret2 = DestroyIcon(psfi2.hIcon);
+                    var destroyResult = DestroyIcon(fallbackInfo.hIcon);
 
-                    if (ret2 != 1)
+                    if (destroyResult != 1)
                     {
                         throw new Win32Exception();
                     }
                 }
 
-                LOGHELPER1.Mail("GetFileIcon - 9");
+                LogHelper.Mail("GetFileIcon - 9");
 
                 try
                 {
-                    LOGHELPER1.Mail("GetFileIcon - 10");
+                    LogHelper.Mail("GetFileIcon - 10");
 
                     //Get index
-                    SHFILEINFOW shfi_ = default(SHFILEINFOW);
+                    SHFILEINFOW indexInfo = default(SHFILEINFOW);
 
-                    LOGHELPER1.Mail("GetFileIcon - 11");
+                    LogHelper.Mail("GetFileIcon - 11");
 
                     // Second lookup, without Selected and with no attributes; its only purpose is
                     // to read the system image list index, so it asks for no icon handle.
-                    SHGetFileInfo(fileName, 0u, ref shfi_,
-                        (uint)Marshal.SizeOf(shfi_), (uint)(SHGFI.DisplayName | SHGFI.SysIconIndex));
+                    SHGetFileInfo(fileName, 0u, ref indexInfo,
+                        (uint)Marshal.SizeOf(indexInfo), (uint)(SHGFI.DisplayName | SHGFI.SysIconIndex));
 
-                    LOGHELPER1.Mail("GetFileIcon - 12");
+                    LogHelper.Mail("GetFileIcon - 12");
 
                     // An index of 0 is treated as no result and mapped to ErrorFileIndex (-2).
-                    if (shfi_.iIcon != 0)
+                    if (indexInfo.iIcon != 0)
                     {
-                        LOGHELPER1.Mail("GetFileIcon - 13");
+                        LogHelper.Mail("GetFileIcon - 13");
 
-                        imageIndex = shfi_.iIcon;
+                        imageIndex = indexInfo.iIcon;
 
-                        LOGHELPER1.Mail("GetFileIcon imageIndex = " + imageIndex);
+                        LogHelper.Mail("GetFileIcon imageIndex = " + imageIndex);
                     }
                     else
                     {
                         imageIndex = ErrorFileIndex;
 
-                        LOGHELPER1.Mail("GetFileIcon - 14 " + fileName + ", " + imageIndex);
+                        LogHelper.Mail("GetFileIcon - 14 " + fileName + ", " + imageIndex);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LOGHELPER1.Mail("GetFileIcon - failed to get Index " + fileName, ex);
+                    LogHelper.Mail("GetFileIcon - failed to get Index " + fileName, ex);
 
-                    // Same value as ErrorFileIndex.
-                    imageIndex = -2L;
+                    imageIndex = ErrorFileIndex;
                 }
 
 
@@ -359,23 +358,23 @@ namespace DuplicateFileDeleter.Helper
                     // matters on the failure path.
                     icon = new Icon(icon, 256, 256);
 
-                    LOGHELPER1.Mail("GetFileIcon - 15");
+                    LogHelper.Mail("GetFileIcon - 15");
                 }
                 catch (Exception ex)
                 {
                     // If the resize fails, the icon from above is discarded and the stock
                     // application icon is returned instead.
                     icon = SystemIcons.Application;
-                    LOGHELPER1.Mail("GetFileIcon - 15 - Failed to generate a 256x256 icon " + fileName, ex);
+                    LogHelper.Mail("GetFileIcon - 15 - Failed to generate a 256x256 icon " + fileName, ex);
                 }
 
-                LOGHELPER1.Mail("GetFileIcon - 16 - Success " + fileName);
+                LogHelper.Mail("GetFileIcon - 16 - Success " + fileName);
 
                 return icon;
             }
             catch (Exception ex)
             {
-                LOGHELPER1.Mail("GetFileIcon - ex ", ex);
+                LogHelper.Mail("GetFileIcon - ex ", ex);
 
                 // Once the outer catch runs, imageIndex is always ErrorFileIndex, even if the
                 // index had already been read.
