@@ -24,41 +24,41 @@ namespace DuplicateFileDeleter.Helper
         // Key:对话框，Value:拖拽管理部分
         private static ConcurrentDictionary<IntPtr, ElevatedFileDroperUtil> _windowDictionary = new ConcurrentDictionary<IntPtr, ElevatedFileDroperUtil>();
 
-        public static string GetId(DependencyObject obj)
+        public static string GetId(DependencyObject element)
         {
-            return (string)obj.GetValue(IdProperty);
+            return (string)element.GetValue(IdProperty);
         }
 
-        public static void SetIsOpen(DependencyObject dp, bool value)
+        public static void SetIsOpen(DependencyObject element, bool value)
         {
-            dp.SetValue(IsOpenProperty, value);
+            element.SetValue(IsOpenProperty, value);
         }
 
-        public static bool GetIsOpen(DependencyObject dp)
+        public static bool GetIsOpen(DependencyObject element)
         {
-            return (bool)dp.GetValue(IsOpenProperty);
+            return (bool)element.GetValue(IsOpenProperty);
         }
 
-        public static void SetFilter(DependencyObject dp, string value)
+        public static void SetFilter(DependencyObject element, string value)
         {
-            dp.SetValue(FilterProperty, value);
+            element.SetValue(FilterProperty, value);
         }
 
-        public static string GetFilter(DependencyObject dp)
+        public static string GetFilter(DependencyObject element)
         {
-            return (string)dp.GetValue(FilterProperty);
+            return (string)element.GetValue(FilterProperty);
         }
 
         //修改了属性值触发
-        private static void GlobalCallbackMethod(DependencyObject a, DependencyPropertyChangedEventArgs e)
+        private static void GlobalCallbackMethod(DependencyObject element, DependencyPropertyChangedEventArgs e)
         {
-            var bir = e.NewValue;
-            var theControl = a as FrameworkElement;
+            var newValue = e.NewValue;
+            var theControl = element as FrameworkElement;
             if (theControl == null) return;
             // A null or unchanged value is ignored, so repeated sets of the same value do not
             // attach the handlers twice.
-            if (bir == null || bir.Equals(e.OldValue)) return;
-            if ((bool)bir) AttchedEvents(theControl);
+            if (newValue == null || newValue.Equals(e.OldValue)) return;
+            if ((bool)newValue) AttchedEvents(theControl);
             else DettchedEvents(theControl);
         }
 
@@ -76,30 +76,30 @@ namespace DuplicateFileDeleter.Helper
             var dropArea = theControl;
             //接收拖放
             dropArea.AllowDrop = true;
-            ElevatedFileDroperUtil ffd = null;//文件拖放信息
+            ElevatedFileDroperUtil dropper = null;//文件拖放信息
             // All marked elements in one window share a single ElevatedFileDroperUtil, keyed by
             // the native window handle. An element with no ancestor Window gets none.
             var window = PublishHelper.FindAncestor<System.Windows.Window>(dropArea);
             if (window != null)
             {
-                IntPtr ptr = new System.Windows.Interop.WindowInteropHelper(window).Handle;
+                IntPtr handle = new System.Windows.Interop.WindowInteropHelper(window).Handle;
 
-                if (_windowDictionary.ContainsKey(ptr) == false)
+                if (_windowDictionary.ContainsKey(handle) == false)
                 {
                     typeof(DragDropAttribute).Log().Info("创建ElevatedFileDroperUtil");
-                    ffd = new ElevatedFileDroperUtil();
-                    _windowDictionary.AddOrUpdate(ptr, ffd, (_, __) => ffd);
+                    dropper = new ElevatedFileDroperUtil();
+                    _windowDictionary.AddOrUpdate(handle, dropper, (_, __) => dropper);
                     // When the window closes, its entry is removed from the dictionary and
                     // disposed, retrying the removal until it succeeds.
-                    window.Closed += (a, e) =>
+                    window.Closed += (sender, e) =>
                     {
-                        ElevatedFileDroperUtil fdd = null;
-                        while (_windowDictionary.TryRemove(ptr, out fdd) == false) ;
-                        fdd.Dispose();
+                        ElevatedFileDroperUtil closedDropper = null;
+                        while (_windowDictionary.TryRemove(handle, out closedDropper) == false) ;
+                        closedDropper.Dispose();
                         typeof(DragDropAttribute).Log().Info("回收ElevatedFileDroperUtil");
                     };
                 }
-                else ffd = _windowDictionary[ptr];
+                else dropper = _windowDictionary[handle];
             }
 
             //拖入时
@@ -113,28 +113,27 @@ namespace DuplicateFileDeleter.Helper
         /// Builds a handler that passes a non-null element list to that window's
         /// ElevatedFileDroperUtil. A null list is ignored.
         /// </summary>
-        private static EventHandler<List<FrameworkElement>> CreateSetControlHandler(Window window, ElevatedFileDroperUtil ffd)
+        private static EventHandler<List<FrameworkElement>> CreateSetControlHandler(Window window, ElevatedFileDroperUtil dropper)
         {
-            return (a, e) =>
+            return (sender, e) =>
             {
                 typeof(DragDropAttribute).Log().Info("获取所有元素");
                 if (e == null) return;
-                ffd.SetControl(e);
+                dropper.SetControl(e);
             };
         }
 
         private static void Dropper_PreviewDrop(object sender, DragEventArgs e)
         {
             typeof(DragDropAttribute).Log().Info("---- 触发拖拽完成事件 ----");
-            var e1 = ((DragEventArgs)e);
 
             // Drops that carry no file paths, such as plain text, stop here.
-            if (e1.Data.GetDataPresent(System.Windows.DataFormats.FileDrop) == false)
+            if (e.Data.GetDataPresent(System.Windows.DataFormats.FileDrop) == false)
             {
                 typeof(DragDropAttribute).Log().Info("没有文件");
                 return;
             }
-            string[] fileNames = (string[])e1.Data.GetData(DataFormats.FileDrop);
+            string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
             typeof(DragDropAttribute).Log().Info(string.Join("\r\n", fileNames));
             // 返回文件或文件夹的路径数组
             var filters = GetFilter(sender as DependencyObject)?.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
@@ -145,8 +144,8 @@ namespace DuplicateFileDeleter.Helper
                 try
                 {
                     fileNames = fileNames.Where(
-                            k => filters.Any(s => new System.Text.RegularExpressions.Regex(s)
-                            .IsMatch(k.ToLower()))).ToArray();
+                            fileName => filters.Any(s => new System.Text.RegularExpressions.Regex(s)
+                            .IsMatch(fileName.ToLower()))).ToArray();
                 }
                 catch (ArgumentNullException ex)
                 {
