@@ -70,19 +70,19 @@ namespace DuplicateFileDeleter.Helper
                     false,
                     OnIsDragSourceChanged));
 
-        public static bool GetIsDragSource(DependencyObject obj) => (bool)obj.GetValue(IsDragSourceProperty);
+        public static bool GetIsDragSource(DependencyObject element) => (bool)element.GetValue(IsDragSourceProperty);
 
-        public static void SetIsDragSource(DependencyObject obj, bool value)
+        public static void SetIsDragSource(DependencyObject element, bool value)
         {
-            obj.SetValue(IsDragSourceProperty, value);
+            element.SetValue(IsDragSourceProperty, value);
         }
 
         /// <summary>
         ///     当IsDragSource改变的时候，触发的回调函数
         /// </summary>
-        /// <param name="o"></param>
+        /// <param name="element"></param>
         /// <param name="e"></param>
-        private static void OnIsDragSourceChanged(DependencyObject o, DependencyPropertyChangedEventArgs e) {
+        private static void OnIsDragSourceChanged(DependencyObject element, DependencyPropertyChangedEventArgs e) {
         }
 
         private static void HandleMouseDown(object sender, MouseButtonEventArgs e) {
@@ -138,22 +138,22 @@ namespace DuplicateFileDeleter.Helper
         /// <summary>
         ///     获取IsDropTarget属性
         /// </summary>
-        public static bool GetIsDropTarget(DependencyObject obj) => (bool)obj.GetValue(IsDropTargetProperty);
+        public static bool GetIsDropTarget(DependencyObject element) => (bool)element.GetValue(IsDropTargetProperty);
 
         /// <summary>
         ///     设置IsDropTarget属性
         /// </summary>
-        public static void SetIsDropTarget(DependencyObject obj, bool value)
+        public static void SetIsDropTarget(DependencyObject element, bool value)
         {
-            obj.SetValue(IsDropTargetProperty, value);
+            element.SetValue(IsDropTargetProperty, value);
         }
 
         /// <summary>
         ///     当IsDropTarget 属性发生改变的时候触发
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="element"></param>
         /// <param name="e"></param>
-        private static void OnIsDropTargetChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e) {
+        private static void OnIsDropTargetChanged(DependencyObject element, DependencyPropertyChangedEventArgs e) {
         }
 
         private static void OnDragEnter(object sender, DragEventArgs e) {

@@ -13,15 +13,15 @@ namespace DuplicateFileDeleter.Helper
         public static readonly DependencyProperty ThumbWidthProperty;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static double GetExCornerRadius(DependencyObject obj)
+        public static double GetExCornerRadius(DependencyObject element)
         {
-            return (double)obj.GetValue(ThumbWidthProperty);
+            return (double)element.GetValue(ThumbWidthProperty);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void SetExCornerRadius(DependencyObject obj, double value)
+        public static void SetExCornerRadius(DependencyObject element, double value)
         {
-            obj.SetValue(ThumbWidthProperty, value);
+            element.SetValue(ThumbWidthProperty, value);
         }
 
         static ThumbWidthHelper()
