@@ -21,7 +21,7 @@ namespace DuplicateFileDeleter.Helper
         protected Process Process;
         protected NamedPipeClientStream WritePipe;
         protected NamedPipeClientStream ReadPipe;
-        private readonly object _obj = new object();
+        private readonly object _processCheckLock = new object();
 
         /// <summary>
         /// 进程的类型 如工具UI的）
@@ -127,10 +127,9 @@ namespace DuplicateFileDeleter.Helper
         {
             try
             {
-                var r = SendCore(json);
                 // The raw result is converted first. Any outcome other than NoError after
                 // conversion becomes the generic error.
-                result = r.ConvertTo<T>();
+                result = SendCore(json).ConvertTo<T>();
                 if (result.ResultType != PipeResultType.NoError)
                 {
                     result = PipeReturnResult<T>.Error($"发送消息过程出现错误");
@@ -184,14 +183,14 @@ namespace DuplicateFileDeleter.Helper
         {
             // Serializes process checks on this instance, so concurrent callers never run
             // CheckExistProcess at the same time.
-            lock (_obj)
+            lock (_processCheckLock)
             {
                 return CheckExistProcess();
             }
         }
 
         /// <summary>
-        /// In this class it is called only from CheckProcess, under the _obj lock.
+        /// In this class it is called only from CheckProcess, under the _processCheckLock lock.
         /// </summary>
         protected abstract bool CheckExistProcess();
 

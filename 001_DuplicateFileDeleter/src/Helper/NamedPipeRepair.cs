@@ -32,7 +32,7 @@ namespace DuplicateFileDeleter.Helper
             WritePipe = null;
         }
 
-        private bool IsTargetProcess(Process tmp)
+        private bool IsTargetProcess(Process candidate)
         {
             return true;
         }

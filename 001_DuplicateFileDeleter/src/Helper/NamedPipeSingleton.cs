@@ -16,7 +16,7 @@ namespace DuplicateFileDeleter.Helper
                 // Only a process with a main window counts. An instance that is still starting, or
                 // runs without a window, reads as absent.
                 process = Process.GetProcessesByName(ProcessName)
-                    .FirstOrDefault(tmp => tmp.MainWindowHandle != IntPtr.Zero);
+                    .FirstOrDefault(candidate => candidate.MainWindowHandle != IntPtr.Zero);
                 if (process == null)
                 {
                     return false;
