@@ -156,7 +156,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
         private bool AddFileInternal(string normalizedPath, ulong size, DateTime? lastModifiedTime)
         {
             // With no time given, the time of adding stands in as the modification time.
-            var now = lastModifiedTime ?? DateTime.Now;
+            var modifiedTime = lastModifiedTime ?? DateTime.Now;
             var fileItem = new DiskFileSystemItem
             {
                 Name = Path.GetFileName(normalizedPath),
@@ -164,7 +164,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                 IsDirectory = false,
                 Size = size,
                 TotalFileCount = 1,
-                LastModifiedTime = now
+                LastModifiedTime = modifiedTime
             };
 
             // The list, the set and the tree are updated together under the caller's lock, so the
@@ -293,7 +293,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                 lock (_fileListLock)
                 {
                     _filesList.RemoveAll(earlierItems.Contains);
-                    _filesSet.ExceptWith(earlierItems.Select(a => a.FullPath));
+                    _filesSet.ExceptWith(earlierItems.Select(item => item.FullPath));
                 }
                 _root.Children.Remove(earlier);
             }
@@ -361,7 +361,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     }
                     parentItem.Children.Add(fileItem);
                 }
-                else if (entryInfo is DirectoryInfo dirInfox)
+                else if (entryInfo is DirectoryInfo directoryInfo)
                 {
                     DirectoryInfo[] subDirs;
                     FileInfo[] subFiles;
@@ -369,14 +369,14 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     {
                         // Reparse points such as junctions are logged and not descended, which keeps
                         // a link from looping back into a folder already scanned.
-                        if (!File.GetAttributes(dirInfox.FullName).HasFlag(FileAttributes.ReparsePoint))
+                        if (!File.GetAttributes(directoryInfo.FullName).HasFlag(FileAttributes.ReparsePoint))
                         {
-                            subDirs = dirInfox.GetDirectories();
-                            subFiles = dirInfox.GetFiles();
+                            subDirs = directoryInfo.GetDirectories();
+                            subFiles = directoryInfo.GetFiles();
                         }
                         else
                         {
-                            _logger.Error($"Reparse error scanning directory {dirInfox.FullName}:");
+                            _logger.Error($"Reparse error scanning directory {directoryInfo.FullName}:");
                             continue;
                         }
                     }
@@ -386,7 +386,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                         addRes = false;
                             continue;
                     }
-                    var fullPath = dirInfox.FullName;
+                    var fullPath = directoryInfo.FullName;
                     // Folders longer than 256 characters are logged and left out together with
                     // their contents.
                     if (fullPath.Length > 256)
@@ -402,9 +402,9 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     {
                         fullPath += Path.DirectorySeparatorChar;
                     }
-                    var dirItem1 = new DiskFileSystemItem()
+                    var dirItem = new DiskFileSystemItem()
                     {
-                        Name = dirInfox.Name,
+                        Name = directoryInfo.Name,
                         FullPath = fullPath,
                         IsDirectory = true,
                         Parent = parentItem,
@@ -414,17 +414,17 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
                     {
                         parentItem.Children = new List<DiskFileSystemItem>();
                     }
-                    parentItem.Children.Add(dirItem1);
+                    parentItem.Children.Add(dirItem);
                     
                     for (int i = 0; i < subDirs.Length; i++)
                     {
-                        stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(subDirs[i], dirItem1));
+                        stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(subDirs[i], dirItem));
                     }
                     // Files are pushed after subfolders, so the stack pops them first and a
                     // folder's files are added before its subfolders are entered.
                     for (int i = 0; i < subFiles.Length; i++)
                     {
-                        stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(subFiles[i], dirItem1));
+                        stack.Push(Tuple.Create<FileSystemInfo, DiskFileSystemItem>(subFiles[i], dirItem));
                     }
                 }
             }
@@ -518,17 +518,17 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             {
                 rootItem = rootItem.Parent;
             }
-            DiskFileSystemItem characterLocation = null;
+            DiskFileSystemItem foundNode = null;
             if (rootItem != null)
             {
-                characterLocation = FindNode(rootItem, item.FullPath);
+                foundNode = FindNode(rootItem, item.FullPath);
             }
-            if (characterLocation != null)
+            if (foundNode != null)
             {
-                var parent = characterLocation.Parent;
+                var parent = foundNode.Parent;
                 if (parent != null)
                 {
-                    parent.Children.Remove(characterLocation);
+                    parent.Children.Remove(foundNode);
                 }
             }
         }
@@ -539,17 +539,17 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             stack.Push(root);
             while (stack.Count > 0)
             {
-                var data = stack.Pop();
+                var node = stack.Pop();
                 // Exact, case-sensitive path comparison.
-                if (data.FullPath == path)
+                if (node.FullPath == path)
                 {
-                    return data;
+                    return node;
                 }
-                else if (data.Children != null)
+                else if (node.Children != null)
                 {
-                    for (int i = 0; i < data.Children.Count; i++)
+                    for (int i = 0; i < node.Children.Count; i++)
                     {
-                        stack.Push(data.Children[i]);
+                        stack.Push(node.Children[i]);
                     }
                 }
             }
@@ -612,8 +612,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper
             {
                 // Returns a copy so that callers can enumerate it outside the lock while scans
                 // keep adding files.
-                var fileListCopy = new List<DiskFileSystemItem>(_filesList);
-                return fileListCopy;
+                return new List<DiskFileSystemItem>(_filesList);
             }
         }
 
