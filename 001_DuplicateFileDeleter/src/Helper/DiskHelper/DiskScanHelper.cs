@@ -83,7 +83,7 @@ namespace DuplicateFileDeleter.Helper.DiskHelper{
 		/// 查看路径状态
 		/// </summary>
 		/// <returns></returns>
-		public static bool CheckPathStatus(string path) =>ProStatics.SetUpDatas.UnauthorizedPath.All(paerwer =>!path.StartsWith(paerwer, StringComparison.Ordinal)) &&
+		public static bool CheckPathStatus(string path) =>ProStatics.SetUpDatas.UnauthorizedPath.All(unauthorizedPath =>!path.StartsWith(unauthorizedPath, StringComparison.Ordinal)) &&
 		                                                  (ProStatics.SetUpDatas.IsHideUnauthorizedPath
 			                                                  ? !FileHelper.CheckHiddenAttribute(path)
 			                                                  : true);
