@@ -172,16 +172,16 @@ namespace DuplicateFileDeleter.Helper
                 drivers.ToList().RemoveAt(0);
             }
 
-            foreach (DriveInfo d in drivers)
+            foreach (DriveInfo drive in drivers)
             {
-                var t = d.DriveType;
+                var driveType = drive.DriveType;
                 // NoRootDirectory and Unknown drives are skipped.
-                if (t == DriveType.Removable || t == DriveType.Fixed || t == DriveType.Network ||
-                    t == DriveType.CDRom || t == DriveType.Ram)
+                if (driveType == DriveType.Removable || driveType == DriveType.Fixed || driveType == DriveType.Network ||
+                    driveType == DriveType.CDRom || driveType == DriveType.Ram)
                 {
-                    // d.Name is like "C:\", so GetDiskInfo leaves it as is; a failed lookup adds
+                    // drive.Name is like "C:\", so GetDiskInfo leaves it as is; a failed lookup adds
                     // the drive as Unknown.
-                    driverInfos.Add(GetDiskInfo(d.Name));
+                    driverInfos.Add(GetDiskInfo(drive.Name));
                 }
             }
 
@@ -208,10 +208,10 @@ namespace DuplicateFileDeleter.Helper
                 drivers.ToList().RemoveAt(0);
             }
 
-            driverInfos.AddRange(from driveInfo1 in drivers
-                where (driveInfo1.DriveType == DriveType.Removable
-                       || driveInfo1.DriveType == DriveType.Fixed) && (driveInfo1.GetFileSystem().ToLower() == "ntfs")
-                select new PartitionInfo(driveInfo1));
+            driverInfos.AddRange(from drive in drivers
+                where (drive.DriveType == DriveType.Removable
+                       || drive.DriveType == DriveType.Fixed) && (drive.GetFileSystem().ToLower() == "ntfs")
+                select new PartitionInfo(drive));
 
             return driverInfos;
         }
@@ -374,11 +374,11 @@ namespace DuplicateFileDeleter.Helper
             foreach (var logicalDisk in wmiLogicalDisks)
             {
                 string driveLetter = logicalDisk["DeviceID"];
-                PointF p = new PointF();
+                PointF sizes = new PointF();
                 // A drive with no media reports empty sizes, which are kept as zero.
-                p.X = long.TryParse(logicalDisk["Size"], out var size) ? size : 0;
-                p.Y = long.TryParse(logicalDisk["FreeSpace"], out var freeSpace) ? freeSpace : 0;
-                sizeDict.Add(driveLetter, p);
+                sizes.X = long.TryParse(logicalDisk["Size"], out var size) ? size : 0;
+                sizes.Y = long.TryParse(logicalDisk["FreeSpace"], out var freeSpace) ? freeSpace : 0;
+                sizeDict.Add(driveLetter, sizes);
             }
 
             return sizeDict;
