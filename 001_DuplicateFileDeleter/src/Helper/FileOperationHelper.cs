@@ -151,7 +151,7 @@ namespace DuplicateFileDeleter.Helper
             bool showNotEnoughWarning,
             out FileOperationResult operationResult)
         {
-            var s = Send(path,
+            var sent = Send(path,
                 FileOperationFlags.FOF_ALLOWUNDO |
                         FileOperationFlags.FOF_NOCONFIRMATION |
                         FileOperationFlags.FOF_WANTNUKEWARNING |
@@ -166,7 +166,7 @@ namespace DuplicateFileDeleter.Helper
                 return DeleteCompletelySilent(path, out operationResult);
             }
 
-            return s;
+            return sent;
         }
 
         private static bool deleteFile(string path, FileOperationFlags flags, out FileOperationResult operationResult)
@@ -249,7 +249,7 @@ namespace DuplicateFileDeleter.Helper
         public static Dictionary<string, long> GetPartitionsRecycleBinUsedSize(List<string> partitions)
         {
             // Throws on null or duplicate drive names, since ToDictionary needs unique keys.
-            return partitions.ToDictionary(c => c, c =>
+            return partitions.ToDictionary(partition => partition, partition =>
                 {
                     var shQueryRbInfo = new SHQUERYRBINFO
                     {
@@ -260,7 +260,7 @@ namespace DuplicateFileDeleter.Helper
 
                     // Any failure, such as an unknown drive, is reported as zero bytes rather than
                     // as an error.
-                    if (SHQueryRecycleBin(c, ref shQueryRbInfo) == (int)FileOperationResult.SUCCESS)
+                    if (SHQueryRecycleBin(partition, ref shQueryRbInfo) == (int)FileOperationResult.SUCCESS)
                         return shQueryRbInfo.i64Size;
 
                     // ex. invalid handle

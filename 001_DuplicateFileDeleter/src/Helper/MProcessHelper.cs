@@ -82,7 +82,7 @@ namespace DuplicateFileDeleter.Helper
 
             // The predicate identifies the current process, so the caller's own process is singled
             // out from the others with the same name.
-            ProcessHelper.Kill(name, s => current.Id == s.Id);
+            ProcessHelper.Kill(name, process => current.Id == process.Id);
         }
 
         /// <summary>
@@ -303,12 +303,12 @@ namespace DuplicateFileDeleter.Helper
         /// 激活指定标题名称的窗口 激活一个处于隐藏（未显示）状态的窗口
         /// </summary>
         /// <param name="process">进程实例</param>
-        /// <param name="titltName">窗口标题名</param>
+        /// <param name="titleName">窗口标题名</param>
         /// <returns>成功标识</returns>
-        public static bool ActiveWindow(Process process, string titltName)
+        public static bool ActiveWindow(Process process, string titleName)
         {
             // If no window matches, IntPtr.Zero is passed on to the Win32 calls.
-            return ActiveWindow(FindWindowByTitle(process.Id, titltName));
+            return ActiveWindow(FindWindowByTitle(process.Id, titleName));
         }
 
         private static IntPtr FindWindowByTitle(int processId, string titleName)

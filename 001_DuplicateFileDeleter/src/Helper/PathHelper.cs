@@ -249,22 +249,22 @@ namespace DuplicateFileDeleter.Helper
                 return name;
 
             // 指定替换的字符
-            const char c = '_';
+            const char replacement = '_';
 
             // 清除无效字符
             if (isFile)
             {
                 // Every invalid file name char, including both slashes, becomes '_', e.g. "a:b"
                 // gives "a_b".
-                foreach (var c1 in InvalidFileChars)
-                    name = name.Replace(c1, c);
+                foreach (var invalidChar in InvalidFileChars)
+                    name = name.Replace(invalidChar, replacement);
             }
             else
             {
                 // Folder names are only cleaned of invalid path chars, so separators and ':' are
                 // kept.
-                foreach (var c1 in InvalidPathChars)
-                    name = name.Replace(c1, c);
+                foreach (var invalidChar in InvalidPathChars)
+                    name = name.Replace(invalidChar, replacement);
             }
 
             return name;
@@ -315,7 +315,7 @@ namespace DuplicateFileDeleter.Helper
             // A blank or whitespace-only name is treated as invalid, just like one with bad chars.
             if (string.IsNullOrWhiteSpace(str))
                 return true;
-            return str.Any(item => InvalidFileChars.Any(c2 => item == c2));
+            return str.Any(item => InvalidFileChars.Any(invalidChar => item == invalidChar));
         }
 
         /// <summary>
