@@ -121,14 +121,14 @@ namespace DuplicateFileDeleter.Helper
                 
                 // The default value of the extension key is the program id, which is then looked
                 // up among installed store applications.
-                string result2 = (string)regKey.GetValue("");
-                if (result2 == null) continue;
+                string progId = (string)regKey.GetValue("");
+                if (progId == null) continue;
 
-                RegistryKey regKey2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Appx\AppxAllUserStore\Applications\" + (string)regKey.GetValue(""));
-                if (regKey2 == null) continue;
+                RegistryKey appKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Appx\AppxAllUserStore\Applications\" + (string)regKey.GetValue(""));
+                if (appKey == null) continue;
                 
                 // A store application counts only when its registration has an install path.
-                string defaultProgram = (string)regKey2.GetValue("PackageInstallPath");
+                string defaultProgram = (string)appKey.GetValue("PackageInstallPath");
                 if (defaultProgram == null) continue;
 
                 return true;
