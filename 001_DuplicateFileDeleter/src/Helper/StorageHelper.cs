@@ -23,7 +23,7 @@ namespace DuplicateFileDeleter.Helper
                 {
                     // Sums Capacity over all modules, skipping null and DBNull values. Integer
                     // division truncates to whole GB, for example 4 GB plus 512 MB gives 4.
-                    return moc.Cast<ManagementObject>().Select(mo => (object)mo.GetPropertyValue("Capacity")).Where(sc => sc != null && Convert.IsDBNull(sc) == false).Sum(sc => Convert.ToInt64(sc)) / GB;
+                    return moc.Cast<ManagementObject>().Select(mo => mo.GetPropertyValue("Capacity")).Where(capacity => capacity != null && Convert.IsDBNull(capacity) == false).Sum(capacity => Convert.ToInt64(capacity)) / GB;
                 }
             }
         }
@@ -39,8 +39,8 @@ namespace DuplicateFileDeleter.Helper
         //总物理内存（返回单位B）
         public static ulong GetTotalPhysicalMemory()
         {
-            ComputerInfo CI = new ComputerInfo();
-            return ulong.Parse(CI.TotalPhysicalMemory.ToString());
+            ComputerInfo computerInfo = new ComputerInfo();
+            return ulong.Parse(computerInfo.TotalPhysicalMemory.ToString());
         }
         
         //总物理内存（返回单位MB）
@@ -54,8 +54,8 @@ namespace DuplicateFileDeleter.Helper
         //获得可用内存（返回单位B）
         public static ulong GetAvailablePhysicalMemory()
         {
-            ComputerInfo CI = new ComputerInfo();
-            return ulong.Parse(CI.AvailablePhysicalMemory.ToString());
+            ComputerInfo computerInfo = new ComputerInfo();
+            return ulong.Parse(computerInfo.AvailablePhysicalMemory.ToString());
         }
 
 
