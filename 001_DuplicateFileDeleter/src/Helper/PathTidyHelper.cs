@@ -51,16 +51,16 @@ namespace DuplicateFileDeleter.Helper
             //扫描下载顶级文件夹
             var oneLevelDir = new List<string>();
             // As in FilterPath, shorter names come first so a parent is kept before its children.
-            foreach (var v in listResult.OrderBy(s => s.Length))
+            foreach (var name in listResult.OrderBy(s => s.Length))
             {
                 // Names are compared ordinally, so case and culture do not affect the match.
-                if (oneLevelDir.Any(s => IsSameOrInside(v, s, StringComparison.Ordinal))) continue;
+                if (oneLevelDir.Any(s => IsSameOrInside(name, s, StringComparison.Ordinal))) continue;
 
-                oneLevelDir.Add(v);
+                oneLevelDir.Add(name);
             }
 
             //筛选需要扫描的
-            return scanPath.Where(s => oneLevelDir.Any(v => v == s.Name)).ToList();
+            return scanPath.Where(s => oneLevelDir.Any(name => name == s.Name)).ToList();
         }
 
         /// <summary>
@@ -100,11 +100,11 @@ namespace DuplicateFileDeleter.Helper
         {
             var path = new List<string>();
             // Shorter paths come first, so a path is dropped when it is or lies inside another.
-            foreach (var v in scanFolder.OrderBy(s => s.Length))
+            foreach (var folder in scanFolder.OrderBy(s => s.Length))
             {
-                if (path.Any(s => IsSameOrInside(v, s, StringComparison.CurrentCulture))) continue;
+                if (path.Any(s => IsSameOrInside(folder, s, StringComparison.CurrentCulture))) continue;
 
-                path.Add(v);
+                path.Add(folder);
             }
 
             return path;

@@ -38,8 +38,8 @@ namespace DuplicateFileDeleter.Helper
 		public static bool IsConnectInternet()
 		{
 			// Receives the connection-type flags from the API; only the return value is used.
-			int Description = 0;
-			return InternetGetConnectedState(ref Description, 0);
+			int connectionFlags = 0;
+			return InternetGetConnectedState(ref connectionFlags, 0);
 		}
 
 		/// <summary>

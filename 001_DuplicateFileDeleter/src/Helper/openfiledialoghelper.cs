@@ -58,16 +58,16 @@ namespace DuplicateFileDeleter.Helper
         public string SelectPathDialog()
         {
             string dir = null;
-            FolderBrowserDialog openFileDialog = null;
+            FolderBrowserDialog folderBrowserDialog = null;
             // ReSharper disable once UnusedAssignment
-            openFileDialog = new FolderBrowserDialog()
+            folderBrowserDialog = new FolderBrowserDialog()
             {
                 SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 Description = "選擇檔案夾",
             };
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
-                dir = openFileDialog.SelectedPath;
+                dir = folderBrowserDialog.SelectedPath;
             }
 
             return dir;
