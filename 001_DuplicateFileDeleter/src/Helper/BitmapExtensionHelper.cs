@@ -17,7 +17,7 @@ namespace DuplicateFileDeleter.Helper
 		/// case, so "PNG" and "png" both match. The byte values are all zero and only key presence
 		/// matters.
 		/// </summary>
-		public static readonly Dictionary<string, byte> SysImageDic = new Dictionary<string, byte>((IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase)
+		public static readonly Dictionary<string, byte> SysImageDic = new Dictionary<string, byte>(StringComparer.OrdinalIgnoreCase)
 		{
 			{
 				"bmp",
@@ -54,7 +54,7 @@ namespace DuplicateFileDeleter.Helper
 		/// SysImageDic and shares bmp, gif, jpg, jpeg and png with it. Lookup ignores case, and
 		/// only key presence matters.
 		/// </summary>
-		public static readonly Dictionary<string, byte> FreeImageDic = new Dictionary<string, byte>((IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase)
+		public static readonly Dictionary<string, byte> FreeImageDic = new Dictionary<string, byte>(StringComparer.OrdinalIgnoreCase)
 		{
 			{
 				"Bmp",
