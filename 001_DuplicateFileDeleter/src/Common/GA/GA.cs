@@ -61,8 +61,7 @@ namespace DuplicateFileDeleter.Common.GA
         /// </summary>
         private static bool DataIsValidCompare(string data)
         {
-            bool result = true;
-            return result;
+            return true;
         }
 
         private static void LanguageChanged(object sender, global::DuplicateFileDeleter.Common.Languages.LanguageChangedEventArgs e)
