@@ -27,7 +27,7 @@ namespace DuplicateFileDeleter.Helper
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				// As written this returns null rather than the static instance, so callers must
+				// This returns null rather than the static instance, so callers must
 				// not rely on it being set.
 				return null;
 			}

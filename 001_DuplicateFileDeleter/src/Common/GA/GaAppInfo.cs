@@ -98,7 +98,7 @@ namespace DuplicateFileDeleter.Common.GA
         }
 
         /// <summary>
-        /// Does nothing as shown, so the cache stays empty and later drive lookups find no recorded
+        /// Does nothing, so the cache stays empty and later drive lookups find no recorded
         /// media type.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

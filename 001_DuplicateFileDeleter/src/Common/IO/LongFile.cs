@@ -10,8 +10,8 @@ using System.Text;
 namespace DuplicateFileDeleter.Common.IO
 {
     /// <summary>
-    /// Static helpers meant to mirror System.IO.File for paths the standard API rejects. As shown,
-    /// every member returns a constant or does nothing, so callers get no real file access.
+    /// Static helpers meant to mirror System.IO.File for paths the standard API rejects.
+    /// Every member returns a constant or does nothing, so callers get no real file access.
     /// </summary>
     public static class LongFile
     {
