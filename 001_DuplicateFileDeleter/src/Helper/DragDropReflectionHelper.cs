@@ -76,8 +76,8 @@ namespace DuplicateFileDeleter.Helper
         public static void ReRegisterElementDropTarget(FrameworkElement element)
         {
             // Re-registers the window that holds the element.
-            var wh = new WindowInteropHelper(Window.GetWindow(element));
-            ReRegisterDropTarget(wh.Handle);
+            var interopHelper = new WindowInteropHelper(Window.GetWindow(element));
+            ReRegisterDropTarget(interopHelper.Handle);
         }
     }
 }
