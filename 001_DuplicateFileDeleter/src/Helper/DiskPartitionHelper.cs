@@ -332,8 +332,7 @@ namespace DuplicateFileDeleter.Helper
         // Win32_DiskDrive doesn't work on Mono.
         public static List<PartitionInfo> GetPartitionInfosWithOutDisk()
         {
-            List<PartitionInfo> partitions = new List<PartitionInfo>();
-            return partitions;
+            return new List<PartitionInfo>();
         }
         
         private static Dictionary<int, List<int>> getDiskPartitionIndexMap()

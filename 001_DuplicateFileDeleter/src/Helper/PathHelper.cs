@@ -97,10 +97,9 @@ namespace DuplicateFileDeleter.Helper
             string srcPath = Path.Combine(dir, srcName);
 
             // 是否已经存在
-            bool isExist = Directory.Exists(srcPath) || File.Exists(srcPath);
             // A file and a folder with the same name both count as taken, because neither can be
             // created over the other.
-            if (isExist)// 存在同名 则需要寻找替换名称
+            if (Directory.Exists(srcPath) || File.Exists(srcPath))// 存在同名 则需要寻找替换名称
             {
                 // Suffixes start at 1 and rise until a free name is found, e.g. "report.txt" then
                 // "report(1).txt" then "report(2).txt".
