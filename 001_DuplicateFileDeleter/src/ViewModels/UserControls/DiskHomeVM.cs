@@ -99,7 +99,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 if (folderBrowser.ShowDialog() != DialogResult.OK) return;
 
                 // フォルダ選択ダイアログで選択されたフォルダのパス
-                if (UIPathList.Any(a => a.Path == folderBrowser.SelectedPath)) return;
+                if (UIPathList.Any(p => p.Path == folderBrowser.SelectedPath)) return;
 
                 AddPath(folderBrowser.SelectedPath);
             }
@@ -161,13 +161,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
                 // For a shortcut this holds the shortcut's target. For any other file it holds the
                 // folder that contains the file, so dropping a file adds its folder.
-                var extension = shortcutlist.Contains(IOPath.GetExtension(path).ToUpper()) ?
+                var folder = shortcutlist.Contains(IOPath.GetExtension(path).ToUpper()) ?
                     ResolveShortcut(path) : IOPath.GetDirectoryName(path);
 
-                if (UIPathList.Any(p => p.Path == extension)) continue;
+                if (UIPathList.Any(p => p.Path == folder)) continue;
 
-                if (!BlockFolderList.IsBlockFolder(extension))
-                    AddPath(extension);
+                if (!BlockFolderList.IsBlockFolder(folder))
+                    AddPath(folder);
             }
             RefreshLastPath();
         }
@@ -176,20 +176,20 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// ショートカットかどうか判定
         /// ショートカットならパスを返す
         /// </summary>
-        string ResolveShortcut(string a)
+        string ResolveShortcut(string path)
         {
             // The extension check is case-insensitive through ToUpper. Any path that is not a .lnk
             // or .url file is returned unchanged.
-            if (!IOPath.GetExtension(a).ToUpper().Contains(".LNK") && !IOPath.GetExtension(a).ToUpper().Contains(".URL")) return a;
-            if (!File.Exists(a)) return a;
+            if (!IOPath.GetExtension(path).ToUpper().Contains(".LNK") && !IOPath.GetExtension(path).ToUpper().Contains(".URL")) return path;
+            if (!File.Exists(path)) return path;
 
             var shell = new Shell32.Shell();
-            var folder = shell.NameSpace(IOPath.GetDirectoryName(a));
-            if (folder == null) return a;
+            var folder = shell.NameSpace(IOPath.GetDirectoryName(path));
+            if (folder == null) return path;
 
             // ショートカットファイルプロパティ取得
-            var item = folder.ParseName(IOPath.GetFileName(a));
-            if (item == null || !item.IsLink) return a;
+            var item = folder.ParseName(IOPath.GetFileName(path));
+            if (item == null || !item.IsLink) return path;
 
             // The returned target may be a file or a folder. Callers check it again with
             // Directory.Exists and BlockFolderList.
@@ -204,9 +204,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 削除する対象のパスリストを消す
         /// </summary>
-        void DeleteSelectedPaths(object a)
+        void DeleteSelectedPaths(object parameter)
         {
-            var dataGrid = a as DataGrid;
+            var dataGrid = parameter as DataGrid;
             if (dataGrid == null) return;
 
             var selectedItems = dataGrid.SelectedItems;
@@ -214,19 +214,19 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             // The paths are copied into a list first, because removing rows from UIPathList
             // changes the grid's SelectedItems while the loop is running.
-            var strArray = selectedItems.Cast<DiskPathDataModel>().Select(p => p.Path).ToList();
-            foreach (var i in strArray)
+            var paths = selectedItems.Cast<DiskPathDataModel>().Select(p => p.Path).ToList();
+            foreach (var path in paths)
             {
-                var target = UIPathList.FirstOrDefault(p => p.Path == i);
+                var target = UIPathList.FirstOrDefault(p => p.Path == path);
                 if (target == null) continue;
                 UIPathList.Remove(target);
             }
         }
 
-        void OnSelectedCellsChanged(object a)
+        void OnSelectedCellsChanged(object parameter)
         {
             RemoveEmptyPaths();
-            var dataGrid = a as DataGrid;
+            var dataGrid = parameter as DataGrid;
             if (dataGrid == null) return;
 
             var selected = dataGrid.SelectedItem as DiskPathDataModel;
@@ -239,25 +239,25 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var debugCounter = 0;
             // The loop never removes the only remaining entry and stops after at most six removals
             // per call.
-            while (UIPathList.Any(a => string.IsNullOrEmpty(a.Path)))
+            while (UIPathList.Any(p => string.IsNullOrEmpty(p.Path)))
             {
                 if (UIPathList.Count == 1) break;
                 if (debugCounter > 5) break;
                 debugCounter++;
-                var first = UIPathList.First(a => string.IsNullOrEmpty(a.Path));
+                var first = UIPathList.First(p => string.IsNullOrEmpty(p.Path));
                 UIPathList.Remove(first);
             }
         }
 
-        void UpdatePathInfo(DiskPathDataModel a)
+        void UpdatePathInfo(DiskPathDataModel pathData)
         {
             // This runs synchronously on the calling thread, so a large tree delays the UI until
             // the walk ends.
             try
             {
-                a.Size = GetDirectorySize(a.Path);
+                pathData.Size = GetDirectorySize(pathData.Path);
 
-                a.FileCount = CountFiles(a.Path);
+                pathData.FileCount = CountFiles(pathData.Path);
             }
             catch (UnauthorizedAccessException e)
             {
@@ -265,37 +265,37 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
         }
 
-        int CountFiles(string a)
+        int CountFiles(string directory)
         {
-            if (!Directory.Exists(a)) return 0;
+            if (!Directory.Exists(directory)) return 0;
 
-            var numberOfFiles = Directory.GetFiles(a).Length;
+            var numberOfFiles = Directory.GetFiles(directory).Length;
 
             // When CommonFc.IsFolder holds, the count also includes the immediate subfolders. Only
             // the top level is counted, never the nested levels.
-            if (CommonFc.IsFolder(a))
+            if (CommonFc.IsFolder(directory))
             {
-                numberOfFiles += Directory.GetDirectories(a).Length;
+                numberOfFiles += Directory.GetDirectories(directory).Length;
             }
 
             return numberOfFiles;
         }
 
 
-        long GetDirectorySize(string a)
+        long GetDirectorySize(string directory)
         {
-            if (!Directory.Exists(a)) return 0;
+            if (!Directory.Exists(directory)) return 0;
 
             // Every file in all subfolders is summed in parallel. A file that disappears between
             // listing and reading counts as 0 bytes, while other I/O errors propagate to the
             // caller.
             return Directory.GetFiles(
-                            a, "*", SearchOption.AllDirectories
-                            ).AsParallel().Select(b =>
+                            directory, "*", SearchOption.AllDirectories
+                            ).AsParallel().Select(file =>
                             {
                                 try
                                 {
-                                    return new FileInfo(b).Length;
+                                    return new FileInfo(file).Length;
                                 }
                                 catch (FileNotFoundException)
                                 {
@@ -304,21 +304,21 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             }).Sum();
         }
 
-        async void AddPath(string a)
+        async void AddPath(string directory)
         {
-            if (a == null) return;
+            if (directory == null) return;
 
-            if (BlockFolderList.IsBlockFolder(a))
+            if (BlockFolderList.IsBlockFolder(directory))
             {
-                MessageBox.Show($"{Environment.NewLine}{a}{Environment.NewLine}{Resource.StrProgramFile}");
+                MessageBox.Show($"{Environment.NewLine}{directory}{Environment.NewLine}{Resource.StrProgramFile}");
                 return;
             }
 
-            if (UIPathList.Any(b => b.Path == a)) return;
+            if (UIPathList.Any(p => p.Path == directory)) return;
 
             //選択したパスをUI側のリストに表示し見えるようにする
             var path = new DiskPathDataModel(
-                Directory.Exists(a) ? new DirectoryInfo(a).Name : new FileInfo(a).Name, a);
+                Directory.Exists(directory) ? new DirectoryInfo(directory).Name : new FileInfo(directory).Name, directory);
 
             // The row is added before its count and size are known, so it appears at once and is
             // filled in afterwards.
@@ -326,8 +326,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             try
             {
-                path.FileCount = CountFiles(a);
-                path.Size = await Task.Run(() => GetDirectorySize(a));
+                path.FileCount = CountFiles(directory);
+                path.Size = await Task.Run(() => GetDirectorySize(directory));
             }
             catch (UnauthorizedAccessException e)
             {
