@@ -119,13 +119,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             var typeStr = (obj as string);
 
-            WebSelectType type1;
+            WebSelectType type;
 
-            // If parsing fails, type1 becomes the enum's zero value, so an unknown or null string
+            // If parsing fails, type becomes the enum's zero value, so an unknown or null string
             // quietly selects that default.
-            Enum.TryParse(typeStr,out type1);
+            Enum.TryParse(typeStr,out type);
 
-            this.WebSelectTypeWay = type1;
+            this.WebSelectTypeWay = type;
         }
 
         /// <summary>

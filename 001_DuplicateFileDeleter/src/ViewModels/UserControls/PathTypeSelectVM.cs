@@ -32,7 +32,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// The page is chosen from the mode, and only after that is the mode saved to config.
         /// </summary>
-        private void ScanStartBtnCommandHandler(object a)
+        private void ScanStartBtnCommandHandler(object parameter)
         {
             // Normal, Media and CloudDrives each lead to their page; any other value is still
             // saved but no page opens.
@@ -62,10 +62,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// The command parameter must be the enum's integer value as text, e.g. "1"; anything not
         /// parseable as int throws here.
         /// </summary>
-        private void ChangeTypeCommandDoHandler(object a)
+        private void ChangeTypeCommandDoHandler(object parameter)
         {
             // A number with no matching enum member is still accepted by the cast.
-            LocalPathType = (LocalPathSelectType) (int.Parse(a.ToString()));
+            LocalPathType = (LocalPathSelectType) (int.Parse(parameter.ToString()));
         }
         public PathTypeSelectVM()
         {

@@ -55,10 +55,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// The parameter must be a boxed PathChoicePageToken; any other type throws on the cast,
         /// and tokens without a case leave everything unchanged.
         /// </summary>
-        private void SwitchCmdDoHandler(object a)
+        private void SwitchCmdDoHandler(object parameter)
         {
             //设置点击按钮效果
-            switch ((PathChoicePageToken)a)
+            switch ((PathChoicePageToken)parameter)
             {
                 case PathChoicePageToken.FileSelectPage:
                     TypeChoice.SelectType = PathChoicePageToken.FileSelectPage;
