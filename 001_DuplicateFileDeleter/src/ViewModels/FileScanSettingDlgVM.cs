@@ -506,10 +506,10 @@ namespace DuplicateFileDeleter.ViewModels
         /// <summary>
         /// 取消检查操作
         /// </summary>
-        /// <param name="block"></param>
-        private void checkChoose(ref bool block)
+        /// <param name="isTicked"></param>
+        private void checkChoose(ref bool isTicked)
         {
-            if (block)
+            if (isTicked)
             {
                 IsRadioContent = true;
                 IsCBAll = false;
@@ -601,10 +601,10 @@ namespace DuplicateFileDeleter.ViewModels
                 }
                 else if (File.Exists(filePath))
                 {
-                    var shortcut = new Shell32.Shell();
+                    var shell = new Shell32.Shell();
                     // The shortcut is resolved through the Shell32 COM namespace of its parent
                     // folder; a file that is not a link is skipped.
-                    var item = shortcut.NameSpace(Path.GetDirectoryName(filePath)).ParseName(Path.GetFileName(filePath));
+                    var item = shell.NameSpace(Path.GetDirectoryName(filePath)).ParseName(Path.GetFileName(filePath));
                     if (item == null || !item.IsLink)
                     {
                         continue;

@@ -55,10 +55,10 @@ namespace DuplicateFileDeleter.ViewModels
                     {
                         // Runs only when the box holds the all-extensions marker; checks whether
                         // the video and image lists both hold the same entries before merging.
-                        var checklContain = this.HomePage.VideoMgr.GetDUCondition<FilterSuffix>().IsContainBothOfSuffixList(
+                        var containsBoth = this.HomePage.VideoMgr.GetDUCondition<FilterSuffix>().IsContainBothOfSuffixList(
                             this.HomePage.ImageMgr.GetDUCondition<FilterSuffix>().Suffix.List);
 
-                        if (checklContain == true)
+                        if (containsBoth == true)
                         {
                             //「重複しないファイルは残す」の場合
                             if (this.HomePage.SelectedFinalDuRule == DuplicateFileDeleter.ViewModels.HomePageVM.FinalDuplicateFileRule.AdoptLatestAndAllDelOthers || this.HomePage.SelectedFinalDuRule == DuplicateFileDeleter.ViewModels.HomePageVM.FinalDuplicateFileRule.AdoptOldestAndAllDelOthers)
@@ -383,14 +383,14 @@ namespace DuplicateFileDeleter.ViewModels
         {
             bool isEscape = false;
             List<string> list = new List<string>();
-            string tmp = "";
+            string token = "";
 
             for (int i = 0; i < strSuffix.Length; i++)
             {
                 if (isEscape)
                 {
                     isEscape = false;
-                    tmp += strSuffix[i];
+                    token += strSuffix[i];
                     continue;
                 }
 
@@ -404,20 +404,20 @@ namespace DuplicateFileDeleter.ViewModels
                 {
                     // An empty token is kept here, so "mp4||avi" yields an empty entry between the
                     // two.
-                    list.Add(tmp);
-                    tmp = "";
+                    list.Add(token);
+                    token = "";
                 }
                 else
                 {
-                    tmp += strSuffix[i];
+                    token += strSuffix[i];
                 }
             }
 
             // Only the final token is filtered for blank text; empty tokens inside the string are
             // still added above.
-            if (string.IsNullOrWhiteSpace(tmp) == false)
+            if (string.IsNullOrWhiteSpace(token) == false)
             {
-                list.Add(tmp);
+                list.Add(token);
             }
             return list;
         }

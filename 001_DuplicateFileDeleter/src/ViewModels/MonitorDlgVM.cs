@@ -39,9 +39,9 @@ namespace DuplicateFileDeleter.ViewModels
         /// Removes the first entry equal to the given path; an unknown path leaves the list
         /// unchanged.
         /// </summary>
-        private void DoExecuteSubtractMonitor(string para)
+        private void DoExecuteSubtractMonitor(string path)
         {
-            MonitorPath.Remove(para);
+            MonitorPath.Remove(path);
         }
 
         /// <summary>
@@ -98,12 +98,12 @@ namespace DuplicateFileDeleter.ViewModels
                                 // instance rather than item changes.
                                 MonitorPath.Add(dialog.FileName);
 
-                                var tmpPath = MonitorPath.ToList().Where(it =>
+                                var remaining = MonitorPath.ToList().Where(it =>
                                 {
                                     return it.LastIndexOf(item, StringComparison.CurrentCultureIgnoreCase) < 0;
                                 });
 
-                                MonitorPath = new ObservableCollection<string>(tmpPath.ToList());
+                                MonitorPath = new ObservableCollection<string>(remaining.ToList());
                                 return;
                             }
                             else if (msgRes == MessageBoxResult.No)
@@ -255,11 +255,11 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         private void DoExcuteClickOpen()
         {
-            var tmpSelectPath = SelectPath;
+            var path = SelectPath;
 
             try
             {
-                if (tmpSelectPath == null) return;
+                if (path == null) return;
             }
             catch
             {
@@ -267,19 +267,19 @@ namespace DuplicateFileDeleter.ViewModels
             }
 
             // An empty path returns silently, with no message.
-            if (tmpSelectPath == string.Empty) return;
+            if (path == string.Empty) return;
 
-            if (InitialApp.CheckFileIsExit(tmpSelectPath, FileAttributes.Directory))
+            if (InitialApp.CheckFileIsExit(path, FileAttributes.Directory))
             {
                 // Quotes around the path keep spaces inside it from splitting the Explorer
                 // argument.
-                Process.Start("explorer.exe", $"/root,\"{tmpSelectPath}\"");
+                Process.Start("explorer.exe", $"/root,\"{path}\"");
             }
             else
             {
-                if (InitialApp.CheckFileIsExit(tmpSelectPath, FileAttributes.Archive))
+                if (InitialApp.CheckFileIsExit(path, FileAttributes.Archive))
                 {
-                    Process.Start("explorer.exe", "/select,\"" + tmpSelectPath + "\"");
+                    Process.Start("explorer.exe", "/select,\"" + path + "\"");
                 }
                 else
                 {
@@ -430,11 +430,11 @@ namespace DuplicateFileDeleter.ViewModels
             try
             {
 
-                if (content is Canvas contentCanvass)
+                if (content is Canvas canvas)
                 {
                     this.BndEventToCtrl(EVENT_COMMAND.SelectedItemChanged, false, "TRUE-SelectPath");
-                    this.BndEventToCtrl(EVENT_COMMAND.LOADED, true, contentCanvass.Uid);
-                    this.BndEventToCtrl(EVENT_COMMAND.CLOSED, false, contentCanvass.Uid);
+                    this.BndEventToCtrl(EVENT_COMMAND.LOADED, true, canvas.Uid);
+                    this.BndEventToCtrl(EVENT_COMMAND.CLOSED, false, canvas.Uid);
                 }
             }
             catch (Exception e)
@@ -461,7 +461,7 @@ namespace DuplicateFileDeleter.ViewModels
 
                 // Only the exact text "FALSE" disables monitoring; a missing or other value means
                 // on.
-                var result = isOpenMonitorStr == "FALSE" ? false : true;
+                var isOpen = isOpenMonitorStr == "FALSE" ? false : true;
 
                 // Splits on the literal "/r/n" written by the save method; empty segments are
                 // dropped.
@@ -478,7 +478,7 @@ namespace DuplicateFileDeleter.ViewModels
                     ? int.Parse(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["MonitorTime"].Value)
                     : 10;
 
-                IsOpenMonitor = result;
+                IsOpenMonitor = isOpen;
             }
             catch (Exception e)
             {

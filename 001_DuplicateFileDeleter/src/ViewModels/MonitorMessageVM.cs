@@ -42,14 +42,14 @@ namespace DuplicateFileDeleter.ViewModels
         /// </summary>
         private void DoExecuteDialogLoaded(object sender)
         {
-            var tmpDlg = sender as MonitorMessageDlg;
+            var dialog = sender as MonitorMessageDlg;
 
-            if (tmpDlg == null)
+            if (dialog == null)
             {
                 return;
             }
 
-            monitorMessageDlg = tmpDlg;
+            monitorMessageDlg = dialog;
             monitorMessageDlg.MonitorMsgDlgClosed += OnMonitorMsgDlgClosed;
         }
 
