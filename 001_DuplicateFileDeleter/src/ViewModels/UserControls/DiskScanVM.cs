@@ -912,9 +912,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 磁盘选择变化时调用
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnSelectChanged(object a, EventArgs e)
+        private void OnSelectChanged(object sender, EventArgs e)
         {
             // Both the map list and all files have their selection state recomputed on the UI
             // thread, because the event can be raised from a worker.
@@ -929,9 +929,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 集合有改变
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OpMapDiskFilesOnCollectionChanged(object obj, NotifyCollectionChangedEventArgs e)
+        private void OpMapDiskFilesOnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             //获取选中文件个数和文件大小
             OpCount = Traverse(OpMapDiskFiles?.ToList(), (a, b) => Convert.ToInt32((a.IsFlag ?? false) ? (1 + b) : b));
@@ -949,15 +949,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             OpSize = (long)size;
 
-            Action mAction = () =>
+            Action refreshView = () =>
             {
                 //清理本地list
-                CurrentView = sorttmp(OpMapDiskFiles);
+                CurrentView = SortedView(OpMapDiskFiles);
             };
 
             // The sorted view is rebuilt asynchronously on the UI thread; counts above are updated
             // at once on the calling thread.
-            UIDispatcher.EnvokeOnUIThreadAsync(mAction);
+            UIDispatcher.EnvokeOnUIThreadAsync(refreshView);
 
             //删除按钮状态
             DiskDeleteAllCommandState();
@@ -1282,10 +1282,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             // The move-to folder is always ignored, so files moved there by an
                             // earlier clean are not found again as candidates.
                             ignoreDir.Add(Settings.Default.CleanMoveToPath);
-                            var lsp = UAdjustIgnoreDir(ignoreDir);
+                            var ignoredDirs = UAdjustIgnoreDir(ignoreDir);
 
                             //加载DirRoot，所有磁盘 DiskFileSystemItem
-                            taskActionList = RefreshTask(lsp);
+                            taskActionList = RefreshTask(ignoredDirs);
                         }
                         catch (Exception e)
                         {
@@ -1344,7 +1344,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             var ignoreDir = Settings.Default.DiskIgnoreDir.OfType<string>().Select(a => a.Trim())
                                 .ToHashSet();
                             ignoreDir.Add(Settings.Default.CleanMoveToPath);
-                            var lsp = UAdjustIgnoreDir(ignoreDir);
+                            var ignoredDirs = UAdjustIgnoreDir(ignoreDir);
 
                             //加载DirRoot，提取重复文件夹 DiskFileSystemItem
                             var cancellationToken = CancellationDel.Token;
@@ -1355,7 +1355,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                             Task.Factory.StartNew(
                                 delegate
                                 {
-                                    var actionList = DirRoot(lsp, true);
+                                    var actionList = DirRoot(ignoredDirs, true);
                                     if (actionList.SelectMany(a => a.Value)
                                         .Any(a => a.Size == 0 && a.IsNotNoZeroDirectory()))
                                     {
@@ -1401,7 +1401,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private void StopProcessScan()
         {
             //退出全局
-            var mThread = new Thread(delegate ()
+            var stopThread = new Thread(delegate ()
             {
                 try
                 {
@@ -1448,7 +1448,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 }
             }) { };
 
-            mThread.Start();
+            stopThread.Start();
         }
 
         #endregion
@@ -1478,13 +1478,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 OpMapDiskFiles.Any(b => b.Id == a.Id)
                 );
 
-            var res = fileLists.Count();
-            var resDir = dirList.Count();
-            var resSave = manualList.Count();
+            var checkedFileCount = fileLists.Count();
+            var checkedDirCount = dirList.Count();
+            var manualDirCount = manualList.Count();
 
             // Delete-all is enabled when there is at least one checked file, checked folder with
             // children, or listed manual directory.
-            DiskDeleteAllCommandIsEnabled = !((res == 0) && (resDir == 0) && (resSave == 0));
+            DiskDeleteAllCommandIsEnabled = !((checkedFileCount == 0) && (checkedDirCount == 0) && (manualDirCount == 0));
         }
 
         #endregion
@@ -1683,18 +1683,18 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 SetProcessSizeOrFileCount(CleanTask);
 
                 var cleanType = CleanType;
-                booleanUseLockedByMonitor.TransitionState.BooleanValue = true;
-                var t = booleanUseLockedByMonitor.GetFileLockProcessTokenAsync(CleanTask.GetFilesFromLoopFolder().Append(CleanTask));
+                fileLockMonitor.TransitionState.BooleanValue = true;
+                var lockCheck = fileLockMonitor.GetFileLockProcessTokenAsync(CleanTask.GetFilesFromLoopFolder().Append(CleanTask));
                 bool? isUseLockedByMonitor = false;
                 // The lock check races the cancellation token. Its result is used only if it
                 // finished first; otherwise the file is treated as not locked.
-                await Task.WhenAny(CancellationDel.Token.BToTask(), t.BToTask());
-                if (t.IsCompleted)
+                await Task.WhenAny(CancellationDel.Token.BToTask(), lockCheck.BToTask());
+                if (lockCheck.IsCompleted)
                 {
-                    isUseLockedByMonitor = await t;
+                    isUseLockedByMonitor = await lockCheck;
                 }
 
-                booleanUseLockedByMonitor.TransitionState.BooleanValue = false;
+                fileLockMonitor.TransitionState.BooleanValue = false;
 
                 SaveTreeMapItem(CleanTask);
 
@@ -1963,15 +1963,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var listFiles = CurrentView.Cast<DiskFileSystemItem>();
             var hasList = listFiles.Where(a => !a.IsDirectory && (a.IsFlag ?? false)).ToList();
             var noList = listFiles.Except(hasList).ToList();
-            foreach (var o in hasList)
+            foreach (var item in hasList)
             {
-                o.IsFlag = false;
+                item.IsFlag = false;
             }
 
             //取消上次
-            foreach (var o in noList)
+            foreach (var item in noList)
             {
-                if (string.IsNullOrWhiteSpace(o.FullPath))
+                if (string.IsNullOrWhiteSpace(item.FullPath))
                 {
                     continue;
                 }
@@ -1997,16 +1997,16 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var noList = listFiles.ToList();
 
             //取消上次
-            foreach (var o in noList)
+            foreach (var item in noList)
             {
-                if (string.IsNullOrWhiteSpace(o.FullPath))
+                if (string.IsNullOrWhiteSpace(item.FullPath))
                 {
                     continue;
                 }
 
-                if (o.Parent != null && o.IsFlag.IsNotTrue())
+                if (item.Parent != null && item.IsFlag.IsNotTrue())
                 {
-                    o.Parent.IsFlag = false;
+                    item.Parent.IsFlag = false;
                 }
             }
 
@@ -2284,17 +2284,17 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// CleanTypeCB_Changed
         /// </summary>
-        /// <param name="p"></param>
-        private void OnCleanTypeCBIndexChange(string p)
+        /// <param name="index"></param>
+        private void OnCleanTypeCBIndexChange(string index)
         {
-            if (string.IsNullOrWhiteSpace(p))
+            if (string.IsNullOrWhiteSpace(index))
             {
                 return;
             }
 
             //是否为64位系统
-            // p is the index chosen in the combo box, in CleanType's order.
-            CleanTypeUnit = p.ToInt32();
+            // index is the index chosen in the combo box, in CleanType's order.
+            CleanTypeUnit = index.ToInt32();
             var number = CleanTypeUnit > (int)CleanType.MoveToDirectory || CleanTypeUnit < 0 ? (int)CleanType.MoveToRecycleBin : CleanTypeUnit;
             // Both branches update CleanType, whose setter writes the same setting again.
             if (IntPtr.Size == 8)
@@ -2393,10 +2393,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 过滤ComboBox Team选项发生改变
         /// </summary>
-        /// <param name="p"></param>
-        private void OnOptionChanged(object p)
+        /// <param name="parameter"></param>
+        private void OnOptionChanged(object parameter)
         {
-            if (!(p is Dictionary<object, object> para))
+            if (!(parameter is Dictionary<object, object> para))
             {
                 return;
             }
@@ -2416,10 +2416,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// TreeMap过滤ComboBox Team选项发生改变
         /// </summary>
-        /// <param name="p"></param>
-        private void OnTreeMapOptionChanged(object p)
+        /// <param name="parameter"></param>
+        private void OnTreeMapOptionChanged(object parameter)
         {
-            if (!(p is Dictionary<object, object> para))
+            if (!(parameter is Dictionary<object, object> para))
             {
                 return;
             }
@@ -2441,16 +2441,16 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 点击文件大小
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnFileClick(DiskFileSystemItem obj)
+        /// <param name="file"></param>
+        private void OnFileClick(DiskFileSystemItem file)
         {
-            if (obj == null)
+            if (file == null)
             {
                 return;
             }
 
             //设置显示文件夹
-            SetTreeMapFile(obj);
+            SetTreeMapFile(file);
         }
 
         #endregion
@@ -2490,19 +2490,19 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 拖进Tab文件中
         /// </summary>
-        /// <param name="obj"></param>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void BgraSort_DropStickFileEnter(object obj, DragDropEventArgs e)
+        private void BgraSort_DropStickFileEnter(object sender, DragDropEventArgs e)
         {
             //获取结果集：拖动的文件 直接添加忽略文件夹
             var data = e.Data as DataObject;
-            if (!(data?.GetData(DataFormats.FileDrop) is string[] str))
+            if (!(data?.GetData(DataFormats.FileDrop) is string[] files))
             {
                 return;
             }
 
             //提示
-            ConflictHint(str.ToList());
+            ConflictHint(files.ToList());
         }
 
         /// <summary>
@@ -2518,9 +2518,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             //确认状态
             var currentFile = CurrentView.OfType<DiskFileSystemItem>();
             var noDirView = currentFile.Where(a => !a.IsDirectory);
-            var ct1 = noDirView.Count(a => a.IsFlag == null);
+            var indeterminateCount = noDirView.Count(a => a.IsFlag == null);
             var haveCheckView = noDirView.Count(a => a.IsFlag ?? false);
-            var currentCheck = haveCheckView + ct1;
+            var currentCheck = haveCheckView + indeterminateCount;
 
             var viewCount = noDirView.Count();
 
@@ -2563,11 +2563,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 //将xml数据载入，确保赋删除值存在
                 if (Settings.Default.CleanShortFormatCount > 0)
                 {
-                    var getRe = XmlConfigModel.Current?.Data?.Where(a => a.DownLoadDic == @"Window7\Programs\")
+                    var products = XmlConfigModel.Current?.Data?.Where(a => a.DownLoadDic == @"Window7\Programs\")
                         .SelectMany(a => a.DownLoadTab).Where(a =>
                         {
-                            var lst = a.VersionType?.Split('.');
-                            if (lst?.Length == 2)
+                            var versionParts = a.VersionType?.Split('.');
+                            if (versionParts?.Length == 2)
                             {
                                 // An entry qualifies when its VersionType contains "20" or its
                                 // VersionNumber parses greater than Version. Parsing uses the
@@ -2580,8 +2580,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                                    double.Parse(a.VersionNumber) > double.Parse(a.Version);
                         }).ToList();
 
-                    getRe = getRe?.Where(a => SelectedDirs.Any(b => b.Name.Contains(a.Version))).ToList();
-                    if (getRe == null || getRe.Count <= 0)
+                    products = products?.Where(a => SelectedDirs.Any(b => b.Name.Contains(a.Version))).ToList();
+                    if (products == null || products.Count <= 0)
                     {
                         //无处理项，退出
                     }
@@ -2589,20 +2589,20 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     {
                         //处理开始
                         var now = DateTime.Now;
-                        foreach (var tag in getRe)
+                        foreach (var tag in products)
                         {
-                            var ani = SelectedDirs.First(a => a.Name.Contains(tag.Version));
-                            var lstDir = ani.Children.Where(a => a.IsDirectory && Date(a.Name) <= now)
+                            var productDir = SelectedDirs.First(a => a.Name.Contains(tag.Version));
+                            var datedDirs = productDir.Children.Where(a => a.IsDirectory && Date(a.Name) <= now)
                                 .ToList();
                             // A product with a single dated folder is left alone; otherwise every
                             // folder dated up to now but the newest is checked.
-                            if (lstDir.Count == 1)
+                            if (datedDirs.Count == 1)
                             {
                                 continue;
                             }
 
                             //非最后个目录全部移除
-                            foreach (var dir in lstDir.OrderBy(a => Date(a.Name)).Take(lstDir.Count - 1))
+                            foreach (var dir in datedDirs.OrderBy(a => Date(a.Name)).Take(datedDirs.Count - 1))
                             {
                                 dir.IsFlag = true;
                             }
@@ -2791,7 +2791,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private readonly object StopLock = new object();
         private bool haveFinished;
         private BlockingCollection<DiskFileSystemItem> SystemreItemChanneling = new BlockingCollection<DiskFileSystemItem>();
-        private readonly FileLockMonitor booleanUseLockedByMonitor = new FileLockMonitor();
+        private readonly FileLockMonitor fileLockMonitor = new FileLockMonitor();
 
         /// <summary>Root of the folder scan; SetTotalSize works out its sizes.</summary>
         private DiskFileSystemItem DefinedFileSystemItem { get; set; }
@@ -2891,7 +2891,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// Scans every drive of the drive list (the chosen one, or all) into the tree.
         /// </summary>
-        private ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> RefreshTask(List<string> lsp)
+        private ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> RefreshTask(List<string> ignoredDirs)
         {
             var drives = DiskLevelItems.Where(a => a.DiskTypeStatus == DiskTypeStatus.Disk && a.Drive != null).ToList();
             var chosen = drives.Where(a => a.IsChecked).ToList();
@@ -2902,7 +2902,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 SystemBuilder.AddOrUpdateDirectory(roots[i]);
                 Progress = 25 + 50.0 * (i + 1) / roots.Count;
             }
-            return DirRoot(lsp, false);
+            return DirRoot(ignoredDirs, false);
         }
 
         /// <summary>
@@ -2936,7 +2936,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// Takes the ignored folders out of the tree built so far, works out its sizes and gives
         /// each scanned place with its tree item.
         /// </summary>
-        private ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> DirRoot(List<string> lsp, bool isFolder)
+        private ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>> DirRoot(List<string> ignoredDirs, bool isFolder)
         {
             var result = new ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>>();
             lock (_diskDataLock)
@@ -2947,7 +2947,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     return result;
                 }
                 var ignored = root.GetFilesFromLoopFolder()
-                    .Where(a => a.IsDirectory && lsp.Contains(TrimDir(a.FullPath), StringComparer.OrdinalIgnoreCase)).ToList();
+                    .Where(a => a.IsDirectory && ignoredDirs.Contains(TrimDir(a.FullPath), StringComparer.OrdinalIgnoreCase)).ToList();
                 foreach (var item in ignored)
                 {
                     SystemBuilder.RemoveItem(item);
@@ -3033,7 +3033,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             TreeMapDiskFiles = new ObservableCollection<DiskFileSystemItem>(list);
             OpMapDiskFiles = new ObservableCollection<DiskFileSystemItem>(list);
             OpMapDiskFiles.CollectionChanged += OpMapDiskFilesOnCollectionChanged;
-            CurrentView = sorttmp(OpMapDiskFiles);
+            CurrentView = SortedView(OpMapDiskFiles);
             LevelLeftVMs.Clear();
             if (folder != null)
             {
@@ -3054,7 +3054,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// The list as the page shows it, biggest first.
         /// </summary>
-        private ICollectionView sorttmp(ObservableCollection<DiskFileSystemItem> files)
+        private ICollectionView SortedView(ObservableCollection<DiskFileSystemItem> files)
         {
             var view = new ListCollectionView(files);
             view.SortDescriptions.Add(new SortDescription(nameof(DiskFileSystemItem.Size), ListSortDirection.Descending));
