@@ -1048,8 +1048,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             // The chosen option's delegate runs synchronously on the caller's thread.
-            var act = DeleteOptions[((string)obj).ToInt32()].DeleteOption;
-            act();
+            DeleteOptions[((string)obj).ToInt32()].DeleteOption();
         }
 
         #endregion
@@ -1551,7 +1550,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                         RemoveNum = count + RemoveNum;
                         // Example: a folder with SubMemorySize 300 after 1,000 already removed makes
                         // RemoveSize 1,300; RemoveNum grows by count, not by the folder's file total.
-                        RemoveSize = (ulong)file.Size + RemoveSize;
+                        RemoveSize = file.Size + RemoveSize;
                         RemoveSizeStr =
                             string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
                     }
@@ -1621,7 +1620,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     if (IsRemoved(file))
                     {
                         RemoveNum = count + RemoveNum;
-                        RemoveSize = (ulong)file.Size + RemoveSize;
+                        RemoveSize = file.Size + RemoveSize;
                         RemoveSizeStr =
                             string.Format(Lang.StatisticsFormat, RemoveNum, Util.GetFileSizeString(RemoveSize));
                     }
@@ -1844,13 +1843,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             //统计文件大小
-            while (remove_Size != (ulong)fileInfo.Size)
+            while (remove_Size != fileInfo.Size)
             {
                 remove += (long)fileInfo.Size;
                 OpCount += fileInfo.ChildFiles.Count;
                 OpSize = OpSize + (long)fileInfo.Size;
 
-                remove_Size = (ulong)fileInfo.Size + remove_Size;
+                remove_Size = fileInfo.Size + remove_Size;
 
                 removeCount = fileInfo.ChildFiles.Count + removeCount;
                 ActionClearBigFileShowProgress(removeCount, index);
@@ -1860,7 +1859,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             // Totals are added after the loop even when the loop did not run.
             RemoveNum = fileInfo.ChildFiles.Count + RemoveNum;
-            RemoveSize = (ulong)fileInfo.Size + RemoveSize;
+            RemoveSize = fileInfo.Size + RemoveSize;
             RemoveSizeStr =
                 string.Format(Lang.StatisticsFormat, RemoveNum,
                     Util.GetFileSizeString(RemoveSize));
@@ -2078,8 +2077,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                                 Lang.Warn, MessageBoxButton.OK, MessageBoxImage.Information);
                         }
 
-                        var cobFastViewEvent =
-                            type.InvokeMember("ChangeStatistics",
+                        type.InvokeMember("ChangeStatistics",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
                                 new object[] { vm, vm.TheInformationStatisticsIsEnabled });
@@ -2094,8 +2092,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     //反射快速预览
                     try
                     {
-                        var cobFastViewEvent =
-                            type.InvokeMember("ChangeStatistics",
+                        type.InvokeMember("ChangeStatistics",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
                                 new object[] { vm, vm.TheInformationStatisticsIsEnabled });
@@ -2137,8 +2134,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     //反射快速预览
                     try
                     {
-                        var cobFastViewEvent =
-                            type.InvokeMember("ChangeExploreChanged",
+                        type.InvokeMember("ChangeExploreChanged",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
                                 new object[] { vm, vm.ExploreIsChecked });
@@ -2153,8 +2149,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     //反射快速预览
                     try
                     {
-                        var cobFastViewEvent =
-                           type.InvokeMember("ChangeExploreChanged",
+                        type.InvokeMember("ChangeExploreChanged",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
                                 new object[] { vm, vm.ExploreIsChecked });
@@ -2205,8 +2200,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                                 Lang.Warn, MessageBoxButton.OK, MessageBoxImage.Information);
                         }
 
-                        var cobFastViewEvent =
-                            type.InvokeMember("ChangeFastViewChanged",
+                        type.InvokeMember("ChangeFastViewChanged",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
                                 new object[] { vm, vm.TheFastViewIsEnabled });
@@ -2223,8 +2217,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     //反射快速预览
                     try
                     {
-                        var cobFastViewEvent =
-                            type.InvokeMember("ChangeFastViewChanged",
+                        type.InvokeMember("ChangeFastViewChanged",
                                 BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                                 null, null,
                                 new object[] { vm, vm.TheFastViewIsEnabled });
@@ -2258,7 +2251,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 var type = presentationFramework?.GetType("TS.UI.GridManager");
 
                 //反射执行统计
-                var cobST = type.InvokeMember("ChangeRapidProceViewingHotKey",
+                type.InvokeMember("ChangeRapidProceViewingHotKey",
                     BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static,
                     null, null, new object[] { vm, Settings.Default.DiskPreviewHotKey }, CultureInfo.InvariantCulture);
             }
