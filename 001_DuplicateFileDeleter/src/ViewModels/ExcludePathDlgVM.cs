@@ -240,9 +240,7 @@ namespace DuplicateFileDeleter.ViewModels
         /// <returns></returns>
         private int SelectExtensionCategory(string extension)
         {
-            int fileType = DuplicateFileCategory.Documents_Office;
-
-            return fileType;
+            return DuplicateFileCategory.Documents_Office;
         }
 
         #endregion

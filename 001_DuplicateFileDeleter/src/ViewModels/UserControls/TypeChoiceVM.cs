@@ -103,8 +103,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// </summary>
         protected override void OnPageLoaded(object obj)
         {
-            var token = obj?.ToString();
-            switch (token)
+            switch (obj?.ToString())
             {
                 case "FileSelectPage":
                     TypeChoice.SelectType = PathChoicePageToken.FileSelectPage;
