@@ -52,9 +52,9 @@ internal class EmbeddedAssemblyResolver {
 					// is ignored so lookup falls through to the resources.
 					shortName = GetShortName(requestedName);
 					assemblies = ((AppDomain)GetCurrentDomain()).GetAssemblies();
-					foreach (System.Reflection.Assembly s in assemblies) {
-						if ((string)ToUpper(s.GetName().Name) == (string)ToUpper(shortName)) {
-							return s;
+					foreach (System.Reflection.Assembly assembly in assemblies) {
+						if ((string)ToUpper(assembly.GetName().Name) == (string)ToUpper(shortName)) {
+							return assembly;
 						}
 					}
 				} catch {

@@ -40,7 +40,7 @@ namespace DuplicateFileDeleter.Views
                 Logger.Debug("Frame Content Unloaded Begin");
                 // Only the direct logical children of the frame content are walked;
                 // non-DependencyObject content skips the loop.
-                var children = mainFrame.Content is DependencyObject ob ? LogicalTreeHelper.GetChildren(ob).GetEnumerator() : null;
+                var children = mainFrame.Content is DependencyObject content ? LogicalTreeHelper.GetChildren(content).GetEnumerator() : null;
                 while (children != null && children.MoveNext())
                 {
                     DependencyObject element = (DependencyObject)children.Current;
