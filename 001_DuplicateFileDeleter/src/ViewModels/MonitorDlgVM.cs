@@ -339,7 +339,7 @@ namespace DuplicateFileDeleter.ViewModels
         }
 
         /// <summary>
-        /// isSelectLocked is never set to true in the code shown, so every change of SelectPath is
+        /// isSelectLocked is never set to true, so every change of SelectPath is
         /// forwarded to the control.
         /// </summary>
         private void OnSelectPath_Changed(string oldValue)

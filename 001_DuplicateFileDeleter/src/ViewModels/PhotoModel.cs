@@ -43,7 +43,7 @@ namespace DuplicateFileDeleter.ViewModels
 		#region 属性
 
 		/// <summary>
-		/// Not assigned by the constructors shown; it stays 0 until a caller sets it.
+		/// Not assigned by the constructors; it stays 0 until a caller sets it.
 		/// </summary>
 		public int Id { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 
