@@ -236,14 +236,14 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
         void RemoveEmptyPaths()
         {
-            var debugCounter = 0;
+            var removedCount = 0;
             // The loop never removes the only remaining entry and stops after at most six removals
             // per call.
             while (UIPathList.Any(p => string.IsNullOrEmpty(p.Path)))
             {
                 if (UIPathList.Count == 1) break;
-                if (debugCounter > 5) break;
-                debugCounter++;
+                if (removedCount > 5) break;
+                removedCount++;
                 var first = UIPathList.First(p => string.IsNullOrEmpty(p.Path));
                 UIPathList.Remove(first);
             }

@@ -1826,7 +1826,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         {
             var cleanType = CleanType;
             var removeCount = 0;
-            var remove_Size = 0.ToUlong();
+            var removedSize = 0.ToUlong();
             switch (cleanType)
             {
                 case CleanType.MoveToDirectory:
@@ -1843,13 +1843,13 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             //统计文件大小
-            while (remove_Size != fileInfo.Size)
+            while (removedSize != fileInfo.Size)
             {
                 remove += (long)fileInfo.Size;
                 OpCount += fileInfo.ChildFiles.Count;
                 OpSize = OpSize + (long)fileInfo.Size;
 
-                remove_Size = fileInfo.Size + remove_Size;
+                removedSize = fileInfo.Size + removedSize;
 
                 removeCount = fileInfo.ChildFiles.Count + removeCount;
                 ActionClearBigFileShowProgress(removeCount, index);
@@ -1960,15 +1960,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             var listFiles = CurrentView.Cast<DiskFileSystemItem>();
-            var hasList = listFiles.Where(a => !a.IsDirectory && (a.IsFlag ?? false)).ToList();
-            var noList = listFiles.Except(hasList).ToList();
-            foreach (var item in hasList)
+            var checkedFiles = listFiles.Where(a => !a.IsDirectory && (a.IsFlag ?? false)).ToList();
+            var otherItems = listFiles.Except(checkedFiles).ToList();
+            foreach (var item in checkedFiles)
             {
                 item.IsFlag = false;
             }
 
             //取消上次
-            foreach (var item in noList)
+            foreach (var item in otherItems)
             {
                 if (string.IsNullOrWhiteSpace(item.FullPath))
                 {
@@ -1993,10 +1993,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             }
 
             var listFiles = CurrentView.Cast<DiskFileSystemItem>();
-            var noList = listFiles.ToList();
+            var files = listFiles.ToList();
 
             //取消上次
-            foreach (var item in noList)
+            foreach (var item in files)
             {
                 if (string.IsNullOrWhiteSpace(item.FullPath))
                 {
@@ -2512,8 +2512,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var currentFile = CurrentView.OfType<DiskFileSystemItem>();
             var noDirView = currentFile.Where(a => !a.IsDirectory);
             var indeterminateCount = noDirView.Count(a => a.IsFlag == null);
-            var haveCheckView = noDirView.Count(a => a.IsFlag ?? false);
-            var currentCheck = haveCheckView + indeterminateCount;
+            var checkedCount = noDirView.Count(a => a.IsFlag ?? false);
+            var currentCheck = checkedCount + indeterminateCount;
 
             var viewCount = noDirView.Count();
 
