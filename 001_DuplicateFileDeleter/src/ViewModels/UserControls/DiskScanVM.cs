@@ -1035,20 +1035,20 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 删除上下文菜单点击，IDeleteOption
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnDeleteOptionItem(object obj)
+        /// <param name="index"></param>
+        private void OnDeleteOptionItem(object index)
         {
             // The argument must be a string that parses to an index inside DeleteOptions; anything
             // else, including null, is ignored.
-            if (obj == null ||
-                ((string)obj).ToInt32() < 0 ||
-                ((string)obj).ToInt32() >= DeleteOptions.Count)
+            if (index == null ||
+                ((string)index).ToInt32() < 0 ||
+                ((string)index).ToInt32() >= DeleteOptions.Count)
             {
                 return;
             }
 
             // The chosen option's delegate runs synchronously on the caller's thread.
-            DeleteOptions[((string)obj).ToInt32()].DeleteOption();
+            DeleteOptions[((string)index).ToInt32()].DeleteOption();
         }
 
         #endregion
@@ -2039,8 +2039,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 忽略复选框被修改
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnIgnoreChanged(object obj)
+        /// <param name="control"></param>
+        private void OnIgnoreChanged(object control)
         {
             //更新下拉框内容,更改云配置
             var presentationFramework = Assembly.LoadWithPartialName("PresentationFramework");
@@ -2048,7 +2048,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
 
             // The GridManager type is looked up by reflection in PresentationFramework; if it is
             // not found or the sender is not a CheckBox, nothing is changed.
-            if (!(obj is CheckBox checkBox) || type == null)
+            if (!(control is CheckBox checkBox) || type == null)
             {
                 return;
             }
@@ -2109,8 +2109,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 打开文件被修改
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnOpenChanged(object obj)
+        /// <param name="control"></param>
+        private void OnOpenChanged(object control)
         {
             //更改
             Settings.Default.CleanIsExplore = !Settings.Default.CleanIsExplore;
@@ -2118,7 +2118,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var presentationFramework = Assembly.LoadWithPartialName("PresentationFramework");
             var type = presentationFramework?.GetType("TS.UI.GridManager");
 
-            if (!(obj is Control checkBox) || type == null)
+            if (!(control is Control checkBox) || type == null)
             {
                 return;
             }
@@ -2166,8 +2166,8 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 快速预览打开关闭
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnPreviewChanged(object obj)
+        /// <param name="control"></param>
+        private void OnPreviewChanged(object control)
         {
             //更改
             Settings.Default.DiskIsPreviewOpen = !Settings.Default.DiskIsPreviewOpen;
@@ -2176,7 +2176,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var presentationFramework = Assembly.LoadWithPartialName("PresentationFramework");
             var type = presentationFramework?.GetType("TS.UI.GridManager");
 
-            if (!(obj is Control textBox) || type == null)
+            if (!(control is Control textBox) || type == null)
             {
                 return;
             }
@@ -2234,10 +2234,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 快速预览快捷键更改
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnShortcutPreviewChanged(object obj)
+        /// <param name="control"></param>
+        private void OnShortcutPreviewChanged(object control)
         {
-            if (!(obj is Control textBox) ||
+            if (!(control is Control textBox) ||
                 !(textBox.Tag is UserControlMainIgnoreAreaVM vm))
             {
                 return;
@@ -2373,15 +2373,15 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// 文件夹修改
         /// </summary>
-        /// <param name="obj">需要返回ComboxBox选中Item 和 是否Item改变的Bool值的集合</param>
-        private async void OnFolderPathChanged(object obj) { await DiskOpMapFolderPathChangedFromDialog(obj); }
+        /// <param name="item">需要返回ComboxBox选中Item 和 是否Item改变的Bool值的集合</param>
+        private async void OnFolderPathChanged(object item) { await DiskOpMapFolderPathChangedFromDialog(item); }
 
 
         /// <summary>
         /// 重复文件集夹修改
         /// </summary>
-        /// <param name="obj"></param>
-        private void OnDoublePathChanged(object obj) { DiskOpMapDoubleFolderPathChanged(obj); }
+        /// <param name="item"></param>
+        private void OnDoublePathChanged(object item) { DiskOpMapDoubleFolderPathChanged(item); }
 
         /// <summary>
         /// 过滤ComboBox Team选项发生改变
@@ -3289,9 +3289,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// A folder of the path bar was chosen: the page goes to it.
         /// </summary>
-        private Task DiskOpMapFolderPathChangedFromDialog(object obj)
+        private Task DiskOpMapFolderPathChangedFromDialog(object item)
         {
-            var folder = obj as DiskFileSystemItem ?? (obj as DiskLevelItem)?.DiskFile;
+            var folder = item as DiskFileSystemItem ?? (item as DiskLevelItem)?.DiskFile;
             if (folder == null)
             {
                 ShowLevel(null, SelectedDirs);
@@ -3306,9 +3306,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// An item was double-clicked: it is shown in the file manager.
         /// </summary>
-        private void DiskOpMapDoubleFolderPathChanged(object obj)
+        private void DiskOpMapDoubleFolderPathChanged(object item)
         {
-            if (obj is DiskFileSystemItem file && !string.IsNullOrEmpty(file.FullPath))
+            if (item is DiskFileSystemItem file && !string.IsNullOrEmpty(file.FullPath))
             {
                 StartExplorer(file);
             }
