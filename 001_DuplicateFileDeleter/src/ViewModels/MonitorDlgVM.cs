@@ -64,10 +64,10 @@ namespace DuplicateFileDeleter.ViewModels
             dialog.ShowPlacesList = true;
             if (dialog.ShowDialog() == CommonFileDialogResult.Ok)
             {
-                string existPath;
+                string downloadsPath;
                 // Looks up the Downloads known folder. Only whether the result is null matters
                 // below: it chooses between two different prompts.
-                SHGetKnownFolderPath(FolderDownloadGuid, 0, IntPtr.Zero, out existPath);
+                SHGetKnownFolderPath(FolderDownloadGuid, 0, IntPtr.Zero, out downloadsPath);
 
                 foreach (var item in MonitorPath)
                 {
@@ -119,7 +119,7 @@ namespace DuplicateFileDeleter.ViewModels
                     }
                     else if (dialog.FileName.StartsWith(item))
                     {
-                        if (existPath != null)
+                        if (downloadsPath != null)
                         {
                             var pos = dialog.FileName.LastIndexOf(item, StringComparison.OrdinalIgnoreCase);
 

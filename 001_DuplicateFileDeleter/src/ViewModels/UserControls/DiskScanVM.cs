@@ -1269,10 +1269,10 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             var taskActionList =
                 new ConcurrentDictionary<DiskFileSystemPoolConstRuleParameter, List<DiskFileSystemItem>>();
 
-            Task systemTaskActionList = null;
+            Task scanTask = null;
             if (!Settings.Default.DiskIsDirSelect)
             {
-                systemTaskActionList = Task.Factory.StartNew(
+                scanTask = Task.Factory.StartNew(
                     delegate
                     {
                         try
@@ -1326,16 +1326,16 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 //自定义文件集合建立
                 LoadFolderList = new ObservableCollection<DiskFileSystemItem>();
 
-                var projectFiles = Settings.Default.DiskSelectedDirs.OfType<string>().Where(a => a.IsNotNullOrEmpty())
+                var chosenDirs = Settings.Default.DiskSelectedDirs.OfType<string>().Where(a => a.IsNotNullOrEmpty())
                     .ToList();
 
                 //单线程添加
-                systemTaskActionList = StartTask(projectFiles);
-                if (systemTaskActionList != null)
+                scanTask = StartTask(chosenDirs);
+                if (scanTask != null)
                 {
                     // This continuation runs on the captured UI synchronization context, so the
                     // ignore list is read and the follow-up task is queued from the UI thread.
-                    systemTaskActionList.ContinueWith(
+                    scanTask.ContinueWith(
                         delegate
                         {
                             // Unlike the all-drives branch, entries are trimmed here before they
@@ -1707,11 +1707,11 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                     if (Settings.Default.IsUseLockException &&
                         cleanType == CleanType.MoveToDirectory)
                     {
-                        var runtimeAssembly = Assembly.GetExecutingAssembly().Location;
-                        var fileDir = Path.GetDirectoryName(runtimeAssembly);
-                        var exeFile = CleanTask.FullPath;
+                        var assemblyPath = Assembly.GetExecutingAssembly().Location;
+                        var exeDir = Path.GetDirectoryName(assemblyPath);
+                        var lockedFile = CleanTask.FullPath;
                         if (!DuplicateFileApi.Process.KillProcessUsingFiles(
-                            Path.Combine(fileDir ?? string.Empty, @"Handle64.exe"), new[] { exeFile }))
+                            Path.Combine(exeDir ?? string.Empty, @"Handle64.exe"), new[] { lockedFile }))
                         {
                             if (DuplicateFileApi.Process.HoldFileToDelete(CleanTask.FullPath, out string newFileName))
                             {
@@ -2902,9 +2902,9 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// Registers the chosen folders and scans them into the tree on a worker; null when none
         /// of them exists.
         /// </summary>
-        private Task StartTask(List<string> projectFiles)
+        private Task StartTask(List<string> chosenDirs)
         {
-            var folders = projectFiles.Where(Directory.Exists).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            var folders = chosenDirs.Where(Directory.Exists).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
             if (folders.Count == 0)
             {
                 return null;
