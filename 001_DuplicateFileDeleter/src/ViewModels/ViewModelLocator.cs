@@ -165,7 +165,7 @@ namespace DuplicateFileDeleter.ViewModels
         /// <summary>
         /// Holds the instance last returned by DiskHome, and is null until DiskHome has been read.
         /// </summary>
-        public DiskHomeVM LaseDiskHomeVm { get { return _diskHome; } }
+        public DiskHomeVM LastDiskHomeVm { get { return _diskHome; } }
 
         /// <summary>
         /// 上一次显示SimilarSelect页时的ViewModel
@@ -200,7 +200,7 @@ namespace DuplicateFileDeleter.ViewModels
         /// <summary>
         /// 上一次显示DiskScanPage页时的ViewModel
         /// </summary>
-        public DiskScanVM LaseDiskScanVm { get { return _diskScan; } }
+        public DiskScanVM LastDiskScanVm { get { return _diskScan; } }
         #endregion
 
         #region view_Models
@@ -445,7 +445,7 @@ namespace DuplicateFileDeleter.ViewModels
         {
             get
             {
-                // Reading this property updates LaseDiskHomeVm.
+                // Reading this property updates LastDiskHomeVm.
                 _diskHome = SimpleIoc.Default.GetInstance<DiskHomeVM>();
                 return _diskHome;
             }
@@ -458,7 +458,7 @@ namespace DuplicateFileDeleter.ViewModels
         {
             get
             {
-                // Reading this property updates LaseDiskScanVm.
+                // Reading this property updates LastDiskScanVm.
                 _diskScan = SimpleIoc.Default.GetInstance<DiskScanVM>();
                 return _diskScan;
             }

@@ -1405,7 +1405,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 try
                 {
                     //等待队列已完成
-                    SystemreItemChanneling.CompleteAdding();
+                    ItemQueue.CompleteAdding();
 
                     //退出文件监控
                     DiskFileSystemPoolWindowStop();
@@ -2494,8 +2494,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
                 return;
             }
 
-            //提示
-            ConflictHint(files.ToList());
+            AddToIgnoreDirs(files.ToList());
         }
 
         /// <summary>
@@ -2783,7 +2782,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         private CancellationTokenSource CancellationDelScan { get; set; } = new CancellationTokenSource();
         private readonly object StopLock = new object();
         private bool haveFinished;
-        private BlockingCollection<DiskFileSystemItem> SystemreItemChanneling = new BlockingCollection<DiskFileSystemItem>();
+        private BlockingCollection<DiskFileSystemItem> ItemQueue = new BlockingCollection<DiskFileSystemItem>();
         private readonly FileLockMonitor fileLockMonitor = new FileLockMonitor();
 
         /// <summary>Root of the folder scan; SetTotalSize works out its sizes.</summary>
@@ -2812,7 +2811,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
             _cancellationDel = new CancellationTokenSource();
             CancellationDelScan = new CancellationTokenSource();
             SystemBuilder.CancellationToken = CancellationDelScan.Token;
-            SystemreItemChanneling = new BlockingCollection<DiskFileSystemItem>();
+            ItemQueue = new BlockingCollection<DiskFileSystemItem>();
             haveFinished = false;
             ScanCount = 0;
             Progress = 0;
@@ -3275,7 +3274,7 @@ namespace DuplicateFileDeleter.ViewModels.UserControls
         /// <summary>
         /// Folders dropped on the ignore area join the folders the drive scan leaves out.
         /// </summary>
-        private void ConflictHint(List<string> paths)
+        private void AddToIgnoreDirs(List<string> paths)
         {
             foreach (var path in paths.Where(Directory.Exists))
             {
