@@ -68,9 +68,9 @@ namespace DuplicateFileDeleter.Controls
                 return double.MaxValue;
             }
             var sum = areas.Sum();
-            var side2 = side * side;
-            var sum2 = sum * sum;
-            return areas.Max(a => Math.Max(side2 * a / sum2, sum2 / (side2 * a)));
+            var sideSquared = side * side;
+            var sumSquared = sum * sum;
+            return areas.Max(a => Math.Max(sideSquared * a / sumSquared, sumSquared / (sideSquared * a)));
         }
 
         /// <summary>
