@@ -109,7 +109,7 @@ namespace DuplicateFileDeleter.BLL.FileClean
         }
         
         /// <summary>
-        /// As written, this always returns true for any index.
+        /// This always returns true for any index.
         /// </summary>
         private bool ExistsValue(int index)
         {
